@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ShipCustWeaponsItem : MonoBehaviour
+{
+    public GameObject LockIcon;
+    public GameObject GotAllMaterialsIcon;
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ClickToCloseGameError : MonoBehaviour
+{
+    public void CloseGameError()
+    {
+        Globals.Startup.ApplicationQuitStatus = 5;
+        Application.Quit();
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class EnemyProjectileData : MonoBehaviour
+{
+    public bool InLiquid = false;
+}

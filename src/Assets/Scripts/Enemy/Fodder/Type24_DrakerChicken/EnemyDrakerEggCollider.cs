@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class EnemyDrakerEggCollider : MonoBehaviour
+{
+    public EnemyDrakerEggController TheController;
+    private void OnCollisionEnter2D(Collision2D collision)
+    {
+        TheController.OnProjectileCollision(collision.gameObject);
+    }
+}

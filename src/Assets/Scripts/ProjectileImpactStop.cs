@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ProjectileImpactStop : MonoBehaviour 
+{
+	public ProjectileImpact ImpactController;
+
+	public void OnParticleSystemStopped()
+	{
+		ImpactController.ParticleSystemHasStopped();	
+	}
+}

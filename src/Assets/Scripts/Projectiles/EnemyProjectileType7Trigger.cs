@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class EnemyProjectileType7Trigger : MonoBehaviour
+{ // class
+
+    public EnemyProjectileType7Nav Controller;               // so we can inform the parent fireball of collisions
+
+    private void OnTriggerEnter2D(Collider2D other)
+    { // OnTriggerEnter2D()
+        Controller.TriggerEnter(other.gameObject);
+    } // OnTriggerEnter2D()
+
+} // class

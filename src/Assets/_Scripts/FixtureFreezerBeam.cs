@@ -1,0 +1,8 @@
+using UnityEngine;
+using Cinemachine;
+
+public class FixtureFreezerBeam : MonoBehaviour
+{
+
+    public ParticleSystem[] TheFixtureFreezerBeamParticles;
+}

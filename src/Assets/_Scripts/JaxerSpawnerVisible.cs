@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class JaxerSpawnerVisible : MonoBehaviour
+{
+    public JaxerSpawner theSpawner;
+
+    void OnBecameVisible()
+    {
+        theSpawner.PointBecameVisible();
+    }
+
+    void OnBecameInvisible()
+    {
+        theSpawner.PointBecameInvisible();
+    }
+
+}

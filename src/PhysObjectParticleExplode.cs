@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class PhysObjectParticleExplode : MonoBehaviour
+{
+    public PhysObject TheMainObject;
+
+    private void OnParticleSystemStopped()
+    {
+        TheMainObject.ParticleSystemStopped();
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class PhysObjectPickupTrigger : MonoBehaviour
+{
+    public PhysObject TheObject;
+
+    private void OnTriggerEnter2D()
+    {
+        TheObject.PickupItem();
+    }
+}

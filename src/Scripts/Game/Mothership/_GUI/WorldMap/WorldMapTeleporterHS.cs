@@ -1,0 +1,95 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public class WorldMapTeleporterHS : MonoBehaviour, IPointerEnterHandler, IEventSystemHandler, IPointerExitHandler, IPointerClickHandler, ICanvasRaycastFilter
+{
+	private void Start()
+	{
+		this.TheCollider = base.GetComponent<CircleCollider2D>();
+		this.TheRectTransform = base.GetComponent<RectTransform>();
+		base.transform.GetChild(0).gameObject.SetActive(false);
+		base.transform.GetChild(0).GetComponent<Image>().color = Consts.MINI_MAP_COLORS.TELEPORTER_USED;
+	}
+
+	public void OnDisable()
+	{
+		base.transform.GetChild(0).localScale = new Vector3(1f, 1f, 1f);
+		this.growing = false;
+	}
+
+	private void Update()
+	{
+		float num = base.transform.GetChild(0).localScale.x;
+		if (this.growing && num < 2f)
+		{
+			num += Time.deltaTime * 4f;
+			num = Mathf.Min(2f, num);
+			base.transform.GetChild(0).localScale = new Vector3(num, num, num);
+		}
+		if (!this.growing)
+		{
+			if (num == 1f)
+			{
+				base.transform.GetChild(0).gameObject.SetActive(false);
+				return;
+			}
+			num -= Time.deltaTime * 4f;
+			num = Mathf.Max(1f, num);
+			base.transform.GetChild(0).localScale = new Vector3(num, num, num);
+		}
+	}
+
+	public void OnPointerEnter(PointerEventData eventData)
+	{
+		if (this.TeleporterID != this.TheWorldMap.selectedTeleporter)
+		{
+			base.transform.GetChild(0).gameObject.SetActive(true);
+			this.growing = true;
+		}
+	}
+
+	public void OnPointerExit(PointerEventData eventData)
+	{
+		this.growing = false;
+	}
+
+	public void OnPointerClick(PointerEventData eventData)
+	{
+		if (eventData.button == PointerEventData.InputButton.Left)
+		{
+			this.growing = false;
+			this.TheWorldMap.SelectTeleporter(this.TeleporterID);
+			Globals.SoundController.PlaySound(9, false);
+			if (Time.time - this.timeLastClicked <= 0.5f)
+			{
+				this.TheWorldMap.ChangeTabGroup(1);
+				this.TheWorldMap.ButtonAction();
+			}
+			this.timeLastClicked = Time.time;
+		}
+	}
+
+	public bool IsRaycastLocationValid(Vector2 screenPos, Camera eventCamera)
+	{
+		Vector3 vector = Vector3.zero;
+		bool flag = RectTransformUtility.ScreenPointToWorldPointInRectangle(this.TheRectTransform, screenPos, eventCamera, out vector);
+		if (flag)
+		{
+			flag = this.TheCollider.OverlapPoint(vector);
+		}
+		return flag;
+	}
+
+	public WorldMap TheWorldMap;
+
+	public int TeleporterID;
+
+	private CircleCollider2D TheCollider;
+
+	private RectTransform TheRectTransform;
+
+	private float timeLastClicked = -1f;
+
+	private bool growing;
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+public class KeyBindingsButtonAssigned: MonoBehaviour, IPointerClickHandler {
+  public KeyBindings ThePanel;
+  public GameObject TheKey;
+
+  public void OnPointerClick(PointerEventData eventData) {
+    if (!TheKey.GetComponent<KeyBindingsKeyButton>().KeyDisabledController) {
+      if (eventData.button == PointerEventData.InputButton.Left) {
+        TheKey.GetComponent<KeyBindingsKeyButton>().SelectButton();
+        ThePanel.GetBindKey(TheKey.transform.GetSiblingIndex());
+      }
+    }
+  }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class GraveParticles : MonoBehaviour
+{
+    //manually set particle sort order
+    public ParticleSystem[] ParticlesThatNeedSortOrders;
+}

@@ -1,0 +1,551 @@
+using System.Collections;
+using System.Collections.Generic;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+[DisallowMultipleComponent]
+public class GameDifficulty : MonoBehaviour
+{
+	public static class BUTTONS
+	{
+		public const int EASY = 0;
+
+		public const int NORMAL = 1;
+
+		public const int HARD = 2;
+
+		public const int INSANE = 3;
+
+		public const int START = 4;
+
+		public const int CANCEL = 5;
+
+		public const int CLOSE = 6;
+	}
+
+	public static class TAB_GROUPS
+	{
+		public const int EASY = 0;
+
+		public const int NORMAL = 1;
+
+		public const int HARD = 2;
+
+		public const int INSANE = 3;
+
+		public const int SKIP_TUTORIAL = 4;
+
+		public const int START = 5;
+
+		public const int CANCEL = 6;
+	}
+
+	public int selectedButton = -1;
+
+	public int difficultLevel = 1;
+
+	public GameDifficultyButton[] GameDifficultyButtons;
+
+	public GameObject PanelDisable;
+
+	public int CurrTabGroup = 1;
+
+	private int TabOrderIdx = -1;
+
+	public TextMeshProUGUI DiffText;
+
+	public Toggle SkipTutorial;
+
+	public GameObject[] TabOrder;
+
+	private WaitForSecondsRealtime WFSR;
+
+	private void Awake()
+	{
+		WFSR = new WaitForSecondsRealtime(Globals.SoundController.GetLength(9));
+	}
+
+	private void OnEnable()
+	{
+		EnablePanel();
+	}
+
+	private void Update()
+	{
+		Globals.GUIController.InputNavUI_CheckBoxToggleChk(TabOrder[TabOrderIdx]);
+		if (Globals.GUIController.InputNavUI_GetKeyDown(KeyCode.Tab) || Globals.GUIController.InputNavUI_GetControllerDown(8) || Globals.GUIController.InputNavUI_GetControllerDown(10) || Globals.GUIController.InputNavUI_GetKeyDown(KeyCode.DownArrow) || Globals.GUIController.InputNavUI_GetKeyDown(KeyCode.UpArrow))
+		{
+			if (Input.GetKey(KeyCode.RightShift) || Input.GetKey(KeyCode.LeftShift) || Globals.GUIController.InputNavUI_GetKeyDown(KeyCode.UpArrow) || Globals.GUIController.InputNavUI_GetControllerDown(8))
+			{
+				ChangeTabIndex(-1);
+			}
+			else
+			{
+				ChangeTabIndex(1);
+			}
+		}
+		if (Globals.GUIController.InputNavUI_GetKeyDown(KeyCode.Escape) || Globals.GUIController.InputNavUI_GetControllerCancelUpDown())
+		{
+			CloseWindow(openMenu: true);
+		}
+		if (Globals.GUIController.InputNavUI_GetKeyDown(KeyCode.Home))
+		{
+			GameDifficultyButtons[0].SelectButton();
+		}
+		if (Globals.GUIController.InputNavUI_GetKeyDown(KeyCode.End))
+		{
+			GameDifficultyButtons[GameDifficultyButtons.Length - 1].SelectButton();
+		}
+		if (TabOrderIdx != 4 && Globals.GUIController.KeyBoardMouseClick())
+		{
+			if (selectedButton <= 3 && difficultLevel == selectedButton)
+			{
+				GameDifficultyButtons[4].ClickButton();
+			}
+			else
+			{
+				GameDifficultyButtons[selectedButton].ClickButton();
+			}
+		}
+		if (Globals.GUIController.InputNavUI_GetControllerDown(0))
+		{
+			GameDifficultyButtons[4].ClickButton();
+		}
+	}
+
+	private void ChangeTabIndex(int dir)
+	{
+		if (Input.anyKeyDown && !Globals.DataStoreGeneral.IsControllerActive())
+		{
+			if ((bool)TabOrder[TabOrderIdx].GetComponent<GameDifficultyButton>())
+			{
+				TabOrder[TabOrderIdx].GetComponent<GameDifficultyButton>().UnSelectButton();
+			}
+			else
+			{
+				EventSystem.current.SetSelectedGameObject(null);
+				Globals.GUIController.FocusRect.SetActive(value: false);
+			}
+			if (dir == -1)
+			{
+				TabOrderIdx--;
+				if (TabOrderIdx < 0)
+				{
+					TabOrderIdx = TabOrder.Length - 1;
+				}
+				if (TabOrderIdx == 5 && !TabOrder[TabOrderIdx].activeInHierarchy)
+				{
+					TabOrderIdx--;
+				}
+			}
+			else
+			{
+				TabOrderIdx++;
+				if (TabOrderIdx >= TabOrder.Length)
+				{
+					TabOrderIdx = 0;
+				}
+				if (TabOrderIdx == 5 && !TabOrder[TabOrderIdx].activeInHierarchy)
+				{
+					TabOrderIdx++;
+				}
+			}
+			if ((bool)TabOrder[TabOrderIdx].GetComponent<GameDifficultyButton>())
+			{
+				EventSystem.current.SetSelectedGameObject(null);
+				TabOrder[TabOrderIdx].GetComponent<GameDifficultyButton>().SelectButton();
+			}
+			else
+			{
+				CurrTabGroup = 4;
+				FocusItem(TabOrderIdx);
+			}
+		}
+		if (!Globals.DataStoreGeneral.IsControllerActive())
+		{
+			return;
+		}
+		if (Globals.GUIController.InputNavUI_GetKeyDown(KeyCode.Tab, allow: true))
+		{
+			if (dir == 1)
+			{
+				if (TabOrderIdx <= 3)
+				{
+					TabOrder[TabOrderIdx].GetComponent<GameDifficultyButton>().UnSelectButton();
+					TabOrderIdx = 4;
+					FocusItem(TabOrderIdx);
+				}
+				else if (TabOrderIdx == 4)
+				{
+					EventSystem.current.SetSelectedGameObject(null);
+					Globals.GUIController.FocusRect.SetActive(value: false);
+					TabOrderIdx = 6;
+					TabOrder[TabOrderIdx].GetComponent<GameDifficultyButton>().SelectButton();
+				}
+				else
+				{
+					TabOrder[TabOrderIdx].GetComponent<GameDifficultyButton>().UnSelectButton();
+					TabOrderIdx = difficultLevel;
+					TabOrder[TabOrderIdx].GetComponent<GameDifficultyButton>().SelectButton();
+				}
+			}
+			else
+			{
+				if (TabOrderIdx <= 3)
+				{
+					TabOrder[TabOrderIdx].GetComponent<GameDifficultyButton>().UnSelectButton();
+					TabOrderIdx = 6;
+					TabOrder[TabOrderIdx].GetComponent<GameDifficultyButton>().SelectButton();
+				}
+				else if (TabOrderIdx == 4)
+				{
+					EventSystem.current.SetSelectedGameObject(null);
+					Globals.GUIController.FocusRect.SetActive(value: false);
+					TabOrderIdx = difficultLevel;
+					TabOrder[TabOrderIdx].GetComponent<GameDifficultyButton>().SelectButton();
+				}
+				else
+				{
+					TabOrder[TabOrderIdx].GetComponent<GameDifficultyButton>().UnSelectButton();
+					TabOrderIdx = 4;
+					FocusItem(TabOrderIdx);
+				}
+			}
+		}
+		if (Globals.GUIController.InputNavUI_GetKeyDown(KeyCode.UpArrow) || Globals.GUIController.InputNavUI_GetKeyDown(KeyCode.DownArrow))
+		{
+			if (TabOrderIdx <= 3)
+			{
+				int tabOrderIdx = TabOrderIdx;
+				TabOrderIdx += dir;
+				if (TabOrderIdx < 0)
+				{
+					TabOrderIdx = 0;
+				}
+				else if (TabOrderIdx > 3)
+				{
+					TabOrderIdx = 3;
+				}
+				if (TabOrderIdx != tabOrderIdx)
+				{
+					TabOrder[tabOrderIdx].GetComponent<GameDifficultyButton>().UnSelectButton();
+					TabOrder[TabOrderIdx].GetComponent<GameDifficultyButton>().SelectButton();
+					TabOrder[TabOrderIdx].GetComponent<GameDifficultyButton>().SetButton();
+				}
+			}
+		}
+		if (Globals.GUIController.InputNavUI_GetControllerDown(8) || Globals.GUIController.InputNavUI_GetControllerDown(10))
+		{
+			if (TabOrderIdx <= 3)
+			{
+				TabOrder[TabOrderIdx].GetComponent<GameDifficultyButton>().UnSelectButton();
+				TabOrderIdx = 4;
+				FocusItem(TabOrderIdx);
+			}
+			else
+			{
+				EventSystem.current.SetSelectedGameObject(null);
+				Globals.GUIController.FocusRect.SetActive(value: false);
+				TabOrderIdx = selectedButton;
+				TabOrder[TabOrderIdx].GetComponent<GameDifficultyButton>().SelectButton();
+			}
+		}
+	}
+
+	public void ControllerPluginSetup()
+	{
+		EventSystem.current.SetSelectedGameObject(null);
+		Globals.GUIController.FocusRect.SetActive(value: false);
+		if (Globals.DataStoreGeneral.IsControllerActive())
+		{
+			GameDifficultyButtons[difficultLevel].SelectButton();
+			GameDifficultyButtons[4].gameObject.SetActive(value: false);
+			TabOrderIdx = 1;
+		}
+		else
+		{
+			GameDifficultyButtons[4].gameObject.SetActive(value: true);
+			GameDifficultyButtons[4].SelectButton();
+			TabOrderIdx = 5;
+		}
+		GameDifficultyButtons[difficultLevel].SetButton();
+	}
+
+	private void FocusItem(int item)
+	{
+		EventSystem.current.SetSelectedGameObject(TabOrder[item]);
+		TabOrderIdx = item;
+	}
+
+	public void ChangeTabGroup(int newGroup)
+	{
+		CurrTabGroup = newGroup;
+		TabOrderIdx = newGroup;
+		SetTabIdx(TabOrder[TabOrderIdx], selectButton: false);
+	}
+
+	private void CloseWindow(bool openMenu)
+	{
+		base.gameObject.SetActive(value: false);
+		Globals.GUIController.ModalHide();
+		Globals.GUIController.PanelClosed();
+		if (openMenu)
+		{
+			Globals.GUIController._MainMenu.GetComponent<MainMenu>().enabled = true;
+		}
+		Globals.GUIController.ControllerPluginDelegate(ControllerPluginSetup, set: false);
+	}
+
+	public void OpenWindow()
+	{
+		for (int i = 0; i <= 3; i++)
+		{
+			GameDifficultyButtons[i].UnSetButton();
+		}
+		EventSystem.current.SetSelectedGameObject(null);
+		Globals.GUIController.FocusRect.SetActive(value: false);
+		difficultLevel = 1;
+		TabOrderIdx = difficultLevel;
+		SkipTutorial.isOn = Globals.DataStoreGeneral.Settings.SkipTutorial;
+		EnablePanel();
+		base.gameObject.SetActive(value: true);
+		Globals.GUIController.ModalShow(base.gameObject);
+		GetComponent<PanelBackground>().CalcBackground();
+		Globals.GUIController.ControllerPluginDelegate(ControllerPluginSetup, set: true);
+	}
+
+	private void DisablePanel()
+	{
+		base.enabled = false;
+		PanelDisable.SetActive(value: true);
+	}
+
+	private void EnablePanel()
+	{
+		base.enabled = true;
+		PanelDisable.SetActive(value: false);
+	}
+
+	public void ButtonAction()
+	{
+		DisablePanel();
+		Globals.SoundController.PlaySound(9);
+		StartCoroutine(ButtonActionInternal());
+	}
+
+	public IEnumerator ButtonActionInternal()
+	{
+		yield return WFSR;
+		switch (selectedButton)
+		{
+		case 4:
+			Globals.DataStoreGeneral.Settings.SkipTutorial = SkipTutorial.isOn;
+			Globals.DataStoreDB.TableUpdateData(Consts.DB_INFO.Tables.SettingsData, new DataStoreDB.DataFields.SettingsData
+			{
+				SkipTutorial = (SkipTutorial.isOn ? 1 : 0)
+			}, -1, -1);
+			Globals.GUIController._MainMenu.GetComponent<MainMenu>().NewGameReally(difficultLevel);
+			CloseWindow(openMenu: false);
+			break;
+		case 5:
+			CloseWindow(openMenu: true);
+			break;
+		case 6:
+			CloseWindow(openMenu: true);
+			break;
+		case 0:
+		case 1:
+		case 2:
+		case 3:
+			break;
+		}
+	}
+
+	public void SetTabIdx(GameObject go, bool selectButton)
+	{
+		int num = TabOrderIdx;
+		for (int i = 0; i < TabOrder.Length; i++)
+		{
+			if (TabOrder[i] == go)
+			{
+				TabOrderIdx = i;
+				break;
+			}
+		}
+		if (num != -1)
+		{
+			if ((bool)TabOrder[num].GetComponent<GameDifficultyButton>())
+			{
+				TabOrder[num].GetComponent<GameDifficultyButton>().UnSelectButton();
+			}
+			Globals.GUIController.FocusRect.SetActive(value: false);
+		}
+		if ((bool)TabOrder[TabOrderIdx].GetComponent<GameDifficultyButton>())
+		{
+			EventSystem.current.SetSelectedGameObject(null);
+			if (selectButton)
+			{
+				TabOrder[TabOrderIdx].GetComponent<GameDifficultyButton>().SelectButton();
+			}
+		}
+		else
+		{
+			CurrTabGroup = 4;
+			Globals.GUIController.FocusRect.SetActive(value: true);
+		}
+	}
+}
+public class GameDifficultyButton : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
+{
+	public GameDifficulty GameDifficulty;
+
+	public Image Background;
+
+	public Image Outline;
+
+	public TextMeshProUGUI Text;
+
+	private float timeLastClicked = -1f;
+
+	public Image GradientImage;
+
+	public int ButtonType;
+
+	public void OnPointerEnter(PointerEventData eventData)
+	{
+		if (ButtonType != GameDifficulty.difficultLevel)
+		{
+			if (ButtonType == 6)
+			{
+				base.GetComponent<Image>().color = Globals.GUIController.GreenColor;
+				return;
+			}
+			Outline.sprite = Globals.GUIController.Outline5px;
+			GradientImage.material = Globals.GUIController.MatGradientUILight;
+			Text.color = Globals.GUIController.OrangeLightColor;
+		}
+	}
+
+	public void OnPointerExit(PointerEventData eventData)
+	{
+		if (ButtonType == GameDifficulty.difficultLevel)
+		{
+			Outline.sprite = Globals.GUIController.Outline2px;
+			return;
+		}
+		if (ButtonType == 6)
+		{
+			base.GetComponent<Image>().color = Globals.GUIController.GreenDisabledColor;
+			return;
+		}
+		Outline.sprite = Globals.GUIController.Outline2px;
+		Text.color = Globals.GUIController.OrangeMediumColor;
+		if (ButtonType != GameDifficulty.selectedButton)
+		{
+			GradientImage.material = Globals.GUIController.MatGradientUI;
+		}
+	}
+
+	public void OnPointerClick(PointerEventData eventData)
+	{
+		if (eventData.button == PointerEventData.InputButton.Left)
+		{
+			ClickButton();
+			if (Time.time - timeLastClicked <= 0.5f)
+			{
+				GameDifficulty.GameDifficultyButtons[4].ClickButton();
+			}
+			timeLastClicked = Time.time;
+		}
+	}
+
+	public void ClickButton()
+	{
+		SelectButton();
+		if (ButtonType <= 3)
+		{
+			Globals.SoundController.PlaySound(9);
+			SetButton();
+		}
+		else
+		{
+			GameDifficulty.ButtonAction();
+		}
+		if (ButtonType != 6)
+		{
+			Outline.color = Globals.GUIController.OrangeLightColor;
+		}
+	}
+
+	public void UnSelectButton()
+	{
+		Outline.color = Globals.GUIController.GreenColor;
+		if (ButtonType != GameDifficulty.difficultLevel)
+		{
+			GradientImage.material = Globals.GUIController.MatGradientUI;
+		}
+	}
+
+	public void SelectButton()
+	{
+		if (GameDifficulty.selectedButton != -1 && GameDifficulty.selectedButton != 6)
+		{
+			GameDifficulty.GameDifficultyButtons[GameDifficulty.selectedButton].UnSelectButton();
+		}
+		GameDifficulty.selectedButton = ButtonType;
+		if (ButtonType != 6)
+		{
+			SetTabGRoup();
+			Outline.color = Globals.GUIController.OrangeLightColor;
+			if (ButtonType != GameDifficulty.difficultLevel)
+			{
+				GradientImage.material = Globals.GUIController.MatGradientUILight;
+			}
+		}
+	}
+
+	public void UnSetButton()
+	{
+		GradientImage.material = Globals.GUIController.MatGradientUI;
+		base.GetComponent<ControllerButtonController>().SetSelected(false);
+	}
+
+	private void SetTabGRoup()
+	{
+		switch (ButtonType)
+		{
+		case 0:
+			GameDifficulty.ChangeTabGroup(0);
+			break;
+		case 1:
+			GameDifficulty.ChangeTabGroup(1);
+			break;
+		case 2:
+			GameDifficulty.ChangeTabGroup(2);
+			break;
+		case 3:
+			GameDifficulty.ChangeTabGroup(3);
+			break;
+		case 4:
+			GameDifficulty.ChangeTabGroup(5);
+			break;
+		case 5:
+			GameDifficulty.ChangeTabGroup(6);
+			break;
+		}
+	}
+
+	public void SetButton()
+	{
+		GameDifficulty.GameDifficultyButtons[GameDifficulty.difficultLevel].UnSetButton();
+		GameDifficulty.difficultLevel = ButtonType;
+		if (!Globals.DataStoreGeneral.IsControllerActive())
+		{
+			GradientImage.material = Globals.GUIController.MatGradientUIGameDiff;
+		}
+		GameDifficulty.DiffText.text = Consts.UI_INFO.GAME_DIFFICULTY_TEXT[ButtonType];
+		base.GetComponent<ControllerButtonController>().SetSelected(true);
+	}
+}
