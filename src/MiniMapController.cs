@@ -1,4 +1,3 @@
-using DataStoreDB;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -495,7 +494,7 @@ public class MiniMapController : MonoBehaviour
 
         var mmInfo = Globals.DataStoreDB.ReadDataFile(Consts.DB_INFO.Tables.GameData, null, Globals.DataStoreGeneral.CurrGameID);
 
-        foreach (var theItem in mmInfo)
+        foreach (DataStoreDB.DataFields.GameData theItem in mmInfo)
         {
             SetFollowFlag((bool)theItem.MiniMapFollow, true);
 
@@ -987,7 +986,7 @@ public class MiniMapController : MonoBehaviour
 
         var mmInfo = Globals.DataStoreDB.ReadDataFile(Consts.DB_INFO.Tables.GameData, null, Globals.DataStoreGeneral.CurrGameID);
 
-        foreach (var theItem in mmInfo)
+        foreach (DataStoreDB.DataFields.GameData theItem in mmInfo)
         {
             sprRect.localScale = new Vector3((float)theItem.MiniMapScale, (float)theItem.MiniMapScale, 1);
 
@@ -1084,7 +1083,7 @@ public class MiniMapController : MonoBehaviour
         flashingChests[puzzleID].SetActive(false);
     }
 
-    public void FlashGrave(int graveID, int x, int y, bool worldMap)
+    public void FlashGrave(int graveID, int x, int y, bool worldMap = false)
     {
         if (graveID >= flashingGraves.Count)
         {

@@ -7,8 +7,6 @@ using System.Collections;
 using Cinemachine;
 using UnityEngine.Networking;
 using UnityEngine.SceneManagement;
-using DataStoreHelpers;
-using DataStoreDB;
 using UnityEngine.ResourceManagement.AsyncOperations;
 using UnityEngine.AddressableAssets;
 using TMPro;
@@ -21,6 +19,62 @@ using static Consts;
 
 public class PhysBlockController : MonoBehaviour
 {
+    public enum SKINTYPE
+    {
+        PHYS_BLOCK = SpriteInfo.SPRITE_TYPES.BLOCK_PHYS,
+    }
+
+    public static class SPRITE_SHEET_POINTERS
+    {
+        public const int ANIM_MAGIC_PUFF = SpriteInfo.SPRITE_TYPES.PHYSBLOCK_DUST_ANIM;
+        public const int ATLAS_GR_MAGIC = 0;
+    }
+
+    public enum GAME_SOUND_INDEXER
+    {
+        PUSH_1 = SOUNDS.PHYS_BLOCK_DRAG_PUSH,
+        THUD_1 = SOUNDS.PHYS_BLOCK_DRAG_PULL,
+        DUST_FALL = SOUNDS.PHYSBLOCK_STOP,
+        HORN_1 = SOUNDS.PUZLLE_COMPLETE,
+        HORN_2 = SOUNDS.PUZLLE_CORRECT_BLOCK,
+        HORN_3 = SOUNDS.PUZLLE_WRONG_BLOCK,
+        PUZZLE_RESET = SOUNDS.PUZLLE_RESET,
+        THWOCK_0 = SOUNDS.DOOR_UNLOCK,
+        SQUISH = SOUNDS.PLAYER_CRUSH,
+        MUSIC_BOSS = SOUNDS.MUSIC_GAME_TERRATOR_BATTLE_AURA,
+    }
+
+    public static class STATIC_PARAMS_MSGS
+    {
+        public const int FIRST_PUZZLE_COMPLETE = UI_INFO.GAME_MSGS.MSG.TUTORIAL_STAGE_01_MESSAGE_06;
+        public const int INFO_ROOM_RESET = UI_INFO.GAME_MSGS.MSG.TUTORIAL_STAGE_01_MESSAGE_12;
+    }
+
+    public static class PIRATE_MSGS
+    {
+        public const int FIRST_PUZZLE_COMPLETE = STATIC_PARAMS_MSGS.FIRST_PUZZLE_COMPLETE;
+        public const int INFO_ROOM_RESET = STATIC_PARAMS_MSGS.INFO_ROOM_RESET;
+        public const int FIRST_PUZZLE_COMPLETED_4_TREASURE = UI_INFO.GAME_MSGS.MSG.PUZZLE_COMPLETE_FIRST_TIME;
+        public const int FIRST_PUZZLE_COMPLETED_5_TERRATORS = UI_INFO.GAME_MSGS.MSG.PUZZLE_COMPLETE_FIRST_TIME_TERRATOR;
+        public const int DEFENDER_1 = UI_INFO.GAME_MSGS.MSG.FINAL_TERRATORS_SPAWN;
+    }
+
+    public static class TUTORIAL_STAGES
+    {
+        public const int DONE = INVENT.TUTORIAL.STAGES.TUT_DONE;
+    }
+
+    public enum PUZZLE_RETURN_TYPE
+    {
+        SPAWN = 1,
+        SPAWN_BOSS = 3,
+    }
+
+    public enum BOSS_SPAWN
+    {
+        GR = TERRATOR.TYPE.BOSS,
+    }
+
     public IEnumerator Init()
     {
         int uniqSprites = SpriteInfo.AtlasInfo[(int)SKINTYPE.PHYS_BLOCK][0][0].AtlasIndexNum;
@@ -1074,19 +1128,19 @@ public class PhysBlockController : MonoBehaviour
             Utils.IntVector2 magDir = new Utils.IntVector2(0, 0);
 
             //CHECK FOR ATTRACT ONLY - GET MAGNETIZED LOOP
-            if (Utils.IsBitSet((int)magneticPath, PHYS_BLOCKS.MAG_PATH.ATTRACT.DOWN) || Utils.IsBitSet((int)magneticPath, PHYS_BLOCKS.MAG_PATH.REPEL.DOWN))
+            if (Utils.IsBitSet(magneticPath, PHYS_BLOCKS.MAG_PATH.ATTRACT.DOWN) || Utils.IsBitSet(magneticPath, PHYS_BLOCKS.MAG_PATH.REPEL.DOWN))
             {
                 magDir = new Utils.IntVector2(0, -1);
             }
-            if (Utils.IsBitSet((int)magneticPath, PHYS_BLOCKS.MAG_PATH.ATTRACT.UP) || Utils.IsBitSet((int)magneticPath, PHYS_BLOCKS.MAG_PATH.REPEL.UP))
+            if (Utils.IsBitSet(magneticPath, PHYS_BLOCKS.MAG_PATH.ATTRACT.UP) || Utils.IsBitSet(magneticPath, PHYS_BLOCKS.MAG_PATH.REPEL.UP))
             {
                 magDir = new Utils.IntVector2(0, 1);
             }
-            if (Utils.IsBitSet((int)magneticPath, PHYS_BLOCKS.MAG_PATH.ATTRACT.LEFT) || Utils.IsBitSet((int)magneticPath, PHYS_BLOCKS.MAG_PATH.REPEL.LEFT))
+            if (Utils.IsBitSet(magneticPath, PHYS_BLOCKS.MAG_PATH.ATTRACT.LEFT) || Utils.IsBitSet(magneticPath, PHYS_BLOCKS.MAG_PATH.REPEL.LEFT))
             {
                 magDir = new Utils.IntVector2(-1, 0);
             }
-            if (Utils.IsBitSet((int)magneticPath, PHYS_BLOCKS.MAG_PATH.ATTRACT.RIGHT) || Utils.IsBitSet((int)magneticPath, PHYS_BLOCKS.MAG_PATH.REPEL.RIGHT))
+            if (Utils.IsBitSet(magneticPath, PHYS_BLOCKS.MAG_PATH.ATTRACT.RIGHT) || Utils.IsBitSet(magneticPath, PHYS_BLOCKS.MAG_PATH.REPEL.RIGHT))
             {
                 magDir = new Utils.IntVector2(1, 0);
             }

@@ -1,4 +1,4 @@
-using Consts;
+using static Consts;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -154,7 +154,7 @@ public class PhysObjectController : MonoBehaviour
         Globals.DataStoreDB.TableWriteClose(DB_INFO.Tables.GamePhysObjPackItemData);
     }
 
-    public void SpawnObject(Vector2 spawnPos, int objectType, List<Packet.PacketData> packetItems, float lifeTime, bool hideIt, int droppedFrom)
+    public void SpawnObject(Vector2 spawnPos, int objectType, List<Packet.PacketData> packetItems, float lifeTime, bool hideIt, int droppedFrom = 0)
     {
         bool hasUnused = false;
         for (int i = 0; i < transform.childCount; ++i)

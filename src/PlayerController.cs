@@ -1992,7 +1992,7 @@ public class PlayerController : MonoBehaviour {
             Globals.GUI_Hud.SetHealthOxygenImmediateMax(MaxHealth, MaxOxygen, MaxJetpakFuel);
         }
 
-        public void ProlongedDamage(float pDur, int pDam, int type) {
+        public void ProlongedDamage(float pDur, int pDam, int type = 0) {
             if(_inIceBlock && type != Consts.DAMAGE_TYPE.ICE_FREEZE)
                 return;
             if(_invincible)
@@ -2057,16 +2057,16 @@ public class PlayerController : MonoBehaviour {
             
             switch(_prolongedDamageType) {
                 case Consts.DAMAGE_TYPE.LIGHT_POISON:
-                    cat = FloatingText.FLOATING_TEXT.LIKE_POISON;
+                    cat = Consts.FLOATING_TEXT.TYPES.DAMAGE_PLAYER_POISON;
                     break;
                 case Consts.DAMAGE_TYPE.HEAVY_POISON:
-                    cat = FloatingText.FLOATING_TEXT.POISON;
+                    cat = Consts.FLOATING_TEXT.TYPES.DAMAGE_PLAYER_POISON_HEAT;
                     break;
                 case Consts.DAMAGE_TYPE.ICE_FREEZE:
-                    cat = FloatingText.FLOATING_TEXT.ICE;
+                    cat = Consts.FLOATING_TEXT.TYPES.DAMAGE_PLAYER_POISON_COLD;
                     break;
                 case Consts.DAMAGE_TYPE.WEB:
-                    cat = FloatingText.FLOATING_TEXT.ICE;
+                    cat = Consts.FLOATING_TEXT.TYPES.DAMAGE_PLAYER_POISON_COLD;
                     break;
             }
             
@@ -2658,7 +2658,7 @@ public class PlayerController : MonoBehaviour {
             _healthSupressSound = false;
 
 			if ((int)gameAmt != 0) {
-				Globals.LevelController.ftGroup.StartFT(CachePlayerTransform.position, FloatingText.FLOATING_TEXT.MINUS, GUIController.stringInts[(int)gameAmt]);
+				Globals.LevelController.ftGroup.StartFT(CachePlayerTransform.position, Consts.FLOATING_TEXT.TYPES.DAMAGE_PLAYER, GUIController.stringInts[(int)gameAmt]);
 			}
 		}
 

@@ -14,6 +14,26 @@ public class SoundController : MonoBehaviour{
         public const int VOICES = 3;
     }
 
+    // Index of a sound in Audio (Consts.SOUNDS).
+    public static class SND
+    {
+        public const int MUSIC_LEVEL_05_SHIP = Consts.SOUNDS.MUSIC_MENU;
+        public const int LOOP_TELEPORT_UP = Consts.SOUNDS.TELEPORT_START;
+        public const int LOOP_TELEPORT_COMPLETE = Consts.SOUNDS.TELEPORT_END;
+        public const int LOOP_TELEPORT_DOWN = Consts.SOUNDS.MUSIC_AI;
+        public const int LOOP_DEATH = Consts.SOUNDS.TELEPORT_DEATH;
+    }
+
+    public enum SOUNDS
+    {
+        UI_SELECT_2 = Consts.SOUNDS.UI_CLICK
+    }
+
+    public static class GameSounds
+    {
+        public const int NEWMSG_ALERT = Consts.SOUNDS.NEW_MESSAGE;
+    }
+
     public AudioSource[] Audio;
     public int[] AudioType;
     public bool NoSounds;
@@ -527,7 +547,7 @@ public class SoundController : MonoBehaviour{
     }
 
 
-    public void FadeOut(int s, float speed, Action callback, bool pause) {
+    public void FadeOut(int s, float speed = 0.25f, Action callback = null, bool pause = false) {
         Fading[s] = true;
         StartCoroutine(FadeOutCO(s, speed, callback, pause));
     }

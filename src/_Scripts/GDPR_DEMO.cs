@@ -29,7 +29,7 @@ public class GDPR_DEMO : MonoBehaviour
 
     private void Update()
     {
-        if (Globals.GUIController.KeyBoardMouseClick() || Globals.GUIController.InputNavUI_GetControllerDown(InControl.InputControlType.None))
+        if (Globals.GUIController.KeyBoardMouseClick() || Globals.GUIController.InputNavUI_GetControllerDown(0))
         {
             ChangeTabGroup(1);
             ButtonAction();
@@ -109,7 +109,7 @@ public class GDPR_DEMO : MonoBehaviour
         }
         if (CurrTabGroup == TAB_GROUPS.CANCEL)
         {
-            Globals.Startup.ApplicationQuitStatus = Startup.AppQuitActions.SHOP_EXIT_OUT;
+            Globals.Startup.ApplicationQuitStatus = StartUp.AppQuitActions.SHOP_EXIT_OUT;
             Application.Quit();
         }
     }

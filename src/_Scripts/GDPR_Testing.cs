@@ -26,7 +26,7 @@ public class GDPR_Testing : MonoBehaviour
 
     private void Update()
     {
-        if (Globals.GUIController.KeyBoardMouseClick() || Globals.GUIController.InputNavUI_GetControllerDown(InControl.InputControlType.None))
+        if (Globals.GUIController.KeyBoardMouseClick() || Globals.GUIController.InputNavUI_GetControllerDown(0))
         {
             ChangeTabGroup(1);
             ButtonAction();
@@ -102,7 +102,7 @@ public class GDPR_Testing : MonoBehaviour
         }
         if (CurrTabGroup == TAB_GROUPS.CANCEL)
         {
-            Globals.Startup.ApplicationQuitStatus = Startup.AppQuitActions.SHOP_EXIT_OUT2;
+            Globals.Startup.ApplicationQuitStatus = StartUp.AppQuitActions.SHOP_EXIT_OUT2;
             Application.Quit();
         }
     }

@@ -23,6 +23,7 @@ public static partial class Consts
             public const int CUSTOMIZE_SUIT = 28;
             public const int TELEPORTER_TOKEN = 29;
             public const int RELICS = 30;
+            public const int PIRATE_MESSAGES = ARTEFACT;
 
             public const int TOTAL_TYPES = 31;
         };
@@ -737,7 +738,28 @@ public static partial class Consts
             public const int BACKGROUND = 0;
             public const int FOREGROUND = 1;
             public const int MINI_BOSS = 2;
+            public const int WORLD_ENTRANCE = FOREGROUND;
+            public const int BOSS = MINI_BOSS;
         }
+
+        public static class SPAWNER_TYPE
+        {
+            public const int BOSS = TYPE.BOSS;
+        }
+
+        public static class SPAWN_POINT
+        {
+            public static class TYPE
+            {
+                public const int BOSS = TERRATOR.TYPE.BOSS;
+            }
+        }
+
+        public const int TERRATOR_1 = TYPE.BACKGROUND;
+        public const int TERRATOR_2 = TYPE.FOREGROUND;
+        public const int TERRATOR_3 = TYPE.BOSS;
+        public const int HEAD_SEG = 0;
+        public const float HELPER_ICON_HIDE_RANGE = 10f;
 
         // Ray casting specs
         public static readonly int[] PROJECTILE_DAMAGE_TYPE = new int[]

@@ -10,7 +10,7 @@ public class GUI_FloatingTextController : MonoBehaviour
 	private Vector2 lastOneOffsetPos = Vector2.zero;
 	private float lastOneTime;
 
-	public bool StartFT(Vector2 pos, int ftType, string miscText)
+	public bool StartFT(Vector2 pos, int ftType, string miscText = "")
 	{
 		if (Consts.FLOATING_TEXT.INFO[ftType].LIMIT_GENERATION)
 		{

@@ -517,6 +517,8 @@ public static partial class Consts
 
         // Names of the controllers
         public static string[] TYPE_NAMES = new string[] { "XBOX", "PS4" };
+        public const int TYPE_XBOX = 0;
+        public const int TYPE_PS4 = 1;
         
 
         // Button description for error messages

@@ -5,14 +5,6 @@ using UnityEngine;
 
 public static partial class Consts
 {
-	public static readonly bool ENV_ALPHA = false;
-
-	public static readonly bool ENV_DEMO = false;
-
-	public static readonly bool ENV_ACHIEVEMENTS_ENABLED = true;
-
-	public static readonly bool ENV_DEBUG_DISABLE_STEAM = false;
-
 	public static readonly string[] DEMO_LINKS = new string[]
 	{
 		"https://store.steampowered.com/app/1047870/",
@@ -23,14 +15,6 @@ public static partial class Consts
 	// ---------------------------
 	// Loot Tables
 	// ---------------------------
-
-	public static readonly float[][] BODY_SPEED_MOD = new float[][]
-	{
-		new float[] { 0.85f, 0.85f, 0.90f, 0.95f, 1.00f },
-		new float[] { 0.80f, 0.85f, 0.85f, 0.90f, 0.95f },
-		new float[] { 0.80f, 0.80f, 0.85f, 0.85f, 0.90f },
-		new float[] { 0.85f, 0.85f, 0.90f, 0.95f, 1.00f },
-	};
 
 	public static readonly List<List<List<PACKET_CONTENTS_DATA>>> PUZZLE_CHEST_CONTENTS = new()
 	{

@@ -19,7 +19,7 @@ public class UpgradeMaterialItem : MonoBehaviour, IPointerEnterHandler, IPointer
     private bool MouseOver()
     {
         bool CanMouseOver = true;
-        if (ItemType == (int)CraftingDesign.DesignComponentTypes.craftingmaterial && ItemID == 5)
+        if (ItemType == Consts.INVENT.ITEM_TYPES.PHYS_OBJECT && ItemID == 5)
         {
             CanMouseOver = false;
         }

@@ -38,7 +38,7 @@ public class WheelController : MonoBehaviour
 
     }
 
-    public void SelectPanel(int panel, bool animate, System.Action callback)
+    public void SelectPanel(int panel, bool animate, System.Action callback = null)
     {
 
         if (panel == CurrSelected)

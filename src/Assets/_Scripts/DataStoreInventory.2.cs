@@ -11,9 +11,6 @@ using UnityEditor;
 
 public partial class DataStoreInventory : MonoBehaviour
 {
-    [SerializeField]
-    List<InventoryTypes> Inventory;
-
     public void SetItemBackGradient(int t, int i, GameObject ransomMarker, Image theGrad, bool highlight, bool markRansomUnknown)
     {
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Linq;
-using Rewired;
 using UnityEngine.SceneManagement;
 using Cinemachine;
 using Random = UnityEngine.Random;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Rewired;
 using UnityEngine.SceneManagement;
 using Cinemachine;
 

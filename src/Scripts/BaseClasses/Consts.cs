@@ -8,6 +8,22 @@ public static partial class Consts
      */
     public static class LEVELS
     {
+        public enum LEVEL
+        {
+            AURA = TELEPORTER.PLANETS.AURA,
+            TARTARUS = TELEPORTER.PLANETS.TARTARUS,
+            METIS = TELEPORTER.PLANETS.METIS,
+            LELANTOS = TELEPORTER.PLANETS.LELANTOS,
+        }
+
+        public static class WORLD_ID_ENUM
+        {
+            public const int AURA = (int)LEVEL.AURA;
+            public const int TARTARUS = (int)LEVEL.TARTARUS;
+        }
+
+        public const int MAX_GAME_WORLDS = 4;
+
         public static readonly bool[] TERRATOR_LEVEL = new bool[]
         {
             true,  // Aura
@@ -284,6 +300,7 @@ public static partial class Consts
         {
             public static class EFF
             {
+                public const int DEFAULT = 0;
                 public static readonly Vector2 OFFSET = new Vector2( 0.5f, -0.125f );
                 public static readonly Vector2[][] POINTS = new Vector2[][]
                 {
@@ -307,6 +324,7 @@ public static partial class Consts
 
             public static class UFF
             {
+                public const int DEFAULT = 0;
                 public static readonly Vector2 OFFSET = new Vector2( 0.5f, -0.125f );
                 public static readonly Vector2[][] POINTS = new Vector2[][]
                 {
@@ -433,6 +451,51 @@ public static partial class Consts
         public const float HOVER_COOLDOWN = 1f;
 
         public const float ALLOWABLE_OVERHANG = 0.05f;
+
+        public const int NO_TYPE = -1;
+        public const int JAXER = ENEMY_TYPES.JAXER;
+        public const float DAMAGE_RESETPUZZLE = -1f;
+
+        public static class EXPLOSION_TYPE_PARTICLE
+        {
+            public const int REGULAR = DAMAGE_SOURCE.PUZZLE_RESTORE;
+        }
+
+        public static class TERRATOR
+        {
+            public const int ID = ENEMY_TYPES.TERRATOR_AURA;
+        }
+
+        public static class TYPE
+        {
+            public const int NONE = -1;
+            public const int BAGICE = ENEMY_TYPES.BAGICE;
+            public const int TARTARUS_FIREFLY = ENEMY_TYPES.MONODON;
+            public const int TARTARUS_LIFE_LANTERN = ENEMY_TYPES.JAXER;
+        }
+
+        public static class ENEMY_STATE
+        {
+            public const int IDLE_L = ENEMY_STATES.IDLE;
+            public const int WALK_L = ENEMY_STATES.WALK;
+            public const int RUN_L = ENEMY_STATES.RUN;
+            public const int FLY_L = ENEMY_STATES.FLY;
+            public const int ATTACK_GROUND = ENEMY_STATES.JUMP;
+            public const int CRAWL_L = ENEMY_STATES.CRAWL;
+            public const int RUN_FAST_L = ENEMY_STATES.ATTACK;
+            public const int EXPLODE_L = ENEMY_STATES.ATTACK;
+            public const int SHOOT_L = ENEMY_STATES.PREATTACK;
+            public const int SHOW_L = ENEMY_STATES.GROW;
+            public const int ROLL_L = ENEMY_STATES.ROLL;
+        }
+
+        public static class ON_BLOCK_ID
+        {
+            public const int NORMAL_GROUND = BLOCKS.GROUPS.NONE;
+            public const int SOFT_GROUND_CORPSE_FLESH_GILDED = SPAWN_NEW_BLOCK.MINABLE;
+            public const int HARD_GROUND_TRIP_GILDED = SPAWN_NEW_BLOCK.UNMINABLE;
+            public const int SOFT_GROUND_FLESH_TRIP_GILDED = SPAWN_NEW_BLOCK.ANY;
+        }
     }
 
     /*  TELEPORTER
@@ -475,6 +538,8 @@ public static partial class Consts
             public const int PLANET_LOCKED = 0x00;
             public const int WOWIUM_ONBOARD = 0x01;
         }
+
+        public const int LOCK_REASON_TOKENS = LOCK_REASONS.PLANET_LOCKED;
 
         public static class PLANETS
         {
@@ -591,6 +656,13 @@ public static partial class Consts
             public const int CRUSHED = 5;
         }
 
+        public const int LAVA = TYPE.NORMAL;
+        public const int TENTACLE = TYPE.EATEN;
+        public const int LAVA_ON_SITE = TYPE.DROWN;
+        public const int OXYGEN = TYPE.OXYGEN;
+        public const int FALL_DAMAGE = TYPE.FALL;
+        public const int SHIP_EXPLOSION = TYPE.CRUSHED;
+
         public const string TEXT_EXTRA = "<br>Hopefully the next one will be more careful.";
         public const string TEXT_GRAVE = "<br>They should look around this area for any goodies that might have been dropped.";
         public const string TEXT_INVINCIBLE = "<br>Not even the invincibility force field could help it!";
@@ -638,6 +710,22 @@ public static partial class Consts
             public const int STAGE_00_NUM_ITEMS = 7;
             public const int STAGE_01_NUM_ITEMS = 18;
             public const int STAGE_01_NUM_ITEMS_ENERGY = 12;
+
+            public const int STAGE00 = STAGES.TUT_STAGE_0;
+            public const int STAGE01 = STAGES.TUT_STAGE_1;
+            public const int STAGE_NONE = STAGES.TUT_DONE;
+
+            public class KEY_STRINGS
+            {
+                public const int HOLD = (int)KeyBindings.Control.EXT_DEVICE_NON_AIM_SELECT;
+                public const int AIM = (int)KeyBindings.Control.PRI_WEAPON_AIM_LOOK;
+            }
+
+            public class ENEMY
+            {
+                public const int WORM = Consts.ENEMY.ENEMY_TYPES.STRANK;
+                public const int CAVE0 = Consts.ENEMY.ENEMY_TYPES.HATTER;
+            }
 
             public class HIGHLIGHTS
             {
@@ -890,6 +978,9 @@ public static partial class Consts
                 public const float TIME_TO_DISPLAY_TERRATOR_TOKEN = 3.0f;
 
                 public const int NUM_PER_PLANET = 11;
+
+                public const int TEST_WORLD = -1;
+                public const int TREEPEDIA = AURA.TOKEN_10;
 
                 public static readonly int[] FIRST_TOKEN = new int[]
                 {

@@ -14,6 +14,27 @@ public class DataStorePirateMessages : MonoBehaviour
 
     public static bool IsDirty => isDirty;
 
+	// Tabs of ShipNetwork.TabScrollViews
+	public enum PSCREENS
+	{
+		MESSAGES = 0
+	}
+
+	// Ship dialogue panels (Consts.UI_INFO.GAME_MSGS.AI_FULL_SCREEN.TYPES) and message numbers of IssueMsg
+	public enum ID
+	{
+		TERRATOR_TARTARUS = Consts.UI_INFO.GAME_MSGS.AI_FULL_SCREEN.TYPES.TERRATOR_WARNING_TARTARUS,
+		TERRATOR_METIS = Consts.UI_INFO.GAME_MSGS.AI_FULL_SCREEN.TYPES.TERRATOR_WARNING_METIS,
+		TERRATOR_LELANTOS = Consts.UI_INFO.GAME_MSGS.AI_FULL_SCREEN.TYPES.TERRATOR_WARNING_LELANTOS,
+		WORLD_MAP_TUTORIAL = Consts.UI_INFO.GAME_MSGS.AI_FULL_SCREEN.TYPES.TUTORIAL_WORLD_MAP,
+		CONGRATS_GAME_COMPLETE_TELEPORT = Consts.UI_INFO.GAME_MSGS.AI_FULL_SCREEN.TYPES.GAME_COMPLETE_TELEPORT,
+		Mira_E5_CHANGE_LOCATION = 22,
+		Mira_E24_TERRATOR_CORELLIA = 59,
+		Mira_E24_TERRATOR_METIS = 60,
+		Mira_E24_TERRATOR_ARETHUSA = 61,
+		Mira_END1_PRECURSOR_PREDICTION = 118
+	}
+
     public class PirateMessage
 	{
 		private bool   read;
@@ -508,7 +529,7 @@ public class DataStorePirateMessages : MonoBehaviour
 	}
 	
     //-------------------------------------
-	public void IssueMsg(int msg, bool noSound, bool read)
+	public void IssueMsg(int msg, bool noSound = false, bool read = false)
 	{
 		IssueMsg(msg, noSound, read, "", "", "");
 	}
@@ -543,7 +564,7 @@ public class DataStorePirateMessages : MonoBehaviour
 			this.PirateMessages[msg].GameMsgBox.GetComponent<HUDMsgFlash>().FlashNew();
 			if (!noSound)
 			{
-				Globals.SoundController.PlaySound(SoundControl.GameSounds.NEWMSG_ALERT);
+				Globals.SoundController.PlaySound(SoundController.GameSounds.NEWMSG_ALERT);
 			}
 		}
 
@@ -706,7 +727,7 @@ public class DataStorePirateMessages : MonoBehaviour
 	}
 
 	//--------------------------
-	public Color GetMsgTextColor(bool pirate, int msgID, bool highlight)
+	public Color GetMsgTextColor(bool pirate, int msgID, bool highlight = false)
 	{
 		Color t;
 		if (pirate)

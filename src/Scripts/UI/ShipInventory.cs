@@ -1,4 +1,3 @@
-using JaltaTec;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
@@ -318,7 +317,7 @@ public class ShipInventory : MonoBehaviour
         }
     }
 
-    public void ClearQtyEffect(int itemType, int item, bool immediately)
+    public void ClearQtyEffect(int itemType, int item, bool immediately = true)
     {
         switch (itemType)
         {

@@ -363,7 +363,7 @@ public class ShipTeleporter : MonoBehaviour
             // keyboard focusable groups only - skipping the tokens (1) group
             bool initCheckedRight = false;
 
-            if (Input.GetKey(KeyCode.LeftShift) || Input.GetKey(KeyCode.RightShift) || Globals.GUIController.InputNavUI_GetControllerDown(XBoxController.Input.Left))
+            if (Input.GetKey(KeyCode.LeftShift) || Input.GetKey(KeyCode.RightShift) || Globals.GUIController.InputNavUI_GetControllerDown(8))
             {
                 CurrentTabGroup--;
 
@@ -372,7 +372,7 @@ public class ShipTeleporter : MonoBehaviour
                     CurrentTabGroup = TabScrollViews.Length - 1;
                 }
 
-                if (Globals.GUIController.InputNavUI_GetControllerDown(XBoxController.Input.Left) && CurrentTabGroup == Consts.INVENT.ITEM_TELEPORTER_GROUP_ID)
+                if (Globals.GUIController.InputNavUI_GetControllerDown(8) && CurrentTabGroup == Consts.INVENT.ITEM_TELEPORTER_GROUP_ID)
                 {
                     CurrentTabGroup--;
                 }
@@ -389,7 +389,7 @@ public class ShipTeleporter : MonoBehaviour
                     CurrentTabGroup = 0;
                 }
 
-                if (Globals.GUIController.InputNavUI_GetControllerDown(XBoxController.Input.Right) && CurrentTabGroup == Consts.INVENT.ITEM_TELEPORTER_GROUP_ID)
+                if (Globals.GUIController.InputNavUI_GetControllerDown(10) && CurrentTabGroup == Consts.INVENT.ITEM_TELEPORTER_GROUP_ID)
                 {
                     CurrentTabGroup++;
                 }
@@ -525,7 +525,7 @@ public class ShipTeleporter : MonoBehaviour
         if (Globals.GUIController.IsModalOpen() || Globals.ShipComputer.ScreenDisable.activeInHierarchy) { return; }
 
         // tab to move to next group of items
-        if (Input.GetKeyDown(KeyCode.Tab) || Globals.GUIController.InputNavUI_GetControllerDown(XBoxController.Input.Right) || Globals.GUIController.InputNavUI_GetControllerDown(XBoxController.Input.Left))
+        if (Input.GetKeyDown(KeyCode.Tab) || Globals.GUIController.InputNavUI_GetControllerDown(10) || Globals.GUIController.InputNavUI_GetControllerDown(8))
         {
             ChangeTabGroup(-1);
         }
@@ -580,7 +580,7 @@ public class ShipTeleporter : MonoBehaviour
 
 
         // ALWAYS RECOGNIZE TELPORT KEY
-        if (Input.GetKeyDown(KeyCode.T) || Globals.GUIController.InputNavUI_GetControllerDown(XBoxController.Input.A))
+        if (Input.GetKeyDown(KeyCode.T) || Globals.GUIController.InputNavUI_GetControllerDown(0))
         {
             TeleportButton.TeleportButtonPress();
         }

@@ -119,10 +119,10 @@ public class FixtureFreezerMain : MonoBehaviour
                     Globals.SoundController.StopSound(Consts.SoundFile.SND_FREEZER_2POINTO);
                     Globals.SoundController.PlaySound(129);
 
-                    if (Globals.LevelController.TerratorSpawner.IsSpecificTerratorActive(CTerratorSpawner.TERRATOR_TYPE_EYETERROR))
-                        Globals.LevelController.TerratorSpawner.FreezeTerrator(CTerratorSpawner.TERRATOR_TYPE_EYETERROR, true);
-                    if (Globals.LevelController.TerratorSpawner.IsSpecificTerratorActive(CTerratorSpawner.TERRATOR_TYPE_XTERROR))
-                        Globals.LevelController.TerratorSpawner.FreezeTerrator(CTerratorSpawner.TERRATOR_TYPE_XTERROR, true);
+                    if (Globals.LevelController.TerratorSpawner.IsSpecificTerratorActive(TerratorSpawner.TERRATOR_TYPE_EYETERROR))
+                        Globals.LevelController.TerratorSpawner.FreezeTerrator(TerratorSpawner.TERRATOR_TYPE_EYETERROR, true);
+                    if (Globals.LevelController.TerratorSpawner.IsSpecificTerratorActive(TerratorSpawner.TERRATOR_TYPE_XTERROR))
+                        Globals.LevelController.TerratorSpawner.FreezeTerrator(TerratorSpawner.TERRATOR_TYPE_XTERROR, true);
                     terratorFrozenTime = Time.time;
 
                     Globals.SoundController.PlaySound(Consts.SoundFile.SND_FREEZER_4POINTO);
@@ -165,7 +165,7 @@ public class FixtureFreezerMain : MonoBehaviour
         }
 
 
-        if (numActivated > 0 && !Globals.LevelController.TerratorSpawner.IsTerratorActive(CTerratorSpawner.TERRATOR_TYPE_XERROR) && !Globals.DataStoreGeneral.LoadingWorld && !Globals.LevelController.TerratorSpawner.IsAnyDelayingStart())
+        if (numActivated > 0 && !Globals.LevelController.TerratorSpawner.IsTerratorActive(TerratorSpawner.TERRATOR_TYPE_XERROR) && !Globals.DataStoreGeneral.LoadingWorld && !Globals.LevelController.TerratorSpawner.IsAnyDelayingStart())
         {
             StopAll();
         }
@@ -211,10 +211,10 @@ public class FixtureFreezerMain : MonoBehaviour
 
     public void StopFreezing()
     {
-        if (Globals.LevelController.TerratorSpawner.IsSpecificTerratorActive(CTerratorSpawner.TERRATOR_TYPE_EYETERROR))
-            Globals.LevelController.TerratorSpawner.FreezeTerrator(CTerratorSpawner.TERRATOR_TYPE_EYETERROR, false);
-        if (Globals.LevelController.TerratorSpawner.IsSpecificTerratorActive(CTerratorSpawner.TERRATOR_TYPE_XTERROR))
-            Globals.LevelController.TerratorSpawner.FreezeTerrator(CTerratorSpawner.TERRATOR_TYPE_XTERROR, false);
+        if (Globals.LevelController.TerratorSpawner.IsSpecificTerratorActive(TerratorSpawner.TERRATOR_TYPE_EYETERROR))
+            Globals.LevelController.TerratorSpawner.FreezeTerrator(TerratorSpawner.TERRATOR_TYPE_EYETERROR, false);
+        if (Globals.LevelController.TerratorSpawner.IsSpecificTerratorActive(TerratorSpawner.TERRATOR_TYPE_XTERROR))
+            Globals.LevelController.TerratorSpawner.FreezeTerrator(TerratorSpawner.TERRATOR_TYPE_XTERROR, false);
 
 
         for (int i = 0; i < TheFixtureFreezerParticles.Length; i++)

@@ -16,7 +16,7 @@ public class FixtureMagBlock : MonoBehaviour
     {
 
         _anim.AnimationSetFixture();
-        _anim.AnimationSet(Consts.DB_INFO.Tables.BlocksFixtureInfo, theController.FixtureType, 0, 0.1f, 0, true, false, false, 0);
+        _anim.AnimationSet((int)Consts.DB_INFO.Tables.BlocksFixtureInfo, theController.FixtureType, 0, 0.1f, 0, true, false, false, 0);
 
         delay = UnityEngine.Random.Range(0f, 1f);
         speed = UnityEngine.Random.Range(1f, 3f);

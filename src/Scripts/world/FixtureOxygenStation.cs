@@ -53,7 +53,7 @@ public class FixtureOxygenStation : MonoBehaviour
             frameNum = 2;
 
         _anim.AnimationSetFixture();
-        _anim.AnimationSet(Consts.DB_INFO.Tables.BlocksFixtureInfo, theController.FixtureType, 0, 0.1f, 0, true, false, false, frameNum);
+        _anim.AnimationSet((int)Consts.DB_INFO.Tables.BlocksFixtureInfo, theController.FixtureType, 0, 0.1f, 0, true, false, false, frameNum);
 
     }
 
@@ -85,7 +85,7 @@ public class FixtureOxygenStation : MonoBehaviour
 
         {
 
-            if (Globals.LevelController.ftGroup.StartFT(SupplyBar.transform.position, GUI_Finto.EnumFTTypes.FINTYPE_OXYGEN_ADD_AMT, GUIController.stringInts[(int)Mathf.Ceil(amtAllowed)]))
+            if (Globals.LevelController.ftGroup.StartFT(SupplyBar.transform.position, Consts.FLOATING_TEXT.TYPES.OXYGEN_COLLECT, GUIController.stringInts[(int)Mathf.Ceil(amtAllowed)]))
             {
                 Globals.SoundController.PlaySound(Consts.SoundFile.SND_PERSON_GRUNT);
                 if (Globals.PlayerController.PlayerInfo.MaxOxygen - Globals.PlayerController.PlayerInfo.Oxygen - amtAllowed < 0.5f)

@@ -9,7 +9,7 @@ public class FixturePortal : MonoBehaviour
     void Start()
     {
         GetComponent<SpriteAnimator>().AnimationSetFixture();
-        GetComponent<SpriteAnimator>().AnimationSet(Consts.DB_INFO.Tables.BlocksFixtureInfo, theController.FixtureType, 0, 0.05f, 0, true, false, false, 0);
+        GetComponent<SpriteAnimator>().AnimationSet((int)Consts.DB_INFO.Tables.BlocksFixtureInfo, theController.FixtureType, 0, 0.05f, 0, true, false, false, 0);
 
 
     }

@@ -38,7 +38,7 @@ public class FixturePuzzleChest : MonoBehaviour
         }
         else
         {
-            _anim.AnimationSet(Consts.DB_INFO.Tables.BlocksFixtureInfo, theController.FixtureType, 2, 0.1f, 0f, true, false, false, 0);
+            _anim.AnimationSet((int)Consts.DB_INFO.Tables.BlocksFixtureInfo, theController.FixtureType, 2, 0.1f, 0f, true, false, false, 0);
             Particles.SetActive(true);
             Lights.SetActive(true);
             Globals.GUI_Hud.MiniMap.FlashChest(theController.FixtureID, (int)transform.position.x, (int)transform.position.y, false);
@@ -98,8 +98,8 @@ public class FixturePuzzleChest : MonoBehaviour
     public void SpawnChest(int state)
     {
         _anim.AnimationSetFixture();
-        _anim.InitSwapSprite(Consts.DB_INFO.Tables.BlocksFixtureInfo, theController.FixtureType, 1, 0.1f);
-        _anim.AnimationSet(Consts.DB_INFO.Tables.BlocksFixtureInfo, theController.FixtureType, 2, 0.1f, 0f, true, false, false, 0);
+        _anim.InitSwapSprite((int)Consts.DB_INFO.Tables.BlocksFixtureInfo, theController.FixtureType, 1, 0.1f);
+        _anim.AnimationSet((int)Consts.DB_INFO.Tables.BlocksFixtureInfo, theController.FixtureType, 2, 0.1f, 0f, true, false, false, 0);
         Particles.SetActive(true);
         ParticlesCreate.SetActive(true);
         Lights.SetActive(true);
@@ -125,7 +125,7 @@ public class FixturePuzzleChest : MonoBehaviour
             Lights.SetActive(false);
 
         //go DownLess
-        _anim.AnimationSet(Consts.DB_INFO.Tables.BlocksFixtureInfo, theController.FixtureType, 4, 0.1f, 0f, true, false, false, 0);
+        _anim.AnimationSet((int)Consts.DB_INFO.Tables.BlocksFixtureInfo, theController.FixtureType, 4, 0.1f, 0f, true, false, false, 0);
         Trigger.SetActive(false);
         Particles.GetComponent<ParticleSystem>().Stop(true, ParticleSystemStopBehavior.StopEmitting);
     }

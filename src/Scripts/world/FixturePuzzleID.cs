@@ -8,7 +8,7 @@ public class FixturePuzzleID : MonoBehaviour
 	void Start()
 	{
 		_anim.AnimationSetFixture();
-		_anim.AnimationSet(Consts.DB_INFO.Tables.BlocksFixtureInfo, theController.FixtureType, 0, 0.1f, 0f, true, false, false, 0);
+		_anim.AnimationSet((int)Consts.DB_INFO.Tables.BlocksFixtureInfo, theController.FixtureType, 0, 0.1f, 0f, true, false, false, 0);
 	}
 
 }

@@ -16,7 +16,7 @@ public class FixtureTeleporter : MonoBehaviour
     {
 
         GetComponent<SpriteAnimator>().AnimationSetFixture();
-        GetComponent<SpriteAnimator>().AnimationSet(Consts.DB_INFO.Tables.BlocksFixtureInfo, theController.FixtureType, 0, 0.05f, 0f, true, false, false, 0);
+        GetComponent<SpriteAnimator>().AnimationSet((int)Consts.DB_INFO.Tables.BlocksFixtureInfo, theController.FixtureType, 0, 0.05f, 0f, true, false, false, 0);
 
 	}
 

@@ -19,7 +19,7 @@ public class FixtureUnknownGrave : MonoBehaviour
     {
 
         _anim.AnimationSetFixture();
-        _anim.AnimationSet(Consts.DB_INFO.Tables.BlocksFixtureInfo, theController.FixtureType, 0, 0.05f, 0f, true, false, false, 0);
+        _anim.AnimationSet((int)Consts.DB_INFO.Tables.BlocksFixtureInfo, theController.FixtureType, 0, 0.05f, 0f, true, false, false, 0);
 
     }
     public void DeActivateObject()
@@ -28,7 +28,7 @@ public class FixtureUnknownGrave : MonoBehaviour
         Lights.SetActive(false);
         //go DownLess
 
-        _anim.AnimationSet(Consts.DB_INFO.Tables.BlocksFixtureInfo, theController.FixtureType, 1, 0.05f, 0f, true, false, false, 0);
+        _anim.AnimationSet((int)Consts.DB_INFO.Tables.BlocksFixtureInfo, theController.FixtureType, 1, 0.05f, 0f, true, false, false, 0);
         Trigger.SetActive(false);
         Particles.GetComponent<ParticleSystem>().Stop(true, ParticleSystemStopBehavior.StopEmitting);
     }

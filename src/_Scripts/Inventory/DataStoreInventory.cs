@@ -5,13 +5,6 @@ using TMPro;
 
 public partial class DataStoreInventory : MonoBehaviour
 {
-	[SerializeField]
-	private List<InventoryTypes> Inventory;
-
-	private int nextIconSprite;
-
-	private static bool isDirty;
-
 	/// <summary> 
 	/// Adds an item to the inventory.  
 	/// <param name="item">The inventory item to add.</param>
@@ -138,7 +131,7 @@ public partial class DataStoreInventory : MonoBehaviour
 		return flag;
 	}
 
-	public void SetItemIconDetails(int type, int t, int i, RawImage theIcon, TextMeshProUGUI theText, GameObject ransomMarker, Image backGradient)
+	public void SetItemIconDetails(int type, int t, int i, RawImage theIcon, TextMeshProUGUI theText = null, GameObject ransomMarker = null, Image backGradient = null)
 	{
 		Rect uvRect = theIcon.uvRect;
 		string text;
@@ -756,7 +749,7 @@ public partial class DataStoreInventory : MonoBehaviour
 		return false;
 	}
 
-	public void SetItemBackGradient(int t, int i, GameObject ransomMarker, Image theGrad, bool highlight)
+	public void SetItemBackGradient(int t, int i, GameObject ransomMarker, Image theGrad, bool highlight = false)
 	{
 		SetItemBackGradient(t, i, ransomMarker, theGrad, highlight, false);
 	}

@@ -12,6 +12,8 @@ public class InfoBox : MonoBehaviour
 	public VerticalLayoutGroup MessageContainer;
 	public Image BackGradient;
 	public OpenHyperLinks TheHyperLinks;
+
+	public enum MODAL_ALIGNMENT { LEFT, CENTER }
 	
 	public int selectedButton;
 	

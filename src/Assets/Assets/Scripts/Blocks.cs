@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using static Utils;
+using Time = UnityEngine.Time;
 using System;
 using Water2DTool;
 using System.Linq;
@@ -720,7 +721,7 @@ public class Blocks : MonoBehaviour
         _TheGrid[x, y].LiquidCollider.GetComponent<Water2D_Simulation>().GenerateWavesFromPos(splashPos, 1, -7);
     }
     
-    public byte GetEnemiesSpawnTemplate(int x, int y, int pos)
+    public byte GetEnemiesSpawnTemplate(int x, int y, int pos = 1)
     {
         return _TheGrid[x, y].EnemiesSpawnTemplates[pos];
     }
@@ -3465,7 +3466,7 @@ public class Blocks : MonoBehaviour
         return retVal;
     }
 
-    public bool HasLineOfSightToPlayer(Vector2 startPos, bool beGenerous)
+    public bool HasLineOfSightToPlayer(Vector2 startPos, bool beGenerous = false)
     {
         float checkPosX = Globals.PlayerController.PlayerInfo.TheBody.transform.position.x;
         float checkPosY = Globals.PlayerController.PlayerInfo.TheBody.transform.position.y;

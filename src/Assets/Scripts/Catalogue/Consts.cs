@@ -53,6 +53,12 @@ public static partial class Consts
             public const int INSANE = 3;
         }
 
+        public static class ID
+        {
+            public const int RELAXED = VALUES.EASY;
+            public const int SERIOUSSAM = VALUES.INSANE;
+        }
+
         public static string[] TEXT = 
         {
             "Easy", "Normal", "Hard", "Insane",

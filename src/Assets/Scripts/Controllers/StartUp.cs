@@ -16,6 +16,12 @@ public class StartUp : MonoBehaviour
 
 	public int ApplicationQuitStatus;
 
+	public static class AppQuitActions
+	{
+		public const int SHOP_EXIT_OUT = 4;
+		public const int SHOP_EXIT_OUT2 = 7;
+	}
+
 	private void Awake()
 	{
 		if (Utils.ChkCommandLineArg("-beta"))

@@ -2772,7 +2772,7 @@ public class EnemyAI : MonoBehaviour{
 			float damageTook = _currHealth >= 0 ? damage : damage + _currHealth;
 			
 			if(displayDamage && ((int)(damageTook)) != 0){
-				Globals.LevelController.ftGroup.StartFT(EnemyCenter(), FloatingText.NORMAL_NUMBER, GUIController.stringInts[(int)(damageTook)]);
+				Globals.LevelController.ftGroup.StartFT(EnemyCenter(), Consts.FLOATING_TEXT.TYPES.DAMAGE_ENEMY, GUIController.stringInts[(int)(damageTook)]);
 			}
 
 			StartSpecialEffect(EnemyCenterX(), EnemyCenterY(), false, true);

@@ -5,7 +5,6 @@ using TMPro;
 using UnityEngine.UI;
 using UnityEngine.Rendering;
 using UnityEngine.SceneManagement;
-using MiscUtils;
 using UnityEngine.EventSystems;
 using static DataStoreDB.DataFields;
 using Cinemachine;
@@ -92,6 +91,125 @@ public class GUIController : MonoBehaviour
         public int MouseButton;
         public int ControllerButton;
         public int ControllerButtonMod;
+    }
+
+    // Key bind actions (index into SettingsKeyBindings) and controller buttons (Consts.CONTROLLERS.BUTTON).
+    public static class KEY_BINDING
+    {
+        public const int ACTION_MENU_PG_STATS = (int)KeyBindings.Control.STATISTICS;
+        public const int ACTION_MOUSE_LOCK = 23;
+
+        public const int CONTROLLER_BUTTON_NOT_MAPPED = -1;
+        public const int JOYSTICK_BUTTON_0 = Consts.CONTROLLERS.BUTTON.A;
+        public const int JOYSTICK_BUTTON_1 = Consts.CONTROLLERS.BUTTON.B;
+        public const int CONTROLLER_DPAD_DOWN = Consts.CONTROLLERS.BUTTON.DPAD_D;
+        public const int CONTROLLER_DPAD_L = Consts.CONTROLLERS.BUTTON.DPAD_L;
+        public const int CONTROLLER_DPAD_R = Consts.CONTROLLERS.BUTTON.DPAD_R;
+        public const int CONTROLLER_DPAD_UP = Consts.CONTROLLERS.BUTTON.DPAD_U;
+        public const int JOYSTICK_BUTTON_7 = Consts.CONTROLLERS.BUTTON.LB;
+        public const int CONTROLLER_LTRIGGER = Consts.CONTROLLERS.BUTTON.LT;
+        public const int JOYSTICK_BUTTON_9 = Consts.CONTROLLERS.BUTTON.RB;
+        public const int CONTROLLER_RTRIGGER = Consts.CONTROLLERS.BUTTON.RT;
+        public const int CONTROLLER_LEFT_STICK_BUTTON = Consts.CONTROLLERS.BUTTON.STICK_L;
+        public const int CONTROLLER_LEFT_STICK_DOWN = Consts.CONTROLLERS.BUTTON.STICK_LD;
+        public const int CONTROLLER_LEFT_STICK_L = Consts.CONTROLLERS.BUTTON.STICK_LL;
+        public const int CONTROLLER_LEFT_STICK_R = Consts.CONTROLLERS.BUTTON.STICK_LR;
+        public const int CONTROLLER_LEFT_STICK_UP = Consts.CONTROLLERS.BUTTON.STICK_LU;
+        public const int CONTROLLER_RIGHT_STICK_BUTTON = Consts.CONTROLLERS.BUTTON.STICK_R;
+        public const int CONTROLLER_RIGHT_STICK_DOWN = Consts.CONTROLLERS.BUTTON.STICK_RD;
+        public const int CONTROLLER_RIGHT_STICK_L = Consts.CONTROLLERS.BUTTON.STICK_RL;
+        public const int CONTROLLER_RIGHT_STICK_R = Consts.CONTROLLERS.BUTTON.STICK_RR;
+        public const int CONTROLLER_RIGHT_STICK_UP = Consts.CONTROLLERS.BUTTON.STICK_RU;
+        public const int JOYSTICK_BUTTON_21 = Consts.CONTROLLERS.BUTTON.X;
+        public const int JOYSTICK_BUTTON_22 = Consts.CONTROLLERS.BUTTON.Y;
+        public const int JOYSTICK_BUTTON_23 = Consts.CONTROLLERS.BUTTON.BACK;
+    }
+
+    public static class CONTROLLER_AXISES
+    {
+        public const int C_DPAD_H = Consts.CONTROLLERS.UNITY_INPUT_NAMES.AXIS_TYPES.DPAD_H;
+        public const int C_DPAD_V = Consts.CONTROLLERS.UNITY_INPUT_NAMES.AXIS_TYPES.DPAD_V;
+        public const int C_LEFT_H = Consts.CONTROLLERS.UNITY_INPUT_NAMES.AXIS_TYPES.STICK_LH;
+        public const int C_LEFT_V = Consts.CONTROLLERS.UNITY_INPUT_NAMES.AXIS_TYPES.STICK_LV;
+        public const int C_RIGHT_H = Consts.CONTROLLERS.UNITY_INPUT_NAMES.AXIS_TYPES.STICK_RH;
+        public const int C_RIGHT_V = Consts.CONTROLLERS.UNITY_INPUT_NAMES.AXIS_TYPES.STICK_RV;
+        public const int C_LTRIGGER = Consts.CONTROLLERS.UNITY_INPUT_NAMES.AXIS_TYPES.TRIGGER_L;
+        public const int C_RTRIGGER = Consts.CONTROLLERS.UNITY_INPUT_NAMES.AXIS_TYPES.TRIGGER_R;
+    }
+
+    public static class CURSOR_DIRECTION_NAV
+    {
+        public const int UP = Consts.CONTROLLERS.BUTTONS_UI.DIRECTION.UP;
+        public const int DOWN = Consts.CONTROLLERS.BUTTONS_UI.DIRECTION.DOWN;
+        public const int LEFT = Consts.CONTROLLERS.BUTTONS_UI.DIRECTION.LEFT;
+        public const int RIGHT = Consts.CONTROLLERS.BUTTONS_UI.DIRECTION.RIGHT;
+    }
+
+    // Buttons of InputNavUI_GetController (Consts.CONTROLLERS.BUTTONS_UI).
+    public static class NAV_BUTTON
+    {
+        public const int A = Consts.CONTROLLERS.BUTTONS_UI.A;
+        public const int B = Consts.CONTROLLERS.BUTTONS_UI.B;
+        public const int X = Consts.CONTROLLERS.BUTTONS_UI.X;
+        public const int Y = Consts.CONTROLLERS.BUTTONS_UI.Y;
+        public const int START = Consts.CONTROLLERS.BUTTONS_UI.LB;
+        public const int HOME = Consts.CONTROLLERS.BUTTONS_UI.RB;
+        public const int DPAD = Consts.CONTROLLERS.BUTTONS_UI.DPAD;
+        public const int AXIS_H_OR_V = Consts.CONTROLLERS.BUTTONS_UI.STICK;
+        public const int L1 = Consts.CONTROLLERS.BUTTONS_UI.BACK;
+    }
+
+    public enum XBOX_CONTROLLER_BUTTON
+    {
+        LEFTSHOULD = Consts.CONTROLLERS.BUTTON.LB,
+        RIGHTSHOULD = Consts.CONTROLLERS.BUTTON.RB,
+        START = Consts.CONTROLLERS.BUTTON.Y,
+        SELECT = Consts.CONTROLLERS.BUTTON.BACK
+    }
+
+    // Cursor types (CurrCursorType), index into the cursor texture arrays by size.
+    public static class CRS
+    {
+        public const int POINTER = 0;
+        public const int HAIR = 1;
+        public const int HAND = 2;
+        public const int CROSSHAIRMINING = 3;
+        public const int RESIZEHOR = 4;
+        public const int RESIZEVER = 5;
+        public const int RESIZEBOTH = 6;
+    }
+
+    public static class CURSOR_TYPES
+    {
+        public const int NORMAL = CRS.POINTER;
+    }
+
+    public enum CRS_SIZES
+    {
+        NORMAL = 0
+    }
+
+    // Utils.GetOStype()
+    public enum OS_TYPE
+    {
+        WINDOWS = 0,
+        LINUX = 1,
+        OSX = 2
+    }
+
+    // msgType of FormatBold.
+    public static class PIRATE_DIALOGUE
+    {
+        public const int MSG_TYPE_HAPPY = 0;
+        public const int MSG_TYPE_NORMAL = 1;
+        public const int MSG_TYPE_SAD = 2;
+        public const int MSG_TYPE_URGENT = 3;
+    }
+
+    public static class PANELS
+    {
+        public const string MSG_DIALOGUE = "MSG_DIALOGUE";
+        public const string WORLD_MAP_HELP = "WORLD_MAP_HELP";
     }
 
     // UI Materials.
@@ -702,7 +820,7 @@ public class GUIController : MonoBehaviour
     public void DisplayModalInfo(string msg, string[] buttonText, System.Action[] buttonCallbacks, int dButton, int cButton, int msgType, bool varWidth, bool chain) { DisplayModalInfo(msg, buttonText, buttonCallbacks, dButton, cButton, msgType, varWidth, chain, -1); }
 
     // Popup info
-    public void DisplayModalInfo(string msg, string[] buttonText, System.Action[] buttonCallbacks, int dButton, int cButton, int msgType, bool varWidth, bool chain, int msgID)
+    public GameObject DisplayModalInfo(string msg, string[] buttonText, System.Action[] buttonCallbacks, int dButton = 0, int cButton = 0, int msgType = 0, bool varWidth = false, bool chain = false, int msgID = -1)
     {
         PanelInGame();
 
@@ -710,6 +828,7 @@ public class GUIController : MonoBehaviour
         SetCursorType(CRS.POINTER);
 
         _InfoBox.GetComponent<InfoBox>().OpenWindow(msg, buttonText, buttonCallbacks, dButton, cButton, msgType, varWidth, chain, msgID);
+        return _InfoBox;
     }
 
     public bool KeyBoardMouseClick(bool noController) { return InputNavUI_GetKeyDown(KeyCode.Return, noController); }
@@ -889,7 +1008,7 @@ public class GUIController : MonoBehaviour
         }
     }
 
-    public void Fade(int dir, float dur, System.Action callback)
+    public void Fade(int dir, float dur, System.Action callback = null)
     {
         if (dir == 1)
         {
@@ -2745,7 +2864,7 @@ public class GUIController : MonoBehaviour
 
 
     // 1 is going down, otherwise going up
-    public void GridScrollIntoView2(int dir, RectTransform item, RectTransform container, bool HUD, bool alignBottom)
+    public void GridScrollIntoView2(int dir, RectTransform item, RectTransform container, bool HUD = false, bool alignBottom = false)
     {
         if (dir == 1)
         {

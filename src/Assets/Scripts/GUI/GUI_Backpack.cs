@@ -214,7 +214,7 @@ public class GUI_Backpack: MonoBehaviour
     return numItems;
   }
 
-  public int AddToBackpack(int invItemType, int invItemID, int incAmt, bool allowSplit, int ftType, bool playTokenAnimation, int from)
+  public int AddToBackpack(int invItemType, int invItemID, int incAmt, bool allowSplit = false, int ftType = -1, bool playTokenAnimation = false, int from = -1)
   {
     int leftOver;
     int incAmtToUse = incAmt;

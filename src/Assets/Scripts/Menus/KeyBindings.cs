@@ -23,6 +23,70 @@ public class KeyBindings : MonoBehaviour
         public const int CANCEL = 3;
         public const int CLOSE = 4;
     } 
+
+    // Index of a key bind (SettingsKeyBindings, KeyID of SettingsKeyBindData, child of KeyItemsContainer).
+    public enum Control
+    {
+        LEFT = 0,
+        RIGHT = 1,
+        SECONDARY_CONFIRM = 2,
+        RIGHT_STICK_DIRECTION = 3,
+        PRI_PROJECTILE_FIRE = 4,
+        PRI_OBJECT_INTERACT = 5,
+        PRI_MOVE_BLOCK = 6,
+        EXT_PHYSBLOCK_RESET = 7,
+        EXT_DEVICE_NON_AIM_SELECT = 8,
+        SECONDARY_DEVICE_CYCLE = 9,
+        EXT_DEVICE_GUN_SELECT = 10,
+        EXT_DEVICE_GUN_ALT_SELECT = 11,
+        STATISTICS = 12,
+        EXT_BACKPACK_TOGGLE = 13,
+        EXT_MESSAGES_TOGGLE = 14,
+        EXT_PLAYER_INFO_TOGGLE = 15,
+        MAP_SCALE_IN = 16,
+        MAP_SCALE_OUT = 17,
+        EXT_MAP_SIZE_IN = 18,
+        EXT_MAP_SIZE_OUT = 19,
+        PRI_WEAPON_AIM_LOOK = 20,
+        EXT_HUD_NO_CLEAN = 21,
+        CONFIRM = Consts.CONTROLLERS.BUTTON.A
+    }
+
+    public enum GameActivity
+    {
+        MOVE_LEFT = (int)Control.LEFT,
+        MOVE_RIGHT = (int)Control.RIGHT,
+        JETPACK = (int)Control.SECONDARY_CONFIRM,
+        ZOOM = (int)Control.RIGHT_STICK_DIRECTION,
+        FIRE_DEVICE = (int)Control.PRI_PROJECTILE_FIRE,
+        USEACTION = (int)Control.PRI_OBJECT_INTERACT,
+        PUSH_PULL_BLOCK = (int)Control.PRI_MOVE_BLOCK,
+        RESET_HAZARD = (int)Control.EXT_PHYSBLOCK_RESET,
+        WEAPON_CYCLE_DOWN = (int)Control.EXT_DEVICE_NON_AIM_SELECT,
+        ACTIVE_DEVICE = (int)Control.SECONDARY_DEVICE_CYCLE,
+        WEAPON_CYCLE_UP = (int)Control.EXT_DEVICE_GUN_SELECT,
+        PAUSE_GAME = (int)Control.STATISTICS,
+        FIRE_DEVICE_STICK = (int)Control.PRI_WEAPON_AIM_LOOK,
+        FOCUS_HUD = 22
+    }
+
+    public enum Activities
+    {
+        TutorialGoingHome = (int)Control.STATISTICS
+    }
+
+    public static class Activity
+    {
+        public const int STATS = (int)Control.STATISTICS;
+    }
+
+    // Controller buttons (Consts.CONTROLLERS.BUTTON) named in the HUD help text.
+    public enum ControllerActivity
+    {
+        HUD_SELECT = Consts.CONTROLLERS.BUTTON.A,
+        HUD_LEFT = Consts.CONTROLLERS.BUTTON.LT,
+        HUD_RIGHT = Consts.CONTROLLERS.BUTTON.RT
+    }
     
     const int NUM_ROWS_VISIBLE = 6;
     public KeyBindingsButton[] KeyBindingsButtons;
@@ -758,7 +822,7 @@ public class KeyBindings : MonoBehaviour
                     OpenWindow(true);
                 }),
                 new System.Action(() => { EnablePanel(); })
-            }, 0, (int)ModalInfo.MODAL_ALIGNMENT.CENTER, 0);
+            }, 0, (int)InfoBox.MODAL_ALIGNMENT.CENTER, 0);
 
     }
 
@@ -771,7 +835,7 @@ public class KeyBindings : MonoBehaviour
             Globals.GUIController.DisplayModalInfo(
                 string.Format("'{0}' is for controllers only.", Globals.GUIController._KeyBindings.GetComponent<KeyBindings>().KeyItemsContainer.transform.GetChild(key).GetComponent<KeyBindingsKeyButton>().Text.text),
                 new string[] { "OK" },
-                new System.Action[] { new System.Action(() => { EnablePanel(); }) }, 0, (int)ModalInfo.MODAL_ALIGNMENT.LEFT, 0);
+                new System.Action[] { new System.Action(() => { EnablePanel(); }) }, 0, (int)InfoBox.MODAL_ALIGNMENT.LEFT, 0);
         }
         else
         {
@@ -816,7 +880,7 @@ public class KeyBindings : MonoBehaviour
                                                         KeyItemsContainer.transform.GetChild(j).GetComponent<KeyBindingsKeyButton>().Text.text),
                                             new string[] { "OK" },
                                             new System.Action[] { new System.Action(() => { EnablePanel(); }) }
-                                            , 0, (int)ModalInfo.MODAL_ALIGNMENT.LEFT, 0);
+                                            , 0, (int)InfoBox.MODAL_ALIGNMENT.LEFT, 0);
 
                                     return false;
                                 }
@@ -835,7 +899,7 @@ public class KeyBindings : MonoBehaviour
                                                         KeyItemsContainer.transform.GetChild(j).GetComponent<KeyBindingsKeyButton>().Text.text),
                                             new string[] { "OK" },
                                             new System.Action[] { new System.Action(() => { EnablePanel(); }) }
-                                            , 0, (int)ModalInfo.MODAL_ALIGNMENT.LEFT, 0);
+                                            , 0, (int)InfoBox.MODAL_ALIGNMENT.LEFT, 0);
 
                                     return false;
                                 }
@@ -867,7 +931,7 @@ public class KeyBindings : MonoBehaviour
                                                     KeyItemsContainer.transform.GetChild(j).GetComponent<KeyBindingsKeyButton>().Text.text),
                                         new string[] { "OK" },
                                         new System.Action[] { new System.Action(() => { EnablePanel(); }) }
-                                        , 0, (int)ModalInfo.MODAL_ALIGNMENT.LEFT, 0);
+                                        , 0, (int)InfoBox.MODAL_ALIGNMENT.LEFT, 0);
 
                                 return false;
                             }
@@ -883,7 +947,7 @@ public class KeyBindings : MonoBehaviour
                                                     KeyItemsContainer.transform.GetChild(j).GetComponent<KeyBindingsKeyButton>().Text.text),
                                         new string[] { "OK" },
                                         new System.Action[] { new System.Action(() => { EnablePanel(); }) }
-                                        , 0, (int)ModalInfo.MODAL_ALIGNMENT.LEFT, 0);
+                                        , 0, (int)InfoBox.MODAL_ALIGNMENT.LEFT, 0);
 
                                 return false;
                             }

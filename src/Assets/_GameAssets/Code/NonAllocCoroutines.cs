@@ -13,6 +13,10 @@ public partial class NonAllocCoroutines : MonoBehaviour
         public MeshRenderer theMesh;
     }
 
+    private class CoroutinesData
+    {
+    }
+
     private List<CoroutinesData> NonAllocCoroutinesList = new List<CoroutinesData>(50);
     private List<FlashItData> flashItList = new List<FlashItData>(50);  
 

@@ -33,6 +33,18 @@ public static partial class Consts
     public static class SPRITES
     {
         public const int ITEM_ICONS_ATLAS = 3;
+        public const int ATLAS_UPGRADE_INV_INDEX = ITEM_ICONS_ATLAS;
+        public const int GUI_ATLAS = ITEM_ICONS_ATLAS;
+
+        public static class Atlasses
+        {
+            public const int GUI = ITEM_ICONS_ATLAS;
+        }
+
+        public static class SPRITE_ATL_INDEX
+        {
+            public const int MAIN = ITEM_ICONS_ATLAS;
+        }
         public const int TILE_EMIS_ATLAS = 9;
         public const int TILE_MAX_BORDER_RANDOM_AURA = 8;
         public const int SPRITE_ANIMATATE_MESH_UNIT = 128;

@@ -318,6 +318,10 @@ public static partial class  Consts
 		public const float OXYGEN_SEGMENT = OXYGEN_DEFAULT / 4f;
 		public const float FUEL_DEFAULT = 100f;
 		public const float FUEL_SEGMENT = 12.5f;
+		public const float JETPACK_MAX = FUEL_DEFAULT;
+		public const int SAFE_FALL_DIST = 5;
+		public const float OXYGEN_LOW_DANGER = OXYGEN_SEGMENT;
+		public const float OXYGEN_HEALTH_LOSS_PER_SEC = 5f;
 
 		public const float WALK_SPEED = 3f;
 		public const int WALKING_DUST_RATE = 20;
@@ -357,6 +361,25 @@ public static partial class  Consts
 		public const int SNIPER_TIGER = 6;
 		public const int NUM_OF = 7;
 
+		public const int NONE = MINING_LASER;
+		public const int FIRST = 1;
+		public const int SECOND = 2;
+		public const int FLAMER = FLAME_THROWER;
+		public const int GUN = MAGNACER;
+
+		public static class TYPE
+		{
+			public static class ID
+			{
+				public const int FLAMETHROWER = FLAME_THROWER;
+			}
+		}
+
+		public static class KATOR_DEVICE_ID
+		{
+			public const int SCAVENGERSCOPE = MAGNACER;
+		}
+
 		public const float LOW_POWER_ALERT = 30f;
 		public const float LOW_POWER_FLASH_SPEED = 4f;
 		public const float FLAME_THROWER_DAMAGE_TIME = 1f;
@@ -391,9 +414,18 @@ public static partial class  Consts
 		public const int BLOCK_TYPES = 10;
 		public const int MAX_WIDTH = 3;
 		public const int MAX_HEIGHT = 3;
+		public const int IGNORE_FALL_DISTANCE = 99999;
+
+		public static class TYPE
+		{
+			public const int DARK_GREY = NON_COLOR_ID;
+			public const int NOT_A_BLOCK = 255;
+		}
 		
 		public static class MAG_PATH
 		{
+			public const byte NOT_APPLICABLE = 0;
+
 			public static class TYPE
 			{
 				public static int ATTRACT = 0;
@@ -481,6 +513,11 @@ public static partial class  Consts
 		public const int GULD_BOMB = 6;
 		public const int DRAKE_EGG = 7;
 		public const int TOTAL_PHYS_OBJECTS = 8;
+		public const int DRAKER_EGG = DRAKE_EGG;
+		public const int WEB_O = MINI_HEALTH;
+		public const int WEB_X = MINI_OXYGEN;
+		public const int VASE1 = WOWIUM;
+		public const int SAND = ENERGY;
 
 		public  const int ENERGY_AMT_MIN = 1;
 		public  const int ENERGY_AMT_MAX = 3;

@@ -1,7 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using Utils;
+using static Utils;
+using Time = UnityEngine.Time;
 
 public class PhysObject : MonoBehaviour {
 

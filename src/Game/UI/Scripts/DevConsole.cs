@@ -29,6 +29,11 @@ public class DevConsole : MonoBehaviour
 
     }
 
+    public static class VALID_ITEM_TYPES
+	{
+		public const int _UNIQUEITEM_DINOS = Consts.INVENT.ITEM_TYPES.FOSSIL_ANIMALS;
+    }
+
     void Awake()
 	{
 		WFSR = new WaitForSecondsRealtime(Globals.SoundController.GetLength(9));

@@ -167,7 +167,7 @@ public class GameDifficulty : MonoBehaviour
 		{
 			return;
 		}
-		if (Globals.GUIController.InputNavUI_GetKeyDown(KeyCode.Tab, allow: true))
+		if (Globals.GUIController.InputNavUI_GetKeyDown(KeyCode.Tab, noController: true))
 		{
 			if (dir == 1)
 			{
@@ -295,7 +295,7 @@ public class GameDifficulty : MonoBehaviour
 		{
 			Globals.GUIController._MainMenu.GetComponent<MainMenu>().enabled = true;
 		}
-		Globals.GUIController.ControllerPluginDelegate(ControllerPluginSetup, set: false);
+		Globals.GUIController.ControllerPluginDelegate(ControllerPluginSetup, add: false);
 	}
 
 	public void OpenWindow()
@@ -313,7 +313,7 @@ public class GameDifficulty : MonoBehaviour
 		base.gameObject.SetActive(value: true);
 		Globals.GUIController.ModalShow(base.gameObject);
 		GetComponent<PanelBackground>().CalcBackground();
-		Globals.GUIController.ControllerPluginDelegate(ControllerPluginSetup, set: true);
+		Globals.GUIController.ControllerPluginDelegate(ControllerPluginSetup, add: true);
 	}
 
 	private void DisablePanel()

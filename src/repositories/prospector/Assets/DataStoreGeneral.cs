@@ -10,6 +10,12 @@ public class DataStoreGeneral : MonoBehaviour {
     public static class TraceInc {
         public static bool Input = false, Mass = false, Trace = false, WriteToDebug = true;
     }
+    public static class Cursor {
+        public enum Size { Small = 0, Large = 2 }
+        public static class Type {
+            public const int Normal = GUIController.CRS.POINTER;
+        }
+    }
 
     public int CurrGameID = -1;
     public int CurrWorldID = -1;
@@ -820,8 +826,8 @@ public class DataStoreGeneral : MonoBehaviour {
             Globals.GUIController.SettingsKeyBindings[ (int)dataFields.KeyID ] = new GUIController.KeyBindingData {
                 KeyCode = (KeyCode)dataFields.KeyCode,
                 MouseButton = (int)dataFields.MouseButton,
-                ControllerButton = (string)dataFields.ControllerButton,
-                ControllerButtonMod = (string)dataFields.ControllerButtonMod
+                ControllerButton = (int)dataFields.ControllerButton,
+                ControllerButtonMod = (int)dataFields.ControllerButtonMod
             };
             idx++;
         }

@@ -563,7 +563,7 @@ public class DataStoreDB : MonoBehaviour {
     /// <summary>
     ///  ReadDataFileRaw() - can be used to iterate through a full table of records
     /// </summary>
-    public IEnumerable ReadDataFileRaw(Consts.DB_INFO.Tables table, object selectField, int gameID = -1, int worldID = -1) {
+    public IEnumerable ReadDataFileRaw(Consts.DB_INFO.Tables table, object selectField = null, int gameID = -1, int worldID = -1) {
 
         string line;
         string thestring = "";
@@ -1773,7 +1773,7 @@ public class DataStoreDB : MonoBehaviour {
         }
     }
 
-    public void TableWriteInit(Consts.DB_INFO.Tables table, int gameID, int worldID) {
+    public void TableWriteInit(Consts.DB_INFO.Tables table, int gameID = -1, int worldID = -1) {
         missing = 0;
         if (gameID != -1) {
             string folder = GetGameFolder(gameID);
@@ -1806,7 +1806,7 @@ public class DataStoreDB : MonoBehaviour {
         }
     }
 
-    public void TableUpdateData(Consts.DB_INFO.Tables table, object data, int gameID, int worldID) {
+    public void TableUpdateData(Consts.DB_INFO.Tables table, object data, int gameID = -1, int worldID = -1) {
         switch (table) {
             case Consts.DB_INFO.Tables.GameData: {
                     DataFields.GameData rightData = new DataFields.GameData();

@@ -335,7 +335,7 @@ public class MainMenuSettings : MonoBehaviour
 		return toRet;
 	}
 	//=====================================================================================================================
-	public void OpenWindow(Behaviour callingPanel,bool reopen)
+	public void OpenWindow(Behaviour callingPanel,bool reopen=false)
 	{
 		settingData=true;
 
@@ -492,7 +492,7 @@ public class MainMenuSettings : MonoBehaviour
 			Globals.DataStoreGeneral.Settings.HUDscaleInventory		=origHudScaleInventory;
 			Globals.DataStoreGeneral.Settings.HUDscaleScannerIcons	=origHudScaleScannerIcons;
 			Globals.DataStoreGeneral.Settings.HudCursorSize			=origHudCursorSize;
-			Globals.GUIController.SetCursorTypeForce(GUIControllerScript.CURSOR_TYPES.NORMAL);
+			Globals.GUIController.SetCursorTypeForce(GUIController.CURSOR_TYPES.NORMAL);
 
 			Globals.DataStoreGeneral.Settings.ShakeEffectMul		=origShakeEffectMul;
 		}
@@ -746,7 +746,7 @@ public class MainMenuSettings : MonoBehaviour
 	public void OnChangedHudCursorSize()
 	{
 		Globals.DataStoreGeneral.Settings.HudCursorSize			=(int)HudCursorSize.value;
-		Globals.GUIController.SetCursorTypeForce(GUIControllerScript.CURSOR_TYPES.NORMAL);
+		Globals.GUIController.SetCursorTypeForce(GUIController.CURSOR_TYPES.NORMAL);
 	}
 	public void OnChangedShakeEffectMul()
 	{

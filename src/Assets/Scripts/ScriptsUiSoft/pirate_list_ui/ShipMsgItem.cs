@@ -69,7 +69,7 @@ public class ShipMsgItem : MonoBehaviour, IPointerEnterHandler, IPointerClickHan
     }
 
     // select the item
-    public void SelectItem(bool setRead, bool scrollTo)
+    public void SelectItem(bool setRead = true, bool scrollTo = false)
     {
         if (ShipNetTabScrollView.SelectedItem == transform.GetSiblingIndex())
         {

@@ -315,7 +315,7 @@ public class SpriteAnimator : MonoBehaviour
 		base.enabled = false;
 	}
 
-	public void AnimationAddMesh(int x, int y, bool centralize)
+	public void AnimationAddMesh(int x, int y, bool centralize = false)
 	{
 		_TheMeshMatrix[x, y] = Utils.CreateQuadMesh(x, y, centralize);
 		_TheMeshMatrix[x, y].normals = new Vector3[0];
@@ -364,7 +364,7 @@ public class SpriteAnimator : MonoBehaviour
 		return _CurrFrame;
 	}
 
-	public void AnimationSet(int spriteType, int spriteID, int spriteSubType, float aminSpeed, float sizeInc, bool loop, bool flipX, bool lights, int autoStart, bool unLitShader, int sizeX, int sizeY, float delayStart)
+	public void AnimationSet(int spriteType, int spriteID, int spriteSubType, float aminSpeed, float sizeInc = 0f, bool loop = true, bool flipX = false, bool lights = false, int autoStart = 0, bool unLitShader = false, int sizeX = 1, int sizeY = 1, float delayStart = 0f)
 	{
 		int num = spriteType;
 		int num2 = spriteID;
@@ -608,7 +608,7 @@ public class SpriteAnimator : MonoBehaviour
 		_Loop = loop;
 	}
 
-	public void SwapSprite(int spriteType, int spriteID, int spriteSubType, float speed, bool letFinish)
+	public void SwapSprite(int spriteType, int spriteID, int spriteSubType, float speed, bool letFinish = false)
 	{
 		int num = spriteType;
 		int num2 = spriteID;

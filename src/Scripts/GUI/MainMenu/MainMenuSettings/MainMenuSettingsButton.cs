@@ -1,4 +1,3 @@
-using Extensions;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -257,7 +257,7 @@ public class EnemyProjectiles : MonoBehaviour
 			}
         }
     }
-	public void ProjectileImpactPlayer(bool knockBack, float damageRangeCurr, float damageRangeMax, float damageRangeMin)
+	public void ProjectileImpactPlayer(bool knockBack, float damageRangeCurr = -1f, float damageRangeMax = 0f, float damageRangeMin = 0f)
     {
 		Globals.EnemyController.ProjectileDamagePlayer(enemySlotNo, knockBack, damageRangeCurr, damageRangeMax, damageRangeMin);
     }

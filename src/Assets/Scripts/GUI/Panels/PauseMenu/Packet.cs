@@ -51,6 +51,11 @@ public class Packet : MonoBehaviour, IPointerClickHandler
         public const int TAKE_SELECTED = 2;
     }
 
+    // Packet types of SetData and the item type of a token
+    public const int PACKET_PUZZLECHEST = Consts.INVENT.PACKET_INFO.PACKET_TYPE.CHEST;
+    public const int PACKET_UNKNGRAVE = Consts.INVENT.PACKET_INFO.PACKET_TYPE.UNKNOWN_GRAVE;
+    public const int PACKET_ITEM_TOKEN = Consts.INVENT.ITEM_TYPES.TELEPORTER_TOKEN;
+
     public class PacketData
     {
         public int ItemType, ItemID, Qty;
@@ -71,7 +76,7 @@ public class Packet : MonoBehaviour, IPointerClickHandler
         }
     }
 
-    public void SetData(int type, List<PacketData> refToPacketList, System.Action emptyCallBack, int pID)
+    public void SetData(int type, List<PacketData> refToPacketList, System.Action emptyCallBack, int pID = -1)
     {
         string title = "";
 

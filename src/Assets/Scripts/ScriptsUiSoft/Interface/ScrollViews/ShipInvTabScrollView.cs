@@ -124,7 +124,7 @@ public class ShipInvTabScrollView : MonoBehaviour, IPointerClickHandler    // re
 
             // HOLDING SHIFT
             if (TabMainItemType == 20 && (Input.GetKey(KeyCode.LeftShift) || Input.GetKey(KeyCode.RightShift) ||
-                Globals.GUIController.InputNavUI_GetControllerHeld(TBPInputManager.ControllerKeys.L_R1) || Globals.GUIController.InputNavUI_GetControllerHeld(TBPInputManager.ControllerKeys.L_L1)))
+                Globals.GUIController.InputNavUI_GetControllerHeld(9) || Globals.GUIController.InputNavUI_GetControllerHeld(7)))
             {
                 if (Globals.GUIController.InputNavUI_GetKey(KeyCode.RightArrow, false, true) == true && AutoRepeatDelay() == true)
                 {

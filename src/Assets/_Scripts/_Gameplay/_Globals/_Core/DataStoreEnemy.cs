@@ -3,6 +3,15 @@ using UnityEngine;
 
 public class DataStoreEnemy : MonoBehaviour
 {
+	public static class ENEMY_STATE
+	{
+		public const int STAY = Consts.ENEMY.ENEMY_STATES.IDLE;
+		public const int WALK = Consts.ENEMY.ENEMY_STATES.WALK;
+		public const int RUN = Consts.ENEMY.ENEMY_STATES.RUN;
+		public const int GROW = Consts.ENEMY.ENEMY_STATES.GROW;
+		public const int HIDE = Consts.ENEMY.ENEMY_STATES.HIDE;
+	}
+
 	[System.Serializable]
 	public class EnemyData
 	{

@@ -24,6 +24,13 @@ public class TerratorSpawner : MonoBehaviour
 		public float speedChangeMul;
 	}
 	public System.Collections.Generic.List<System.Collections.Generic.List<System.Collections.Generic.List<System.Collections.Generic.List<WAYPOINT_DATA>>>> WayPoints = new System.Collections.Generic.List<System.Collections.Generic.List<System.Collections.Generic.List<System.Collections.Generic.List<WAYPOINT_DATA>>>>();
+	public static class TERRATORSPAWNTYPE
+	{
+		public const int NORMAL = Consts.TERRATOR.TYPE.BACKGROUND;
+		public const int SEMI_BOSS = Consts.TERRATOR.TYPE.FOREGROUND;
+		public const int BOSS = Consts.TERRATOR.TYPE.BOSS;
+	}
+	
 	public static class WAYPOINT_TYPE
 	{
 		public const int FLYBY = 0;
@@ -34,6 +41,9 @@ public class TerratorSpawner : MonoBehaviour
 		public const int HORIZONTAL = 0;
 		public const int VERTICAL = 1;
 	}
+	public const int TERRATOR_TYPE_EYETERROR = 0;
+	public const int TERRATOR_TYPE_XTERROR = 1;
+	public const int TERRATOR_TYPE_XERROR = Consts.TERRATOR.TYPE.BOSS;
 
 	public int SpawnType
 	{
@@ -816,7 +826,7 @@ public class TerratorSpawner : MonoBehaviour
 	private WaitForSeconds WFS4 = new WaitForSeconds(4);
 	
 	// utilities
-	public bool IsTerratorActive(int type)
+	public bool IsTerratorActive(int type = Consts.TERRATOR.TERRATOR_2)
 	{
 		bool isActive = false;
 		

@@ -425,7 +425,7 @@ public class MainMenuGameSelect : MonoBehaviour, IPointerClickHandler
         {
             int gameID = System.Int32.Parse(dir.Substring(dir.Length - 5)); // Substring removes prefix (i.e. the folder path)  
 
-            List<DataStoreDB.DataFields.GameData> dataList = Globals.DataStoreDB.ReadDataFile(Consts.DB_INFO.Tables.GameData, null, gameID, -1);
+            var dataList = Globals.DataStoreDB.ReadDataFile(Consts.DB_INFO.Tables.GameData, null, gameID, -1);
             foreach (DataStoreDB.DataFields.GameData dataRec in dataList)
             {
                 gamesFound++;

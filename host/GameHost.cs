@@ -1,0 +1,312 @@
+// The engine's part: builds the game's scene in code, runs its player loop and feeds it the player's typed commands.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.U2D;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+public static class GameHost
+{
+	public const float FrameTime = 1f / 60f;
+
+	// The scene's top objects and the scripts on them, woken in this order (the HUD reads the data stores, StartUp reads Globals.GUIController).
+	static readonly (string name, Type[] scripts)[] Roots =
+	{
+		("EventSystem", new[] { typeof(EventSystem) }),
+		("Managers", new[] { typeof(DataStoreDB), typeof(DataStoreGeneral), typeof(DataStoreInventory), typeof(DataStoreStats), typeof(SoundController), typeof(StatsServer), typeof(Achievements) }),
+		("GUI", new[] { typeof(GUIController), typeof(Canvas) }),
+		("StartUp", new[] { typeof(StartUp) }),
+	};
+
+	// What the code looks up on the objects the scene gives a field (by GetComponent on them), keyed "Owner.field".
+	static readonly Dictionary<string, Type[]> Parts = new Dictionary<string, Type[]>
+	{
+		{ "GUIController._MainMenu", new[] { typeof(MainMenu) } },
+		{ "GUIController._TheHud", new[] { typeof(GUI_Hud), typeof(Camera) } },
+		{ "GUIController._InfoBox", new[] { typeof(InfoBox) } },
+		{ "GUIController.TeleportParticleTerrator", new[] { typeof(ParticleSystem) } },
+		{ "ControllerButton.TheButton", new[] { typeof(Image) } },
+		{ "MainMenu.MainMenuButtons", new[] { typeof(ControllerButtonController) } },
+		{ "MainMenuGameSelect.GameSelectList", new[] { typeof(VerticalLayoutGroup) } },
+		{ "MainMenuGameSelect.GameButtonPrefab", new[] { typeof(MainMenuGSItemButton) } },
+		{ "Achievements.TheAchievementItemPrefab", new[] { typeof(AchievementItem) } },
+		{ "Achievements.TheAchievementistContainer", new[] { typeof(VerticalLayoutGroup) } },
+	};
+
+	// Lengths of the arrays the code indexes (others load empty, as the engine loads an unset array).
+	static readonly Dictionary<string, Func<int>> Counts = new Dictionary<string, Func<int>>
+	{
+		{ "GUIController.MainBackgrounds", () => 4 },
+		{ "GUIController.AchievementIcons", () => Consts.ACHIEVEMENTS.ACHIEVE_API_NAME.Length },
+		{ "GUIController.AchievementIconsGray", () => Consts.ACHIEVEMENTS.ACHIEVE_API_NAME.Length },
+		{ "GUIController.ControllerButtons", () => 11 },
+		{ "ControllerButton.TheButton", () => 10 },
+		{ "MainMenu.MainMenuButtons", () => Names["MainMenu.MainMenuButtons"].Length },
+		{ "MainMenu.MainBackgroundImg", () => 2 },
+		{ "SoundController.Audio", SoundCount },
+		{ "SoundController.AudioType", SoundCount },
+	};
+
+	// Where a field's object hangs when not right under its owner, and which of them are active when the scene loads.
+	static readonly Dictionary<string, string> Parents = new Dictionary<string, string>
+	{
+		{ "GUIController.GUI_FPS", "FPS" },
+		{ "MainMenu.MainMenuButtons", "ButtonContainer" },
+	};
+	static readonly HashSet<string> ActiveAtLoad = new HashSet<string> { "GUIController._TheHud", "MainMenu.MainMenuButtons" };
+
+	// Fields the code fills itself on demand (the ship computer comes from Resources when first opened).
+	static readonly HashSet<string> LeftEmpty = new HashSet<string> { "GUIController._Computer" };
+
+	// Names (and labels) of array elements the player sees and clicks.
+	static readonly Dictionary<string, string[]> Names = new Dictionary<string, string[]>
+	{
+		{ "MainMenu.MainMenuButtons", new[] { "New Game", "Load Game", "Achievements", "Settings", "Exit Game" } },
+	};
+	static readonly string[] SpriteAtlases = { "UI", "Icons", "Items" };
+
+	static readonly List<GameObject> roots = new List<GameObject>();
+	static readonly List<Component> built = new List<Component>();
+
+	public static GameObject UIRoot { get; private set; }
+
+	// The scene as the engine loads it: every object first, then Awake/OnEnable root by root.
+	public static void Build()
+	{
+		// The user's data folder, as a desktop has it (the game's data folder goes under it).
+		Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create);
+		EngineLoop.Reset();
+		roots.Clear();
+		built.Clear();
+		foreach (var (name, scripts) in Roots)
+		{
+			GameObject go = new GameObject(name, typeof(RectTransform));
+			go.SetActive(false);
+			foreach (Type t in scripts) built.Add(go.AddComponent(t));
+			roots.Add(go);
+		}
+		UIRoot = roots.First(r => r.name == "GUI");
+		foreach (Component c in built.OrderBy(c => c.gameObject == UIRoot ? 0 : 1).ToArray()) Fill(c, c.gameObject, 0);
+		SoundController sound = roots.Select(r => r.GetComponent<SoundController>()).First(s => s != null);
+		for (int i = 0; i < sound.Audio.Length; i++) sound.Audio[i].clip = (AudioClip)Blank(typeof(AudioClip), sound.Audio[i].name);
+		foreach (FieldInfo f in SoundConsts())
+			if (f.Name.StartsWith("MUSIC")) sound.AudioType[(int)f.GetValue(null)] = SoundController.AUDIO_TYPES.MUSIC;
+		foreach (GameObject r in roots) r.SetActive(true);
+	}
+
+	// The first frame runs StartUp.Start up to its wait for the sprite atlases, which the engine then binds.
+	public static void Boot()
+	{
+		EngineLoop.Frame(FrameTime);
+		foreach (string atlas in SpriteAtlases) SpriteAtlasManager.RequestAtlas(atlas);
+	}
+
+	public static void Frames(float seconds)
+	{
+		for (int n = Math.Max(1, (int)Math.Ceiling(seconds / FrameTime - 0.001f)); n > 0 && !Application.QuitRequested; n--) EngineLoop.Frame(FrameTime);
+	}
+
+	// One typed command; false once the game is to end.
+	public static bool Run(string command, TextWriter output)
+	{
+		string[] words = command.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+		string arg = words.Length > 1 ? words[1].Trim() : "";
+		switch (words.Length > 0 ? words[0] : "")
+		{
+			case "": break;
+			case "key":
+				Input.SetKey(ParseKey(arg), true);
+				Frames(FrameTime);
+				Input.SetKey(ParseKey(arg), false);
+				Frames(FrameTime);
+				break;
+			case "hold":
+				string[] kv = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+				Input.SetKey(ParseKey(kv[0]), true);
+				Frames(float.Parse(kv[1], System.Globalization.CultureInfo.InvariantCulture));
+				Input.SetKey(ParseKey(kv[0]), false);
+				Frames(FrameTime);
+				break;
+			case "click":
+				GameObject target = FindPath(arg);
+				if (target == null) output.WriteLine("no active object " + arg);
+				else EventSystem.Click(target);
+				Frames(FrameTime);
+				break;
+			case "type":
+				TMP_InputField field = FocusedInput();
+				if (field == null) output.WriteLine("no input field has the focus");
+				else field.text += arg;
+				Frames(FrameTime);
+				break;
+			case "wait":
+				Frames(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture));
+				break;
+			case "show":
+				Show(output);
+				break;
+			case "quit":
+				return false;
+			default:
+				output.WriteLine("commands: key <KeyCode>, hold <KeyCode> <seconds>, click <path>, type <text>, wait <seconds>, show, quit");
+				break;
+		}
+		return !Application.QuitRequested;
+	}
+
+	public static void RunAll(TextReader input, TextWriter output)
+	{
+		string line;
+		while ((line = input.ReadLine()) != null && Run(line, output)) { }
+	}
+
+	// The screen: every active object under the UI root that carries text, under the active objects that lead to it.
+	public static void Show(TextWriter output)
+	{
+		HashSet<Transform> shown = new HashSet<Transform>();
+		foreach (TMP_Text text in UIRoot.GetComponentsInChildren<TMP_Text>())
+		{
+			if (string.IsNullOrEmpty(text.text)) continue;
+			List<Transform> path = new List<Transform>();
+			for (Transform t = text.transform; t != null; t = t.parent) path.Insert(0, t);
+			for (int i = 0; i < path.Count - 1; i++)
+				if (shown.Add(path[i])) output.WriteLine(new string(' ', 2 * i) + path[i].name);
+			output.WriteLine(new string(' ', 2 * (path.Count - 1)) + text.name + ": " + text.text.Replace("\n", "\\n"));
+		}
+	}
+
+	// "GUI/_MainMenu/ButtonContainer/New Game": a root's name, then the path under it.
+	public static GameObject FindPath(string path)
+	{
+		string[] parts = path.Trim('/').Split('/', 2);
+		GameObject root = roots.FirstOrDefault(r => r && r.name == parts[0]);
+		Transform found = root == null ? null : parts.Length == 1 ? root.transform : root.transform.Find(parts[1]);
+		return found != null && found.gameObject.activeInHierarchy ? found.gameObject : null;
+	}
+
+	static TMP_InputField FocusedInput()
+	{
+		TMP_InputField[] fields = UIRoot.GetComponentsInChildren<TMP_InputField>();
+		GameObject selected = EventSystem.current != null ? EventSystem.current.currentSelectedGameObject : null;
+		return fields.FirstOrDefault(f => f.isFocused) ?? fields.FirstOrDefault(f => f.gameObject == selected);
+	}
+
+	static KeyCode ParseKey(string name) { return (KeyCode)Enum.Parse(typeof(KeyCode), name, true); }
+
+	// The sound slots: every SoundController constant and every number the code plays (up to 160).
+	static int SoundCount() { return SoundConsts().Select(f => (int)f.GetValue(null)).Append(160).Max() + 1; }
+	static IEnumerable<FieldInfo> SoundConsts()
+	{
+		return typeof(SoundController).GetNestedTypes().SelectMany(t => t.GetFields(BindingFlags.Public | BindingFlags.Static)).Where(f => f.IsLiteral && f.FieldType == typeof(int));
+	}
+
+	// As loading a scene leaves no serialized reference empty: each empty field gets an object (a child named after the
+	// field, with the field's component), a blank asset, an empty array or a new serializable value.
+	static void Fill(object owner, GameObject host, int depth)
+	{
+		if (depth > 8) return;
+		for (Type t = owner.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(object); t = t.BaseType)
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			{
+				if (f.IsInitOnly || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsDefined(typeof(HideInInspector))) continue;
+				string key = t.Name + "." + f.Name;
+				if (LeftEmpty.Contains(key)) continue;
+				object value = f.GetValue(owner);
+				Type ft = f.FieldType;
+				if (ft == typeof(string)) { if (value == null) f.SetValue(owner, ""); continue; }
+				if (ft.IsArray && ft.GetArrayRank() > 1) continue;
+				Type element = ft.IsArray ? ft.GetElementType() : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
+				if (element != null)
+				{
+					IList list = (IList)value;
+					if (list == null)
+					{
+						int count = Counts.TryGetValue(key, out Func<int> n) ? n() : 0;
+						list = ft.IsArray ? Array.CreateInstance(element, count) : (IList)Activator.CreateInstance(ft);
+						if (!ft.IsArray) for (int i = 0; i < count; i++) list.Add(element.IsValueType ? Activator.CreateInstance(element) : null);
+						f.SetValue(owner, list);
+					}
+					string[] names = Names.TryGetValue(key, out string[] given) ? given : new string[0];
+					for (int i = 0; i < list.Count; i++)
+						if (list[i] == null) list[i] = Make(element, key, i < names.Length ? names[i] : f.Name + " (" + i + ")", host, depth, true);
+				}
+				else if (value == null || value is Object o && !o) f.SetValue(owner, Make(ft, key, f.Name, host, depth, false));
+			}
+	}
+
+	static object Make(Type type, string key, string name, GameObject host, int depth, bool element)
+	{
+		if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) return MakeObject(type, key, name, host, depth, element);
+		if (typeof(Object).IsAssignableFrom(type)) return Blank(type, name);
+		if (type.IsClass && type.IsDefined(typeof(SerializableAttribute)) && type.Assembly == typeof(StartUp).Assembly && type.GetConstructor(Type.EmptyTypes) != null)
+		{
+			object value = Activator.CreateInstance(type);
+			Fill(value, host, depth + 1);
+			return value;
+		}
+		return null;
+	}
+
+	// A game script field points at the one above it or the one already in the scene, else at a new object.
+	static Object MakeObject(Type type, string key, string name, GameObject host, int depth, bool element)
+	{
+		bool script = type.Assembly == typeof(StartUp).Assembly;
+		if (script && !element)
+		{
+			for (Transform t = host.transform; t != null; t = t.parent)
+				if (t.GetComponent(type) != null) return t.GetComponent(type);
+			Component known = built.FirstOrDefault(c => c && type.IsInstanceOfType(c));
+			if (known != null) return known;
+		}
+		bool prefab = name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0;
+		Transform parent = host.transform;
+		if (Parents.TryGetValue(key, out string under)) parent = Child(host.transform, under, true);
+		Transform existing = prefab ? null : parent.Find(name);
+		GameObject go = existing != null ? existing.gameObject : prefab ? GameObject.CreatePrefab(name, typeof(RectTransform)) : new GameObject(name, typeof(RectTransform));
+		if (existing == null && !prefab)
+		{
+			go.SetActive(ActiveAtLoad.Contains(key) || !(script || type == typeof(GameObject)));
+			go.transform.SetParent(parent, false);
+		}
+		List<Type> parts = new List<Type>(Parts.TryGetValue(key, out Type[] more) ? more : new Type[0]);
+		if (type != typeof(GameObject) && !typeof(Transform).IsAssignableFrom(type)) parts.Insert(0, type);
+		foreach (Type p in parts)
+			if (go.GetComponent(p) == null)
+			{
+				Component c = go.AddComponent(p);
+				built.Add(c);
+				Fill(c, go, depth + 1);
+			}
+		if (Names.ContainsKey(key)) go.GetComponentInChildren<TMP_Text>(true).text = name;
+		if (type == typeof(GameObject)) return go;
+		return typeof(Transform).IsAssignableFrom(type) ? go.transform : go.GetComponent(type);
+	}
+
+	static Transform Child(Transform parent, string name, bool active)
+	{
+		Transform found = parent.Find(name);
+		if (found != null) return found;
+		GameObject go = new GameObject(name, typeof(RectTransform));
+		go.SetActive(active);
+		go.transform.SetParent(parent, false);
+		return go.transform;
+	}
+
+	// Missing art is a blank placeholder named after its field; sounds are short and silent.
+	static Object Blank(Type type, string name)
+	{
+		Object asset = null;
+		if (type == typeof(Texture2D)) asset = new Texture2D(1, 1);
+		else if (type == typeof(AudioClip)) asset = new AudioClip(name, 4410, 1, 44100);
+		else if (!type.IsAbstract && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null) asset = (Object)Activator.CreateInstance(type, true);
+		if (asset != null) asset.name = name;
+		return asset;
+	}
+}

@@ -1,0 +1,70 @@
+public static class ENEMY_TYPE{
+	public const int OYSE = Consts.ENEMY.ENEMY_TYPES.OYSE;
+	public const int EFF = Consts.ENEMY.ENEMY_TYPES.EFF;
+	public const int KATOR = Consts.ENEMY.ENEMY_TYPES.KATOR;
+	public const int BAGICE = Consts.ENEMY.ENEMY_TYPES.BAGICE;
+	public const int UFF = Consts.ENEMY.ENEMY_TYPES.UFF;
+	public const int VOLAVI = Consts.ENEMY.ENEMY_TYPES.VOLAVI;
+	public const int JAXER = Consts.ENEMY.ENEMY_TYPES.JAXER;
+	public const int BASTOID = 43;
+	public const int BASTOID_CRYSTAL = 44;
+	public const int SKRIMMER = 45;
+	public const int PULMUO = 46;
+	public const int WING = 47;
+}
+
+public static class ENEMY_FAMILY{
+	public const int OVALINE = Consts.ENEMY.ENEMY_FAMILY_TYPE.OVALINE;
+	public const int ARROG = Consts.ENEMY.ENEMY_FAMILY_TYPE.ARROG;
+	public const int HATTER = Consts.ENEMY.ENEMY_FAMILY_TYPE.HATTER;
+	public const int CREEBLE = Consts.ENEMY.ENEMY_FAMILY_TYPE.CREEBLE;
+	public const int DAMIDON = Consts.ENEMY.ENEMY_FAMILY_TYPE.DAMIDON;
+	public const int WALLSTAR = Consts.ENEMY.ENEMY_FAMILY_TYPE.WALLSTAR;
+	public const int BAGICE = Consts.ENEMY.ENEMY_FAMILY_TYPE.BAGICE;
+	public const int NIBBLER = Consts.ENEMY.ENEMY_FAMILY_TYPE.NIBBLER;
+	public const int STINGER = Consts.ENEMY.ENEMY_FAMILY_TYPE.STINGER;
+	public const int VOLAVI = Consts.ENEMY.ENEMY_FAMILY_TYPE.VOLAVI;
+	public const int INIT = Consts.ENEMY.ENEMY_FAMILY_TYPE.INIT;
+	public const int OYSE = Consts.ENEMY.ENEMY_FAMILY_TYPE.OYSE;
+	public const int PHANTUS = Consts.ENEMY.ENEMY_FAMILY_TYPE.PHANTUS;
+	public const int DRAKER = Consts.ENEMY.ENEMY_FAMILY_TYPE.DRAKER;
+	public const int BASTOID = 16;
+}
+
+public enum SPRITE_ATLAS_ID{
+	ENEMIES = SpriteInfo.SPRITE_TYPES.ENEMY,
+	WEBS = SpriteInfo.SPRITE_TYPES.WEB,
+}
+
+public enum ENEMY_TAKE_DAMAGE_REASON{
+	LIQUID = Consts.ENEMY.DAMAGE_SOURCE.LIQUID,
+	HANGING_BLOCK_REMOVED = Consts.ENEMY.DAMAGE_SOURCE.STATIC_BLOCK,
+	BLOCK_KILLED = Consts.ENEMY.DAMAGE_SOURCE.ON_BLOCK_REMOVED,
+	NO_DAMAGE_DURING_INVINCIBILITY = Consts.ENEMY.DAMAGE_SOURCE.PLAYER_INVINCIBLE_SHIELD,
+}
+
+public enum GAME_GRID_OBJECTS{
+	PHYS_OBJ = Consts.INVENT.ITEM_TYPES.PHYS_OBJECT,
+}
+
+public enum PHYS_PICKUP{
+	GEM_SMALL = Consts.PHYS_OBJECT_TYPES.MINI_HEALTH,
+	GEM_TINY = Consts.PHYS_OBJECT_TYPES.MINI_OXYGEN,
+	GEM_MED = Consts.PHYS_OBJECT_TYPES.ENERGY,
+}
+
+public static class ENEMY_DRAKER{
+	public const int PROJECTILE_SUB_TYPE = Consts.PHYS_OBJECT_TYPES.DRAKE_EGG;
+}
+
+public static class ENEMY_SKRIMMER{
+	public const int PROJECTILE_SUB_TYPE = Consts.PHYS_OBJECT_TYPES.GULD_BOMB;
+}
+
+public enum SOUND_LIBRARY{
+	IMPACT_19_GLASS_COVER_HOUSING = Consts.SOUNDS.PLAYER_TAKE_DAMAGE,
+}
+
+public enum CHAIN_ENEMY_TYPE{
+	NONE = Consts.ENEMY.ON_BLOCK_ID.NORMAL_GROUND,
+}

@@ -1,0 +1,26 @@
+// Stand-in for UnityEngine.SceneManagement's SceneManager: records the scenes asked for (engine not available here).
+using System.Collections.Generic;
+
+namespace UnityEngine.SceneManagement
+{
+	public enum LoadSceneMode { Single = 0, Additive = 1 }
+
+	public static class SceneManager
+	{
+		// Host side: the scenes loaded by name, in order.
+		public static readonly List<string> Loaded = new List<string>();
+
+		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
+		{
+			if (mode == LoadSceneMode.Single) Loaded.Clear();
+			Loaded.Add(sceneName);
+			return new AsyncOperation();
+		}
+
+		public static AsyncOperation UnloadSceneAsync(string sceneName)
+		{
+			Loaded.Remove(sceneName);
+			return new AsyncOperation();
+		}
+	}
+}
