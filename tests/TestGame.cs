@@ -1,0 +1,39 @@
+// Starts the game's scene through the host, as `dotnet run --project host` does, with HOME in a temporary folder.
+using System;
+using System.IO;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public sealed class TestGame : IDisposable
+{
+    public readonly string Home = Path.Combine(Path.GetTempPath(), "sama-" + Guid.NewGuid().ToString("N"));
+    public readonly StringWriter Output = new StringWriter();
+
+    // The host's start, run until the main menu is ready (StartUp re-enables it after a second's calm).
+    public TestGame()
+    {
+        Environment.SetEnvironmentVariable("HOME", Home);
+        Environment.SetEnvironmentVariable("XDG_DATA_HOME", null);
+        GameHost.Build();
+        GameHost.Boot();
+        Run("wait 3");
+    }
+
+    public void Run(params string[] commands)
+    {
+        foreach (string command in commands) GameHost.Run(command, Output);
+    }
+
+    public string Screen()
+    {
+        StringWriter screen = new StringWriter();
+        GameHost.Show(screen);
+        return screen.ToString();
+    }
+
+    public void Dispose()
+    {
+        if (Directory.Exists(Home)) Directory.Delete(Home, true);
+    }
+}
