@@ -12,7 +12,7 @@ using UnityEngine.U2D;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
-public static class GameHost
+public static partial class GameHost
 {
 	public const float FrameTime = 1f / 60f;
 
@@ -38,6 +38,13 @@ public static class GameHost
 		{ "MainMenuGameSelect.GameButtonPrefab", new[] { typeof(MainMenuGSItemButton) } },
 		{ "Achievements.TheAchievementItemPrefab", new[] { typeof(AchievementItem) } },
 		{ "Achievements.TheAchievementistContainer", new[] { typeof(VerticalLayoutGroup) } },
+		{ "PanelBackground.BackgroundImage", new[] { typeof(RawImage) } },
+		{ "PanelBackground.BackgroundImage2", new[] { typeof(RawImage) } },
+		{ "GUIController._ModalFade", new[] { typeof(Image) } },
+		{ "GUIController._DevConsole", new[] { typeof(DevConsole), typeof(PanelBackground) } },
+		{ "GUIController._DEMO", new[] { typeof(DEMO), typeof(PanelBackground) } },
+		{ "GUIController._GDPR_Testing", new[] { typeof(GDPR_Testing), typeof(PanelBackground) } },
+		{ "GUIController._GDPR_DEMO", new[] { typeof(GDPR_DEMO), typeof(PanelBackground) } },
 	};
 
 	// Lengths of the arrays the code indexes (others load empty, as the engine loads an unset array).
@@ -48,6 +55,8 @@ public static class GameHost
 		{ "GUIController.AchievementIconsGray", () => Consts.ACHIEVEMENTS.ACHIEVE_API_NAME.Length },
 		{ "GUIController.ControllerButtons", () => 11 },
 		{ "ControllerButton.TheButton", () => 10 },
+		{ "DevConsole.DevConsoleButtons", () => 2 },
+		{ "GUIController.PanelBackgrounds", () => 4 },
 		{ "MainMenu.MainMenuButtons", () => Names["MainMenu.MainMenuButtons"].Length },
 		{ "MainMenu.MainBackgroundImg", () => 2 },
 		{ "SoundController.Audio", SoundCount },
@@ -59,6 +68,7 @@ public static class GameHost
 	{
 		{ "GUIController.GUI_FPS", "FPS" },
 		{ "MainMenu.MainMenuButtons", "ButtonContainer" },
+		{ "EndCredits.EndMarker", "TextToScroll" },
 	};
 	static readonly HashSet<string> ActiveAtLoad = new HashSet<string> { "GUIController._TheHud", "MainMenu.MainMenuButtons" };
 
@@ -69,6 +79,7 @@ public static class GameHost
 	static readonly Dictionary<string, string[]> Names = new Dictionary<string, string[]>
 	{
 		{ "MainMenu.MainMenuButtons", new[] { "New Game", "Load Game", "Achievements", "Settings", "Exit Game" } },
+		{ "DevConsole.DevConsoleButtons", new[] { "Cancel", "Close" } },
 	};
 	static readonly string[] SpriteAtlases = { "UI", "Icons", "Items" };
 
@@ -98,6 +109,7 @@ public static class GameHost
 		for (int i = 0; i < sound.Audio.Length; i++) sound.Audio[i].clip = (AudioClip)Blank(typeof(AudioClip), sound.Audio[i].name);
 		foreach (FieldInfo f in SoundConsts())
 			if (f.Name.StartsWith("MUSIC")) sound.AudioType[(int)f.GetValue(null)] = SoundController.AUDIO_TYPES.MUSIC;
+		AddMiscParts();
 		foreach (GameObject r in roots) r.SetActive(true);
 	}
 

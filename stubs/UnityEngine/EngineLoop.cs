@@ -51,6 +51,8 @@ namespace UnityEngine
 			Input.Reset();
 			Event.current = null;
 			Application.QuitRequested = false;
+			Application.ResetLogHandlers();
+			Networking.UnityWebRequest.Sent.Clear();
 		}
 
 		static bool IsRunning(MonoBehaviour b) { return b.started && b.enabledState && !b.destroyed; }

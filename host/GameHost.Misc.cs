@@ -1,0 +1,50 @@
+// The scene's parts for the dev console, demo and GDPR screens and the demo's links: buttons that no field names (each names its panel).
+using System;
+using System.Linq;
+using System.Reflection;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class GameHost
+{
+	// Panel field on GUIController, its button script, and the buttons by ButtonType.
+	static readonly (string panel, Type button, string[] names)[] PanelButtons =
+	{
+		("_DEMO", typeof(DEMOButton), new[] { "Close", "OK", "Cancel" }),
+		("_GDPR_DEMO", typeof(GDPRButton_DEMO), new[] { "Close", "OK", "Cancel" }),
+		("_GDPR_Testing", typeof(GDPRButton_Testing), new[] { "Close", "OK", "Cancel" }),
+		("DEMO_Links", typeof(DemoLinks), new[] { "Steam", "Discord" }),
+		("DEMO_SocialMedia", typeof(SocialMediaButton), Enum.GetNames(typeof(Consts.SOCIAL_MEDIA.TYPES))),
+	};
+
+	static void AddMiscParts()
+	{
+		GUIController gui = UIRoot.GetComponent<GUIController>();
+		foreach (var (panel, button, names) in PanelButtons)
+		{
+			GameObject owner = (GameObject)typeof(GUIController).GetField(panel).GetValue(gui);
+			for (int i = 0; i < names.Length; i++)
+			{
+				GameObject go = new GameObject(names[i], typeof(RectTransform));
+				go.transform.SetParent(owner.transform, false);
+				go.AddComponent<Image>();
+				Component c = go.AddComponent(button);
+				built.Add(c);
+				Fill(c, go, 1);
+				TMP_Text label = go.GetComponentInChildren<TMP_Text>(true);
+				if (label != null) label.text = names[i];
+				FieldInfo type = button.GetField("ButtonType") ?? button.GetField("buttonNum");
+				type.SetValue(c, type.FieldType.IsEnum ? Enum.ToObject(type.FieldType, i) : i);
+			}
+		}
+		DevConsoleButton[] consoleButtons = gui._DevConsole.GetComponent<DevConsole>().DevConsoleButtons;
+		for (int i = 0; i < consoleButtons.Length; i++) consoleButtons[i].ButtonType = i;
+		// Music and the sound loops play on looping sources.
+		SoundController sound = roots.Select(r => r.GetComponent<SoundController>()).First(c => c != null);
+		foreach (FieldInfo f in SoundConsts())
+			if (f.DeclaringType == typeof(SoundController.SND)) sound.Audio[(int)f.GetValue(null)].loop = true;
+		// A developer's build has the console on (the scene's DataStoreGeneral.DevConsoleAvialable): started with -console.
+		if (Utils.ChkCommandLineArg(Consts.COMMAND_LINE_ARG_DEV_CONSOLE)) roots.Select(r => r.GetComponent<DataStoreGeneral>()).First(d => d != null).DevConsoleAvialable = true;
+	}
+}

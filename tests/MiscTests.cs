@@ -1,0 +1,127 @@
+// J23-J27: dev console, demo and GDPR screens, end credits, stats upload in beta mode, sound volumes.
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Networking;
+using Xunit;
+
+public class MiscTests
+{
+    // J23: the console (Ctrl+D on the ship computer) takes typed commands; Escape closes it.
+    [Fact]
+    public void DevConsoleAddsEnergy()
+    {
+        using (TestGame game = new TestGame())
+        {
+            Globals.DataStoreGeneral.DevConsoleAvialable = true;
+            Globals.GUIController.DisplayPanel("DEV_CONSOLE");
+            int energy = Globals.DataStoreGeneral.CurrEnergy;
+            game.Run("type add energy 50", "key Return");
+            Assert.Equal(energy + 50, Globals.DataStoreGeneral.CurrEnergy);
+            Assert.Contains("add energy 50", game.Screen());
+            game.Run("type no such command", "key Return");
+            Assert.Equal("no such command", Globals.GUIController._DevConsole.GetComponent<DevConsole>().Command.text);
+            game.Run("key Escape");
+            Assert.False(Globals.GUIController._DevConsole.activeSelf);
+        }
+    }
+
+    // J24 / J26: in beta mode (-beta sets Consts.ENV_ALPHA) a new game first asks for the stats consent; OK makes and saves
+    // the player's key. Stats go to the stats server: a failed send is tried 5 times a second apart, then again after 30 s.
+    [Fact]
+    public void BetaAsksConsentAndUploadsStats()
+    {
+        Consts.ENV_ALPHA = true;
+        try
+        {
+            using (TestGame game = new TestGame())
+            {
+                Assert.StartsWith("http://stats.example/alpha/send.php TYPE1|", UnityWebRequest.Sent.Single());
+                game.Run("wait 5");
+                Assert.Equal(5, UnityWebRequest.Sent.Count);
+                game.Run("wait 25");
+                Assert.Equal(5, UnityWebRequest.Sent.Count);
+                game.Run("wait 10");
+                Assert.True(UnityWebRequest.Sent.Count > 5);
+                Assert.Single(UnityWebRequest.Sent.Distinct());
+
+                game.Run("click GUI/_MainMenu/ButtonContainer/New Game", "wait 1");
+                Assert.True(Globals.GUIController._GDPR_Testing.activeSelf);
+                game.Run("click GUI/_GDPR_Testing/OK", "wait 1");
+                Assert.False(Globals.GUIController._GDPR_Testing.activeSelf);
+                string key = Globals.DataStoreGeneral.Settings.SerialKey;
+                Assert.NotEqual("", key);
+                Globals.DataStoreGeneral.LoadSettings();
+                Assert.Equal(key, Globals.DataStoreGeneral.Settings.SerialKey);
+
+                // An exception the game meets (here the console's test one) is sent at once, with the player's key.
+                Globals.GUIController.DisplayPanel("DEV_CONSOLE");
+                game.Run("type create exception", "key Return");
+                Assert.Contains(UnityWebRequest.Sent, s => s.Contains("TYPE98|" + key + "|ArgumentException: Devconsole test exception"));
+            }
+        }
+        finally
+        {
+            Consts.ENV_ALPHA = false;
+        }
+    }
+
+    // J24: the demo screen (StartUp opens it in the demo build) takes an e-mail and makes the key; the demo's links and
+    // social media buttons open their pages.
+    [Fact]
+    public void DemoScreenAndLinks()
+    {
+        using (TestGame game = new TestGame())
+        {
+            Globals.GUIController.DisplayPanel("DEMO");
+            Assert.False(Globals.GUIController._MainMenu.GetComponent<MainMenu>().enabled);
+            game.Run("click GUI/_DEMO/TheEmail", "type player@mail.example", "click GUI/_DEMO/OK", "wait 1");
+            Assert.False(Globals.GUIController._DEMO.activeSelf);
+            Assert.NotEqual("", Globals.DataStoreGeneral.Settings.SerialKey);
+
+            Globals.GUIController.DEMO_Links.SetActive(true);
+            Globals.GUIController.DEMO_SocialMedia.SetActive(true);
+            game.Run("click GUI/DEMO_Links/Discord");
+            Assert.Equal(Consts.DEMO_LINKS[1], Application.OpenedURL);
+            game.Run("click GUI/DEMO_SocialMedia/YOUTUBE");
+            Assert.Equal(Consts.SOCIAL_MEDIA.URLS[3], Application.OpenedURL);
+        }
+    }
+
+    // J25: the credits (from the settings' Credits button or the game's end) scroll up until their end marker is past the screen.
+    [Fact]
+    public void EndCreditsScrollToTheEnd()
+    {
+        using (TestGame game = new TestGame())
+        {
+            EndCredits credits = Globals.GUIController._EndCredits;
+            credits.StartEndCredits();
+            game.Run("wait 3");
+            Assert.True(credits.gameObject.activeSelf);
+            Assert.InRange(credits.TextToScroll.GetComponent<RectTransform>().anchoredPosition.y, 550f, 650f);
+            Assert.Equal(1f, credits.AlienLeft.color.a);
+            game.Run("wait 4");
+            Assert.True(credits.Finished);
+            Assert.False(credits.gameObject.activeSelf);
+        }
+    }
+
+    // J27: music and effects play at the set volumes (master times the kind's own).
+    [Fact]
+    public void SoundsPlayAtTheSetVolumes()
+    {
+        using (TestGame game = new TestGame())
+        {
+            SoundController sound = Globals.SoundController;
+            Assert.True(sound.IsPlaying(SoundController.SND.MUSIC_LEVEL_05_SHIP));
+            Globals.DataStoreGeneral.Settings.AudioVolMaster = 0.5f;
+            Globals.DataStoreGeneral.Settings.AudioVolMusic = 0.4f;
+            Globals.DataStoreGeneral.Settings.AudioVolEffects = 0.8f;
+            Globals.DataStoreGeneral.Settings.AudioVolButtonClick = 1f;
+            sound.AdjustVolAll();
+            Assert.Equal(0.2f, sound.GetCurrentVol(SoundController.SND.MUSIC_LEVEL_05_SHIP), 3);
+            game.Run("key End");
+            Assert.True(sound.IsPlaying(9));
+            Assert.Equal(0.4f, sound.GetCurrentVol(9), 3);
+        }
+    }
+}
