@@ -18,6 +18,8 @@ public class MiscTests
             game.Run("type add energy 50", "key Return");
             Assert.Equal(energy + 50, Globals.DataStoreGeneral.CurrEnergy);
             Assert.Contains("add energy 50", game.Screen());
+            game.Run("type add energy 5; add energy 7", "key Return");
+            Assert.Equal(energy + 62, Globals.DataStoreGeneral.CurrEnergy);
             game.Run("type no such command", "key Return");
             Assert.Equal("no such command", Globals.GUIController._DevConsole.GetComponent<DevConsole>().Command.text);
             game.Run("key Escape");
