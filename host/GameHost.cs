@@ -12,7 +12,7 @@ using UnityEngine.U2D;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
-public static class GameHost
+public static partial class GameHost
 {
 	public const float FrameTime = 1f / 60f;
 
@@ -31,13 +31,23 @@ public static class GameHost
 		{ "GUIController._MainMenu", new[] { typeof(MainMenu) } },
 		{ "GUIController._TheHud", new[] { typeof(GUI_Hud), typeof(Camera) } },
 		{ "GUIController._InfoBox", new[] { typeof(InfoBox) } },
+		{ "GUIController._ModalFade", new[] { typeof(Image) } },
+		{ "GUIController.ClickToCloseError", new[] { typeof(ClickToCloseGameError) } },
+		{ "InfoBox.TheButtons", new[] { typeof(ControllerButtonController) } },
+		{ "GUIController._EscMenu", new[] { typeof(EscMenu), typeof(PanelBackground) } },
+		{ "EscMenu.EscMenuButtons", new[] { typeof(ControllerButtonController), typeof(Image) } },
+		{ "PanelBackground.BackgroundImage", new[] { typeof(RawImage) } },
+		{ "PanelBackground.BackgroundImage2", new[] { typeof(RawImage) } },
 		{ "GUIController.TeleportParticleTerrator", new[] { typeof(ParticleSystem) } },
 		{ "ControllerButton.TheButton", new[] { typeof(Image) } },
 		{ "MainMenu.MainMenuButtons", new[] { typeof(ControllerButtonController) } },
 		{ "MainMenuGameSelect.GameSelectList", new[] { typeof(VerticalLayoutGroup) } },
 		{ "MainMenuGameSelect.GameButtonPrefab", new[] { typeof(MainMenuGSItemButton) } },
 		{ "Achievements.TheAchievementItemPrefab", new[] { typeof(AchievementItem) } },
-		{ "Achievements.TheAchievementistContainer", new[] { typeof(VerticalLayoutGroup) } },
+		{ "AchievementsWindow.AchievementListContainer", new[] { typeof(VerticalLayoutGroup) } },
+		{ "GUIController._Achievements", new[] { typeof(PanelBackground) } },
+		{ "AchievementsWindow.SelectedAchievementOverlay", new[] { typeof(Image) } },
+		{ "AchievementsWindow.CloseButton", new[] { typeof(AchievementsWindowGSButton), typeof(Image) } },
 	};
 
 	// Lengths of the arrays the code indexes (others load empty, as the engine loads an unset array).
@@ -50,6 +60,9 @@ public static class GameHost
 		{ "ControllerButton.TheButton", () => 10 },
 		{ "MainMenu.MainMenuButtons", () => Names["MainMenu.MainMenuButtons"].Length },
 		{ "MainMenu.MainBackgroundImg", () => 2 },
+		{ "InfoBox.TheButtons", () => 3 },
+		{ "EscMenu.EscMenuButtons", () => Names["EscMenu.EscMenuButtons"].Length },
+		{ "GUIController.PanelBackgrounds", () => 4 },
 		{ "SoundController.Audio", SoundCount },
 		{ "SoundController.AudioType", SoundCount },
 	};
@@ -59,16 +72,18 @@ public static class GameHost
 	{
 		{ "GUIController.GUI_FPS", "FPS" },
 		{ "MainMenu.MainMenuButtons", "ButtonContainer" },
+		{ "InfoBox.TheButtons", "ButtonContainer" },
 	};
-	static readonly HashSet<string> ActiveAtLoad = new HashSet<string> { "GUIController._TheHud", "MainMenu.MainMenuButtons" };
+	static readonly HashSet<string> ActiveAtLoad = new HashSet<string> { "GUIController._TheHud", "MainMenu.MainMenuButtons", "EscMenu.EscMenuButtons", "AchievementsWindow.AchievementListContainer", "GUIController.ClickToCloseError" };
 
 	// Fields the code fills itself on demand (the ship computer comes from Resources when first opened).
-	static readonly HashSet<string> LeftEmpty = new HashSet<string> { "GUIController._Computer" };
+	static readonly HashSet<string> LeftEmpty = new HashSet<string> { "GUIController._Computer", "EscMenu.QuitGameButton", "Achievements.TheAchievementistContainer" };
 
 	// Names (and labels) of array elements the player sees and clicks.
 	static readonly Dictionary<string, string[]> Names = new Dictionary<string, string[]>
 	{
 		{ "MainMenu.MainMenuButtons", new[] { "New Game", "Load Game", "Achievements", "Settings", "Exit Game" } },
+		{ "EscMenu.EscMenuButtons", new[] { "Settings", "Quit Game", "Cancel", "Close" } },
 	};
 	static readonly string[] SpriteAtlases = { "UI", "Icons", "Items" };
 
@@ -94,6 +109,7 @@ public static class GameHost
 		}
 		UIRoot = roots.First(r => r.name == "GUI");
 		foreach (Component c in built.OrderBy(c => c.gameObject == UIRoot ? 0 : 1).ToArray()) Fill(c, c.gameObject, 0);
+		Number();
 		SoundController sound = roots.Select(r => r.GetComponent<SoundController>()).First(s => s != null);
 		for (int i = 0; i < sound.Audio.Length; i++) sound.Audio[i].clip = (AudioClip)Blank(typeof(AudioClip), sound.Audio[i].name);
 		foreach (FieldInfo f in SoundConsts())

@@ -1,0 +1,37 @@
+// The engine's part for the info box and the pause menu: the numbers the scene gives each of a panel's buttons, and the texts they share.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+public static partial class GameHost
+{
+	// Array elements whose part carries its own place in the array in a field ("Owner.field" -> the part and its field).
+	static readonly Dictionary<string, (Type part, string field)> Numbered = new Dictionary<string, (Type, string)>
+	{
+		{ "InfoBox.TheButtons", (typeof(ControllerButtonController), "ButtonType") },
+		{ "EscMenu.EscMenuButtons", (typeof(EscMenuButton), "ButtonType") },
+	};
+
+	static void Number()
+	{
+		foreach (KeyValuePair<string, (Type part, string field)> n in Numbered)
+		{
+			string[] key = n.Key.Split('.');
+			foreach (Component owner in built.Where(c => c && c.GetType().Name == key[0]).ToArray())
+			{
+				IList list = (IList)owner.GetType().GetField(key[1]).GetValue(owner);
+				for (int i = 0; i < list.Count; i++)
+				{
+					Component part = ((Component)list[i]).GetComponent(n.Value.part);
+					part.GetType().GetField(n.Value.field).SetValue(part, i);
+				}
+			}
+		}
+		// The pause menu's quit label is its quit button's text.
+		foreach (EscMenu esc in built.OfType<EscMenu>()) esc.QuitGameButton = esc.EscMenuButtons[EscMenu.BUTTONS.QUIT_GAME].Text;
+		// The achievement items go in the window's list.
+		foreach (Achievements a in built.OfType<Achievements>()) a.TheAchievementistContainer = a.TheAchievementsWindow.AchievementListContainer;
+	}
+}

@@ -1,0 +1,186 @@
+// J19-J22: info boxes and modal messages, the pause menu, achievements and the statistics screen, driven from the main menu.
+using System;
+using System.IO;
+using System.Linq;
+using Steamworks;
+using UnityEngine;
+using Xunit;
+
+public class UiTests
+{
+    // J19: "Exit Game" asks in the info box; Cancel keeps the game, Return takes the default "Exit" and the game quits cleanly.
+    [Fact]
+    public void ExitGameAsksInTheInfoBox()
+    {
+        using (TestGame game = new TestGame())
+        {
+            game.Run("click GUI/_MainMenu/ButtonContainer/Exit Game", "wait 0.5");
+            string screen = game.Screen();
+            Assert.Contains("TheMsg: Are you sure you want to EXIT the game?", screen);
+            Assert.Contains("Text: Exit", screen);
+            Assert.Contains("Text: Cancel", screen);
+            Assert.DoesNotContain("TheButtons (2)", screen);
+            Assert.True(Globals.GUIController.IsModalOpen());
+
+            game.Run("click GUI/_InfoBox/ButtonContainer/TheButtons (1)", "wait 0.5");
+            Assert.DoesNotContain("EXIT the game", game.Screen());
+            Assert.False(Globals.GUIController.IsModalOpen());
+            Assert.False(Application.QuitRequested);
+
+            game.Run("click GUI/_MainMenu/ButtonContainer/Exit Game", "wait 0.5", "key Return", "wait 6");
+            Assert.True(Application.QuitRequested);
+            Assert.Equal(3, Globals.Startup.ApplicationQuitStatus);
+            Assert.True(File.Exists(Globals.DataStoreDB.GameFullPath + "GameData/AchievementData.dat"));
+        }
+    }
+
+    // J19 error path: the game data cannot be copied (a file stands where its folder goes), so the start stops before the
+    // main menu and the click-to-close cover stays up; clicking it quits with the game-error status.
+    [Fact]
+    public void StartErrorLeavesTheCoverThatQuits()
+    {
+        string home = Path.Combine(Path.GetTempPath(), "sama-" + Guid.NewGuid().ToString("N"));
+        Environment.SetEnvironmentVariable("HOME", home);
+        Environment.SetEnvironmentVariable("XDG_DATA_HOME", null);
+        try
+        {
+            GameHost.Build();
+            Directory.CreateDirectory(Utils.GetAbsolutePathOS(Utils.GetProductName()));
+            File.WriteAllText(Utils.GetAbsolutePathOS(Utils.GetProductName() + "/GameData"), "");
+            GameHost.Boot();
+            GameHost.Frames(3f);
+            Assert.True(Globals.GUIController.ClickToCloseError.activeInHierarchy);
+            Assert.False(Globals.GUIController.IsPanelOpen("MAIN_MENU"));
+            Assert.False(Application.QuitRequested);
+
+            Globals.GUIController.ClickToCloseError.GetComponent<ClickToCloseGameError>().CloseGameError();
+            Assert.True(Application.QuitRequested);
+            Assert.Equal(5, Globals.Startup.ApplicationQuitStatus);
+        }
+        finally
+        {
+            if (Directory.Exists(home)) Directory.Delete(home, true);
+        }
+    }
+
+    // J20: the pause menu, opened as the ship's Escape handler does (no world: "Save & Exit"); Escape, the keys and the buttons.
+    [Fact]
+    public void EscMenuOpensAndCloses()
+    {
+        using (TestGame game = new TestGame())
+        {
+            Globals.GUIController.DisplayPanel("ESC_MENU");
+            game.Run("wait 0.2");
+            Assert.True(Globals.GUIController.IsPanelOpen("ESC_MENU"));
+            Assert.Contains("Text: Save & Exit", game.Screen());
+            Assert.Equal(0f, Time.timeScale);
+
+            game.Run("key Escape");
+            Assert.False(Globals.GUIController._EscMenu.activeSelf);
+            Assert.False(Globals.GUIController.IsModalOpen());
+            Assert.Equal(1f, Time.timeScale);
+
+            // Down from nothing selects Settings, two more reach Cancel; Return presses it.
+            Globals.GUIController.DisplayPanel("ESC_MENU");
+            game.Run("key DownArrow", "key DownArrow", "key DownArrow", "key Return", "wait 0.5");
+            Assert.Equal(EscMenu.BUTTONS.CANCEL, Globals.GUIController._EscMenu.GetComponent<EscMenu>().selectedButton);
+            Assert.False(Globals.GUIController._EscMenu.activeSelf);
+            Assert.False(Globals.GUIController.IsPanelOpen("ESC_MENU"));
+
+            Globals.GUIController.DisplayPanel("ESC_MENU");
+            game.Run("click GUI/_EscMenu/Settings", "wait 0.5");
+            Assert.True(Globals.GUIController._Settings.gameObject.activeSelf);
+        }
+    }
+
+    // J21: an achievement the stats earn is kept, listed as got in the window and saved to the local data; not signed in to Steam.
+    [Fact]
+    public void AchievementIsKeptListedAndSavedLocally()
+    {
+        using (TestGame game = new TestGame())
+        {
+            AchievementsWindow window = Globals.GUIController._Achievements;
+            game.Run("click GUI/_MainMenu/ButtonContainer/Achievements", "wait 0.2");
+            Assert.Contains("TheAchievementTots: 0/29", game.Screen());
+            Assert.Contains("TheAchievementName: Enemy killer", game.Screen());
+            Assert.True(window.SteamClientWarning.activeSelf);
+            game.Run("key Escape");
+            Assert.False(window.gameObject.activeSelf);
+
+            Globals.DataStoreStats.NumEnemiesKilled[1] = 500;
+            Globals.DataStoreStats.AchievementsEnemiesKilledChk();
+            Assert.True(Globals.Achievements.IsAchievementGot("KILL_ENEMIES_500"));
+            Assert.False(Globals.Achievements.IsAchievementGot("KILL_ENEMIES_1000"));
+
+            game.Run("click GUI/_MainMenu/ButtonContainer/Achievements", "wait 0.2");
+            Assert.Contains("TheAchievementTots: 1/29", game.Screen());
+            Assert.Equal((Color32)Globals.GUIController.OrangeMediumColor, (Color32)window.AchievementItemButtons[25].TheAchievementName.color);
+            Assert.Same(Globals.GUIController.AchievementIconsGray[26], window.AchievementItemButtons[26].TheAchievementIcon.sprite);
+
+            Globals.Achievements.AchievementsSaveLocal();
+            var rows = Globals.DataStoreDB.ReadDataFile(Consts.DB_INFO.Tables.AchievementData, null, -1, -1).Cast<DataStoreDB.DataFields.AchievementData>().ToList();
+            Assert.Equal(Consts.ACHIEVEMENTS.ACHIEVE_API_NAME.Length, rows.Count);
+            Assert.Equal(new[] { 25 }, rows.Where(r => r.AchievementUnlocked == 1).Select(r => r.AchievementID));
+            Assert.Equal(0, rows[25].AchievementSentToSteam);
+        }
+    }
+
+    // J21 with Steam: once signed in the game fetches Steam's data (the warning goes), and a new unlock is reported and marked sent.
+    [Fact]
+    public void AchievementIsReportedToSteamWhenSignedIn()
+    {
+        using (TestGame game = new TestGame())
+        {
+            try
+            {
+                game.Run("click GUI/_MainMenu/ButtonContainer/Achievements", "wait 0.2");
+                SteamManager.SignInForTest(true);
+                game.Run("wait 5.5");
+                Assert.True(Globals.Achievements.GotAchievementDataFromSteam());
+                Assert.False(Globals.GUIController._Achievements.SteamClientWarning.activeSelf);
+
+                Globals.DataStoreStats.NumEnemiesKilled[0] = 1000;
+                Globals.DataStoreStats.AchievementsEnemiesKilledChk();
+                Assert.True(SteamUserStats.GetAchievementAndUnlockTime("KILL_ENEMIES_1000", out bool reported, out uint _) && reported);
+                string[] flags = Globals.Achievements.GetAchievementsData().Split(':');
+                Assert.Equal(new[] { "1", "1" }, new[] { flags[26 * 3], flags[26 * 3 + 2] });
+            }
+            finally
+            {
+                Globals.Achievements.DEBUG_Relock_All_Achievements();
+                SteamManager.SignInForTest(false);
+            }
+        }
+    }
+
+    // J22: the statistics a saved game holds are loaded and shown summed over the planets; Return closes the screen.
+    [Fact]
+    public void StatisticsShowTheLoadedStats()
+    {
+        using (TestGame game = new TestGame())
+        {
+            Globals.DataStoreGeneral.CurrGameID = 1;
+            for (int p = 0; p < 2; p++)
+            {
+                Globals.DataStoreDB.TableWriteInit(Consts.DB_INFO.Tables.GameMiscStatsData, 1, p);
+                foreach (float counter in new float[] { 40, 1, 2, 3, 0, 0, 0, 4, 0, 5 + p, 1800 * (p + 1), 1, 2, 30, 1 })
+                    Globals.DataStoreDB.TableWriteData(Consts.DB_INFO.Tables.GameMiscStatsData, new DataStoreDB.DataFields.GameMiscStatsData { Counter = counter });
+                Globals.DataStoreDB.TableWriteClose(Consts.DB_INFO.Tables.GameMiscStatsData);
+            }
+            Globals.DataStoreStats.LoadData();
+
+            Globals.GUIController.DisplayPanel("STATS");
+            game.Run("wait 0.1");
+            string screen = game.Screen();
+            Assert.Contains("Play time: 1h 30m", screen);
+            Assert.Contains("Blocks mined: 60", screen);
+            Assert.Contains("Enemies killed: 11", screen);
+            Assert.Contains("Times eaten: 2", screen);
+            Assert.Contains("Doors unlocked: 2", screen);
+
+            game.Run("key Return");
+            Assert.False(Globals.GUIController._Statistics.gameObject.activeSelf);
+            Assert.False(Globals.GUIController.IsPanelOpen("STATS"));
+        }
+    }
+}
