@@ -1,4 +1,4 @@
-// The engine's part for the info box and the pause menu: the numbers the scene gives each of a panel's buttons, and the texts they share.
+// The engine's part for the info box, the pause menu and the achievements window: the numbers the scene gives each of a panel's buttons, and the objects they share.
 using System;
 using System.Collections;
 using System.Collections.Generic;

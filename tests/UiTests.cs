@@ -104,8 +104,9 @@ public class UiTests
             Assert.Contains("TheAchievementTots: 0/29", game.Screen());
             Assert.Contains("TheAchievementName: Enemy killer", game.Screen());
             Assert.True(window.SteamClientWarning.activeSelf);
-            game.Run("key Escape");
+            game.Run("click GUI/_Achievements/CloseButton");
             Assert.False(window.gameObject.activeSelf);
+            Assert.True(Globals.GUIController._MainMenu.GetComponent<MainMenu>().enabled);
 
             Globals.DataStoreStats.NumEnemiesKilled[1] = 500;
             Globals.DataStoreStats.AchievementsEnemiesKilledChk();
