@@ -31,20 +31,27 @@ public static partial class GameHost
 		{ "GUIController._MainMenu", new[] { typeof(MainMenu) } },
 		{ "GUIController._TheHud", new[] { typeof(GUI_Hud), typeof(Camera) } },
 		{ "GUIController._InfoBox", new[] { typeof(InfoBox) } },
+		{ "GUIController._ModalFade", new[] { typeof(Image) } },
+		{ "GUIController.ClickToCloseError", new[] { typeof(ClickToCloseGameError) } },
+		{ "InfoBox.TheButtons", new[] { typeof(ControllerButtonController) } },
+		{ "GUIController._EscMenu", new[] { typeof(EscMenu), typeof(PanelBackground) } },
+		{ "EscMenu.EscMenuButtons", new[] { typeof(ControllerButtonController), typeof(Image) } },
+		{ "PanelBackground.BackgroundImage", new[] { typeof(RawImage) } },
+		{ "PanelBackground.BackgroundImage2", new[] { typeof(RawImage) } },
 		{ "GUIController.TeleportParticleTerrator", new[] { typeof(ParticleSystem) } },
 		{ "ControllerButton.TheButton", new[] { typeof(Image) } },
 		{ "MainMenu.MainMenuButtons", new[] { typeof(ControllerButtonController) } },
 		{ "MainMenuGameSelect.GameSelectList", new[] { typeof(VerticalLayoutGroup) } },
 		{ "MainMenuGameSelect.GameButtonPrefab", new[] { typeof(MainMenuGSItemButton) } },
 		{ "Achievements.TheAchievementItemPrefab", new[] { typeof(AchievementItem) } },
-		{ "Achievements.TheAchievementistContainer", new[] { typeof(VerticalLayoutGroup) } },
-		{ "PanelBackground.BackgroundImage", new[] { typeof(RawImage) } },
-		{ "PanelBackground.BackgroundImage2", new[] { typeof(RawImage) } },
-		{ "GUIController._ModalFade", new[] { typeof(Image) } },
 		{ "GUIController._DevConsole", new[] { typeof(DevConsole), typeof(PanelBackground) } },
 		{ "GUIController._DEMO", new[] { typeof(DEMO), typeof(PanelBackground) } },
 		{ "GUIController._GDPR_Testing", new[] { typeof(GDPR_Testing), typeof(PanelBackground) } },
 		{ "GUIController._GDPR_DEMO", new[] { typeof(GDPR_DEMO), typeof(PanelBackground) } },
+		{ "AchievementsWindow.AchievementListContainer", new[] { typeof(VerticalLayoutGroup) } },
+		{ "GUIController._Achievements", new[] { typeof(PanelBackground) } },
+		{ "AchievementsWindow.SelectedAchievementOverlay", new[] { typeof(Image) } },
+		{ "AchievementsWindow.CloseButton", new[] { typeof(AchievementsWindowGSButton), typeof(Image) } },
 	};
 
 	// Lengths of the arrays the code indexes (others load empty, as the engine loads an unset array).
@@ -59,6 +66,8 @@ public static partial class GameHost
 		{ "GUIController.PanelBackgrounds", () => 4 },
 		{ "MainMenu.MainMenuButtons", () => Names["MainMenu.MainMenuButtons"].Length },
 		{ "MainMenu.MainBackgroundImg", () => 2 },
+		{ "InfoBox.TheButtons", () => 3 },
+		{ "EscMenu.EscMenuButtons", () => Names["EscMenu.EscMenuButtons"].Length },
 		{ "SoundController.Audio", SoundCount },
 		{ "SoundController.AudioType", SoundCount },
 	};
@@ -69,17 +78,19 @@ public static partial class GameHost
 		{ "GUIController.GUI_FPS", "FPS" },
 		{ "MainMenu.MainMenuButtons", "ButtonContainer" },
 		{ "EndCredits.EndMarker", "TextToScroll" },
+		{ "InfoBox.TheButtons", "ButtonContainer" },
 	};
-	static readonly HashSet<string> ActiveAtLoad = new HashSet<string> { "GUIController._TheHud", "MainMenu.MainMenuButtons" };
+	static readonly HashSet<string> ActiveAtLoad = new HashSet<string> { "GUIController._TheHud", "MainMenu.MainMenuButtons", "EscMenu.EscMenuButtons", "AchievementsWindow.AchievementListContainer", "GUIController.ClickToCloseError", "AchievementsWindow.CloseButton" };
 
 	// Fields the code fills itself on demand (the ship computer comes from Resources when first opened).
-	static readonly HashSet<string> LeftEmpty = new HashSet<string> { "GUIController._Computer" };
+	static readonly HashSet<string> LeftEmpty = new HashSet<string> { "GUIController._Computer", "EscMenu.QuitGameButton", "Achievements.TheAchievementistContainer" };
 
 	// Names (and labels) of array elements the player sees and clicks.
 	static readonly Dictionary<string, string[]> Names = new Dictionary<string, string[]>
 	{
 		{ "MainMenu.MainMenuButtons", new[] { "New Game", "Load Game", "Achievements", "Settings", "Exit Game" } },
 		{ "DevConsole.DevConsoleButtons", new[] { "Cancel", "Close" } },
+		{ "EscMenu.EscMenuButtons", new[] { "Settings", "Quit Game", "Cancel", "Close" } },
 	};
 	static readonly string[] SpriteAtlases = { "UI", "Icons", "Items" };
 
@@ -105,6 +116,7 @@ public static partial class GameHost
 		}
 		UIRoot = roots.First(r => r.name == "GUI");
 		foreach (Component c in built.OrderBy(c => c.gameObject == UIRoot ? 0 : 1).ToArray()) Fill(c, c.gameObject, 0);
+		Number();
 		SoundController sound = roots.Select(r => r.GetComponent<SoundController>()).First(s => s != null);
 		for (int i = 0; i < sound.Audio.Length; i++) sound.Audio[i].clip = (AudioClip)Blank(typeof(AudioClip), sound.Audio[i].name);
 		foreach (FieldInfo f in SoundConsts())
