@@ -12,7 +12,7 @@ using UnityEngine.U2D;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
-public static class GameHost
+public static partial class GameHost
 {
 	public const float FrameTime = 1f / 60f;
 
@@ -21,6 +21,7 @@ public static class GameHost
 	{
 		("EventSystem", new[] { typeof(EventSystem) }),
 		("Managers", new[] { typeof(DataStoreDB), typeof(DataStoreGeneral), typeof(DataStoreInventory), typeof(DataStoreStats), typeof(SoundController), typeof(StatsServer), typeof(Achievements) }),
+		("GameManagers", new[] { typeof(DataStorePirateList), typeof(DataStorePirateMessages), typeof(DataStoreEnemy) }),
 		("GUI", new[] { typeof(GUIController), typeof(Canvas) }),
 		("StartUp", new[] { typeof(StartUp) }),
 	};
@@ -38,6 +39,20 @@ public static class GameHost
 		{ "MainMenuGameSelect.GameButtonPrefab", new[] { typeof(MainMenuGSItemButton) } },
 		{ "Achievements.TheAchievementItemPrefab", new[] { typeof(AchievementItem) } },
 		{ "Achievements.TheAchievementistContainer", new[] { typeof(VerticalLayoutGroup) } },
+		{ "GUIController._GameDifficulty", new[] { typeof(GameDifficulty), typeof(PanelBackground) } },
+		{ "GameDifficulty.GameDifficultyButtons", new[] { typeof(ControllerButtonController), typeof(Image) } },
+		{ "GUIController._ModalFade", new[] { typeof(Image) } },
+		{ "PanelBackground.BackgroundImage", new[] { typeof(RawImage) } },
+		{ "DataStorePirateList.GroupPrefab", new[] { typeof(ShipListGroup) } },
+		{ "ShipListGroup.ShipListItemsContainer", new[] { typeof(HorizontalLayoutGroup) } },
+		{ "ShipInventory.ShipInvItem", new[] { typeof(ShipInvItem) } },
+		{ "GUIController.TeleportParticleRenderTexture", new[] { typeof(RawImage) } },
+		{ "TeleportTextAnimate.theCounter", new[] { typeof(TextMeshProUGUI) } },
+		{ "ShipTeleportButton.TheText", new[] { typeof(TextPulse) } },
+		{ "ColliderGen.TheObject", new[] { typeof(ProjectileAI) } },
+		{ "ProjectileAI.TheImpact", new[] { typeof(ProjectileImpact) } },
+		{ "ProjectileImpact.TheLight", new[] { typeof(Light) } },
+		{ "PanelBackground.BackgroundImage2", new[] { typeof(RawImage) } },
 	};
 
 	// Lengths of the arrays the code indexes (others load empty, as the engine loads an unset array).
@@ -52,6 +67,19 @@ public static class GameHost
 		{ "MainMenu.MainBackgroundImg", () => 2 },
 		{ "SoundController.Audio", SoundCount },
 		{ "SoundController.AudioType", SoundCount },
+		{ "GUIController.PanelBackgrounds", () => 4 },
+		{ "ShipCustomize.CustDevices", () => 7 },
+		{ "ShipNetwork.TabScrollViews", () => 1 },
+		{ "GUI_Hud.PlanetIcons", () => 4 },
+		{ "GUI_Hud.ScalePanels", () => 4 },
+		{ "GUI_Hud.HealthSegments", () => 8 },
+		{ "GUI_Hud.HealthSegmentsAmt", () => 8 },
+		{ "GUI_Hud.HealthSegmentsPulse", () => 8 },
+		{ "GUI_Hud.OxygenSegments", () => 8 },
+		{ "GUI_Hud.OxygenSegmentsPulse", () => 8 },
+		{ "GUI_Hud.OxygenSegmentsAmt", () => 8 },
+		{ "GUI_Hud.FuelSegmentsAmt", () => 8 },
+		{ "GameDifficulty.GameDifficultyButtons", () => Names["GameDifficulty.GameDifficultyButtons"].Length },
 	};
 
 	// Where a field's object hangs when not right under its owner, and which of them are active when the scene loads.
@@ -60,7 +88,8 @@ public static class GameHost
 		{ "GUIController.GUI_FPS", "FPS" },
 		{ "MainMenu.MainMenuButtons", "ButtonContainer" },
 	};
-	static readonly HashSet<string> ActiveAtLoad = new HashSet<string> { "GUIController._TheHud", "MainMenu.MainMenuButtons" };
+	static readonly HashSet<string> ActiveAtLoad = new HashSet<string> { "GUIController._TheHud", "MainMenu.MainMenuButtons",
+		"GUI_Hud.TheMessagesRef", "GUI_Hud.TheBackpackRef" };
 
 	// Fields the code fills itself on demand (the ship computer comes from Resources when first opened).
 	static readonly HashSet<string> LeftEmpty = new HashSet<string> { "GUIController._Computer" };
@@ -69,6 +98,7 @@ public static class GameHost
 	static readonly Dictionary<string, string[]> Names = new Dictionary<string, string[]>
 	{
 		{ "MainMenu.MainMenuButtons", new[] { "New Game", "Load Game", "Achievements", "Settings", "Exit Game" } },
+		{ "GameDifficulty.GameDifficultyButtons", new[] { "Easy", "Normal", "Hard", "Insane", "Start", "Cancel", "Close" } },
 	};
 	static readonly string[] SpriteAtlases = { "UI", "Icons", "Items" };
 
@@ -99,6 +129,7 @@ public static class GameHost
 		foreach (FieldInfo f in SoundConsts())
 			if (f.Name.StartsWith("MUSIC")) sound.AudioType[(int)f.GetValue(null)] = SoundController.AUDIO_TYPES.MUSIC;
 		foreach (GameObject r in roots) r.SetActive(true);
+		BuildAssets();
 	}
 
 	// The first frame runs StartUp.Start up to its wait for the sprite atlases, which the engine then binds.
@@ -243,6 +274,8 @@ public static class GameHost
 
 	static object Make(Type type, string key, string name, GameObject host, int depth, bool element)
 	{
+		// An abstract component field holds the one kind its package makes (a path holds a smooth path).
+		if (type.IsAbstract && typeof(Component).IsAssignableFrom(type)) type = type.Assembly.GetTypes().First(t => type.IsAssignableFrom(t) && !t.IsAbstract);
 		if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) return MakeObject(type, key, name, host, depth, element);
 		if (typeof(Object).IsAssignableFrom(type)) return Blank(type, name);
 		if (type.IsClass && type.IsDefined(typeof(SerializableAttribute)) && type.Assembly == typeof(StartUp).Assembly && type.GetConstructor(Type.EmptyTypes) != null)

@@ -22,11 +22,11 @@ namespace UnityEngine.AddressableAssets
 
 		public static void Release<TObject>(AsyncOperationHandle<TObject> handle) { }
 
-		// Missing art is a blank placeholder named after its key.
+		// Missing art is a blank placeholder named, as the engine names assets, after its key's file name.
 		static TObject Placeholder<TObject>(object key)
 		{
 			object asset = typeof(TObject) == typeof(Texture2D) ? new Texture2D(1, 1) : Activator.CreateInstance(typeof(TObject), true);
-			if (asset is Object o) o.name = key.ToString();
+			if (asset is Object o) o.name = System.IO.Path.GetFileNameWithoutExtension(key.ToString());
 			return (TObject)asset;
 		}
 	}
