@@ -26,7 +26,20 @@ public static partial class GameHost
 		{ "Prefabs/PlayerProjectiles_Type4", new[] { typeof(ColliderGen) } },
 		{ "Prefabs/PlayerProjectiles_Type5", new[] { typeof(ColliderGen) } },
 		{ "Prefabs/PlayerProjectiles_Type6", new[] { typeof(ColliderGen) } },
+		{ "Prefabs/SpriteAnimation", new[] { typeof(SpriteAnimator) } },
+		{ "Prefabs/PhysObject", new[] { typeof(PhysObject) } },
+		{ "Prefabs/Particles/Particle_Minerals", new[] { typeof(ParticleSystem) } },
+		{ "Prefabs/Particles/Particle_Gems", new[] { typeof(ParticleSystem) } },
+		{ "Prefabs/Particles/Particle_Gases", new[] { typeof(ParticleSystem) } },
+		{ "Prefabs/ItemLights/ItemLight_H", new[] { typeof(Light) } },
+		{ "Prefabs/Particles/Particles_Screen_Effect_000", new[] { typeof(ParticleSystem) } },
+		{ "Prefabs/Particles/Particles_Screen_Effect_001", new[] { typeof(ParticleSystem) } },
+		{ "Prefabs/Particles/Particles_Screen_Effect_002", new[] { typeof(ParticleSystem) } },
+		{ "Prefabs/Particles/Particles_Screen_Effect_003", new[] { typeof(ParticleSystem) } },
 	};
+
+	// Scripts the scene holds switched off until the game starts them (a pulse runs only once started).
+	static readonly HashSet<Type> DisabledAtLoad = new HashSet<Type> { typeof(ImagePulse) };
 
 	// Materials the game loads from Resources by path.
 	static readonly string[] Materials = Enumerable.Range(0, Consts.SPRITES.ATLAS_SIZE.Length)

@@ -51,7 +51,12 @@ public static partial class GameHost
 		{ "ShipTeleportButton.TheText", new[] { typeof(TextPulse) } },
 		{ "ColliderGen.TheObject", new[] { typeof(ProjectileAI) } },
 		{ "ProjectileAI.TheImpact", new[] { typeof(ProjectileImpact) } },
-		{ "ProjectileImpact.TheLight", new[] { typeof(Light) } },
+		{ "ProjectileImpact.TheLight", new[] { typeof(Light), typeof(ProjectileImpactLight) } },
+		{ "GUI_Hud.HealthSegmentsPulse", new[] { typeof(Image) } },
+		{ "GUI_Hud.OxygenSegmentsPulse", new[] { typeof(Image) } },
+		{ "GUI_Hud.DevicePowerOutline", new[] { typeof(Image) } },
+		{ "GUI_Hud.DevicePowerFiller", new[] { typeof(Image) } },
+		{ "MiniMapController.spr", new[] { typeof(Image) } },
 		{ "PanelBackground.BackgroundImage2", new[] { typeof(RawImage) } },
 	};
 
@@ -72,6 +77,7 @@ public static partial class GameHost
 		{ "ShipNetwork.TabScrollViews", () => 1 },
 		{ "GUI_Hud.PlanetIcons", () => 4 },
 		{ "GUI_Hud.ScalePanels", () => 4 },
+		{ "GUI_Hud.ActiveDeviceIcons", () => Consts.RESOURCES.PREFABS.PLAYER_PROJECTILES.Length },
 		{ "GUI_Hud.HealthSegments", () => 8 },
 		{ "GUI_Hud.HealthSegmentsAmt", () => 8 },
 		{ "GUI_Hud.HealthSegmentsPulse", () => 8 },
@@ -89,7 +95,7 @@ public static partial class GameHost
 		{ "MainMenu.MainMenuButtons", "ButtonContainer" },
 	};
 	static readonly HashSet<string> ActiveAtLoad = new HashSet<string> { "GUIController._TheHud", "MainMenu.MainMenuButtons",
-		"GUI_Hud.TheMessagesRef", "GUI_Hud.TheBackpackRef" };
+		"GUI_Hud.TheMessagesRef", "GUI_Hud.TheBackpackRef", "GUI_Hud.MiniMap" };
 
 	// Fields the code fills itself on demand (the ship computer comes from Resources when first opened).
 	static readonly HashSet<string> LeftEmpty = new HashSet<string> { "GUIController._Computer" };
@@ -314,6 +320,7 @@ public static partial class GameHost
 			if (go.GetComponent(p) == null)
 			{
 				Component c = go.AddComponent(p);
+				if (DisabledAtLoad.Contains(p)) ((Behaviour)c).enabled = false;
 				built.Add(c);
 				Fill(c, go, depth + 1);
 			}

@@ -141,7 +141,7 @@ namespace UnityEngine
 			if (v == null) return null;
 			if (v is string || v.GetType().IsValueType && !IsSerializableClass(v.GetType())) return v;
 			if (v is Object) return map.TryGetValue(v, out object m) ? m : v;
-			if (v is Array a)
+			if (v is Array a && a.Rank == 1)
 			{
 				if (!NeedsDeepCopy(a.GetType().GetElementType())) return a.Clone();
 				Array n = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
