@@ -21,6 +21,7 @@ public static partial class GameHost
 	{
 		("EventSystem", new[] { typeof(EventSystem) }),
 		("Managers", new[] { typeof(DataStoreDB), typeof(DataStoreGeneral), typeof(DataStoreInventory), typeof(DataStoreStats), typeof(SoundController), typeof(StatsServer), typeof(Achievements) }),
+		("GameManagers", new[] { typeof(DataStorePirateList), typeof(DataStorePirateMessages), typeof(DataStoreEnemy) }),
 		("GUI", new[] { typeof(GUIController), typeof(Canvas) }),
 		("StartUp", new[] { typeof(StartUp) }),
 	};
@@ -52,6 +53,22 @@ public static partial class GameHost
 		{ "GUIController._Achievements", new[] { typeof(PanelBackground) } },
 		{ "AchievementsWindow.SelectedAchievementOverlay", new[] { typeof(Image) } },
 		{ "AchievementsWindow.CloseButton", new[] { typeof(AchievementsWindowGSButton), typeof(Image) } },
+		{ "GUIController._GameDifficulty", new[] { typeof(GameDifficulty), typeof(PanelBackground) } },
+		{ "GameDifficulty.GameDifficultyButtons", new[] { typeof(ControllerButtonController), typeof(Image) } },
+		{ "DataStorePirateList.GroupPrefab", new[] { typeof(ShipListGroup) } },
+		{ "ShipListGroup.ShipListItemsContainer", new[] { typeof(HorizontalLayoutGroup) } },
+		{ "ShipInventory.ShipInvItem", new[] { typeof(ShipInvItem) } },
+		{ "GUIController.TeleportParticleRenderTexture", new[] { typeof(RawImage) } },
+		{ "TeleportTextAnimate.theCounter", new[] { typeof(TextMeshProUGUI) } },
+		{ "ShipTeleportButton.TheText", new[] { typeof(TextPulse) } },
+		{ "ColliderGen.TheObject", new[] { typeof(ProjectileAI) } },
+		{ "ProjectileAI.TheImpact", new[] { typeof(ProjectileImpact) } },
+		{ "ProjectileImpact.TheLight", new[] { typeof(Light), typeof(ProjectileImpactLight) } },
+		{ "GUI_Hud.HealthSegmentsPulse", new[] { typeof(Image) } },
+		{ "GUI_Hud.OxygenSegmentsPulse", new[] { typeof(Image) } },
+		{ "GUI_Hud.DevicePowerOutline", new[] { typeof(Image) } },
+		{ "GUI_Hud.DevicePowerFiller", new[] { typeof(Image) } },
+		{ "MiniMapController.spr", new[] { typeof(Image) } },
 	};
 
 	// Lengths of the arrays the code indexes (others load empty, as the engine loads an unset array).
@@ -70,6 +87,19 @@ public static partial class GameHost
 		{ "EscMenu.EscMenuButtons", () => Names["EscMenu.EscMenuButtons"].Length },
 		{ "SoundController.Audio", SoundCount },
 		{ "SoundController.AudioType", SoundCount },
+		{ "ShipCustomize.CustDevices", () => 7 },
+		{ "ShipNetwork.TabScrollViews", () => 1 },
+		{ "GUI_Hud.PlanetIcons", () => 4 },
+		{ "GUI_Hud.ScalePanels", () => 4 },
+		{ "GUI_Hud.ActiveDeviceIcons", () => Consts.RESOURCES.PREFABS.PLAYER_PROJECTILES.Length },
+		{ "GUI_Hud.HealthSegments", () => 8 },
+		{ "GUI_Hud.HealthSegmentsAmt", () => 8 },
+		{ "GUI_Hud.HealthSegmentsPulse", () => 8 },
+		{ "GUI_Hud.OxygenSegments", () => 8 },
+		{ "GUI_Hud.OxygenSegmentsPulse", () => 8 },
+		{ "GUI_Hud.OxygenSegmentsAmt", () => 8 },
+		{ "GUI_Hud.FuelSegmentsAmt", () => 8 },
+		{ "GameDifficulty.GameDifficultyButtons", () => Names["GameDifficulty.GameDifficultyButtons"].Length },
 	};
 
 	// Where a field's object hangs when not right under its owner, and which of them are active when the scene loads.
@@ -80,7 +110,7 @@ public static partial class GameHost
 		{ "EndCredits.EndMarker", "TextToScroll" },
 		{ "InfoBox.TheButtons", "ButtonContainer" },
 	};
-	static readonly HashSet<string> ActiveAtLoad = new HashSet<string> { "GUIController._TheHud", "MainMenu.MainMenuButtons", "EscMenu.EscMenuButtons", "AchievementsWindow.AchievementListContainer", "GUIController.ClickToCloseError", "AchievementsWindow.CloseButton" };
+	static readonly HashSet<string> ActiveAtLoad = new HashSet<string> { "GUIController._TheHud", "MainMenu.MainMenuButtons", "EscMenu.EscMenuButtons", "AchievementsWindow.AchievementListContainer", "GUIController.ClickToCloseError", "AchievementsWindow.CloseButton", "GUI_Hud.TheMessagesRef", "GUI_Hud.TheBackpackRef", "GUI_Hud.MiniMap" };
 
 	// Fields the code fills itself on demand (the ship computer comes from Resources when first opened).
 	static readonly HashSet<string> LeftEmpty = new HashSet<string> { "GUIController._Computer", "EscMenu.QuitGameButton", "Achievements.TheAchievementistContainer" };
@@ -91,6 +121,7 @@ public static partial class GameHost
 		{ "MainMenu.MainMenuButtons", new[] { "New Game", "Load Game", "Achievements", "Settings", "Exit Game" } },
 		{ "DevConsole.DevConsoleButtons", new[] { "Cancel", "Close" } },
 		{ "EscMenu.EscMenuButtons", new[] { "Settings", "Quit Game", "Cancel", "Close" } },
+		{ "GameDifficulty.GameDifficultyButtons", new[] { "Easy", "Normal", "Hard", "Insane", "Start", "Cancel", "Close" } },
 	};
 	static readonly string[] SpriteAtlases = { "UI", "Icons", "Items" };
 
@@ -123,6 +154,7 @@ public static partial class GameHost
 			if (f.Name.StartsWith("MUSIC")) sound.AudioType[(int)f.GetValue(null)] = SoundController.AUDIO_TYPES.MUSIC;
 		AddMiscParts();
 		foreach (GameObject r in roots) r.SetActive(true);
+		BuildAssets();
 	}
 
 	// The first frame runs StartUp.Start up to its wait for the sprite atlases, which the engine then binds.
@@ -267,6 +299,8 @@ public static partial class GameHost
 
 	static object Make(Type type, string key, string name, GameObject host, int depth, bool element)
 	{
+		// An abstract component field holds the one kind its package makes (a path holds a smooth path).
+		if (type.IsAbstract && typeof(Component).IsAssignableFrom(type)) type = type.Assembly.GetTypes().First(t => type.IsAssignableFrom(t) && !t.IsAbstract);
 		if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) return MakeObject(type, key, name, host, depth, element);
 		if (typeof(Object).IsAssignableFrom(type)) return Blank(type, name);
 		if (type.IsClass && type.IsDefined(typeof(SerializableAttribute)) && type.Assembly == typeof(StartUp).Assembly && type.GetConstructor(Type.EmptyTypes) != null)
@@ -305,6 +339,7 @@ public static partial class GameHost
 			if (go.GetComponent(p) == null)
 			{
 				Component c = go.AddComponent(p);
+				if (DisabledAtLoad.Contains(p)) ((Behaviour)c).enabled = false;
 				built.Add(c);
 				Fill(c, go, depth + 1);
 			}
