@@ -12,7 +12,7 @@ using UnityEngine.U2D;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
-public static class GameHost
+public static partial class GameHost
 {
 	public const float FrameTime = 1f / 60f;
 
@@ -38,6 +38,18 @@ public static class GameHost
 		{ "MainMenuGameSelect.GameButtonPrefab", new[] { typeof(MainMenuGSItemButton) } },
 		{ "Achievements.TheAchievementItemPrefab", new[] { typeof(AchievementItem) } },
 		{ "Achievements.TheAchievementistContainer", new[] { typeof(VerticalLayoutGroup) } },
+		{ "GUIController._ModalFade", new[] { typeof(Image) } },
+		{ "PanelBackground.BackgroundImage", new[] { typeof(RawImage) } },
+		{ "PanelBackground.BackgroundImage2", new[] { typeof(RawImage) } },
+		{ "MainMenu.PanelGameSelect", new[] { typeof(PanelBackground) } },
+		{ "MainMenuGameSelect.RemoveButton", new[] { typeof(MainMenuGSButton) } },
+		{ "MainMenuGameSelect.RenameButton", new[] { typeof(MainMenuGSButton) } },
+		{ "MainMenuGameSelect.LoadButton", new[] { typeof(MainMenuGSButton) } },
+		{ "MainMenuGameSelect.CancelButton", new[] { typeof(MainMenuGSButton) } },
+		{ "MainMenuGameSelect.SelectedItemOverlay", new[] { typeof(Image) } },
+		{ "InfoBox.TheButtons", new[] { typeof(ControllerButtonController) } },
+		{ "GUIController._GameDifficulty", new[] { typeof(GameDifficulty), typeof(PanelBackground) } },
+		{ "GameDifficulty.GameDifficultyButtons", new[] { typeof(ControllerButtonController), typeof(Image) } },
 	};
 
 	// Lengths of the arrays the code indexes (others load empty, as the engine loads an unset array).
@@ -52,6 +64,9 @@ public static class GameHost
 		{ "MainMenu.MainBackgroundImg", () => 2 },
 		{ "SoundController.Audio", SoundCount },
 		{ "SoundController.AudioType", SoundCount },
+		{ "GUIController.PanelBackgrounds", () => 4 },
+		{ "InfoBox.TheButtons", () => 2 },
+		{ "GameDifficulty.GameDifficultyButtons", () => Names["GameDifficulty.GameDifficultyButtons"].Length },
 	};
 
 	// Where a field's object hangs when not right under its owner, and which of them are active when the scene loads.
@@ -59,8 +74,9 @@ public static class GameHost
 	{
 		{ "GUIController.GUI_FPS", "FPS" },
 		{ "MainMenu.MainMenuButtons", "ButtonContainer" },
+		{ "InfoBox.TheButtons", "Buttons" },
 	};
-	static readonly HashSet<string> ActiveAtLoad = new HashSet<string> { "GUIController._TheHud", "MainMenu.MainMenuButtons" };
+	static readonly HashSet<string> ActiveAtLoad = new HashSet<string> { "GUIController._TheHud", "MainMenu.MainMenuButtons", "GameDifficulty.GameDifficultyButtons", "MainMenuGameSelect.GameSelectList", "MainMenuGameSelect.LoadButton", "MainMenuGameSelect.RemoveButton", "MainMenuGameSelect.RenameButton", "MainMenuGameSelect.CancelButton" };
 
 	// Fields the code fills itself on demand (the ship computer comes from Resources when first opened).
 	static readonly HashSet<string> LeftEmpty = new HashSet<string> { "GUIController._Computer" };
@@ -69,6 +85,7 @@ public static class GameHost
 	static readonly Dictionary<string, string[]> Names = new Dictionary<string, string[]>
 	{
 		{ "MainMenu.MainMenuButtons", new[] { "New Game", "Load Game", "Achievements", "Settings", "Exit Game" } },
+		{ "GameDifficulty.GameDifficultyButtons", new[] { "Easy", "Normal", "Hard", "Insane", "Start", "Cancel", "Close" } },
 	};
 	static readonly string[] SpriteAtlases = { "UI", "Icons", "Items" };
 
@@ -94,6 +111,7 @@ public static class GameHost
 		}
 		UIRoot = roots.First(r => r.name == "GUI");
 		foreach (Component c in built.OrderBy(c => c.gameObject == UIRoot ? 0 : 1).ToArray()) Fill(c, c.gameObject, 0);
+		WireMenus();
 		SoundController sound = roots.Select(r => r.GetComponent<SoundController>()).First(s => s != null);
 		for (int i = 0; i < sound.Audio.Length; i++) sound.Audio[i].clip = (AudioClip)Blank(typeof(AudioClip), sound.Audio[i].name);
 		foreach (FieldInfo f in SoundConsts())

@@ -7,12 +7,13 @@ using Xunit;
 
 public sealed class TestGame : IDisposable
 {
-    public readonly string Home = Path.Combine(Path.GetTempPath(), "sama-" + Guid.NewGuid().ToString("N"));
+    public readonly string Home;
     public readonly StringWriter Output = new StringWriter();
 
-    // The host's start, run until the main menu is ready (StartUp re-enables it after a second's calm).
-    public TestGame()
+    // The host's start, run until the main menu is ready (StartUp re-enables it after a second's calm); a home given is an earlier start's (the game started again).
+    public TestGame(string home = null)
     {
+        Home = home ?? Path.Combine(Path.GetTempPath(), "sama-" + Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("HOME", Home);
         Environment.SetEnvironmentVariable("XDG_DATA_HOME", null);
         GameHost.Build();
