@@ -1,5 +1,10 @@
 // The engine's part for the menus: the values and shared references their scene file sets, which no empty field can give.
+using System.Collections.Generic;
+using System.Linq;
+using TMPro;
 using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
 
 public static partial class GameHost
 {
@@ -19,5 +24,40 @@ public static partial class GameHost
 		select.RemoveButton.GetComponent<MainMenuGSButton>().ButtonType = 2;
 		select.RenameButton.GetComponent<MainMenuGSButton>().ButtonType = 3;
 		select.CancelButton.GetComponent<MainMenuGSButton>().ButtonType = 4;
+
+		// The settings panel: its sliders snap and report to their handlers, its buttons (by MainMenuSettingsButton.BUTTONS) sit in the panel,
+		// and the tab order runs the controls as the panel lists them, then the buttons.
+		MainMenuSettings settings = Built<MainMenuSettings>();
+		Slider[] sliders = { settings.GraphicsBrightness, settings.AudioVolMaster, settings.AudioVolMusic, settings.AudioVolVoices, settings.AudioVolEffects, settings.AudioVolButtonClick, settings.AudioVolMining,
+			settings.HudOpacity, settings.HudScale, settings.HudScaleInfo, settings.HudScaleMiniMap, settings.HudScaleInventory, settings.HudScaleScannerIcons, settings.HudCursorSize, settings.ShakeEffectMul };
+		UnityAction[] changed = { settings.OnChangedBrightness, null, null, null, null, null, null,
+			settings.OnChangedHudOpacity, settings.OnChangedHudScale, settings.OnChangedHudScaleInfo, settings.OnChangedHudScaleMiniMap, settings.OnChangedHudScaleInventory, settings.OnChangedHudScaleScannerIcons, settings.OnChangedHudCursorSize, settings.OnChangedShakeEffectMul };
+		for (int i = 0; i < sliders.Length; i++)
+		{
+			AddPart<SliderSnap>(sliders[i].gameObject);
+			UnityAction call = changed[i];
+			if (call != null) sliders[i].onValueChanged.AddListener(v => call());
+		}
+		List<GameObject> order = new List<GameObject> { settings.GraphicsRes.gameObject, settings.WindowMode.gameObject, settings.TexturesQual.gameObject, settings.GraphicsVsync.gameObject, settings.GraphicsFPS.gameObject, settings.GraphicsBrightness.gameObject, settings.FogFlag.gameObject };
+		order.AddRange(sliders.Skip(1).Select(s => s.gameObject));
+		order.AddRange(new Toggle[] { settings.ColorBlindFlag, settings.RunInBackground, settings.LockMouse }.Select(t => t.gameObject));
+		string[] buttons = { "Close", "Key Bindings", "Cancel", "OK", "Credits", "Reset" };
+		for (int i = 0; i < buttons.Length; i++)
+		{
+			GameObject button = Child(settings.transform, buttons[i], true).gameObject;
+			button.AddComponent<Image>();
+			AddPart<MainMenuSettingsButton>(button).ButtonType = i;
+			button.GetComponentInChildren<TMP_Text>(true).text = buttons[i];
+			if (i > 0) order.Add(button);
+		}
+		settings.TabOrder = order.ToArray();
+	}
+
+	static T AddPart<T>(GameObject go) where T : Component
+	{
+		T part = go.AddComponent<T>();
+		built.Add(part);
+		Fill(part, go, 1);
+		return part;
 	}
 }

@@ -48,6 +48,7 @@ public static partial class GameHost
 		{ "MainMenuGameSelect.CancelButton", new[] { typeof(MainMenuGSButton) } },
 		{ "MainMenuGameSelect.SelectedItemOverlay", new[] { typeof(Image) } },
 		{ "InfoBox.TheButtons", new[] { typeof(ControllerButtonController) } },
+		{ "GUIController._Settings", new[] { typeof(PanelBackground) } },
 		{ "GUIController._GameDifficulty", new[] { typeof(GameDifficulty), typeof(PanelBackground) } },
 		{ "GameDifficulty.GameDifficultyButtons", new[] { typeof(ControllerButtonController), typeof(Image) } },
 	};

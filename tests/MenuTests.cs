@@ -50,4 +50,42 @@ public class MenuTests
             Assert.False(Globals.GUIController._MainMenu.GetComponent<MainMenu>().MainMenuButtons[MainMenu.BUTTONS.LOAD_GAME].Background.raycastTarget);
         }
     }
+
+    static DataStoreDB.DataFields.SettingsData StoredSettings()
+    {
+        return Globals.DataStoreDB.ReadDataFile(Consts.DB_INFO.Tables.SettingsData, null, -1, -1).Cast<DataStoreDB.DataFields.SettingsData>().Single();
+    }
+
+    // A slider dragged by the player: the engine sets its value.
+    static void Drag(UnityEngine.UI.Slider slider, float value) { slider.value = value; }
+
+    [Fact]
+    public void SettingsAreSavedReadBackAndReset()
+    {
+        using (TestGame game = new TestGame())
+        {
+            MainMenuSettings settings = Globals.GUIController._Settings;
+            game.Run("click " + Menu + "Settings", "wait 1");
+            Drag(settings.AudioVolMusic, 0.5f);
+            Drag(settings.HudOpacity, 0.3f);
+            Assert.Equal(0.3f, Globals.DataStoreGeneral.Settings.HUDAlpha);
+            Assert.Equal("(30)", settings.HudOpacity.GetComponent<SliderSnap>().TheTextValue.text);
+            game.Run("click GUI/_Settings/GraphicsFPS", "click GUI/_Settings/OK", "wait 1");
+            Assert.False(settings.gameObject.activeSelf);
+            Assert.Equal(0.5f, StoredSettings().AudioVolMusic);
+            Assert.Equal(1, StoredSettings().GraphicsFPS);
+            Assert.Equal(0.3f, StoredSettings().HUDAlpha);
+
+            // Cancel puts the HUD back as it was; a reset brings back the shipped settings.
+            game.Run("click " + Menu + "Settings", "wait 1");
+            Assert.Equal(0.5f, settings.AudioVolMusic.value);
+            Drag(settings.HudOpacity, 0.9f);
+            game.Run("click GUI/_Settings/Cancel", "wait 1");
+            Assert.Equal(0.3f, Globals.DataStoreGeneral.Settings.HUDAlpha);
+            game.Run("click " + Menu + "Settings", "wait 1", "click GUI/_Settings/Reset", "wait 1", "click GUI/_InfoBox/Buttons/TheButtons (0)", "wait 1");
+            Assert.Equal(1f, settings.AudioVolMusic.value);
+            Assert.Equal(1f, StoredSettings().AudioVolMusic);
+            Assert.False(Globals.DataStoreGeneral.Settings.GraphicsFPS);
+        }
+    }
 }
