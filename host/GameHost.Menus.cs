@@ -51,7 +51,39 @@ public static partial class GameHost
 			if (i > 0) order.Add(button);
 		}
 		settings.TabOrder = order.ToArray();
+
+		// The key bindings panel: a row per key bind (SettingsKeyBindings) and a filler below them; rows 20-22 take only controller
+		// buttons, the rows without a controller default take only keys and mouse; a click on a row's key or button binds it.
+		KeyBindings keys = Built<KeyBindings>();
+		for (int i = 0; i < keys.KeyBindingsButtons.Length; i++) keys.KeyBindingsButtons[i].ButtonType = i;
+		for (int i = 0; i < KeyRows.Length; i++)
+		{
+			GameObject row = Child(keys.KeyItemsContainer.transform, KeyRows[i], true).gameObject;
+			KeyBindingsKeyButton key = AddPart<KeyBindingsKeyButton>(row);
+			key.Text.text = KeyRows[i];
+			key.KeyDisabled = i >= 20 && i <= 22;
+			key.KeyDisabledController = i == 3 || i == 11 || (i >= 13 && i <= 19) || i == 23;
+			AddPart<KeyBindingsKeyAssigned>(key.KeyAssignedImage.gameObject).TheKey = row;
+			AddPart<KeyBindingsButtonAssigned>(key.KeyAssignedButtonImage.gameObject).TheKey = row;
+		}
+		Child(keys.KeyItemsContainer.transform, "Filler", true);
+		GameObject list = Child(keys.transform, "KeyList", true).gameObject;
+		list.AddComponent<ScrollRect>();
+		List<GameObject> keyOrder = new List<GameObject> { list };
+		foreach (Selectable item in new Selectable[] { keys.ControllerEnabled, keys.ControllerHideCursor, keys.ControllerAutoAimEnemies, keys.ControllerAutoAimSomethings,
+			keys.ControllerDeadZoneLSH, keys.ControllerDeadZoneLSV, keys.ControllerDeadZoneRSH, keys.ControllerDeadZoneRSV, keys.ControllerDeadZoneLT, keys.ControllerDeadZoneRT })
+		{
+			if (item is Slider) AddPart<SliderSnap>(item.gameObject);
+			AddPart<FocusControlKeyBind>(item.gameObject).FocusObject = item.gameObject;
+			keyOrder.Add(item.gameObject);
+		}
+		keyOrder.AddRange(keys.KeyBindingsButtons.Take(4).Select(b => b.gameObject));
+		keys.TabOrder = keyOrder.ToArray();
 	}
+
+	// The key bind rows' labels, by KeyBindings.Control.
+	static readonly string[] KeyRows = { "Move Left", "Move Right", "Jetpack", "Aim", "Fire Device", "Use", "Push / Pull Block", "Reset Hazard", "Previous Device", "Cycle Device",
+		"Next Gun", "Alternate Gun", "Statistics", "Backpack", "Messages", "Player Info", "Map Zoom In", "Map Zoom Out", "Map Bigger", "Map Smaller", "Aim / Look", "HUD Clean", "Focus HUD", "Mouse Lock" };
 
 	static T AddPart<T>(GameObject go) where T : Component
 	{

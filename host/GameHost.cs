@@ -49,6 +49,13 @@ public static partial class GameHost
 		{ "MainMenuGameSelect.SelectedItemOverlay", new[] { typeof(Image) } },
 		{ "InfoBox.TheButtons", new[] { typeof(ControllerButtonController) } },
 		{ "GUIController._Settings", new[] { typeof(PanelBackground) } },
+		{ "GUIController._KeyBindings", new[] { typeof(KeyBindings), typeof(PanelBackground) } },
+		{ "GUIController._KeyBindSet", new[] { typeof(KeyBindSet), typeof(PanelBackground) } },
+		{ "KeyBindings.KeyBindingsButtons", new[] { typeof(Image) } },
+		{ "KeyBindings.KeyItemsContainer", new[] { typeof(VerticalLayoutGroup) } },
+		{ "KeyBindings.SelectedKeyOverlay", new[] { typeof(Image) } },
+		{ "KeyBindingsKeyButton.KeyAssignedButtonMod", new[] { typeof(Image) } },
+		{ "KeyBindingsKeyButton.KeyAssignedButton", new[] { typeof(Image) } },
 		{ "GUIController._GameDifficulty", new[] { typeof(GameDifficulty), typeof(PanelBackground) } },
 		{ "GameDifficulty.GameDifficultyButtons", new[] { typeof(ControllerButtonController), typeof(Image) } },
 	};
@@ -66,6 +73,9 @@ public static partial class GameHost
 		{ "SoundController.Audio", SoundCount },
 		{ "SoundController.AudioType", SoundCount },
 		{ "GUIController.PanelBackgrounds", () => 4 },
+		{ "KeyBindings.KeyBindingsButtons", () => Names["KeyBindings.KeyBindingsButtons"].Length },
+		{ "KeyBindings.ControllerButtonImgs", () => Consts.CONTROLLERS.TYPE_NAMES.Length },
+		{ "ControllerButtonImg.TheImage", () => (int)ControllerButtons.DisplayCount },
 		{ "InfoBox.TheButtons", () => 2 },
 		{ "GameDifficulty.GameDifficultyButtons", () => Names["GameDifficulty.GameDifficultyButtons"].Length },
 	};
@@ -77,7 +87,8 @@ public static partial class GameHost
 		{ "MainMenu.MainMenuButtons", "ButtonContainer" },
 		{ "InfoBox.TheButtons", "Buttons" },
 	};
-	static readonly HashSet<string> ActiveAtLoad = new HashSet<string> { "GUIController._TheHud", "MainMenu.MainMenuButtons", "GameDifficulty.GameDifficultyButtons", "MainMenuGameSelect.GameSelectList", "MainMenuGameSelect.LoadButton", "MainMenuGameSelect.RemoveButton", "MainMenuGameSelect.RenameButton", "MainMenuGameSelect.CancelButton" };
+	static readonly HashSet<string> ActiveAtLoad = new HashSet<string> { "GUIController._TheHud", "MainMenu.MainMenuButtons", "GameDifficulty.GameDifficultyButtons", "MainMenuGameSelect.GameSelectList", "MainMenuGameSelect.LoadButton", "MainMenuGameSelect.RemoveButton", "MainMenuGameSelect.RenameButton", "MainMenuGameSelect.CancelButton",
+		"KeyBindings.KeyBindingsButtons", "KeyBindings.KeyItemsContainer", "KeyBindSet.TheCancelButton" };
 
 	// Fields the code fills itself on demand (the ship computer comes from Resources when first opened).
 	static readonly HashSet<string> LeftEmpty = new HashSet<string> { "GUIController._Computer" };
@@ -86,6 +97,7 @@ public static partial class GameHost
 	static readonly Dictionary<string, string[]> Names = new Dictionary<string, string[]>
 	{
 		{ "MainMenu.MainMenuButtons", new[] { "New Game", "Load Game", "Achievements", "Settings", "Exit Game" } },
+		{ "KeyBindings.KeyBindingsButtons", new[] { "Bind", "Reset", "OK", "Cancel", "Close" } },
 		{ "GameDifficulty.GameDifficultyButtons", new[] { "Easy", "Normal", "Hard", "Insane", "Start", "Cancel", "Close" } },
 	};
 	static readonly string[] SpriteAtlases = { "UI", "Icons", "Items" };

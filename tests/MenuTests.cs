@@ -1,6 +1,7 @@
 // J2-J4: the main menu's new game, game select, settings and key bindings, driven as the player clicks them.
 using System.IO;
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 public class MenuTests
@@ -86,6 +87,40 @@ public class MenuTests
             Assert.Equal(1f, settings.AudioVolMusic.value);
             Assert.Equal(1f, StoredSettings().AudioVolMusic);
             Assert.False(Globals.DataStoreGeneral.Settings.GraphicsFPS);
+        }
+    }
+
+    const string Keys = "GUI/_KeyBindings/";
+
+    static DataStoreDB.DataFields.SettingsKeyBindData StoredKey(int keyID)
+    {
+        return Globals.DataStoreDB.ReadDataFile(Consts.DB_INFO.Tables.SettingsKeyBindData, null, -1, -1).Cast<DataStoreDB.DataFields.SettingsKeyBindData>().Single(k => k.KeyID == keyID);
+    }
+
+    [Fact]
+    public void KeysAndMouseButtonsAreBoundConflictsShownSavedAndReset()
+    {
+        using (TestGame game = new TestGame())
+        {
+            game.Run("click " + Menu + "Settings", "wait 1", "click GUI/_Settings/Key Bindings", "wait 1");
+            game.Run("click " + Keys + "KeyItemsContainer/Jetpack/KeyAssignedImage", "wait 1");
+            Assert.Contains("KeyAction: 'Jetpack'", game.Screen());
+            game.Run("key Space", "wait 1", "click " + Keys + "KeyItemsContainer/Fire Device/KeyAssignedImage", "wait 1", "key Mouse2", "wait 1");
+            Assert.Contains("KeyAssignedDesc: Mouse Middle", game.Screen());
+
+            // A key on two actions is refused and nothing is saved.
+            game.Run("click " + Keys + "KeyItemsContainer/Move Right/KeyAssignedImage", "wait 1", "key A", "wait 1", "click " + Keys + "OK", "wait 1");
+            Assert.Contains("Invalid. The key 'A' is assigned to 2 activities.", game.Screen());
+            Assert.Equal((int)KeyCode.W, StoredKey((int)KeyBindings.Control.SECONDARY_CONFIRM).KeyCode);
+            game.Run("click GUI/_InfoBox/Buttons/TheButtons (0)", "wait 1", "click " + Keys + "KeyItemsContainer/Move Right/KeyAssignedImage", "wait 1", "key D", "wait 1", "click " + Keys + "OK", "wait 1");
+            Assert.Null(GameHost.FindPath(Keys));
+            Assert.Equal((int)KeyCode.Space, StoredKey((int)KeyBindings.Control.SECONDARY_CONFIRM).KeyCode);
+            Assert.Equal(2, StoredKey((int)KeyBindings.Control.PRI_PROJECTILE_FIRE).MouseButton);
+            Assert.Equal(KeyCode.Space, Globals.GUIController.SettingsKeyBindings[(int)KeyBindings.Control.SECONDARY_CONFIRM].KeyCode);
+
+            game.Run("click GUI/_Settings/Key Bindings", "wait 1", "click " + Keys + "Reset", "wait 1", "click GUI/_InfoBox/Buttons/TheButtons (0)", "wait 1");
+            Assert.Equal((int)KeyCode.W, StoredKey((int)KeyBindings.Control.SECONDARY_CONFIRM).KeyCode);
+            Assert.Equal(KeyCode.W, Globals.GUIController.SettingsKeyBindings[(int)KeyBindings.Control.SECONDARY_CONFIRM].KeyCode);
         }
     }
 }

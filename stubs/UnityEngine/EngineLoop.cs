@@ -29,6 +29,13 @@ namespace UnityEngine
 				foreach (Coroutine c in b.coroutines.ToArray()) if (c.Ready) c.Step();
 			RunInvokes();
 			foreach (MonoBehaviour b in behaviours.ToArray()) if (IsRunning(b)) Send(b, "LateUpdate");
+			// Each key or mouse button pressed this frame comes to every OnGUI as Event.current.
+			foreach (KeyCode key in Input.PressedThisFrame())
+			{
+				Event.current = key >= KeyCode.Mouse0 && key <= KeyCode.Mouse6 ? new Event { type = EventType.MouseDown, button = key - KeyCode.Mouse0 } : new Event { type = EventType.KeyDown, keyCode = key };
+				foreach (MonoBehaviour b in behaviours.ToArray()) if (IsRunning(b)) Send(b, "OnGUI");
+			}
+			Event.current = null;
 			foreach (MonoBehaviour b in behaviours.ToArray())
 				foreach (Coroutine c in b.coroutines.ToArray()) if (c.endOfFrame && !c.done) c.Step();
 			FlushDestroys();

@@ -31,6 +31,8 @@ namespace UnityEngine
 			releasedSince.Clear();
 		}
 
+		internal static KeyCode[] PressedThisFrame() { return Live ? new List<KeyCode>(down).ToArray() : new KeyCode[0]; }
+
 		internal static void Reset()
 		{
 			held.Clear();
