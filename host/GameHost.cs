@@ -76,7 +76,7 @@ public static partial class GameHost
 		{ "KeyBindings.KeyBindingsButtons", () => Names["KeyBindings.KeyBindingsButtons"].Length },
 		{ "KeyBindings.ControllerButtonImgs", () => Consts.CONTROLLERS.TYPE_NAMES.Length },
 		{ "ControllerButtonImg.TheImage", () => (int)ControllerButtons.DisplayCount },
-		{ "InfoBox.TheButtons", () => 2 },
+		{ "InfoBox.TheButtons", () => 3 },
 		{ "GameDifficulty.GameDifficultyButtons", () => Names["GameDifficulty.GameDifficultyButtons"].Length },
 	};
 
@@ -85,7 +85,7 @@ public static partial class GameHost
 	{
 		{ "GUIController.GUI_FPS", "FPS" },
 		{ "MainMenu.MainMenuButtons", "ButtonContainer" },
-		{ "InfoBox.TheButtons", "Buttons" },
+		{ "InfoBox.TheButtons", "ButtonContainer" },
 	};
 	static readonly HashSet<string> ActiveAtLoad = new HashSet<string> { "GUIController._TheHud", "MainMenu.MainMenuButtons", "GameDifficulty.GameDifficultyButtons", "MainMenuGameSelect.GameSelectList", "MainMenuGameSelect.LoadButton", "MainMenuGameSelect.RemoveButton", "MainMenuGameSelect.RenameButton", "MainMenuGameSelect.CancelButton",
 		"KeyBindings.KeyBindingsButtons", "KeyBindings.KeyItemsContainer", "KeyBindSet.TheCancelButton" };

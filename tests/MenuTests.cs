@@ -42,10 +42,10 @@ public class MenuTests
             Assert.Contains("Game 1", screen);
             Assert.Contains("GameDifficulty: " + Consts.GAME_DIFFICULTY.TEXT[GameDifficulty.BUTTONS.INSANE], screen);
 
-            game.Run("click " + Select + "RemoveButton", "wait 1", "click GUI/_InfoBox/Buttons/TheButtons (1)", "wait 1");
+            game.Run("click " + Select + "RemoveButton", "wait 1", "click GUI/_InfoBox/ButtonContainer/TheButtons (1)", "wait 1");
             Assert.True(Directory.Exists(Globals.DataStoreDB.GameFullPath + Globals.DataStoreDB.GameSaveRelPath + "GameSave_00001"));
 
-            game.Run("click " + Select + "RemoveButton", "wait 1", "click GUI/_InfoBox/Buttons/TheButtons (0)", "wait 1");
+            game.Run("click " + Select + "RemoveButton", "wait 1", "click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 1");
             Assert.False(Directory.Exists(Globals.DataStoreDB.GameFullPath + Globals.DataStoreDB.GameSaveRelPath + "GameSave_00001"));
             Assert.Null(GameHost.FindPath(Select));
             Assert.False(Globals.GUIController._MainMenu.GetComponent<MainMenu>().MainMenuButtons[MainMenu.BUTTONS.LOAD_GAME].Background.raycastTarget);
@@ -83,7 +83,7 @@ public class MenuTests
             Drag(settings.HudOpacity, 0.9f);
             game.Run("click GUI/_Settings/Cancel", "wait 1");
             Assert.Equal(0.3f, Globals.DataStoreGeneral.Settings.HUDAlpha);
-            game.Run("click " + Menu + "Settings", "wait 1", "click GUI/_Settings/Reset", "wait 1", "click GUI/_InfoBox/Buttons/TheButtons (0)", "wait 1");
+            game.Run("click " + Menu + "Settings", "wait 1", "click GUI/_Settings/Reset", "wait 1", "click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 1");
             Assert.Equal(1f, settings.AudioVolMusic.value);
             Assert.Equal(1f, StoredSettings().AudioVolMusic);
             Assert.False(Globals.DataStoreGeneral.Settings.GraphicsFPS);
@@ -112,13 +112,13 @@ public class MenuTests
             game.Run("click " + Keys + "KeyItemsContainer/Move Right/KeyAssignedImage", "wait 1", "key A", "wait 1", "click " + Keys + "OK", "wait 1");
             Assert.Contains("Invalid. The key 'A' is assigned to 2 activities.", game.Screen());
             Assert.Equal((int)KeyCode.W, StoredKey((int)KeyBindings.Control.SECONDARY_CONFIRM).KeyCode);
-            game.Run("click GUI/_InfoBox/Buttons/TheButtons (0)", "wait 1", "click " + Keys + "KeyItemsContainer/Move Right/KeyAssignedImage", "wait 1", "key D", "wait 1", "click " + Keys + "OK", "wait 1");
+            game.Run("click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 1", "click " + Keys + "KeyItemsContainer/Move Right/KeyAssignedImage", "wait 1", "key D", "wait 1", "click " + Keys + "OK", "wait 1");
             Assert.Null(GameHost.FindPath(Keys));
             Assert.Equal((int)KeyCode.Space, StoredKey((int)KeyBindings.Control.SECONDARY_CONFIRM).KeyCode);
             Assert.Equal(2, StoredKey((int)KeyBindings.Control.PRI_PROJECTILE_FIRE).MouseButton);
             Assert.Equal(KeyCode.Space, Globals.GUIController.SettingsKeyBindings[(int)KeyBindings.Control.SECONDARY_CONFIRM].KeyCode);
 
-            game.Run("click GUI/_Settings/Key Bindings", "wait 1", "click " + Keys + "Reset", "wait 1", "click GUI/_InfoBox/Buttons/TheButtons (0)", "wait 1");
+            game.Run("click GUI/_Settings/Key Bindings", "wait 1", "click " + Keys + "Reset", "wait 1", "click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 1");
             Assert.Equal((int)KeyCode.W, StoredKey((int)KeyBindings.Control.SECONDARY_CONFIRM).KeyCode);
             Assert.Equal(KeyCode.W, Globals.GUIController.SettingsKeyBindings[(int)KeyBindings.Control.SECONDARY_CONFIRM].KeyCode);
         }
