@@ -69,6 +69,20 @@ public static partial class GameHost
 		{ "GUI_Hud.DevicePowerOutline", new[] { typeof(Image) } },
 		{ "GUI_Hud.DevicePowerFiller", new[] { typeof(Image) } },
 		{ "MiniMapController.spr", new[] { typeof(Image) } },
+		{ "MainMenu.PanelGameSelect", new[] { typeof(PanelBackground) } },
+		{ "MainMenuGameSelect.RemoveButton", new[] { typeof(MainMenuGSButton) } },
+		{ "MainMenuGameSelect.RenameButton", new[] { typeof(MainMenuGSButton) } },
+		{ "MainMenuGameSelect.LoadButton", new[] { typeof(MainMenuGSButton) } },
+		{ "MainMenuGameSelect.CancelButton", new[] { typeof(MainMenuGSButton) } },
+		{ "MainMenuGameSelect.SelectedItemOverlay", new[] { typeof(Image) } },
+		{ "GUIController._Settings", new[] { typeof(PanelBackground) } },
+		{ "GUIController._KeyBindings", new[] { typeof(KeyBindings), typeof(PanelBackground) } },
+		{ "GUIController._KeyBindSet", new[] { typeof(KeyBindSet), typeof(PanelBackground) } },
+		{ "KeyBindings.KeyBindingsButtons", new[] { typeof(Image) } },
+		{ "KeyBindings.KeyItemsContainer", new[] { typeof(VerticalLayoutGroup) } },
+		{ "KeyBindings.SelectedKeyOverlay", new[] { typeof(Image) } },
+		{ "KeyBindingsKeyButton.KeyAssignedButtonMod", new[] { typeof(Image) } },
+		{ "KeyBindingsKeyButton.KeyAssignedButton", new[] { typeof(Image) } },
 	};
 
 	// Lengths of the arrays the code indexes (others load empty, as the engine loads an unset array).
@@ -99,6 +113,9 @@ public static partial class GameHost
 		{ "GUI_Hud.OxygenSegmentsPulse", () => 8 },
 		{ "GUI_Hud.OxygenSegmentsAmt", () => 8 },
 		{ "GUI_Hud.FuelSegmentsAmt", () => 8 },
+		{ "KeyBindings.KeyBindingsButtons", () => Names["KeyBindings.KeyBindingsButtons"].Length },
+		{ "KeyBindings.ControllerButtonImgs", () => Consts.CONTROLLERS.TYPE_NAMES.Length },
+		{ "ControllerButtonImg.TheImage", () => (int)ControllerButtons.DisplayCount },
 		{ "GameDifficulty.GameDifficultyButtons", () => Names["GameDifficulty.GameDifficultyButtons"].Length },
 	};
 
@@ -110,7 +127,7 @@ public static partial class GameHost
 		{ "EndCredits.EndMarker", "TextToScroll" },
 		{ "InfoBox.TheButtons", "ButtonContainer" },
 	};
-	static readonly HashSet<string> ActiveAtLoad = new HashSet<string> { "GUIController._TheHud", "MainMenu.MainMenuButtons", "EscMenu.EscMenuButtons", "AchievementsWindow.AchievementListContainer", "GUIController.ClickToCloseError", "AchievementsWindow.CloseButton", "GUI_Hud.TheMessagesRef", "GUI_Hud.TheBackpackRef", "GUI_Hud.MiniMap" };
+	static readonly HashSet<string> ActiveAtLoad = new HashSet<string> { "GUIController._TheHud", "MainMenu.MainMenuButtons", "EscMenu.EscMenuButtons", "AchievementsWindow.AchievementListContainer", "GUIController.ClickToCloseError", "AchievementsWindow.CloseButton", "GUI_Hud.TheMessagesRef", "GUI_Hud.TheBackpackRef", "GUI_Hud.MiniMap", "GameDifficulty.GameDifficultyButtons", "MainMenuGameSelect.GameSelectList", "MainMenuGameSelect.LoadButton", "MainMenuGameSelect.RemoveButton", "MainMenuGameSelect.RenameButton", "MainMenuGameSelect.CancelButton", "KeyBindings.KeyBindingsButtons", "KeyBindings.KeyItemsContainer", "KeyBindSet.TheCancelButton" };
 
 	// Fields the code fills itself on demand (the ship computer comes from Resources when first opened).
 	static readonly HashSet<string> LeftEmpty = new HashSet<string> { "GUIController._Computer", "EscMenu.QuitGameButton", "Achievements.TheAchievementistContainer" };
@@ -121,6 +138,7 @@ public static partial class GameHost
 		{ "MainMenu.MainMenuButtons", new[] { "New Game", "Load Game", "Achievements", "Settings", "Exit Game" } },
 		{ "DevConsole.DevConsoleButtons", new[] { "Cancel", "Close" } },
 		{ "EscMenu.EscMenuButtons", new[] { "Settings", "Quit Game", "Cancel", "Close" } },
+		{ "KeyBindings.KeyBindingsButtons", new[] { "Bind", "Reset", "OK", "Cancel", "Close" } },
 		{ "GameDifficulty.GameDifficultyButtons", new[] { "Easy", "Normal", "Hard", "Insane", "Start", "Cancel", "Close" } },
 	};
 	static readonly string[] SpriteAtlases = { "UI", "Icons", "Items" };
@@ -148,6 +166,7 @@ public static partial class GameHost
 		UIRoot = roots.First(r => r.name == "GUI");
 		foreach (Component c in built.OrderBy(c => c.gameObject == UIRoot ? 0 : 1).ToArray()) Fill(c, c.gameObject, 0);
 		Number();
+		WireMenus();
 		SoundController sound = roots.Select(r => r.GetComponent<SoundController>()).First(s => s != null);
 		for (int i = 0; i < sound.Audio.Length; i++) sound.Audio[i].clip = (AudioClip)Blank(typeof(AudioClip), sound.Audio[i].name);
 		foreach (FieldInfo f in SoundConsts())
