@@ -12,7 +12,7 @@ using UnityEngine.U2D;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
-public static class GameHost
+public static partial class GameHost
 {
 	public const float FrameTime = 1f / 60f;
 
@@ -20,7 +20,7 @@ public static class GameHost
 	static readonly (string name, Type[] scripts)[] Roots =
 	{
 		("EventSystem", new[] { typeof(EventSystem) }),
-		("Managers", new[] { typeof(DataStoreDB), typeof(DataStoreGeneral), typeof(DataStoreInventory), typeof(DataStoreStats), typeof(SoundController), typeof(StatsServer), typeof(Achievements) }),
+		("Managers", new[] { typeof(DataStoreDB), typeof(DataStoreGeneral), typeof(DataStoreInventory), typeof(DataStoreStats), typeof(SoundController), typeof(StatsServer), typeof(Achievements), typeof(DataStorePirateList), typeof(DataStorePirateMessages), typeof(DataStoreEnemy) }),
 		("GUI", new[] { typeof(GUIController), typeof(Canvas) }),
 		("StartUp", new[] { typeof(StartUp) }),
 	};
@@ -38,6 +38,13 @@ public static class GameHost
 		{ "MainMenuGameSelect.GameButtonPrefab", new[] { typeof(MainMenuGSItemButton) } },
 		{ "Achievements.TheAchievementItemPrefab", new[] { typeof(AchievementItem) } },
 		{ "Achievements.TheAchievementistContainer", new[] { typeof(VerticalLayoutGroup) } },
+		{ "ShipTeleporter.PlanetTokens", new[] { typeof(ShipPlanetToken) } },
+		{ "ShipTeleporter.TabScrollViews", new[] { typeof(ScrollRect) } },
+		{ "ShipPlanet.SelectedSelectedPlanetOverlay", new[] { typeof(Image) } },
+		{ "ShipTeleporter.PanelsBackgroundImgs", new[] { typeof(PanelBackgroundAI) } },
+		{ "ShipTeleportButton.TheText", new[] { typeof(TextPulse) } },
+		{ "ShipPlanetTokenItem.ItemIcon", new[] { typeof(ImageRawPulse) } },
+		{ "PanelBackgroundAI.BackgroundImage", new[] { typeof(RawImage) } },
 	};
 
 	// Lengths of the arrays the code indexes (others load empty, as the engine loads an unset array).
@@ -52,15 +59,22 @@ public static class GameHost
 		{ "MainMenu.MainBackgroundImg", () => 2 },
 		{ "SoundController.Audio", SoundCount },
 		{ "SoundController.AudioType", SoundCount },
+		{ "ShipTeleporter.TabScrollViews", () => 9 },
+		{ "ShipNetwork.TabScrollViews", () => 1 },
+		{ "ShipTeleporter.BackgroundImg", () => 2 },
+		{ "ShipTeleporter.AnimalIcons", () => 12 },
+		{ "ShipTeleporter.EnemyIcons", () => Consts.ENEMY.TERRATOR.ID + Consts.LEVELS.MAX_GAME_WORLDS },
+		{ "PanelBackgroundAI.BackgroundImage", () => 2 },
 	};
 
 	// Where a field's object hangs when not right under its owner, and which of them are active when the scene loads.
 	static readonly Dictionary<string, string> Parents = new Dictionary<string, string>
 	{
 		{ "GUIController.GUI_FPS", "FPS" },
+		{ "ShipComputer.GUI_FPS_AI", "FPS" },
 		{ "MainMenu.MainMenuButtons", "ButtonContainer" },
 	};
-	static readonly HashSet<string> ActiveAtLoad = new HashSet<string> { "GUIController._TheHud", "MainMenu.MainMenuButtons" };
+	static readonly HashSet<string> ActiveAtLoad = new HashSet<string> { "GUIController._TheHud", "MainMenu.MainMenuButtons", "GUI_Hud.TheMessagesRef", "GUIController.ScreenScalerUI" };
 
 	// Fields the code fills itself on demand (the ship computer comes from Resources when first opened).
 	static readonly HashSet<string> LeftEmpty = new HashSet<string> { "GUIController._Computer" };
@@ -98,6 +112,8 @@ public static class GameHost
 		for (int i = 0; i < sound.Audio.Length; i++) sound.Audio[i].clip = (AudioClip)Blank(typeof(AudioClip), sound.Audio[i].name);
 		foreach (FieldInfo f in SoundConsts())
 			if (f.Name.StartsWith("MUSIC")) sound.AudioType[(int)f.GetValue(null)] = SoundController.AUDIO_TYPES.MUSIC;
+		BuildComputer();
+		BuildShip2();
 		foreach (GameObject r in roots) r.SetActive(true);
 	}
 
