@@ -83,6 +83,12 @@ public static partial class GameHost
 		{ "KeyBindings.SelectedKeyOverlay", new[] { typeof(Image) } },
 		{ "KeyBindingsKeyButton.KeyAssignedButtonMod", new[] { typeof(Image) } },
 		{ "KeyBindingsKeyButton.KeyAssignedButton", new[] { typeof(Image) } },
+		{ "ShipTeleporter.PlanetTokens", new[] { typeof(ShipPlanetToken) } },
+		{ "ShipTeleporter.TabScrollViews", new[] { typeof(ScrollRect) } },
+		{ "ShipPlanet.SelectedSelectedPlanetOverlay", new[] { typeof(Image) } },
+		{ "ShipTeleporter.PanelsBackgroundImgs", new[] { typeof(PanelBackgroundAI) } },
+		{ "ShipPlanetTokenItem.ItemIcon", new[] { typeof(ImageRawPulse) } },
+		{ "PanelBackgroundAI.BackgroundImage", new[] { typeof(RawImage) } },
 	};
 
 	// Lengths of the arrays the code indexes (others load empty, as the engine loads an unset array).
@@ -117,17 +123,23 @@ public static partial class GameHost
 		{ "KeyBindings.ControllerButtonImgs", () => Consts.CONTROLLERS.TYPE_NAMES.Length },
 		{ "ControllerButtonImg.TheImage", () => (int)ControllerButtons.DisplayCount },
 		{ "GameDifficulty.GameDifficultyButtons", () => Names["GameDifficulty.GameDifficultyButtons"].Length },
+		{ "ShipTeleporter.TabScrollViews", () => 9 },
+		{ "ShipTeleporter.BackgroundImg", () => 2 },
+		{ "ShipTeleporter.AnimalIcons", () => 12 },
+		{ "ShipTeleporter.EnemyIcons", () => Consts.ENEMY.TERRATOR.ID + Consts.LEVELS.MAX_GAME_WORLDS },
+		{ "PanelBackgroundAI.BackgroundImage", () => 2 },
 	};
 
 	// Where a field's object hangs when not right under its owner, and which of them are active when the scene loads.
 	static readonly Dictionary<string, string> Parents = new Dictionary<string, string>
 	{
 		{ "GUIController.GUI_FPS", "FPS" },
+		{ "ShipComputer.GUI_FPS_AI", "FPS" },
 		{ "MainMenu.MainMenuButtons", "ButtonContainer" },
 		{ "EndCredits.EndMarker", "TextToScroll" },
 		{ "InfoBox.TheButtons", "ButtonContainer" },
 	};
-	static readonly HashSet<string> ActiveAtLoad = new HashSet<string> { "GUIController._TheHud", "MainMenu.MainMenuButtons", "EscMenu.EscMenuButtons", "AchievementsWindow.AchievementListContainer", "GUIController.ClickToCloseError", "AchievementsWindow.CloseButton", "GUI_Hud.TheMessagesRef", "GUI_Hud.TheBackpackRef", "GUI_Hud.MiniMap", "GameDifficulty.GameDifficultyButtons", "MainMenuGameSelect.GameSelectList", "MainMenuGameSelect.LoadButton", "MainMenuGameSelect.RemoveButton", "MainMenuGameSelect.RenameButton", "MainMenuGameSelect.CancelButton", "KeyBindings.KeyBindingsButtons", "KeyBindings.KeyItemsContainer", "KeyBindSet.TheCancelButton" };
+	static readonly HashSet<string> ActiveAtLoad = new HashSet<string> { "GUIController._TheHud", "MainMenu.MainMenuButtons", "EscMenu.EscMenuButtons", "AchievementsWindow.AchievementListContainer", "GUIController.ClickToCloseError", "AchievementsWindow.CloseButton", "GUI_Hud.TheMessagesRef", "GUI_Hud.TheBackpackRef", "GUI_Hud.MiniMap", "GameDifficulty.GameDifficultyButtons", "MainMenuGameSelect.GameSelectList", "MainMenuGameSelect.LoadButton", "MainMenuGameSelect.RemoveButton", "MainMenuGameSelect.RenameButton", "MainMenuGameSelect.CancelButton", "KeyBindings.KeyBindingsButtons", "KeyBindings.KeyItemsContainer", "KeyBindSet.TheCancelButton", "GUIController.ScreenScalerUI" };
 
 	// Fields the code fills itself on demand (the ship computer comes from Resources when first opened).
 	static readonly HashSet<string> LeftEmpty = new HashSet<string> { "GUIController._Computer", "EscMenu.QuitGameButton", "Achievements.TheAchievementistContainer" };
@@ -172,6 +184,8 @@ public static partial class GameHost
 		foreach (FieldInfo f in SoundConsts())
 			if (f.Name.StartsWith("MUSIC")) sound.AudioType[(int)f.GetValue(null)] = SoundController.AUDIO_TYPES.MUSIC;
 		AddMiscParts();
+		BuildComputer();
+		BuildShip2();
 		foreach (GameObject r in roots) r.SetActive(true);
 		BuildAssets();
 	}
