@@ -12,7 +12,7 @@ using UnityEngine.U2D;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
-public static class GameHost
+public static partial class GameHost
 {
 	public const float FrameTime = 1f / 60f;
 
@@ -38,6 +38,24 @@ public static class GameHost
 		{ "MainMenuGameSelect.GameButtonPrefab", new[] { typeof(MainMenuGSItemButton) } },
 		{ "Achievements.TheAchievementItemPrefab", new[] { typeof(AchievementItem) } },
 		{ "Achievements.TheAchievementistContainer", new[] { typeof(VerticalLayoutGroup) } },
+		{ "GUIController._Packet", new[] { typeof(Packet), typeof(PanelBackground) } },
+		{ "Packet.PacketItemPrefab", new[] { typeof(PacketItem) } },
+		{ "Packet.PacketItemsContainer", new[] { typeof(GridLayoutGroup) } },
+		{ "PacketItem.Selected", new[] { typeof(Image) } },
+		{ "FixtureOxygenStation.Trigger", new[] { typeof(InteractableObject) } },
+		{ "FixtureOxygenStation.Lights", new[] { typeof(Light) } },
+		{ "FixtureTeleporter.Trigger", new[] { typeof(InteractableObject) } },
+		{ "FixtureDoorButton.Trigger", new[] { typeof(InteractableObject) } },
+		{ "FixtureDoorButton.ThePathParticles", new[] { typeof(ParticleSystem) } },
+		{ "FixtureDoor.TouchParticles", new[] { typeof(ParticleSystem) } },
+		{ "FixturePuzzleChest.Trigger", new[] { typeof(InteractableObject) } },
+		{ "FixturePuzzleChest.Lights", new[] { typeof(Light) } },
+		{ "FixturePuzzleChest.Particles", new[] { typeof(ParticleSystem) } },
+		{ "FixturePuzzleChest._frozenAnim", new[] { typeof(SpriteAnimatorSimple) } },
+		{ "FixturePortal.Trigger", new[] { typeof(InteractableObject) } },
+		{ "FixtureFreezer.Trigger", new[] { typeof(InteractableObject) } },
+		{ "FixtureUnknownGrave.Trigger", new[] { typeof(InteractableObject) } },
+		{ "FixtureUnknownGrave.Particles", new[] { typeof(ParticleSystem) } },
 	};
 
 	// Lengths of the arrays the code indexes (others load empty, as the engine loads an unset array).
@@ -52,6 +70,9 @@ public static class GameHost
 		{ "MainMenu.MainBackgroundImg", () => 2 },
 		{ "SoundController.Audio", SoundCount },
 		{ "SoundController.AudioType", SoundCount },
+		{ "Packet.PacketButtons", () => Names["Packet.PacketButtons"].Length },
+		{ "InteractableObject.TheFrames", () => 2 },
+		{ "FixtureMagBlock.Particles", () => 4 },
 	};
 
 	// Where a field's object hangs when not right under its owner, and which of them are active when the scene loads.
@@ -69,6 +90,7 @@ public static class GameHost
 	static readonly Dictionary<string, string[]> Names = new Dictionary<string, string[]>
 	{
 		{ "MainMenu.MainMenuButtons", new[] { "New Game", "Load Game", "Achievements", "Settings", "Exit Game" } },
+		{ "Packet.PacketButtons", new[] { "Take All", "Take Selected", "Close" } },
 	};
 	static readonly string[] SpriteAtlases = { "UI", "Icons", "Items" };
 
@@ -94,6 +116,7 @@ public static class GameHost
 		}
 		UIRoot = roots.First(r => r.name == "GUI");
 		foreach (Component c in built.OrderBy(c => c.gameObject == UIRoot ? 0 : 1).ToArray()) Fill(c, c.gameObject, 0);
+		Fixtures();
 		SoundController sound = roots.Select(r => r.GetComponent<SoundController>()).First(s => s != null);
 		for (int i = 0; i < sound.Audio.Length; i++) sound.Audio[i].clip = (AudioClip)Blank(typeof(AudioClip), sound.Audio[i].name);
 		foreach (FieldInfo f in SoundConsts())

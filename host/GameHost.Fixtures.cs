@@ -1,0 +1,101 @@
+// The engine's part for the fixtures: the prefabs LevelController and PhysBlockController load from Resources, and the packet panel's buttons.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+public static partial class GameHost
+{
+	// By fixture type (the grid's FixtureType byte, LevelController's prefab index): prefab, size in blocks, script, its trigger's interactable type (-1: none).
+	static readonly (string name, int size, Type script, int interact)[] FixturePrefabs =
+	{
+		("FixtureOxygenStation", 2, typeof(FixtureOxygenStation), 1),
+		("FixtureTeleporter", 2, typeof(FixtureTeleporter), 2),
+		("FixtureLight", 1, typeof(FixtureLights), -1),
+		("FixtureDoor", 1, typeof(FixtureDoor), -1),
+		("FixtureDoorButton", 1, typeof(FixtureDoorButton), 0),
+		("FixturePuzzleChest", 2, typeof(FixturePuzzleChest), 4),
+		("FixtureMagBlockAttract", 1, typeof(FixtureMagBlock), -1),
+		("FixtureMagBlockRepel", 1, typeof(FixtureMagBlock), -1),
+		("FixtureTeleporterSecret", 2, typeof(FixtureTeleporter), 2),
+		("FixturePuzzleChestBoss", 2, typeof(FixturePuzzleChest), 4),
+		("FixturePuzzleID1", 1, typeof(FixturePuzzleID), -1),
+		("FixturePuzzleID2", 1, typeof(FixturePuzzleID), -1),
+		("FixturePuzzleID3", 1, typeof(FixturePuzzleID), -1),
+		("FixturePuzzleID4", 1, typeof(FixturePuzzleID), -1),
+		("FixturePuzzleID5", 1, typeof(FixturePuzzleID), -1),
+		("FixturePuzzleID6", 1, typeof(FixturePuzzleID), -1),
+		("FixturePuzzleID7", 1, typeof(FixturePuzzleID), -1),
+		("FixturePuzzleID8", 1, typeof(FixturePuzzleID), -1),
+		("FixturePuzzleID9", 1, typeof(FixturePuzzleID), -1),
+		("FixturePuzzleID10", 1, typeof(FixturePuzzleID), -1),
+		("FixturePortal", 2, typeof(FixturePortal), 5),
+		("FixtureFreezer", 1, typeof(FixtureFreezer), 6),
+		("FixtureUnknownGrave", 1, typeof(FixtureUnknownGrave), 7),
+	};
+
+	// The falling blocks' pieces PhysBlockController.Init loads.
+	static readonly (string path, Type[] parts)[] PhysBlockPrefabs =
+	{
+		("Prefabs/PhysBlock", new[] { typeof(PhysBlock), typeof(MeshFilter), typeof(MeshRenderer), typeof(PolygonCollider2D), typeof(Rigidbody2D) }),
+		("Prefabs/PhysBlockCol", new[] { typeof(PhysBlockStop), typeof(EdgeCollider2D) }),
+		("Prefabs/SpriteAnimation", new[] { typeof(SpriteAnimator) }),
+		("Prefabs/Particles/Particle_PhysBlock_Stockwaves", new[] { typeof(ParticleSystem) }),
+	};
+
+	// Set by LevelController when it pairs doors with buttons, or by the scripts themselves.
+	static readonly string[] FixtureFieldsLeftEmpty = { "FixtureDoor.TheButton", "FixtureDoorButton.TheDoor", "FixtureFreezer.theFixtureFreezeMain", "InteractableObject.MainGO" };
+
+	static void Fixtures()
+	{
+		LeftEmpty.UnionWith(FixtureFieldsLeftEmpty);
+		int scene = built.Count;
+		for (int type = 0; type < FixturePrefabs.Length; type++)
+		{
+			var (name, size, script, interact) = FixturePrefabs[type];
+			GameObject go = GameObject.CreatePrefab(name, typeof(FixtureController), typeof(MeshFilter), typeof(SpriteAnimator), script);
+			go.GetComponent<FixtureController>().FixtureType = type;
+			go.GetComponent<MeshFilter>().sharedMesh = Quad(size, size);
+			foreach (Component c in go.GetComponents<Component>().Where(c => !(c is Transform))) Fill(c, go, 0);
+			if (interact >= 0)
+			{
+				GameObject trigger = (GameObject)script.GetField("Trigger").GetValue(go.GetComponent(script));
+				InteractableObject io = trigger.GetComponent<InteractableObject>();
+				trigger.SetActive(true);
+				io.MainGO = go;
+				io.InteractableType = interact;
+				io.AnimationSpeed = 0.1f;
+				io.enabled = false;
+			}
+			if (script == typeof(FixtureDoor))
+			{
+				FixtureDoor door = go.GetComponent<FixtureDoor>();
+				FixtureDoor_Collider hit = door.theCollider.gameObject.AddComponent<FixtureDoor_Collider>();
+				hit.theDoor = door;
+			}
+			Resources.Register("Prefabs/Fixtures/" + name, go);
+		}
+		foreach (var (path, parts) in PhysBlockPrefabs)
+		{
+			GameObject go = GameObject.CreatePrefab(path.Split('/').Last(), parts);
+			foreach (Component c in go.GetComponents<Component>().Where(c => !(c is Transform))) Fill(c, go, 0);
+			Resources.Register(path, go);
+		}
+		for (int bt = 0; bt < 10; bt++) Resources.Register("Meshes/PhysBlock_Type_" + bt.ToString("D2"), Quad(1, 1));
+		built.RemoveRange(scene, built.Count - scene);
+
+		// The packet panel's buttons in the order Packet.BUTTONS numbers them.
+		Packet packet = UIRoot.GetComponentInChildren<Packet>(true);
+		for (int i = 0; i < packet.PacketButtons.Length; i++) packet.PacketButtons[i].ButtonType = i;
+		packet.PacketItemsContainer.SetActive(true);
+	}
+
+	// A mesh of w x h blocks from its bottom left corner, as the fixtures' and the falling blocks' meshes are.
+	static Mesh Quad(int w, int h)
+	{
+		Mesh mesh = new Mesh { vertices = new[] { new Vector3(0, 0), new Vector3(0, h), new Vector3(w, h), new Vector3(w, 0) }, triangles = new[] { 0, 1, 2, 2, 3, 0 } };
+		mesh.RecalculateBounds();
+		return mesh;
+	}
+}
