@@ -142,6 +142,7 @@ namespace UnityEngine
 			if (v == null) return null;
 			if (v is string || v.GetType().IsValueType && !IsSerializableClass(v.GetType())) return v;
 			if (v is Object) return map.TryGetValue(v, out object m) ? m : v;
+			if (v is Array md && md.Rank > 1) return Keep; // the engine does not serialize these: the copy keeps its own
 			if (v is Array a)
 			{
 				if (!NeedsDeepCopy(a.GetType().GetElementType())) return a.Clone();
