@@ -89,6 +89,24 @@ public static partial class GameHost
 		{ "ShipTeleporter.PanelsBackgroundImgs", new[] { typeof(PanelBackgroundAI) } },
 		{ "ShipPlanetTokenItem.ItemIcon", new[] { typeof(ImageRawPulse) } },
 		{ "PanelBackgroundAI.BackgroundImage", new[] { typeof(RawImage) } },
+		{ "GUIController._Packet", new[] { typeof(Packet), typeof(PanelBackground) } },
+		{ "Packet.PacketItemPrefab", new[] { typeof(PacketItem) } },
+		{ "Packet.PacketItemsContainer", new[] { typeof(GridLayoutGroup) } },
+		{ "PacketItem.Selected", new[] { typeof(Image) } },
+		{ "FixtureOxygenStation.Trigger", new[] { typeof(InteractableObject) } },
+		{ "FixtureOxygenStation.Lights", new[] { typeof(Light) } },
+		{ "FixtureTeleporter.Trigger", new[] { typeof(InteractableObject) } },
+		{ "FixtureDoorButton.Trigger", new[] { typeof(InteractableObject) } },
+		{ "FixtureDoorButton.ThePathParticles", new[] { typeof(ParticleSystem) } },
+		{ "FixtureDoor.TouchParticles", new[] { typeof(ParticleSystem) } },
+		{ "FixturePuzzleChest.Trigger", new[] { typeof(InteractableObject) } },
+		{ "FixturePuzzleChest.Lights", new[] { typeof(Light) } },
+		{ "FixturePuzzleChest.Particles", new[] { typeof(ParticleSystem) } },
+		{ "FixturePuzzleChest._frozenAnim", new[] { typeof(SpriteAnimatorSimple) } },
+		{ "FixturePortal.Trigger", new[] { typeof(InteractableObject) } },
+		{ "FixtureFreezer.Trigger", new[] { typeof(InteractableObject) } },
+		{ "FixtureUnknownGrave.Trigger", new[] { typeof(InteractableObject) } },
+		{ "FixtureUnknownGrave.Particles", new[] { typeof(ParticleSystem) } },
 	};
 
 	// Lengths of the arrays the code indexes (others load empty, as the engine loads an unset array).
@@ -128,6 +146,9 @@ public static partial class GameHost
 		{ "ShipTeleporter.AnimalIcons", () => 12 },
 		{ "ShipTeleporter.EnemyIcons", () => Consts.ENEMY.TERRATOR.ID + Consts.LEVELS.MAX_GAME_WORLDS },
 		{ "PanelBackgroundAI.BackgroundImage", () => 2 },
+		{ "Packet.PacketButtons", () => Names["Packet.PacketButtons"].Length },
+		{ "InteractableObject.TheFrames", () => 2 },
+		{ "FixtureMagBlock.Particles", () => 4 },
 	};
 
 	// Where a field's object hangs when not right under its owner, and which of them are active when the scene loads.
@@ -152,6 +173,7 @@ public static partial class GameHost
 		{ "EscMenu.EscMenuButtons", new[] { "Settings", "Quit Game", "Cancel", "Close" } },
 		{ "KeyBindings.KeyBindingsButtons", new[] { "Bind", "Reset", "OK", "Cancel", "Close" } },
 		{ "GameDifficulty.GameDifficultyButtons", new[] { "Easy", "Normal", "Hard", "Insane", "Start", "Cancel", "Close" } },
+		{ "Packet.PacketButtons", new[] { "Take All", "Take Selected", "Close" } },
 	};
 	static readonly string[] SpriteAtlases = { "UI", "Icons", "Items" };
 
@@ -179,6 +201,7 @@ public static partial class GameHost
 		foreach (Component c in built.OrderBy(c => c.gameObject == UIRoot ? 0 : 1).ToArray()) Fill(c, c.gameObject, 0);
 		Number();
 		WireMenus();
+		Fixtures();
 		SoundController sound = roots.Select(r => r.GetComponent<SoundController>()).First(s => s != null);
 		for (int i = 0; i < sound.Audio.Length; i++) sound.Audio[i].clip = (AudioClip)Blank(typeof(AudioClip), sound.Audio[i].name);
 		foreach (FieldInfo f in SoundConsts())
