@@ -12,7 +12,7 @@ using UnityEngine.U2D;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
-public static class GameHost
+public static partial class GameHost
 {
 	public const float FrameTime = 1f / 60f;
 
@@ -20,7 +20,7 @@ public static class GameHost
 	static readonly (string name, Type[] scripts)[] Roots =
 	{
 		("EventSystem", new[] { typeof(EventSystem) }),
-		("Managers", new[] { typeof(DataStoreDB), typeof(DataStoreGeneral), typeof(DataStoreInventory), typeof(DataStoreStats), typeof(SoundController), typeof(StatsServer), typeof(Achievements) }),
+		("Managers", new[] { typeof(DataStoreDB), typeof(DataStoreGeneral), typeof(DataStoreInventory), typeof(DataStoreStats), typeof(SoundController), typeof(StatsServer), typeof(Achievements), typeof(DataStorePirateList), typeof(DataStorePirateMessages), typeof(DataStoreEnemy) }),
 		("GUI", new[] { typeof(GUIController), typeof(Canvas) }),
 		("StartUp", new[] { typeof(StartUp) }),
 	};
@@ -38,6 +38,24 @@ public static class GameHost
 		{ "MainMenuGameSelect.GameButtonPrefab", new[] { typeof(MainMenuGSItemButton) } },
 		{ "Achievements.TheAchievementItemPrefab", new[] { typeof(AchievementItem) } },
 		{ "Achievements.TheAchievementistContainer", new[] { typeof(VerticalLayoutGroup) } },
+		{ "DataStorePirateList.GroupPrefab", new[] { typeof(ShipListGroup) } },
+		{ "ShipListGroup.ShipListItemsContainer", new[] { typeof(HorizontalLayoutGroup) } },
+		{ "ShipInventory.ShipInvItem", new[] { typeof(ShipInvItem) } },
+		{ "ShipInventory.TabScrollViews", new[] { typeof(ScrollRect) } },
+		{ "ShipInventory.EnergyTotal", new[] { typeof(TextPulse) } },
+		{ "ShipInvItem.ItemAmt", new[] { typeof(TextPulse) } },
+		{ "ShipInvTabScrollView.SelectedItemOverlay", new[] { typeof(Image) } },
+		{ "ShipInvBackpack.TheIcons", new[] { typeof(RawImage) } },
+		{ "ShipNetwork.ShipMsgItem", new[] { typeof(ShipMsgItem), typeof(VerticalLayoutGroup) } },
+		{ "ShipNetwork.TabScrollViews", new[] { typeof(ScrollRect) } },
+		{ "ShipNetTabScrollView.ScrollViewContent", new[] { typeof(VerticalLayoutGroup) } },
+		{ "ShipNetTabScrollView.SelectedItemOverlay", new[] { typeof(Image) } },
+		{ "GUI_Messages.MessageContainer", new[] { typeof(MyContentSizeFitter), typeof(VerticalLayoutGroup) } },
+		{ "GUI_Messages.HUDMsgItemPrefab", new[] { typeof(HUDMsgItem), typeof(HUDMsgFlash) } },
+		{ "GUI_Messages.SelectedItemOverlay", new[] { typeof(Image) } },
+		{ "ShipInvSubItem.Amt", new[] { typeof(TextPulse) } },
+		{ "GUIController._KeyBindings", new[] { typeof(KeyBindings) } },
+		{ "WheelButton.TheText", new[] { typeof(ImagePulse) } },
 	};
 
 	// Lengths of the arrays the code indexes (others load empty, as the engine loads an unset array).
@@ -52,15 +70,17 @@ public static class GameHost
 		{ "MainMenu.MainBackgroundImg", () => 2 },
 		{ "SoundController.Audio", SoundCount },
 		{ "SoundController.AudioType", SoundCount },
+		{ "DialogSlideShow.Images", () => Consts.UI_INFO.GAME_MSGS.DIALOG_SLIDE.TEXT.Length },
 	};
 
 	// Where a field's object hangs when not right under its owner, and which of them are active when the scene loads.
 	static readonly Dictionary<string, string> Parents = new Dictionary<string, string>
 	{
 		{ "GUIController.GUI_FPS", "FPS" },
+		{ "ShipComputer.GUI_FPS_AI", "FPS" },
 		{ "MainMenu.MainMenuButtons", "ButtonContainer" },
 	};
-	static readonly HashSet<string> ActiveAtLoad = new HashSet<string> { "GUIController._TheHud", "MainMenu.MainMenuButtons" };
+	static readonly HashSet<string> ActiveAtLoad = new HashSet<string> { "GUIController._TheHud", "MainMenu.MainMenuButtons", "GUI_Hud.TheMessagesRef", "GUIController.ScreenScalerUI" };
 
 	// Fields the code fills itself on demand (the ship computer comes from Resources when first opened).
 	static readonly HashSet<string> LeftEmpty = new HashSet<string> { "GUIController._Computer" };
@@ -98,6 +118,8 @@ public static class GameHost
 		for (int i = 0; i < sound.Audio.Length; i++) sound.Audio[i].clip = (AudioClip)Blank(typeof(AudioClip), sound.Audio[i].name);
 		foreach (FieldInfo f in SoundConsts())
 			if (f.Name.StartsWith("MUSIC")) sound.AudioType[(int)f.GetValue(null)] = SoundController.AUDIO_TYPES.MUSIC;
+		BuildComputer();
+		WireShipPanels();
 		foreach (GameObject r in roots) r.SetActive(true);
 	}
 
@@ -265,7 +287,7 @@ public static class GameHost
 			Component known = built.FirstOrDefault(c => c && type.IsInstanceOfType(c));
 			if (known != null) return known;
 		}
-		bool prefab = name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0;
+		bool prefab = name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0 || Prefabs.Contains(key);
 		Transform parent = host.transform;
 		if (Parents.TryGetValue(key, out string under)) parent = Child(host.transform, under, true);
 		Transform existing = prefab ? null : parent.Find(name);

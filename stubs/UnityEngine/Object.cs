@@ -108,6 +108,7 @@ namespace UnityEngine
 			{
 				if (c is Transform) continue;
 				Component n = (Component)Activator.CreateInstance(c.GetType(), true);
+				if (c is Behaviour b) ((Behaviour)n).enabled = b.enabled;
 				dst.AttachRaw(n);
 				map[c] = n;
 				from.Add(c);

@@ -1,0 +1,60 @@
+// The ship computer's inventory, network and dialogue pieces (J8, J9, J12): the objects their prefabs hold, as the engine's asset database has them.
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class GameHost
+{
+	// Fields holding a prefab the code instantiates (named without "prefab").
+	static readonly HashSet<string> Prefabs = new HashSet<string> { "ShipInventory.ShipInvItem", "ShipInventory.ShipInvItemFiller", "ShipNetwork.ShipMsgItem" };
+
+	// The inventory's tabs show their scroll views' contents; the animal tab holds an item per animal with a place per fossil, the relic row an item per relic.
+	static void WireShipPanels()
+	{
+		// The network's one tab (DataStorePirateMessages.PSCREENS), unless the table already gave it.
+		ShipNetwork network = (ShipNetwork)built.Find(c => c is ShipNetwork);
+		if (network.TabScrollViews.Length == 0)
+		{
+			network.TabScrollViews = new ShipNetTabScrollView[1];
+			Fill(network, network.gameObject, 1);
+		}
+		// The wheel's pulse waits, switched off, for its StartEffect.
+		foreach (WheelButton button in built.OfType<WheelButton>()) button.TheText.GetComponent<ImagePulse>().enabled = false;
+		// ShipComputer.UpdateEnergy pulses the customize panel's energy too.
+		ShipCustomize customize = (ShipCustomize)built.Find(c => c is ShipCustomize);
+		if (customize.EnergyTotal.GetComponent<TextPulse>() == null) customize.EnergyTotal.gameObject.AddComponent<TextPulse>();
+		ShipInventory inv = (ShipInventory)built.Find(c => c is ShipInventory);
+		for (int i = 0; i < inv.TabScrollViews.Length; i++)
+		{
+			inv.TabScrollViewsContent[i] = inv.TabScrollViews[i].ScrollViewContent;
+			inv.TabScrollViewsContent[i].SetActive(true);
+			inv.TabButtons[i].TabID = i;
+			inv.TabButtons[i].Tabs = inv.TabScrollViews.Select(t => t.gameObject).ToArray();
+		}
+		inv.TabScrollViews[4].TabMainItemType = 20;
+		for (int a = 0; a < 12; a++)
+		{
+			ShipInvItem animal = Object.Instantiate(inv.ShipInvItem, inv.TabScrollViewsContent[4].transform).GetComponent<ShipInvItem>();
+			animal.name = "Animal (" + a + ")";
+			animal.ShipInvTabScrollView = inv.TabScrollViews[4];
+			animal.ShipInvSubItem = new ShipInvSubItem[9];
+			for (int f = 0; f < animal.ShipInvSubItem.Length; f++)
+			{
+				GameObject place = new GameObject("Fossil (" + f + ")", typeof(RectTransform));
+				place.transform.SetParent(animal.transform, false);
+				animal.ShipInvSubItem[f] = place.AddComponent<ShipInvSubItem>();
+				Fill(animal.ShipInvSubItem[f], place, 1);
+				animal.ShipInvSubItem[f].ShipInvItem = animal;
+				animal.ShipInvSubItem[f].ShipInvTabScrollView = inv.TabScrollViews[4];
+			}
+			animal.ShipInvSubItemKeyboardOrder = Enumerable.Range(0, animal.ShipInvSubItem.Length).ToArray();
+		}
+		for (int r = 0; r < 4; r++)
+		{
+			GameObject relic = new GameObject("Relic (" + r + ")", typeof(RectTransform));
+			relic.transform.SetParent(inv.RelicItems.transform, false);
+			Fill(relic.AddComponent<ShipRelicItem>(), relic, 1);
+		}
+	}
+}
