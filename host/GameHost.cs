@@ -107,6 +107,20 @@ public static partial class GameHost
 		{ "FixtureFreezer.Trigger", new[] { typeof(InteractableObject) } },
 		{ "FixtureUnknownGrave.Trigger", new[] { typeof(InteractableObject) } },
 		{ "FixtureUnknownGrave.Particles", new[] { typeof(ParticleSystem) } },
+		{ "ShipInventory.TabScrollViews", new[] { typeof(ScrollRect) } },
+		{ "ShipInventory.EnergyTotal", new[] { typeof(TextPulse) } },
+		{ "ShipInvItem.ItemAmt", new[] { typeof(TextPulse) } },
+		{ "ShipInvTabScrollView.SelectedItemOverlay", new[] { typeof(Image) } },
+		{ "ShipInvBackpack.TheIcons", new[] { typeof(RawImage) } },
+		{ "ShipNetwork.ShipMsgItem", new[] { typeof(ShipMsgItem), typeof(VerticalLayoutGroup) } },
+		{ "ShipNetwork.TabScrollViews", new[] { typeof(ScrollRect) } },
+		{ "ShipNetTabScrollView.ScrollViewContent", new[] { typeof(VerticalLayoutGroup) } },
+		{ "ShipNetTabScrollView.SelectedItemOverlay", new[] { typeof(Image) } },
+		{ "GUI_Messages.MessageContainer", new[] { typeof(MyContentSizeFitter), typeof(VerticalLayoutGroup) } },
+		{ "GUI_Messages.HUDMsgItemPrefab", new[] { typeof(HUDMsgItem), typeof(HUDMsgFlash) } },
+		{ "GUI_Messages.SelectedItemOverlay", new[] { typeof(Image) } },
+		{ "ShipInvSubItem.Amt", new[] { typeof(TextPulse) } },
+		{ "WheelButton.TheText", new[] { typeof(ImagePulse) } },
 	};
 
 	// Lengths of the arrays the code indexes (others load empty, as the engine loads an unset array).
@@ -149,6 +163,7 @@ public static partial class GameHost
 		{ "Packet.PacketButtons", () => Names["Packet.PacketButtons"].Length },
 		{ "InteractableObject.TheFrames", () => 2 },
 		{ "FixtureMagBlock.Particles", () => 4 },
+		{ "DialogSlideShow.Images", () => Consts.UI_INFO.GAME_MSGS.DIALOG_SLIDE.TEXT.Length },
 	};
 
 	// Where a field's object hangs when not right under its owner, and which of them are active when the scene loads.
@@ -209,6 +224,7 @@ public static partial class GameHost
 		AddMiscParts();
 		BuildComputer();
 		BuildShip2();
+		WireShipPanels();
 		foreach (GameObject r in roots) r.SetActive(true);
 		BuildAssets();
 	}
@@ -379,7 +395,7 @@ public static partial class GameHost
 			Component known = built.FirstOrDefault(c => c && type.IsInstanceOfType(c));
 			if (known != null) return known;
 		}
-		bool prefab = name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0;
+		bool prefab = name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0 || PrefabFields.Contains(key);
 		Transform parent = host.transform;
 		if (Parents.TryGetValue(key, out string under)) parent = Child(host.transform, under, true);
 		Transform existing = prefab ? null : parent.Find(name);
