@@ -332,7 +332,7 @@ public static partial class GameHost
 	static int SoundCount() { return SoundConsts().Select(f => (int)f.GetValue(null)).Append(160).Max() + 1; }
 	static IEnumerable<FieldInfo> SoundConsts()
 	{
-		return typeof(SoundController).GetNestedTypes().SelectMany(t => t.GetFields(BindingFlags.Public | BindingFlags.Static)).Where(f => f.IsLiteral && f.FieldType == typeof(int));
+		return typeof(SoundController).GetNestedTypes().Where(t => t != typeof(SoundController.AUDIO_TYPES)).SelectMany(t => t.GetFields(BindingFlags.Public | BindingFlags.Static)).Where(f => f.IsLiteral && f.FieldType == typeof(int));
 	}
 
 	// As loading a scene leaves no serialized reference empty: each empty field gets an object (a child named after the
