@@ -6,14 +6,17 @@ using Xunit;
 
 public class MiscTests
 {
-    // J23: the console (Ctrl+D on the ship computer) takes typed commands; Escape closes it.
+    // J23: the console (Ctrl+D at the ship computer, on a build started with -console) takes typed commands; Escape closes it.
     [Fact]
     public void DevConsoleAddsEnergy()
     {
-        using (TestGame game = new TestGame())
+        using (TestGame game = UiTests.AtTheShip())
         {
             Globals.DataStoreGeneral.DevConsoleAvialable = true;
-            Globals.GUIController.DisplayPanel("DEV_CONSOLE");
+            Input.SetKey(KeyCode.LeftControl, true);
+            game.Run("key D");
+            Input.SetKey(KeyCode.LeftControl, false);
+            Assert.True(Globals.GUIController._DevConsole.activeSelf);
             int energy = Globals.DataStoreGeneral.CurrEnergy;
             game.Run("type add energy 50", "key Return");
             Assert.Equal(energy + 50, Globals.DataStoreGeneral.CurrEnergy);

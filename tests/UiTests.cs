@@ -1,4 +1,4 @@
-// J19-J22: info boxes and modal messages, the pause menu, achievements and the statistics screen, driven from the main menu.
+// J19-J22: info boxes and modal messages, the pause menu, achievements and the statistics screen, driven from the main menu and the ship computer.
 using System;
 using System.IO;
 using System.Linq;
@@ -63,33 +63,43 @@ public class UiTests
         }
     }
 
-    // J20: the pause menu, opened as the ship's Escape handler does (no world: "Save & Exit"); Escape, the keys and the buttons.
-    [Fact]
-    public void EscMenuOpensAndCloses()
+    // A returning player's game (started with the HUD's "skip tutorial" on), loaded from the main menu after a restart:
+    // it lands at the ship computer with nothing in front of it.
+    internal static TestGame AtTheShip(Action saved = null)
     {
-        using (TestGame game = new TestGame())
+        TestGame first = new TestGame();
+        Globals.DataStoreGeneral.Settings.SkipTutorial = true;
+        first.Run("click GUI/_MainMenu/ButtonContainer/New Game", "wait 1", "click GUI/_GameDifficulty/Start", "wait 6");
+        saved?.Invoke();
+        TestGame game = new TestGame(first.Home);
+        game.Run("click GUI/_MainMenu/ButtonContainer/Load Game", "wait 1", "click GUI/_MainMenu/PanelGameSelect/LoadButton", "wait 6");
+        Assert.True(Globals.GUIController._Computer.activeInHierarchy);
+        Assert.False(Globals.ShipComputer.ScreenDisable.activeInHierarchy);
+        return game;
+    }
+
+    // J20: Escape at the ship computer pauses ("Save & Exit", no world); the keys reach "Save & Exit", which saves the game
+    // and goes back to the main menu.
+    [Fact]
+    public void EscMenuSavesAndExits()
+    {
+        using (TestGame game = AtTheShip())
         {
-            Globals.GUIController.DisplayPanel("ESC_MENU");
-            game.Run("wait 0.2");
+            Globals.DataStoreGeneral.CurrEnergy = 77;
+            game.Run("key Escape", "wait 0.2");
             Assert.True(Globals.GUIController.IsPanelOpen("ESC_MENU"));
             Assert.Contains("Text: Save & Exit", game.Screen());
             Assert.Equal(0f, Time.timeScale);
 
-            game.Run("key Escape");
+            // Down from nothing selects Settings, one more reaches Save & Exit; Return presses it.
+            game.Run("key DownArrow", "key DownArrow", "key Return", "wait 3");
+            Assert.Equal(EscMenu.BUTTONS.QUIT_GAME, Globals.GUIController._EscMenu.GetComponent<EscMenu>().selectedButton);
             Assert.False(Globals.GUIController._EscMenu.activeSelf);
-            Assert.False(Globals.GUIController.IsModalOpen());
+            Assert.True(Globals.GUIController._Computer == null);
+            Assert.True(Globals.GUIController.IsPanelOpen("MAIN_MENU"));
             Assert.Equal(1f, Time.timeScale);
-
-            // Down from nothing selects Settings, two more reach Cancel; Return presses it.
-            Globals.GUIController.DisplayPanel("ESC_MENU");
-            game.Run("key DownArrow", "key DownArrow", "key DownArrow", "key Return", "wait 0.5");
-            Assert.Equal(EscMenu.BUTTONS.CANCEL, Globals.GUIController._EscMenu.GetComponent<EscMenu>().selectedButton);
-            Assert.False(Globals.GUIController._EscMenu.activeSelf);
-            Assert.False(Globals.GUIController.IsPanelOpen("ESC_MENU"));
-
-            Globals.GUIController.DisplayPanel("ESC_MENU");
-            game.Run("click GUI/_EscMenu/Settings", "wait 0.5");
-            Assert.True(Globals.GUIController._Settings.gameObject.activeSelf);
+            var saved = Globals.DataStoreDB.ReadDataFile(Consts.DB_INFO.Tables.GameData, null, 1, -1).Cast<DataStoreDB.DataFields.GameData>().Single();
+            Assert.Equal(77, (int)saved.CurrEnergy);
         }
     }
 
@@ -154,13 +164,13 @@ public class UiTests
         }
     }
 
-    // J22: the statistics a saved game holds are loaded and shown summed over the planets; Return closes the screen.
+    // J22: the statistics a saved game holds are loaded with it and shown summed over the planets when the player presses
+    // the stats key at the ship computer; Return closes the screen.
     [Fact]
     public void StatisticsShowTheLoadedStats()
     {
-        using (TestGame game = new TestGame())
+        using (TestGame game = AtTheShip(() =>
         {
-            Globals.DataStoreGeneral.CurrGameID = 1;
             for (int p = 0; p < 2; p++)
             {
                 Globals.DataStoreDB.TableWriteInit(Consts.DB_INFO.Tables.GameMiscStatsData, 1, p);
@@ -168,10 +178,10 @@ public class UiTests
                     Globals.DataStoreDB.TableWriteData(Consts.DB_INFO.Tables.GameMiscStatsData, new DataStoreDB.DataFields.GameMiscStatsData { Counter = counter });
                 Globals.DataStoreDB.TableWriteClose(Consts.DB_INFO.Tables.GameMiscStatsData);
             }
-            Globals.DataStoreStats.LoadData();
-
-            Globals.GUIController.DisplayPanel("STATS");
-            game.Run("wait 0.1");
+        }))
+        {
+            game.Run("key " + Globals.GUIController.SettingsKeyBindings[(int)KeyBindings.Control.STATISTICS].KeyCode, "wait 0.1");
+            Assert.True(Globals.GUIController.IsPanelOpen("STATS"));
             string screen = game.Screen();
             Assert.Contains("Play time: 1h 30m", screen);
             Assert.Contains("Blocks mined: 60", screen);
