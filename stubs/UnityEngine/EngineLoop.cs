@@ -20,15 +20,15 @@ namespace UnityEngine
 			RunStarts();
 			while (Time.NextFixedStep())
 			{
-				foreach (MonoBehaviour b in behaviours.ToArray()) if (IsRunning(b)) Send(b, "FixedUpdate");
+				foreach (MonoBehaviour b in Running()) if (IsRunning(b)) Send(b, "FixedUpdate");
 				RunStarts();
 			}
 			Time.EndFixedSteps();
-			foreach (MonoBehaviour b in behaviours.ToArray()) if (IsRunning(b)) Send(b, "Update");
+			foreach (MonoBehaviour b in Running()) if (IsRunning(b)) Send(b, "Update");
 			foreach (MonoBehaviour b in behaviours.ToArray())
 				foreach (Coroutine c in b.coroutines.ToArray()) if (c.Ready) c.Step();
 			RunInvokes();
-			foreach (MonoBehaviour b in behaviours.ToArray()) if (IsRunning(b)) Send(b, "LateUpdate");
+			foreach (MonoBehaviour b in Running()) if (IsRunning(b)) Send(b, "LateUpdate");
 			// Each key or mouse button pressed this frame comes to every OnGUI as Event.current.
 			foreach (KeyCode key in Input.PressedThisFrame())
 			{
@@ -63,6 +63,9 @@ namespace UnityEngine
 		}
 
 		static bool IsRunning(MonoBehaviour b) { return b.started && b.enabledState && !b.destroyed; }
+
+		// The scripts running as a pass begins: one switched on during the pass waits for the next frame.
+		static MonoBehaviour[] Running() { return behaviours.FindAll(IsRunning).ToArray(); }
 
 		static void RunStarts()
 		{
