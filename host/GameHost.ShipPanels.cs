@@ -19,12 +19,20 @@ public static partial class GameHost
 			network.TabScrollViews = new ShipNetTabScrollView[1];
 			Fill(network, network.gameObject, 1);
 		}
+		network.TabScrollViews[0].gameObject.SetActive(true);
+		network.TabScrollViews[0].ScrollViewContent.SetActive(true);
 		// The wheel's pulse waits, switched off, for its StartEffect.
 		foreach (WheelButton button in built.OfType<WheelButton>()) button.TheText.GetComponent<ImagePulse>().enabled = false;
+		// The wheel's fader dissolves by its material.
+		WheelController wheel = (WheelController)built.Find(c => c is WheelController);
+		wheel.fader.GetComponent<Image>().material = (Material)Blank(typeof(Material), "Dissolve");
 		// ShipComputer.UpdateEnergy pulses the customize panel's energy too.
 		ShipCustomize customize = (ShipCustomize)built.Find(c => c is ShipCustomize);
 		if (customize.EnergyTotal.GetComponent<TextPulse>() == null) customize.EnergyTotal.gameObject.AddComponent<TextPulse>();
 		ShipInventory inv = (ShipInventory)built.Find(c => c is ShipInventory);
+		// The inventory panel lays its tabs out in a row; the return trip's flying icons dissolve by their material.
+		inv.gameObject.AddComponent<HorizontalLayoutGroup>();
+		foreach (Transform icon in ((ShipInvBackpack)built.Find(c => c is ShipInvBackpack)).TheIcons) icon.GetComponent<RawImage>().material = (Material)Blank(typeof(Material), "Dissolve");
 		for (int i = 0; i < inv.TabScrollViews.Length; i++)
 		{
 			inv.TabScrollViewsContent[i] = inv.TabScrollViews[i].ScrollViewContent;
@@ -32,7 +40,9 @@ public static partial class GameHost
 			inv.TabButtons[i].TabID = i;
 			inv.TabButtons[i].Tabs = inv.TabScrollViews.Select(t => t.gameObject).ToArray();
 		}
-		inv.TabScrollViews[4].TabMainItemType = 20;
+		// Each tab's main item type (ShipInventory's tab groups: minerals, fertilisers, gases, artefacts, animals).
+		int[] tabTypes = { 2, 8, 9, 4, 20 };
+		for (int i = 0; i < tabTypes.Length; i++) inv.TabScrollViews[i].TabMainItemType = tabTypes[i];
 		for (int a = 0; a < 12; a++)
 		{
 			ShipInvItem animal = Object.Instantiate(inv.ShipInvItem, inv.TabScrollViewsContent[4].transform).GetComponent<ShipInvItem>();
@@ -50,6 +60,18 @@ public static partial class GameHost
 			}
 			animal.ShipInvSubItemKeyboardOrder = Enumerable.Range(0, animal.ShipInvSubItem.Length).ToArray();
 		}
+		// The slide shows: an image per slide under each show's image; the text box is the next button, beside it the skip button.
+		DialogSlideShow slides = (DialogSlideShow)built.Find(c => c is DialogSlideShow);
+		for (int t = 0; t < slides.Images.Length; t++)
+			for (int i = 0; i < Consts.UI_INFO.GAME_MSGS.DIALOG_SLIDE.TEXT[t].Length; i++)
+			{
+				GameObject slide = new GameObject("Slide (" + i + ")", typeof(RectTransform));
+				slide.transform.SetParent(slides.Images[t].transform, false);
+				slide.AddComponent<Image>();
+			}
+		slides.SkipBut.GetComponent<DialogSlideShowButton>().ButtonType = DialogSlideShow.BUTTONS.SKIP;
+		// The dialogue's close button.
+		((ShipDialogue)built.Find(c => c is ShipDialogue)).TheCloseButton.GetComponent<ShipDialogueButton>().ButtonType = ShipDialogue.BUTTONS.CLOSE;
 		for (int r = 0; r < 4; r++)
 		{
 			GameObject relic = new GameObject("Relic (" + r + ")", typeof(RectTransform));

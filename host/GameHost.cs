@@ -121,6 +121,11 @@ public static partial class GameHost
 		{ "GUI_Messages.SelectedItemOverlay", new[] { typeof(Image) } },
 		{ "ShipInvSubItem.Amt", new[] { typeof(TextPulse) } },
 		{ "WheelButton.TheText", new[] { typeof(ImagePulse) } },
+		{ "GUIController._ShipDialogue", new[] { typeof(ShipDialogue), typeof(CanvasGroup) } },
+		{ "ShipDialogue.TheCloseButton", new[] { typeof(ShipDialogueButton), typeof(Image) } },
+		{ "DialogSlideShow.TextBoxBut", new[] { typeof(DialogSlideShowButton) } },
+		{ "DialogSlideShow.SkipBut", new[] { typeof(DialogSlideShowButton) } },
+		{ "WheelController.fader", new[] { typeof(Image) } },
 	};
 
 	// Lengths of the arrays the code indexes (others load empty, as the engine loads an unset array).
@@ -164,6 +169,9 @@ public static partial class GameHost
 		{ "InteractableObject.TheFrames", () => 2 },
 		{ "FixtureMagBlock.Particles", () => 4 },
 		{ "DialogSlideShow.Images", () => Consts.UI_INFO.GAME_MSGS.DIALOG_SLIDE.TEXT.Length },
+		{ "GUIController.UIHighlighters", () => 7 },
+		{ "UIHighlighter.Arrows", () => 5 },
+		{ "ShipTeleporter.TutorialInitHighlightItems", () => 7 },
 	};
 
 	// Where a field's object hangs when not right under its owner, and which of them are active when the scene loads.
