@@ -19,6 +19,7 @@ public static partial class GameHost
 			network.TabScrollViews = new ShipNetTabScrollView[1];
 			Fill(network, network.gameObject, 1);
 		}
+		// Its message list shows as the panel loads.
 		network.TabScrollViews[0].gameObject.SetActive(true);
 		network.TabScrollViews[0].ScrollViewContent.SetActive(true);
 		// The wheel's pulse waits, switched off, for its StartEffect.
