@@ -12,8 +12,11 @@ public static partial class GameHost
 	{
 		("Level", new[] { typeof(LevelController), typeof(Blocks) }),
 		("Player", new[] { typeof(PlayerController) }),
-		("Controllers", new[] { typeof(PhysBlockController), typeof(PhysObjectController), typeof(EnemyController), typeof(ProjectileController) }),
+		("Controllers", new[] { typeof(PhysBlockController), typeof(EnemyController), typeof(ProjectileController) }),
 	};
+
+	// The level's groups and parts that stand active in the world scene.
+	static readonly string[] WorldActiveAtLoad = { "LevelController._backgroundCamera", "LevelController._playerCameraLights", "LevelController.theBackgroundFar", "LevelController.theBackground", "LevelController.theForeground", "LevelController.fixturesGroup", "LevelController.physBlocksGroup", "LevelController.liquidsGroup", "LevelController.borderGroup", "LevelController.itemParticleGroup", "LevelController.itemLightsGroup", "LevelController.ftGroup", "LevelController.physObjectsGroup", "LevelController.theTilesFG", "LevelController.theTilesBG", "LevelController.MiningCursor", "LevelController.MiningCursorExpGroup", "LevelController.JaxerSpikes", "LevelController.JaxerSpawners" };
 
 	// Prefabs the game loads from Resources by path, with the scripts on their top object.
 	static readonly Dictionary<string, Type[]> Prefabs = new Dictionary<string, Type[]>
@@ -35,14 +38,27 @@ public static partial class GameHost
 		{ "Prefabs/Particles/Particles_Screen_Effect_001", new[] { typeof(ParticleSystem) } },
 		{ "Prefabs/Particles/Particles_Screen_Effect_002", new[] { typeof(ParticleSystem) } },
 		{ "Prefabs/Particles/Particles_Screen_Effect_003", new[] { typeof(ParticleSystem) } },
+		{ "Prefabs/PlanetEffectsAura", new Type[0] },
+		{ "Prefabs/Liquid", new[] { typeof(Liquid) } },
+		{ "Prefabs/LiquidAbove_0", new[] { typeof(LiquidSmoke) } },
+		{ "Prefabs/LiquidAbove_1", new[] { typeof(LiquidSmoke) } },
+		{ "Prefabs/LiquidAbove_2", new[] { typeof(LiquidSmoke) } },
+		{ "Prefabs/LiquidAbove_3", new[] { typeof(LiquidSmoke) } },
+		{ "Prefabs/LiquidSplash", new[] { typeof(ParticleSystem) } },
 	};
+
+	// Children a prefab's code reaches by index (a screen effect's child 1 is its fog).
+	static readonly Dictionary<string, string[]> PrefabChildren = Enumerable.Range(0, 4).ToDictionary(i => string.Format("Prefabs/Particles/Particles_Screen_Effect_{0:D3}", i), i => new[] { "Particles", "Fog" })
+		.Append(new KeyValuePair<string, string[]>("Prefabs/PlanetEffectsAura", new[] { "Swirls", "Motes" })).ToDictionary(p => p.Key, p => p.Value);
 
 	// Scripts the scene holds switched off until the game starts them (a pulse runs only once started).
 	static readonly HashSet<Type> DisabledAtLoad = new HashSet<Type> { typeof(ImagePulse) };
 
 	// Materials the game loads from Resources by path.
 	static readonly string[] Materials = Enumerable.Range(0, Consts.SPRITES.ATLAS_SIZE.Length)
-		.SelectMany(i => new[] { "", "_Unlit", "_Emis", "_Color", "_Flash" }.Select(v => string.Format("Materials/AtlasMatFG_{0:D3}{1}", i, v))).ToArray();
+		.SelectMany(i => new[] { "", "_Unlit", "_Emis", "_Color", "_Flash" }.Select(v => string.Format("Materials/AtlasMatFG_{0:D3}{1}", i, v)))
+		.Concat(Enumerable.Range(0, 4).SelectMany(i => new[] { string.Format("Materials/VerticalWater_2D_{0:D3}", i), string.Format("Materials/VerticalWater_2D_2_{0:D3}", i) }))
+		.Concat(new[] { "Materials/AtlasMatBG", "Materials/AtlasMatBGF" }).ToArray();
 
 	static void BuildAssets()
 	{
@@ -51,11 +67,18 @@ public static partial class GameHost
 			GameObject go = GameObject.CreatePrefab(p.Key.Split('/').Last(), typeof(RectTransform));
 			foreach (Type t in p.Value) built.Add(go.AddComponent(t));
 			foreach (Type t in p.Value) Fill(go.GetComponent(t), go, 0);
+			foreach (string child in PrefabChildren.TryGetValue(p.Key, out string[] children) ? children : new string[0])
+				new GameObject(child, typeof(ParticleSystem)).transform.SetParent(go.transform, false);
 			Resources.Register(p.Key, go);
 		}
 		foreach (string m in Materials) Resources.Register(m, new Material { name = m.Split('/').Last() });
+		ActiveAtLoad.UnionWith(WorldActiveAtLoad);
 		SceneManager.Builders["sceneWorld"] = BuildWorld;
 		Wire();
+		// The teleporter's planets and button stand shown in the computer (the code only recolours and relabels them).
+		ShipTeleporter teleporter = ((GameObject)Resources.Load("Prefabs/Computer")).GetComponentInChildren<ShipTeleporter>(true);
+		teleporter.PlanetContainer.SetActive(true);
+		teleporter.TeleportButton.gameObject.SetActive(true);
 	}
 
 	// Values the scene sets by hand: the difficulty buttons' kinds and the panel's tab order.
@@ -79,6 +102,18 @@ public static partial class GameHost
 			world.Add(go);
 			roots.Add(go);
 		}
+		// The player's camera: one object with the camera and its follow script, which the level names three ways.
+		GameObject camera = new GameObject("PlayerCamera");
+		camera.SetActive(false);
+		camera.AddComponent<Camera>();
+		camera.AddComponent<CameraFollow>();
+		world.Add(camera);
+		roots.Add(camera);
+		LevelController level = world[0].GetComponent<LevelController>();
+		level._playerCamera = camera;
+		level._playerCameraCamera = camera.GetComponent<Camera>();
+		level._playerCameraFollow = camera.GetComponent<CameraFollow>();
+		scripts.Add(level._playerCameraFollow);
 		built.AddRange(scripts);
 		foreach (Component c in scripts) Fill(c, c.gameObject, 0);
 		foreach (GameObject r in world) r.SetActive(true);

@@ -121,6 +121,9 @@ public static partial class GameHost
 		{ "GUI_Messages.SelectedItemOverlay", new[] { typeof(Image) } },
 		{ "ShipInvSubItem.Amt", new[] { typeof(TextPulse) } },
 		{ "WheelButton.TheText", new[] { typeof(ImagePulse) } },
+		{ "Liquid.LiquidLine", new[] { typeof(Water2DTool.Water2D_Tool), typeof(MeshRenderer) } },
+		{ "Liquid.LiquidColour", new[] { typeof(MeshRenderer) } },
+		{ "LevelController.physObjectsGroup", new[] { typeof(PhysObjectController) } },
 	};
 
 	// Lengths of the arrays the code indexes (others load empty, as the engine loads an unset array).
@@ -163,6 +166,7 @@ public static partial class GameHost
 		{ "Packet.PacketButtons", () => Names["Packet.PacketButtons"].Length },
 		{ "InteractableObject.TheFrames", () => 2 },
 		{ "FixtureMagBlock.Particles", () => 4 },
+		{ "SpriteAnimator.AnimIndLights", () => 3 },
 		{ "DialogSlideShow.Images", () => Consts.UI_INFO.GAME_MSGS.DIALOG_SLIDE.TEXT.Length },
 	};
 

@@ -21,6 +21,21 @@ public sealed class TestGame : IDisposable
         Run("wait 3");
     }
 
+    // A new game (the difficulty panel's choice) lands at the ship computer; the dev console unlocks every planet, the
+    // teleporter's planet is clicked and its teleport button pressed, which loads the world scene.
+    public void EnterWorld(int world)
+    {
+        Globals.GUIController._MainMenu.GetComponent<MainMenu>().NewGameReally(1);
+        Run("wait 6");
+        Globals.DataStoreGeneral.DevConsoleAvialable = true;
+        Globals.GUIController.DisplayPanel("DEV_CONSOLE");
+        Run("type unlock planets; unlock teleporters", "key Return", "key Escape");
+        foreach (ShipPlanet planet in Globals.ShipTeleporter.PlanetContainer.GetComponentsInChildren<ShipPlanet>(true))
+            if (planet.PlanetID == world) UnityEngine.EventSystems.EventSystem.Click(planet.gameObject);
+        UnityEngine.EventSystems.EventSystem.Click(Globals.ShipTeleporter.TeleportButton.gameObject);
+        Run("wait 8");
+    }
+
     public void Run(params string[] commands)
     {
         foreach (string command in commands) GameHost.Run(command, Output);
