@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
 public static partial class GameHost
 {
@@ -16,7 +17,7 @@ public static partial class GameHost
 	};
 
 	// The level's groups and parts that stand active in the world scene.
-	static readonly string[] WorldActiveAtLoad = { "LevelController._backgroundCamera", "LevelController._playerCameraLights", "LevelController.theBackgroundFar", "LevelController.theBackground", "LevelController.theForeground", "LevelController.fixturesGroup", "LevelController.physBlocksGroup", "LevelController.liquidsGroup", "LevelController.borderGroup", "LevelController.itemParticleGroup", "LevelController.itemLightsGroup", "LevelController.ftGroup", "LevelController.physObjectsGroup", "LevelController.theTilesFG", "LevelController.theTilesBG", "LevelController.MiningCursor", "LevelController.MiningCursorExpGroup", "LevelController.JaxerSpikes", "LevelController.JaxerSpawners" };
+	static readonly string[] WorldActiveAtLoad = { "LevelController._backgroundCamera", "LevelController._playerCameraLights", "LevelController.theBackgroundFar", "LevelController.theBackground", "LevelController.theForeground", "LevelController.fixturesGroup", "LevelController.physBlocksGroup", "LevelController.liquidsGroup", "LevelController.borderGroup", "LevelController.itemParticleGroup", "LevelController.itemLightsGroup", "LevelController.ftGroup", "LevelController.physObjectsGroup", "LevelController.theTilesFG", "LevelController.theTilesBG", "LevelController.MiningCursor", "LevelController.MiningCursorExpGroup", "LevelController.JaxerSpikes", "LevelController.JaxerSpawners", "PhysObject.TheBody", "PhysObject.PickupTrigger" };
 
 	// Prefabs the game loads from Resources by path, with the scripts on their top object.
 	static readonly Dictionary<string, Type[]> Prefabs = new Dictionary<string, Type[]>
@@ -29,7 +30,7 @@ public static partial class GameHost
 		{ "Prefabs/PlayerProjectiles_Type5", new[] { typeof(ColliderGen) } },
 		{ "Prefabs/PlayerProjectiles_Type6", new[] { typeof(ColliderGen) } },
 		{ "Prefabs/SpriteAnimation", new[] { typeof(SpriteAnimator) } },
-		{ "Prefabs/PhysObject", new[] { typeof(PhysObject) } },
+		{ "Prefabs/PhysObject", new[] { typeof(PhysObject), typeof(ColliderGen) } },
 		{ "Prefabs/Particles/Particle_Minerals", new[] { typeof(ParticleSystem) } },
 		{ "Prefabs/Particles/Particle_Gems", new[] { typeof(ParticleSystem) } },
 		{ "Prefabs/Particles/Particle_Gases", new[] { typeof(ParticleSystem) } },
@@ -62,17 +63,18 @@ public static partial class GameHost
 
 	static void BuildAssets()
 	{
+		ActiveAtLoad.UnionWith(WorldActiveAtLoad);
 		foreach (KeyValuePair<string, Type[]> p in Prefabs)
 		{
 			GameObject go = GameObject.CreatePrefab(p.Key.Split('/').Last(), typeof(RectTransform));
 			foreach (Type t in p.Value) built.Add(go.AddComponent(t));
+			if (go.GetComponent<ColliderGen>() != null && go.GetComponent<PhysObject>() != null) go.GetComponent<ColliderGen>().TheObject = go;
 			foreach (Type t in p.Value) Fill(go.GetComponent(t), go, 0);
 			foreach (string child in PrefabChildren.TryGetValue(p.Key, out string[] children) ? children : new string[0])
 				new GameObject(child, typeof(ParticleSystem)).transform.SetParent(go.transform, false);
 			Resources.Register(p.Key, go);
 		}
 		foreach (string m in Materials) Resources.Register(m, new Material { name = m.Split('/').Last() });
-		ActiveAtLoad.UnionWith(WorldActiveAtLoad);
 		SceneManager.Builders["sceneWorld"] = BuildWorld;
 		Wire();
 		// The teleporter's planets and button stand shown in the computer (the code only recolours and relabels them).
@@ -86,6 +88,11 @@ public static partial class GameHost
 	{
 		GameDifficulty difficulty = UIRoot.GetComponentInChildren<GameDifficulty>(true);
 		for (int i = 0; i < difficulty.GameDifficultyButtons.Length; i++) difficulty.GameDifficultyButtons[i].ButtonType = i;
+		// The HUD's tab stop 12 is the minimap's item list, scrolled over the minimap's items container.
+		GUI_Hud hud = UIRoot.GetComponentInChildren<GUI_Hud>(true);
+		ScrollRect items = hud.TabOrder[12].AddComponent<ScrollRect>();
+		items.content = hud.MiniMap.MiniMapItemsContainer.GetComponent<RectTransform>();
+		items.viewport = hud.TabOrder[12].GetComponent<RectTransform>();
 		difficulty.TabOrder = difficulty.GameDifficultyButtons.Take(4).Select(b => b.gameObject).Append(difficulty.SkipTutorial.gameObject).Concat(difficulty.GameDifficultyButtons.Skip(4).Take(2).Select(b => b.gameObject)).ToArray();
 	}
 

@@ -124,6 +124,12 @@ public static partial class GameHost
 		{ "Liquid.LiquidLine", new[] { typeof(Water2DTool.Water2D_Tool), typeof(MeshRenderer) } },
 		{ "Liquid.LiquidColour", new[] { typeof(MeshRenderer) } },
 		{ "LevelController.physObjectsGroup", new[] { typeof(PhysObjectController) } },
+		{ "PhysObject.TheBody", new[] { typeof(SpriteAnimator), typeof(MeshFilter), typeof(MeshRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D) } },
+		{ "PhysObject.PickupTrigger", new[] { typeof(BoxCollider2D), typeof(PhysObjectPickupTrigger) } },
+		{ "GUIController.prefabMiniMapIconsItemTitle", new[] { typeof(TextMeshProUGUI) } },
+		{ "GUIController.prefabMiniMapIconsItem", new[] { typeof(TextMeshProUGUI), typeof(MiniMapIconsItem) } },
+		{ "GUI_Hud.TheMessagesRef", new[] { typeof(ScrollRect) } },
+		{ "MiniMapIconsItem.TheChkBox", new[] { typeof(FocusControlHUD) } },
 	};
 
 	// Lengths of the arrays the code indexes (others load empty, as the engine loads an unset array).
@@ -167,6 +173,9 @@ public static partial class GameHost
 		{ "InteractableObject.TheFrames", () => 2 },
 		{ "FixtureMagBlock.Particles", () => 4 },
 		{ "SpriteAnimator.AnimIndLights", () => 3 },
+		{ "SpriteAnimatorSimpleSync.TheSRs", () => 2 },
+		{ "GUI_Hud.TabOrder", () => 13 },
+		{ "SpriteAnimatorSimpleSync.TheFrames", () => 2 },
 		{ "DialogSlideShow.Images", () => Consts.UI_INFO.GAME_MSGS.DIALOG_SLIDE.TEXT.Length },
 	};
 

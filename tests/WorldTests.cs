@@ -1,0 +1,25 @@
+// J5-J7: a world entered by the ship's teleporter loads from its world data.
+using UnityEngine;
+using Xunit;
+
+public class WorldTests
+{
+    // J5: the teleporter takes a new game's Alien down to Aura; the level builds its grid from the world's data (the floor at
+    // rows 38-39, columns 70-79), the player's camera and the HUD's minimap list of the planet's items.
+    [Fact]
+    public void TeleporterLoadsTheWorldFromItsData()
+    {
+        using (TestGame game = new TestGame())
+        {
+            game.EnterWorld(0);
+            Assert.Equal(0, Globals.DataStoreGeneral.CurrWorldID);
+            Assert.Contains("Teleporting Alien to Aura.", game.Screen());
+            Assert.False(Globals.Blocks.IsEmpty(75, 39));
+            Assert.True(Globals.Blocks.IsEmpty(75, 45));
+            Assert.True(Globals.Blocks.IsEmpty(65, 39));
+            Assert.Same(Globals.LevelController._playerCamera, Globals.LevelController._playerCameraFollow.gameObject);
+            Assert.NotNull(Globals.LevelController.TheScreenEffects);
+            Assert.True(Globals.GUI_Hud.MiniMap.MiniMapItemsContainer.transform.childCount > 0);
+        }
+    }
+}
