@@ -126,6 +126,15 @@ public static partial class GameHost
 		{ "DialogSlideShow.TextBoxBut", new[] { typeof(DialogSlideShowButton) } },
 		{ "DialogSlideShow.SkipBut", new[] { typeof(DialogSlideShowButton) } },
 		{ "WheelController.fader", new[] { typeof(Image) } },
+		{ "Liquid.LiquidLine", new[] { typeof(Water2DTool.Water2D_Tool), typeof(MeshRenderer) } },
+		{ "Liquid.LiquidColour", new[] { typeof(MeshRenderer) } },
+		{ "LevelController.physObjectsGroup", new[] { typeof(PhysObjectController) } },
+		{ "PhysObject.TheBody", new[] { typeof(SpriteAnimator), typeof(MeshFilter), typeof(MeshRenderer), typeof(BoxCollider2D), typeof(Rigidbody2D) } },
+		{ "PhysObject.PickupTrigger", new[] { typeof(BoxCollider2D), typeof(PhysObjectPickupTrigger) } },
+		{ "GUIController.prefabMiniMapIconsItemTitle", new[] { typeof(TextMeshProUGUI) } },
+		{ "GUIController.prefabMiniMapIconsItem", new[] { typeof(TextMeshProUGUI), typeof(MiniMapIconsItem) } },
+		{ "GUI_Hud.TheMessagesRef", new[] { typeof(ScrollRect) } },
+		{ "MiniMapIconsItem.TheChkBox", new[] { typeof(FocusControlHUD) } },
 	};
 
 	// Lengths of the arrays the code indexes (others load empty, as the engine loads an unset array).
@@ -168,6 +177,10 @@ public static partial class GameHost
 		{ "Packet.PacketButtons", () => Names["Packet.PacketButtons"].Length },
 		{ "InteractableObject.TheFrames", () => 2 },
 		{ "FixtureMagBlock.Particles", () => 4 },
+		{ "SpriteAnimator.AnimIndLights", () => 3 },
+		{ "SpriteAnimatorSimpleSync.TheSRs", () => 2 },
+		{ "GUI_Hud.TabOrder", () => 13 },
+		{ "SpriteAnimatorSimpleSync.TheFrames", () => 2 },
 		{ "DialogSlideShow.Images", () => Consts.UI_INFO.GAME_MSGS.DIALOG_SLIDE.TEXT.Length },
 		{ "GUIController.UIHighlighters", () => 7 },
 		{ "UIHighlighter.Arrows", () => 5 },
