@@ -29,6 +29,8 @@ public static partial class GameHost
 			item.ItemIcon.GetComponent<ImageRawPulse>().enabled = false;
 		}
 		teleporter.TeleportButton.TheText.GetComponent<TextPulse>().enabled = false;
+		// The teleporter's planets, tokens, lists, button and background are shown in the prefab.
+		foreach (GameObject shown in teleporter.TabScrollViews.Select(v => v.gameObject).Concat(new[] { teleporter.PlanetContainer, teleporter.PlanetTokens, teleporter.TeleportButton.gameObject, teleporter.BackgroundImgContainer })) shown.SetActive(true);
 	}
 
 	// Children put first under a parent (the code reaches them by index), each with its script, filled as the scene's.

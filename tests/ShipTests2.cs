@@ -4,14 +4,23 @@ using Xunit;
 
 public class ShipTests2
 {
-    // The difficulty panel's choice starts a new game, which lands at the ship computer with the teleporter's planets set up.
-    static TestGame NewGame()
+    const string Teleporter = "GUI/ScreenScalerUI/Computer(Clone)/ShipTeleporter/";
+
+    // New Game, a difficulty (and the tutorial skipped or not), Start: the new game lands at the ship computer.
+    static TestGame NewGame(bool skipTutorial = false)
     {
         TestGame game = new TestGame();
-        Globals.GUIController._MainMenu.GetComponent<MainMenu>().NewGameReally(1);
-        game.Run("wait 6");
-        Assert.True(Globals.GUIController.IsPanelOpen("COMPUTER") || Globals.GUIController._Computer.activeInHierarchy);
-        if (Globals.ShipTeleporter.SelectedPlanetID == -1) Globals.ShipTeleporter.TeleportInit(); // as ReallyLoadGame does after the pirate messages load (J9)
+        game.Run("click GUI/_MainMenu/ButtonContainer/New Game", "wait 1", "click GUI/_GameDifficulty/Normal", skipTutorial ? "click GUI/_GameDifficulty/SkipTutorial" : "", "wait 1", "click GUI/_GameDifficulty/Start", "wait 6");
+        Assert.True(Globals.GUIController._Computer.activeInHierarchy);
+        return game;
+    }
+
+    // A game started without the tutorial, continued after the game starts again: the computer opens ready for the player.
+    static TestGame SavedGame()
+    {
+        TestGame game = new TestGame(NewGame(true).Home);
+        game.Run("click GUI/_MainMenu/ButtonContainer/Load Game", "wait 1", "click GUI/_MainMenu/PanelGameSelect/GameSelectList/GameButtonPrefab(Clone)", "wait 1", "click GUI/_MainMenu/PanelGameSelect/LoadButton", "wait 6");
+        Assert.False(Globals.ShipComputer.ScreenDisable.activeInHierarchy);
         return game;
     }
 
@@ -30,6 +39,23 @@ public class ShipTests2
             // a new game's computer shows Metis selected and only Metis unlocked
             Assert.Equal(Consts.INVENT.ITEM_PLANET_ID.GAZA, Globals.ShipTeleporter.SelectedPlanetID);
             Assert.True(Planet(Consts.INVENT.ITEM_PLANET_ID.BARON).TheLock.activeSelf);
+        }
+    }
+
+    [Fact]
+    public void TeleporterRefusesALockedPlanetAndTeleportsToMetis()
+    {
+        using (TestGame game = SavedGame())
+        {
+            game.Run("click " + Teleporter + "PlanetContainer/" + Planet(Consts.INVENT.ITEM_PLANET_ID.BARON).name, "wait 1", "click " + Teleporter + "TeleportButton", "wait 1");
+            Assert.Contains("We need to collect all the Teleporter tokens on Metis before this planet is unlocked.", game.Screen());
+            Assert.False(Globals.DataStoreGeneral.LoadingWorld);
+
+            game.Run("click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 1", "click " + Teleporter + "PlanetContainer/" + Planet(Consts.INVENT.ITEM_PLANET_ID.GAZA).name, "wait 1", "click " + Teleporter + "TeleportButton", "wait 1");
+            Assert.True(Globals.DataStoreGeneral.LoadingWorld);
+            Assert.Equal(Consts.INVENT.ITEM_PLANET_ID.GAZA, Globals.DataStoreGeneral.CurrWorldID);
+            Assert.True(Globals.DataStoreDB.GameGridDataExists(1, Consts.INVENT.ITEM_PLANET_ID.GAZA));
+            Assert.Contains("Teleporting Alien to Metis.", game.Screen());
         }
     }
 }
