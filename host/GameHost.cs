@@ -158,6 +158,7 @@ public static partial class GameHost
 		{ "ShipTeleporter.TabScrollViews", () => 9 },
 		{ "ShipTeleporter.BackgroundImg", () => 2 },
 		{ "ShipTeleporter.AnimalIcons", () => 12 },
+		{ "ShipInventory.AnimalIcons", () => 12 },
 		{ "ShipTeleporter.EnemyIcons", () => Consts.ENEMY.TERRATOR.ID + Consts.LEVELS.MAX_GAME_WORLDS },
 		{ "PanelBackgroundAI.BackgroundImage", () => 2 },
 		{ "Packet.PacketButtons", () => Names["Packet.PacketButtons"].Length },

@@ -58,4 +58,24 @@ public class ShipTests2
             Assert.Contains("Teleporting Alien to Metis.", game.Screen());
         }
     }
+
+    [Fact]
+    public void CustomizeShowsWhatAnUpgradeNeedsAndSetsBuiltWeaponsOnly()
+    {
+        const string Customize = "GUI/ScreenScalerUI/Computer(Clone)/ShipCustomize/";
+        using (TestGame game = SavedGame())
+        {
+            game.Run("click GUI/ScreenScalerUI/Computer(Clone)/TheWheelController/BUILD", "wait 2", "click " + Customize + "RADAR/GridBoxContainer/ShipCustGridBoxItem (0)", "wait 1");
+            Assert.Contains("InfoTitle: Backpack Storage +10", game.Screen());
+            Assert.False(Globals.ShipCustomize.InfoBuildButton.GetComponent<ShipCustInfoBuildButton>().Background.raycastTarget); // no materials yet
+
+            // the weapon right of the Magnacer is not built: it cannot be set
+            game.Run("click " + Customize + "WeaponsSelect/RightArrow", "wait 1", "click " + Customize + "WeaponsSelect/WeaponSetButton2", "wait 1");
+            Assert.Contains("You need to build the weapon before you can use it.", game.Screen());
+            Assert.Equal(Consts.WEAPONS.SAY_NO_GUN_INDEX, Globals.DataStoreGeneral.Customize.CurrSecondaryGun);
+
+            game.Run("click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 1", "click " + Customize + "WeaponsSelect/LeftArrow", "wait 1", "click " + Customize + "WeaponsSelect/WeaponSetButton2", "wait 1");
+            Assert.Equal(Consts.WEAPONS.DEFAULT_INDEX, Globals.DataStoreGeneral.Customize.CurrSecondaryGun);
+        }
+    }
 }

@@ -12,10 +12,10 @@ public static partial class Consts
     // ShipCustomize.CurrentTabGroup, in tab order
     public enum CUST_TAB_GROUP
     {
-        CHOOSE_WEAPON,
         CHOOSE_RADAR,
         CHOOSE_ENGINE,
         CHOOSE_ARMOUR,
+        CHOOSE_WEAPON,
         CHOOSE_ENERGY
     }
 
