@@ -12,7 +12,7 @@ using UnityEngine.U2D;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
-public static class GameHost
+public static partial class GameHost
 {
 	public const float FrameTime = 1f / 60f;
 
@@ -52,6 +52,12 @@ public static class GameHost
 		{ "MainMenu.MainBackgroundImg", () => 2 },
 		{ "SoundController.Audio", SoundCount },
 		{ "SoundController.AudioType", SoundCount },
+		{ "EnemyController.EnemyAudioAmbient", () => Consts.ENEMY.TERRATOR.ID + Consts.LEVELS.MAX_GAME_WORLDS },
+		{ "EnemyController.EnemyAudioEvent0", () => Consts.ENEMY.TERRATOR.ID + Consts.LEVELS.MAX_GAME_WORLDS },
+		{ "EnemyController.EnemyAudioEvent1", () => Consts.ENEMY.TERRATOR.ID + Consts.LEVELS.MAX_GAME_WORLDS },
+		{ "EnemyController.EnemyAudioFire", () => Consts.ENEMY.TERRATOR.ID + Consts.LEVELS.MAX_GAME_WORLDS },
+		{ "EnemyController.EnemyAudioFireImpact", () => Consts.ENEMY.TERRATOR.ID + Consts.LEVELS.MAX_GAME_WORLDS },
+		{ "EnemyController.EnemyAudioDeath", () => Consts.ENEMY.TERRATOR.ID + Consts.LEVELS.MAX_GAME_WORLDS },
 	};
 
 	// Where a field's object hangs when not right under its owner, and which of them are active when the scene loads.
@@ -85,6 +91,7 @@ public static class GameHost
 		EngineLoop.Reset();
 		roots.Clear();
 		built.Clear();
+		BuildFightPrefabs();
 		foreach (var (name, scripts) in Roots)
 		{
 			GameObject go = new GameObject(name, typeof(RectTransform));

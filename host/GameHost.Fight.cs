@@ -1,0 +1,202 @@
+// The engine's part for the fights: the enemy, projectile and Terrator prefabs the game loads from Resources, as their prefab files hold them.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+public static partial class GameHost
+{
+	// The prefabs by Resources path, with the scripts on their top object (player shots wait inactive until fired).
+	static IEnumerable<(string path, Type[] scripts, bool active)> FightPrefabs()
+	{
+		yield return ("Prefabs/Enemy", new[] { typeof(EnemyAI), typeof(ColliderGen) }, true);
+		yield return ("Prefabs/EnemyExpAnim", new[] { typeof(SpriteAnimator), typeof(AudioSource), typeof(MeshRenderer) }, true);
+		yield return ("Prefabs/EnemyProjectilesController", new[] { typeof(EnemyProjectiles) }, true);
+		yield return ("Prefabs/EnemyWeb", new[] { typeof(Webs), typeof(MeshRenderer) }, true);
+		for (int i = 0; i <= 10; i++) yield return ("Prefabs/EnemyProjectiles_Type" + i, new[] { GameType("EnemyProjectileType" + i) }, true);
+		for (int i = 0; i < Consts.RESOURCES.PREFABS.PLAYER_PROJECTILES.Length; i++)
+			yield return (Consts.RESOURCES.PREFABS.PLAYER_PROJECTILES[i], new[] { i == 3 ? typeof(FlameThrowerController) : typeof(ColliderGen) }, i == 3);
+		yield return ("Prefabs/Terrator/TerratorBase", new[] { typeof(TerratorController) }, true);
+		yield return ("Prefabs/Terrator/SegmentSeg", new[] { typeof(TerratorSegment), typeof(SpriteAnimator), typeof(MeshRenderer), typeof(CircleCollider2D) }, true);
+		for (int w = 0; w < Consts.LEVELS.MAX_GAME_WORLDS; w++)
+		{
+			yield return ("Prefabs/Terrator/SegmentHead_" + w, new[] { typeof(TerratorHead), typeof(TerratorSegment), typeof(SpriteAnimator), typeof(MeshRenderer), typeof(CircleCollider2D) }, true);
+			yield return ("Prefabs/Terrator/TerratorExplodingRocks" + w, new[] { typeof(ParticleSystem) }, true);
+			Type projectiles = GameType("TerratorProjectileType" + w + "Controller");
+			if (projectiles != null) yield return ("Prefabs/Terrator/TerratorProjectiles_" + w, new[] { projectiles }, true);
+		}
+	}
+
+	// What the code reaches on a prefab's field objects ("Owner.field", or "Prefab:Owner.field" for one prefab only).
+	static readonly Dictionary<string, Type[]> FightParts = new Dictionary<string, Type[]>
+	{
+		{ "Enemy:ColliderGen.TheObject", new[] { typeof(Rigidbody2D) } },
+		{ "EnemyAI.EnemyTouchTrigger", new[] { typeof(EnemyTouchTrigger), typeof(CircleCollider2D), typeof(CapsuleCollider2D), typeof(PolygonCollider2D) } },
+		{ "EnemyAI.TheEnemySprite", new[] { typeof(SpriteAnimator), typeof(MeshRenderer) } },
+		{ "EnemyAI.HealthBar", new[] { typeof(SpriteRenderer) } },
+		{ "EnemyAI.HealthBarDamage", new[] { typeof(SpriteRenderer) } },
+		{ "EnemyAI.PlayerAttractionZone", new[] { typeof(EnemyAttractionZone), typeof(CircleCollider2D) } },
+		{ "EnemyAI.PlayerAttackZone", new[] { typeof(EnemyAttackZone), typeof(CircleCollider2D) } },
+		{ "EnemyAI.MonodonParticleEffect", new[] { typeof(ParticleSystem) } },
+		{ "ColliderGen.TheObject", new[] { typeof(ProjectileAI), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(SpriteRenderer) } },
+		{ "ProjectileAI.TheImpact", new[] { typeof(ProjectileImpact) } },
+		{ "ProjectileImpact.TheLight", new[] { typeof(Light), typeof(ProjectileImpactLight) } },
+		{ "TerratorSegment.TheShield", new[] { typeof(MeshRenderer) } },
+		{ "TerratorSegment.TheTouchTrigger", new[] { typeof(TerratorTouchTrigger) } },
+		{ "TerratorHead.mouthOpenZone", new[] { typeof(TerratorMouthOpenTrigger), typeof(CircleCollider2D) } },
+		{ "TerratorHead.eatZone", new[] { typeof(TerratorEatPlayerTrigger), typeof(CapsuleCollider2D) } },
+		{ "TerratorHead.theParticles", new[] { typeof(ParticleSystem) } },
+	};
+
+	// Field objects that are another object of the prefab: a path under its top ("" the top itself); null: set by the code.
+	static readonly Dictionary<string, string> FightLinks = new Dictionary<string, string>
+	{
+		{ "Enemy:ColliderGen.TheObject", "TheBody" },
+		{ "EnemyAI._theBodyRB", "TheBody" },
+		{ "EnemyAI._EnemyColliderGen", "" },
+		{ "EnemyAI._EnemyCollider", "TheBody" },
+		{ "EnemyAI._EnemyCapsuleCollider", "TheBody" },
+		{ "EnemyAI._EnemyPolygonCollider", "TheBody" },
+		{ "EnemyAI._EnemyCircleCollider", "TheBody" },
+		{ "EnemyAI.TheEnemySprite", "TheBody/TheEnemySprite" },
+		{ "EnemyAI._EnemyAnim", "TheBody/TheEnemySprite" },
+		{ "EnemyAI._EnemyMR", "TheBody/TheEnemySprite" },
+		{ "EnemyAI.EnemyTouchTrigger", "TheBody/EnemyTouchTrigger" },
+		{ "EnemyAI.EnemyCircleTouchTrigger", "TheBody/EnemyTouchTrigger" },
+		{ "EnemyAI.EnemyCapsuleTouchTrigger", "TheBody/EnemyTouchTrigger" },
+		{ "EnemyAI.EnemyPolygonTouchTrigger", "TheBody/EnemyTouchTrigger" },
+		{ "EnemyAI.HealthBar", "TheBody/HealthBar" },
+		{ "EnemyAI.HealthBarDamage", "TheBody/HealthBarDamage" },
+		{ "EnemyAI.PlayerAttractionZone", "TheBody/PlayerAttractionZone" },
+		{ "EnemyAI._EnemyAttractZoneCol", "TheBody/PlayerAttractionZone" },
+		{ "EnemyAI.PlayerAttackZone", "TheBody/PlayerAttackZone" },
+		{ "EnemyAI._EnemyAttackZoneCol", "TheBody/PlayerAttackZone" },
+		{ "EnemyAI.PS", "TheBody/PS" },
+		{ "ProjectileAI.ColliderObject", "" },
+		{ "ProjectileAI.TheRB", "TheObject" },
+		{ "ProjectileAI.TheImpact", "TheImpact" },
+		{ "ProjectileImpact.ColliderObject", "" },
+		{ "EnemyAI.Projectiles", null },
+		{ "EnemyAI.TheWeb", null },
+		{ "EnemyAI.ExpAnim", null },
+		{ "EnemyAI.KatorHitExp", null },
+		{ "EnemyAI.jaxerSpawner", null },
+		{ "EnemyProjectiles.TheEnemyAI", null },
+		{ "Webs.TheEnemyAI", null },
+		{ "TerratorController.TerratorSpawner", null },
+		{ "TerratorController.swallowPoint", null },
+		{ "TerratorController.mouthOpenZone", null },
+		{ "TerratorController.eatZone", null },
+		{ "TerratorController.theParticles", null },
+		{ "TerratorController.Flames", null },
+		{ "TerratorController.TheHead", null },
+		{ "TheController", null },
+		{ "TheProjectileType0", null }, { "TheProjectileType1", null }, { "TheProjectileType2", null }, { "TheProjectileType3", null },
+		{ "TheProjectileType4", null }, { "TheProjectileType5", null }, { "TheProjectileType6", null }, { "TheProjectileType7", null },
+		{ "TheProjectileType8", null }, { "TheProjectileType9", null }, { "TheProjectileType10", null },
+		{ "TerratorHead.eatZone", "eatZone" },
+		{ "TerratorHead.mouthOpenZone", "mouthOpenZone" },
+	};
+
+	static readonly Dictionary<string, string> FightTags = new Dictionary<string, string>
+	{
+		{ "EnemyAI.EnemyTouchTrigger", "EnemyTag" },
+		{ "EnemyWeb:", "EnemyWeb" },
+		{ "TerratorSegment.TheTouchTrigger", "TerratorSegmentTag" },
+	};
+
+	// Array lengths: the elements made (true) or left for the code to fill (false).
+	static readonly Dictionary<string, (int count, bool made)> FightCounts = new Dictionary<string, (int, bool)>
+	{
+		// the most fire points an enemy type has (DataStoreEnemy: 8), and the projectile sub types used (0-3)
+		{ "TheProjectiles", (8, true) },
+		{ "ProjectileSubTypes", (4, true) },
+		{ "TerratorController.theSegmentsTransform", (Consts.TERRATOR.SEG_SIZE.Max() + 1, false) },
+		{ "TerratorController.theSegmentsScript", (Consts.TERRATOR.SEG_SIZE.Max() + 1, false) },
+		{ "TerratorController.theSegmentsShieldAnim", (Consts.TERRATOR.SEG_SIZE.Max() + 1, false) },
+		{ "TerratorController.theSegmentsShieldMR", (Consts.TERRATOR.SEG_SIZE.Max() + 1, false) },
+		{ "TerratorController.theSegmentsHealthBarTransform", (Consts.TERRATOR.SEG_SIZE.Max() + 1, false) },
+	};
+
+	static Type GameType(string name) { return typeof(StartUp).Assembly.GetType(name); }
+
+	static void BuildFightPrefabs()
+	{
+		foreach (var (path, scripts, active) in FightPrefabs())
+		{
+			GameObject top = GameObject.CreatePrefab(path.Split('/').Last());
+			foreach (Type t in scripts) top.AddComponent(t);
+			foreach (Component c in top.GetComponents<Component>()) FillPrefab(top, c, top, 0);
+			if (FightTags.TryGetValue(top.name + ":", out string tag)) top.tag = tag;
+			top.SetActive(active);
+			Resources.Register(path, top);
+		}
+	}
+
+	// As Fill, inside one prefab: a field's object is the one it links to, one above it with that script, or a new child named after the field.
+	static void FillPrefab(GameObject top, object owner, GameObject host, int depth)
+	{
+		if (depth > 8) return;
+		for (Type t = owner.GetType(); t != null && t.Assembly == typeof(StartUp).Assembly; t = t.BaseType)
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			{
+				if (f.IsInitOnly || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsDefined(typeof(HideInInspector))) continue;
+				string key = t.Name + "." + f.Name, prefabKey = top.name + ":" + key;
+				string found = FightLinks.ContainsKey(prefabKey) ? prefabKey : FightLinks.ContainsKey(key) ? key : f.Name;
+				if (FightLinks.TryGetValue(found, out string link) && link == null) continue;
+				object value = f.GetValue(owner);
+				Type ft = f.FieldType;
+				if (ft == typeof(string)) { if (value == null) f.SetValue(owner, ""); continue; }
+				if (ft.IsArray && ft.GetArrayRank() == 1)
+				{
+					if (value != null && ((Array)value).Length > 0) continue;
+					if (!FightCounts.TryGetValue(key, out var n) && !FightCounts.TryGetValue(f.Name, out n)) n = (0, false);
+					Array list = Array.CreateInstance(ft.GetElementType(), n.count);
+					for (int i = 0; n.made && i < n.count; i++) list.SetValue(MakeInPrefab(ft.GetElementType(), key, found, f.Name + " (" + i + ")", top, host, depth, true), i);
+					f.SetValue(owner, list);
+				}
+				else if (!ft.IsArray && !(typeof(IList).IsAssignableFrom(ft)) && (value == null || value is Object o && !o))
+					f.SetValue(owner, MakeInPrefab(ft, key, found, f.Name, top, host, depth, false));
+			}
+	}
+
+	static object MakeInPrefab(Type type, string key, string found, string name, GameObject top, GameObject host, int depth, bool element)
+	{
+		if (type != typeof(GameObject) && !typeof(Component).IsAssignableFrom(type))
+		{
+			if (typeof(Object).IsAssignableFrom(type)) return Blank(type, name);
+			if (!type.IsClass || !type.IsDefined(typeof(SerializableAttribute)) || type.Assembly != typeof(StartUp).Assembly || type.GetConstructor(Type.EmptyTypes) == null) return null;
+			object value = Activator.CreateInstance(type);
+			FillPrefab(top, value, host, depth + 1);
+			return value;
+		}
+		bool script = type.Assembly == typeof(StartUp).Assembly;
+		FightLinks.TryGetValue(found, out string link);
+		if (script && !element && link == null)
+			for (Transform t = host.transform; t != null; t = t.parent)
+				if (t.GetComponent(type) != null) return t.GetComponent(type);
+		Transform at = link == null ? null : top.transform;
+		foreach (string part in (link ?? "").Split('/', StringSplitOptions.RemoveEmptyEntries)) at = ChildOf(at, part);
+		GameObject go = at != null ? at.gameObject : ChildOf(host.transform, name).gameObject;
+		string tagKey = top.name + ":" + key;
+		if (FightTags.TryGetValue(FightTags.ContainsKey(tagKey) ? tagKey : key, out string tag)) go.tag = tag;
+		List<Type> parts = new List<Type>(FightParts.TryGetValue(FightParts.ContainsKey(tagKey) ? tagKey : key, out Type[] more) ? more : new Type[0]);
+		if (type != typeof(GameObject) && !typeof(Transform).IsAssignableFrom(type)) parts.Insert(0, type);
+		foreach (Type p in parts)
+			if (go.GetComponent(p) == null) FillPrefab(top, go.AddComponent(p), go, depth + 1);
+		if (type == typeof(GameObject)) return go;
+		return typeof(Transform).IsAssignableFrom(type) ? go.transform : go.GetComponent(type);
+	}
+
+	static Transform ChildOf(Transform parent, string name)
+	{
+		Transform found = parent.Find(name);
+		if (found != null) return found;
+		GameObject go = new GameObject(name);
+		go.transform.SetParent(parent, false);
+		return go.transform;
+	}
+}
