@@ -43,6 +43,8 @@ public static partial class GameHost
 		{ "EnemyAI.MonodonParticleEffect", new[] { typeof(ParticleSystem) } },
 		{ "ColliderGen.TheObject", new[] { typeof(ProjectileAI), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(SpriteRenderer) } },
 		{ "ProjectileAI.TheImpact", new[] { typeof(ProjectileImpact) } },
+		{ "TheImpact", new[] { typeof(EnemyProjectileImpact), typeof(ParticleSystem) } },
+		{ "TheProjectile", new[] { typeof(EnemyProjectileData), typeof(ParticleSystem) } },
 		{ "ProjectileImpact.TheLight", new[] { typeof(Light), typeof(ProjectileImpactLight) } },
 		{ "TerratorSegment.TheShield", new[] { typeof(MeshRenderer) } },
 		{ "TerratorSegment.TheTouchTrigger", new[] { typeof(TerratorTouchTrigger) } },
@@ -79,6 +81,8 @@ public static partial class GameHost
 		{ "ProjectileAI.TheRB", "TheObject" },
 		{ "ProjectileAI.TheImpact", "TheImpact" },
 		{ "ProjectileImpact.ColliderObject", "" },
+		{ "ProjectileImpactLight.li", "TheImpact/TheLight" },
+		{ "TerratorSegment.TheShield", "TheShield" },
 		{ "EnemyAI.Projectiles", null },
 		{ "EnemyAI.TheWeb", null },
 		{ "EnemyAI.ExpAnim", null },
@@ -183,7 +187,7 @@ public static partial class GameHost
 		GameObject go = at != null ? at.gameObject : ChildOf(host.transform, name).gameObject;
 		string tagKey = top.name + ":" + key;
 		if (FightTags.TryGetValue(FightTags.ContainsKey(tagKey) ? tagKey : key, out string tag)) go.tag = tag;
-		List<Type> parts = new List<Type>(FightParts.TryGetValue(FightParts.ContainsKey(tagKey) ? tagKey : key, out Type[] more) ? more : new Type[0]);
+		List<Type> parts = new List<Type>(FightParts.TryGetValue(FightParts.ContainsKey(tagKey) ? tagKey : FightParts.ContainsKey(key) ? key : key.Split('.').Last(), out Type[] more) ? more : new Type[0]);
 		if (type != typeof(GameObject) && !typeof(Transform).IsAssignableFrom(type)) parts.Insert(0, type);
 		foreach (Type p in parts)
 			if (go.GetComponent(p) == null) FillPrefab(top, go.AddComponent(p), go, depth + 1);
