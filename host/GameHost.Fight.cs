@@ -9,7 +9,7 @@ using Object = UnityEngine.Object;
 
 public static partial class GameHost
 {
-	// The prefabs by Resources path, with the scripts on their top object (player shots wait inactive until fired).
+	// The prefabs by Resources path, with the scripts on their top object (player shots wait inactive until fired); they take the place of the world's first ones.
 	static IEnumerable<(string path, Type[] scripts, bool active)> FightPrefabs()
 	{
 		yield return ("Prefabs/Enemy", new[] { typeof(EnemyAI), typeof(ColliderGen) }, true);
@@ -129,6 +129,9 @@ public static partial class GameHost
 
 	static void BuildFightPrefabs()
 	{
+		// The enemy sounds, one slot per enemy type (the Terrators of the four worlds last).
+		foreach (string sounds in new[] { "Ambient", "Event0", "Event1", "Fire", "FireImpact", "Death" })
+			Counts["EnemyController.EnemyAudio" + sounds] = () => Consts.ENEMY.TERRATOR.ID + Consts.LEVELS.MAX_GAME_WORLDS;
 		foreach (var (path, scripts, active) in FightPrefabs())
 		{
 			GameObject top = GameObject.CreatePrefab(path.Split('/').Last());
@@ -137,6 +140,7 @@ public static partial class GameHost
 			if (FightTags.TryGetValue(top.name + ":", out string tag)) top.tag = tag;
 			top.SetActive(active);
 			Resources.Register(path, top);
+			Prefabs.Remove(path);
 		}
 	}
 
