@@ -53,7 +53,7 @@ public static partial class GameHost
 		{ "TerratorHead.theParticles", new[] { typeof(ParticleSystem) } },
 	};
 
-	// Field objects that are another object of the prefab: a path under its top ("" the top itself); null: set by the code.
+	// Field objects that are another object of the prefab: a path under its top ("" the top itself, "." the owner's own object); null: set by the code.
 	static readonly Dictionary<string, string> FightLinks = new Dictionary<string, string>
 	{
 		{ "Enemy:ColliderGen.TheObject", "TheBody" },
@@ -81,7 +81,8 @@ public static partial class GameHost
 		{ "ProjectileAI.TheRB", "TheObject" },
 		{ "ProjectileAI.TheImpact", "TheImpact" },
 		{ "ProjectileImpact.ColliderObject", "" },
-		{ "ProjectileImpactLight.li", "TheImpact/TheLight" },
+		{ "ProjectileImpactLight.li", "." },
+		{ "EnemyProjectileImpact.li", "." },
 		{ "TerratorSegment.TheShield", "TheShield" },
 		{ "EnemyAI.Projectiles", null },
 		{ "EnemyAI.TheWeb", null },
@@ -132,6 +133,10 @@ public static partial class GameHost
 		// The enemy sounds, one slot per enemy type (the Terrators of the four worlds last).
 		foreach (string sounds in new[] { "Ambient", "Event0", "Event1", "Fire", "FireImpact", "Death" })
 			Counts["EnemyController.EnemyAudio" + sounds] = () => Consts.ENEMY.TERRATOR.ID + Consts.LEVELS.MAX_GAME_WORLDS;
+		// Each enemy projectile's trigger sits on its flying part (type 8 has none: its trigger on the impact).
+		for (int i = 0; i <= 10; i++)
+			if (GameType("EnemyProjectileType" + i + "Trigger") is Type trigger)
+				FightParts["EnemyProjectileType" + i + "Nav." + (i == 8 ? "TheImpact" : "TheProjectile")] = new[] { i == 8 ? typeof(EnemyProjectileImpact) : typeof(EnemyProjectileData), typeof(ParticleSystem), typeof(CircleCollider2D), trigger };
 		foreach (var (path, scripts, active) in FightPrefabs())
 		{
 			GameObject top = GameObject.CreatePrefab(path.Split('/').Last());
@@ -186,8 +191,8 @@ public static partial class GameHost
 		if (script && !element && link == null)
 			for (Transform t = host.transform; t != null; t = t.parent)
 				if (t.GetComponent(type) != null) return t.GetComponent(type);
-		Transform at = link == null ? null : top.transform;
-		foreach (string part in (link ?? "").Split('/', StringSplitOptions.RemoveEmptyEntries)) at = ChildOf(at, part);
+		Transform at = link == null ? null : link == "." ? host.transform : top.transform;
+		foreach (string part in (link ?? "").Split('/', StringSplitOptions.RemoveEmptyEntries).Where(p => p != ".")) at = ChildOf(at, part);
 		GameObject go = at != null ? at.gameObject : ChildOf(host.transform, name).gameObject;
 		string tagKey = top.name + ":" + key;
 		if (FightTags.TryGetValue(FightTags.ContainsKey(tagKey) ? tagKey : key, out string tag)) go.tag = tag;
