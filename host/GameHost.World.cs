@@ -18,7 +18,6 @@ public static partial class GameHost
 	// Prefabs the game loads from Resources by path, with the scripts on their top object.
 	static readonly Dictionary<string, Type[]> Prefabs = new Dictionary<string, Type[]>
 	{
-		{ "Prefabs/Computer", new[] { typeof(ShipComputer), typeof(ShipTeleporter), typeof(ShipInventory), typeof(ShipCustomize), typeof(ShipNetwork) } },
 		{ "Prefabs/PlayerProjectiles_Type0", new[] { typeof(ColliderGen) } },
 		{ "Prefabs/PlayerProjectiles_Type1", new[] { typeof(ColliderGen) } },
 		{ "Prefabs/PlayerProjectiles_Type2", new[] { typeof(ColliderGen) } },

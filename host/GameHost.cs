@@ -32,17 +32,29 @@ public static partial class GameHost
 		{ "GUIController._MainMenu", new[] { typeof(MainMenu) } },
 		{ "GUIController._TheHud", new[] { typeof(GUI_Hud), typeof(Camera) } },
 		{ "GUIController._InfoBox", new[] { typeof(InfoBox) } },
+		{ "GUIController._ModalFade", new[] { typeof(Image) } },
+		{ "GUIController.ClickToCloseError", new[] { typeof(ClickToCloseGameError) } },
+		{ "InfoBox.TheButtons", new[] { typeof(ControllerButtonController) } },
+		{ "GUIController._EscMenu", new[] { typeof(EscMenu), typeof(PanelBackground) } },
+		{ "EscMenu.EscMenuButtons", new[] { typeof(ControllerButtonController), typeof(Image) } },
+		{ "PanelBackground.BackgroundImage", new[] { typeof(RawImage) } },
+		{ "PanelBackground.BackgroundImage2", new[] { typeof(RawImage) } },
 		{ "GUIController.TeleportParticleTerrator", new[] { typeof(ParticleSystem) } },
 		{ "ControllerButton.TheButton", new[] { typeof(Image) } },
 		{ "MainMenu.MainMenuButtons", new[] { typeof(ControllerButtonController) } },
 		{ "MainMenuGameSelect.GameSelectList", new[] { typeof(VerticalLayoutGroup) } },
 		{ "MainMenuGameSelect.GameButtonPrefab", new[] { typeof(MainMenuGSItemButton) } },
 		{ "Achievements.TheAchievementItemPrefab", new[] { typeof(AchievementItem) } },
-		{ "Achievements.TheAchievementistContainer", new[] { typeof(VerticalLayoutGroup) } },
+		{ "GUIController._DevConsole", new[] { typeof(DevConsole), typeof(PanelBackground) } },
+		{ "GUIController._DEMO", new[] { typeof(DEMO), typeof(PanelBackground) } },
+		{ "GUIController._GDPR_Testing", new[] { typeof(GDPR_Testing), typeof(PanelBackground) } },
+		{ "GUIController._GDPR_DEMO", new[] { typeof(GDPR_DEMO), typeof(PanelBackground) } },
+		{ "AchievementsWindow.AchievementListContainer", new[] { typeof(VerticalLayoutGroup) } },
+		{ "GUIController._Achievements", new[] { typeof(PanelBackground) } },
+		{ "AchievementsWindow.SelectedAchievementOverlay", new[] { typeof(Image) } },
+		{ "AchievementsWindow.CloseButton", new[] { typeof(AchievementsWindowGSButton), typeof(Image) } },
 		{ "GUIController._GameDifficulty", new[] { typeof(GameDifficulty), typeof(PanelBackground) } },
 		{ "GameDifficulty.GameDifficultyButtons", new[] { typeof(ControllerButtonController), typeof(Image) } },
-		{ "GUIController._ModalFade", new[] { typeof(Image) } },
-		{ "PanelBackground.BackgroundImage", new[] { typeof(RawImage) } },
 		{ "DataStorePirateList.GroupPrefab", new[] { typeof(ShipListGroup) } },
 		{ "ShipListGroup.ShipListItemsContainer", new[] { typeof(HorizontalLayoutGroup) } },
 		{ "ShipInventory.ShipInvItem", new[] { typeof(ShipInvItem) } },
@@ -57,7 +69,58 @@ public static partial class GameHost
 		{ "GUI_Hud.DevicePowerOutline", new[] { typeof(Image) } },
 		{ "GUI_Hud.DevicePowerFiller", new[] { typeof(Image) } },
 		{ "MiniMapController.spr", new[] { typeof(Image) } },
-		{ "PanelBackground.BackgroundImage2", new[] { typeof(RawImage) } },
+		{ "MainMenu.PanelGameSelect", new[] { typeof(PanelBackground) } },
+		{ "MainMenuGameSelect.RemoveButton", new[] { typeof(MainMenuGSButton) } },
+		{ "MainMenuGameSelect.RenameButton", new[] { typeof(MainMenuGSButton) } },
+		{ "MainMenuGameSelect.LoadButton", new[] { typeof(MainMenuGSButton) } },
+		{ "MainMenuGameSelect.CancelButton", new[] { typeof(MainMenuGSButton) } },
+		{ "MainMenuGameSelect.SelectedItemOverlay", new[] { typeof(Image) } },
+		{ "GUIController._Settings", new[] { typeof(PanelBackground) } },
+		{ "GUIController._KeyBindings", new[] { typeof(KeyBindings), typeof(PanelBackground) } },
+		{ "GUIController._KeyBindSet", new[] { typeof(KeyBindSet), typeof(PanelBackground) } },
+		{ "KeyBindings.KeyBindingsButtons", new[] { typeof(Image) } },
+		{ "KeyBindings.KeyItemsContainer", new[] { typeof(VerticalLayoutGroup) } },
+		{ "KeyBindings.SelectedKeyOverlay", new[] { typeof(Image) } },
+		{ "KeyBindingsKeyButton.KeyAssignedButtonMod", new[] { typeof(Image) } },
+		{ "KeyBindingsKeyButton.KeyAssignedButton", new[] { typeof(Image) } },
+		{ "ShipTeleporter.PlanetTokens", new[] { typeof(ShipPlanetToken) } },
+		{ "ShipTeleporter.TabScrollViews", new[] { typeof(ScrollRect) } },
+		{ "ShipPlanet.SelectedSelectedPlanetOverlay", new[] { typeof(Image) } },
+		{ "ShipTeleporter.PanelsBackgroundImgs", new[] { typeof(PanelBackgroundAI) } },
+		{ "ShipPlanetTokenItem.ItemIcon", new[] { typeof(ImageRawPulse) } },
+		{ "PanelBackgroundAI.BackgroundImage", new[] { typeof(RawImage) } },
+		{ "GUIController._Packet", new[] { typeof(Packet), typeof(PanelBackground) } },
+		{ "Packet.PacketItemPrefab", new[] { typeof(PacketItem) } },
+		{ "Packet.PacketItemsContainer", new[] { typeof(GridLayoutGroup) } },
+		{ "PacketItem.Selected", new[] { typeof(Image) } },
+		{ "FixtureOxygenStation.Trigger", new[] { typeof(InteractableObject) } },
+		{ "FixtureOxygenStation.Lights", new[] { typeof(Light) } },
+		{ "FixtureTeleporter.Trigger", new[] { typeof(InteractableObject) } },
+		{ "FixtureDoorButton.Trigger", new[] { typeof(InteractableObject) } },
+		{ "FixtureDoorButton.ThePathParticles", new[] { typeof(ParticleSystem) } },
+		{ "FixtureDoor.TouchParticles", new[] { typeof(ParticleSystem) } },
+		{ "FixturePuzzleChest.Trigger", new[] { typeof(InteractableObject) } },
+		{ "FixturePuzzleChest.Lights", new[] { typeof(Light) } },
+		{ "FixturePuzzleChest.Particles", new[] { typeof(ParticleSystem) } },
+		{ "FixturePuzzleChest._frozenAnim", new[] { typeof(SpriteAnimatorSimple) } },
+		{ "FixturePortal.Trigger", new[] { typeof(InteractableObject) } },
+		{ "FixtureFreezer.Trigger", new[] { typeof(InteractableObject) } },
+		{ "FixtureUnknownGrave.Trigger", new[] { typeof(InteractableObject) } },
+		{ "FixtureUnknownGrave.Particles", new[] { typeof(ParticleSystem) } },
+		{ "ShipInventory.TabScrollViews", new[] { typeof(ScrollRect) } },
+		{ "ShipInventory.EnergyTotal", new[] { typeof(TextPulse) } },
+		{ "ShipInvItem.ItemAmt", new[] { typeof(TextPulse) } },
+		{ "ShipInvTabScrollView.SelectedItemOverlay", new[] { typeof(Image) } },
+		{ "ShipInvBackpack.TheIcons", new[] { typeof(RawImage) } },
+		{ "ShipNetwork.ShipMsgItem", new[] { typeof(ShipMsgItem), typeof(VerticalLayoutGroup) } },
+		{ "ShipNetwork.TabScrollViews", new[] { typeof(ScrollRect) } },
+		{ "ShipNetTabScrollView.ScrollViewContent", new[] { typeof(VerticalLayoutGroup) } },
+		{ "ShipNetTabScrollView.SelectedItemOverlay", new[] { typeof(Image) } },
+		{ "GUI_Messages.MessageContainer", new[] { typeof(MyContentSizeFitter), typeof(VerticalLayoutGroup) } },
+		{ "GUI_Messages.HUDMsgItemPrefab", new[] { typeof(HUDMsgItem), typeof(HUDMsgFlash) } },
+		{ "GUI_Messages.SelectedItemOverlay", new[] { typeof(Image) } },
+		{ "ShipInvSubItem.Amt", new[] { typeof(TextPulse) } },
+		{ "WheelButton.TheText", new[] { typeof(ImagePulse) } },
 	};
 
 	// Lengths of the arrays the code indexes (others load empty, as the engine loads an unset array).
@@ -68,11 +131,14 @@ public static partial class GameHost
 		{ "GUIController.AchievementIconsGray", () => Consts.ACHIEVEMENTS.ACHIEVE_API_NAME.Length },
 		{ "GUIController.ControllerButtons", () => 11 },
 		{ "ControllerButton.TheButton", () => 10 },
+		{ "DevConsole.DevConsoleButtons", () => 2 },
+		{ "GUIController.PanelBackgrounds", () => 4 },
 		{ "MainMenu.MainMenuButtons", () => Names["MainMenu.MainMenuButtons"].Length },
 		{ "MainMenu.MainBackgroundImg", () => 2 },
+		{ "InfoBox.TheButtons", () => 3 },
+		{ "EscMenu.EscMenuButtons", () => Names["EscMenu.EscMenuButtons"].Length },
 		{ "SoundController.Audio", SoundCount },
 		{ "SoundController.AudioType", SoundCount },
-		{ "GUIController.PanelBackgrounds", () => 4 },
 		{ "ShipCustomize.CustDevices", () => 7 },
 		{ "ShipNetwork.TabScrollViews", () => 1 },
 		{ "GUI_Hud.PlanetIcons", () => 4 },
@@ -85,26 +151,44 @@ public static partial class GameHost
 		{ "GUI_Hud.OxygenSegmentsPulse", () => 8 },
 		{ "GUI_Hud.OxygenSegmentsAmt", () => 8 },
 		{ "GUI_Hud.FuelSegmentsAmt", () => 8 },
+		{ "KeyBindings.KeyBindingsButtons", () => Names["KeyBindings.KeyBindingsButtons"].Length },
+		{ "KeyBindings.ControllerButtonImgs", () => Consts.CONTROLLERS.TYPE_NAMES.Length },
+		{ "ControllerButtonImg.TheImage", () => (int)ControllerButtons.DisplayCount },
 		{ "GameDifficulty.GameDifficultyButtons", () => Names["GameDifficulty.GameDifficultyButtons"].Length },
+		{ "ShipTeleporter.TabScrollViews", () => 9 },
+		{ "ShipTeleporter.BackgroundImg", () => 2 },
+		{ "ShipTeleporter.AnimalIcons", () => 12 },
+		{ "ShipTeleporter.EnemyIcons", () => Consts.ENEMY.TERRATOR.ID + Consts.LEVELS.MAX_GAME_WORLDS },
+		{ "PanelBackgroundAI.BackgroundImage", () => 2 },
+		{ "Packet.PacketButtons", () => Names["Packet.PacketButtons"].Length },
+		{ "InteractableObject.TheFrames", () => 2 },
+		{ "FixtureMagBlock.Particles", () => 4 },
+		{ "DialogSlideShow.Images", () => Consts.UI_INFO.GAME_MSGS.DIALOG_SLIDE.TEXT.Length },
 	};
 
 	// Where a field's object hangs when not right under its owner, and which of them are active when the scene loads.
 	static readonly Dictionary<string, string> Parents = new Dictionary<string, string>
 	{
 		{ "GUIController.GUI_FPS", "FPS" },
+		{ "ShipComputer.GUI_FPS_AI", "FPS" },
 		{ "MainMenu.MainMenuButtons", "ButtonContainer" },
+		{ "EndCredits.EndMarker", "TextToScroll" },
+		{ "InfoBox.TheButtons", "ButtonContainer" },
 	};
-	static readonly HashSet<string> ActiveAtLoad = new HashSet<string> { "GUIController._TheHud", "MainMenu.MainMenuButtons",
-		"GUI_Hud.TheMessagesRef", "GUI_Hud.TheBackpackRef", "GUI_Hud.MiniMap" };
+	static readonly HashSet<string> ActiveAtLoad = new HashSet<string> { "GUIController._TheHud", "MainMenu.MainMenuButtons", "EscMenu.EscMenuButtons", "AchievementsWindow.AchievementListContainer", "GUIController.ClickToCloseError", "AchievementsWindow.CloseButton", "GUI_Hud.TheMessagesRef", "GUI_Hud.TheBackpackRef", "GUI_Hud.MiniMap", "GameDifficulty.GameDifficultyButtons", "MainMenuGameSelect.GameSelectList", "MainMenuGameSelect.LoadButton", "MainMenuGameSelect.RemoveButton", "MainMenuGameSelect.RenameButton", "MainMenuGameSelect.CancelButton", "KeyBindings.KeyBindingsButtons", "KeyBindings.KeyItemsContainer", "KeyBindSet.TheCancelButton", "GUIController.ScreenScalerUI" };
 
 	// Fields the code fills itself on demand (the ship computer comes from Resources when first opened).
-	static readonly HashSet<string> LeftEmpty = new HashSet<string> { "GUIController._Computer" };
+	static readonly HashSet<string> LeftEmpty = new HashSet<string> { "GUIController._Computer", "EscMenu.QuitGameButton", "Achievements.TheAchievementistContainer" };
 
 	// Names (and labels) of array elements the player sees and clicks.
 	static readonly Dictionary<string, string[]> Names = new Dictionary<string, string[]>
 	{
 		{ "MainMenu.MainMenuButtons", new[] { "New Game", "Load Game", "Achievements", "Settings", "Exit Game" } },
+		{ "DevConsole.DevConsoleButtons", new[] { "Cancel", "Close" } },
+		{ "EscMenu.EscMenuButtons", new[] { "Settings", "Quit Game", "Cancel", "Close" } },
+		{ "KeyBindings.KeyBindingsButtons", new[] { "Bind", "Reset", "OK", "Cancel", "Close" } },
 		{ "GameDifficulty.GameDifficultyButtons", new[] { "Easy", "Normal", "Hard", "Insane", "Start", "Cancel", "Close" } },
+		{ "Packet.PacketButtons", new[] { "Take All", "Take Selected", "Close" } },
 	};
 	static readonly string[] SpriteAtlases = { "UI", "Icons", "Items" };
 
@@ -131,10 +215,17 @@ public static partial class GameHost
 		}
 		UIRoot = roots.First(r => r.name == "GUI");
 		foreach (Component c in built.OrderBy(c => c.gameObject == UIRoot ? 0 : 1).ToArray()) Fill(c, c.gameObject, 0);
+		Number();
+		WireMenus();
+		Fixtures();
 		SoundController sound = roots.Select(r => r.GetComponent<SoundController>()).First(s => s != null);
 		for (int i = 0; i < sound.Audio.Length; i++) sound.Audio[i].clip = (AudioClip)Blank(typeof(AudioClip), sound.Audio[i].name);
 		foreach (FieldInfo f in SoundConsts())
 			if (f.Name.StartsWith("MUSIC")) sound.AudioType[(int)f.GetValue(null)] = SoundController.AUDIO_TYPES.MUSIC;
+		AddMiscParts();
+		BuildComputer();
+		BuildShip2();
+		WireShipPanels();
 		foreach (GameObject r in roots) r.SetActive(true);
 		BuildAssets();
 	}
@@ -305,7 +396,7 @@ public static partial class GameHost
 			Component known = built.FirstOrDefault(c => c && type.IsInstanceOfType(c));
 			if (known != null) return known;
 		}
-		bool prefab = name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0;
+		bool prefab = name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0 || PrefabFields.Contains(key);
 		Transform parent = host.transform;
 		if (Parents.TryGetValue(key, out string under)) parent = Child(host.transform, under, true);
 		Transform existing = prefab ? null : parent.Find(name);

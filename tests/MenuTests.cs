@@ -1,0 +1,126 @@
+// J2-J4: the main menu's new game, game select, settings and key bindings, driven as the player clicks them.
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class MenuTests
+{
+    const string Menu = "GUI/_MainMenu/ButtonContainer/";
+    const string Select = "GUI/_MainMenu/PanelGameSelect/";
+
+    static string NewGame(TestGame game, string difficulty)
+    {
+        game.Run("click " + Menu + "New Game", "wait 1", "click GUI/_GameDifficulty/" + difficulty, "wait 1", "click GUI/_GameDifficulty/Start", "wait 1");
+        return game.Home;
+    }
+
+    static int StoredDifficulty(int gameID)
+    {
+        return Globals.DataStoreDB.ReadDataFile(Consts.DB_INFO.Tables.GameData, null, gameID, -1).Cast<DataStoreDB.DataFields.GameData>().Single().DifficultyLevel.Value;
+    }
+
+    [Fact]
+    public void NewGameStoresTheChosenDifficulty()
+    {
+        using (TestGame game = new TestGame())
+        {
+            NewGame(game, "Hard");
+            Assert.True(File.Exists(Globals.DataStoreDB.GameFullPath + Globals.DataStoreDB.GameSaveRelPath + "GameSave_00001/GameData.dat"));
+            Assert.Equal(GameDifficulty.BUTTONS.HARD, StoredDifficulty(1));
+        }
+    }
+
+    [Fact]
+    public void GameSelectListsLoadsAndRemovesSavedGames()
+    {
+        string home = NewGame(new TestGame(), "Insane");
+        using (TestGame game = new TestGame(home))
+        {
+            game.Run("click " + Menu + "Load Game", "wait 1");
+            string screen = game.Screen();
+            Assert.Contains("Game 1", screen);
+            Assert.Contains("GameDifficulty: " + Consts.GAME_DIFFICULTY.TEXT[GameDifficulty.BUTTONS.INSANE], screen);
+
+            game.Run("click " + Select + "RemoveButton", "wait 1", "click GUI/_InfoBox/ButtonContainer/TheButtons (1)", "wait 1");
+            Assert.True(Directory.Exists(Globals.DataStoreDB.GameFullPath + Globals.DataStoreDB.GameSaveRelPath + "GameSave_00001"));
+
+            game.Run("click " + Select + "RemoveButton", "wait 1", "click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 1");
+            Assert.False(Directory.Exists(Globals.DataStoreDB.GameFullPath + Globals.DataStoreDB.GameSaveRelPath + "GameSave_00001"));
+            Assert.Null(GameHost.FindPath(Select));
+            Assert.False(Globals.GUIController._MainMenu.GetComponent<MainMenu>().MainMenuButtons[MainMenu.BUTTONS.LOAD_GAME].Background.raycastTarget);
+        }
+    }
+
+    static DataStoreDB.DataFields.SettingsData StoredSettings()
+    {
+        return Globals.DataStoreDB.ReadDataFile(Consts.DB_INFO.Tables.SettingsData, null, -1, -1).Cast<DataStoreDB.DataFields.SettingsData>().Single();
+    }
+
+    // A slider dragged by the player: the engine sets its value.
+    static void Drag(UnityEngine.UI.Slider slider, float value) { slider.value = value; }
+
+    [Fact]
+    public void SettingsAreSavedReadBackAndReset()
+    {
+        using (TestGame game = new TestGame())
+        {
+            MainMenuSettings settings = Globals.GUIController._Settings;
+            game.Run("click " + Menu + "Settings", "wait 1");
+            Drag(settings.AudioVolMusic, 0.5f);
+            Drag(settings.HudOpacity, 0.3f);
+            Assert.Equal(0.3f, Globals.DataStoreGeneral.Settings.HUDAlpha);
+            Assert.Equal("(30)", settings.HudOpacity.GetComponent<SliderSnap>().TheTextValue.text);
+            game.Run("click GUI/_Settings/GraphicsFPS", "click GUI/_Settings/OK", "wait 1");
+            Assert.False(settings.gameObject.activeSelf);
+            Assert.Equal(0.5f, StoredSettings().AudioVolMusic);
+            Assert.Equal(1, StoredSettings().GraphicsFPS);
+            Assert.Equal(0.3f, StoredSettings().HUDAlpha);
+
+            // Cancel puts the HUD back as it was; a reset brings back the shipped settings.
+            game.Run("click " + Menu + "Settings", "wait 1");
+            Assert.Equal(0.5f, settings.AudioVolMusic.value);
+            Drag(settings.HudOpacity, 0.9f);
+            game.Run("click GUI/_Settings/Cancel", "wait 1");
+            Assert.Equal(0.3f, Globals.DataStoreGeneral.Settings.HUDAlpha);
+            game.Run("click " + Menu + "Settings", "wait 1", "click GUI/_Settings/Reset", "wait 1", "click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 1");
+            Assert.Equal(1f, settings.AudioVolMusic.value);
+            Assert.Equal(1f, StoredSettings().AudioVolMusic);
+            Assert.False(Globals.DataStoreGeneral.Settings.GraphicsFPS);
+        }
+    }
+
+    const string Keys = "GUI/_KeyBindings/";
+
+    static DataStoreDB.DataFields.SettingsKeyBindData StoredKey(int keyID)
+    {
+        return Globals.DataStoreDB.ReadDataFile(Consts.DB_INFO.Tables.SettingsKeyBindData, null, -1, -1).Cast<DataStoreDB.DataFields.SettingsKeyBindData>().Single(k => k.KeyID == keyID);
+    }
+
+    [Fact]
+    public void KeysAndMouseButtonsAreBoundConflictsShownSavedAndReset()
+    {
+        using (TestGame game = new TestGame())
+        {
+            game.Run("click " + Menu + "Settings", "wait 1", "click GUI/_Settings/Key Bindings", "wait 1");
+            game.Run("click " + Keys + "KeyItemsContainer/Jetpack/KeyAssignedImage", "wait 1");
+            Assert.Contains("KeyAction: 'Jetpack'", game.Screen());
+            game.Run("key Space", "wait 1", "click " + Keys + "KeyItemsContainer/Fire Device/KeyAssignedImage", "wait 1", "key Mouse2", "wait 1");
+            Assert.Contains("KeyAssignedDesc: Mouse Middle", game.Screen());
+
+            // A key on two actions is refused and nothing is saved.
+            game.Run("click " + Keys + "KeyItemsContainer/Move Right/KeyAssignedImage", "wait 1", "key A", "wait 1", "click " + Keys + "OK", "wait 1");
+            Assert.Contains("Invalid. The key 'A' is assigned to 2 activities.", game.Screen());
+            Assert.Equal((int)KeyCode.W, StoredKey((int)KeyBindings.Control.SECONDARY_CONFIRM).KeyCode);
+            game.Run("click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 1", "click " + Keys + "KeyItemsContainer/Move Right/KeyAssignedImage", "wait 1", "key D", "wait 1", "click " + Keys + "OK", "wait 1");
+            Assert.Null(GameHost.FindPath(Keys));
+            Assert.Equal((int)KeyCode.Space, StoredKey((int)KeyBindings.Control.SECONDARY_CONFIRM).KeyCode);
+            Assert.Equal(2, StoredKey((int)KeyBindings.Control.PRI_PROJECTILE_FIRE).MouseButton);
+            Assert.Equal(KeyCode.Space, Globals.GUIController.SettingsKeyBindings[(int)KeyBindings.Control.SECONDARY_CONFIRM].KeyCode);
+
+            game.Run("click GUI/_Settings/Key Bindings", "wait 1", "click " + Keys + "Reset", "wait 1", "click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 1");
+            Assert.Equal((int)KeyCode.W, StoredKey((int)KeyBindings.Control.SECONDARY_CONFIRM).KeyCode);
+            Assert.Equal(KeyCode.W, Globals.GUIController.SettingsKeyBindings[(int)KeyBindings.Control.SECONDARY_CONFIRM].KeyCode);
+        }
+    }
+}
