@@ -227,6 +227,7 @@ public static partial class GameHost
 		EngineLoop.Reset();
 		roots.Clear();
 		built.Clear();
+		BuildFightPrefabs();
 		foreach (var (name, scripts) in Roots)
 		{
 			GameObject go = new GameObject(name, typeof(RectTransform));
