@@ -135,6 +135,13 @@ public static partial class GameHost
 		{ "GUIController.prefabMiniMapIconsItem", new[] { typeof(TextMeshProUGUI), typeof(MiniMapIconsItem) } },
 		{ "GUI_Hud.TheMessagesRef", new[] { typeof(ScrollRect) } },
 		{ "MiniMapIconsItem.TheChkBox", new[] { typeof(FocusControlHUD) } },
+		{ "GUIController._WorldMap", new[] { typeof(WorldMap), typeof(PanelBackground) } },
+		{ "WorldMap.WorldMapButtons", new[] { typeof(Image) } },
+		{ "WorldMap.TeleporterMarker", new[] { typeof(MarkerController) } },
+		{ "WorldMap.ItemScannerDisable", new[] { typeof(WorldMapItemScannerDisabled) } },
+		{ "GUIController.prefabWorldMapIconsItemTitle", new[] { typeof(TextMeshProUGUI) } },
+		{ "GUIController.prefabWorldMapIconsItem", new[] { typeof(TextMeshProUGUI), typeof(WorldMapIconsItem), typeof(FocusControlWorldMap) } },
+		{ "WorldMapIconsItem.TheIcon", new[] { typeof(Image) } },
 	};
 
 	// Lengths of the arrays the code indexes (others load empty, as the engine loads an unset array).
@@ -186,6 +193,11 @@ public static partial class GameHost
 		{ "GUIController.UIHighlighters", () => 7 },
 		{ "UIHighlighter.Arrows", () => 5 },
 		{ "ShipTeleporter.TutorialInitHighlightItems", () => 7 },
+		{ "WorldMap.WorldMapButtons", () => Names["WorldMap.WorldMapButtons"].Length },
+		{ "WorldMap.ItemNumbers", () => 3 },
+		{ "WorldMap.ItemScannerNums", () => 3 },
+		{ "MarkerController.TheImages", () => 3 },
+		{ "WorldMapHelp.ColorsOnMap", () => 15 },
 	};
 
 	// Where a field's object hangs when not right under its owner, and which of them are active when the scene loads.
@@ -211,6 +223,7 @@ public static partial class GameHost
 		{ "KeyBindings.KeyBindingsButtons", new[] { "Bind", "Reset", "OK", "Cancel", "Close" } },
 		{ "GameDifficulty.GameDifficultyButtons", new[] { "Easy", "Normal", "Hard", "Insane", "Start", "Cancel", "Close" } },
 		{ "Packet.PacketButtons", new[] { "Take All", "Take Selected", "Close" } },
+		{ "WorldMap.WorldMapButtons", new[] { "Help", "Teleport", "Cancel", "Close" } },
 	};
 	static readonly string[] SpriteAtlases = { "UI", "Icons", "Items" };
 
@@ -248,6 +261,7 @@ public static partial class GameHost
 		BuildComputer();
 		BuildShip2();
 		WireShipPanels();
+		WireWorldMap();
 		foreach (GameObject r in roots) r.SetActive(true);
 		BuildAssets();
 	}
