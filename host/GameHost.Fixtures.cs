@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -87,8 +88,26 @@ public static partial class GameHost
 
 		// The packet panel's buttons in the order Packet.BUTTONS numbers them.
 		Packet packet = UIRoot.GetComponentInChildren<Packet>(true);
-		for (int i = 0; i < packet.PacketButtons.Length; i++) packet.PacketButtons[i].ButtonType = i;
+		for (int i = 0; i < packet.PacketButtons.Length; i++)
+		{
+			packet.PacketButtons[i].ButtonType = i;
+			packet.PacketButtons[i].gameObject.SetActive(true);
+		}
 		packet.PacketItemsContainer.SetActive(true);
+
+		// The backpack's item prefab, which the packet's Take fills.
+		GameObject item = UIRoot.GetComponentInChildren<GUI_Backpack>(true).BackPackItemPrefab.gameObject;
+		if (item.GetComponent<BackPackItem>() == null) Fill(item.AddComponent<BackPackItem>(), item, 1);
+	}
+
+	// Where the engine calls the game (a trigger stayed in, a collision): the message to every script on the object that has it.
+	public static void Send(GameObject go, string message, params object[] args)
+	{
+		foreach (MonoBehaviour script in go.GetComponents<MonoBehaviour>())
+		{
+			MethodInfo m = script.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			if (m != null) m.Invoke(script, m.GetParameters().Length == 0 ? null : args);
+		}
 	}
 
 	// A mesh of w x h blocks from its bottom left corner, as the fixtures' and the falling blocks' meshes are.
