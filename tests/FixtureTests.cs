@@ -1,31 +1,82 @@
-// J17, J18: the fixtures of a loaded world, and the packet panel that shows and gives out a chest's or grave's loot.
-using System.Collections.Generic;
+// J17, J18: the fixtures of world 0 (doors and their buttons, an oxygen station, an unknown grave, a magnetic block, a
+// falling block), driven as the engine reports the player in their triggers; the packet panel that gives out a grave's loot.
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class FixtureTests
 {
-    static void EnterWorld(TestGame game, int world)
+    static T Fixture<T>() where T : Component { return Object.FindObjectsOfType<T>().First(); }
+
+    // The player stands in a fixture's trigger and presses the interact key (E).
+    static void Interact(TestGame game, GameObject trigger)
     {
-        Globals.GUIController._MainMenu.GetComponent<MainMenu>().NewGameReally(1);
-        game.Run("wait 6");
-        Globals.DataStoreGeneral.DevConsoleAvialable = true;
-        Globals.GUIController.DisplayPanel("DEV_CONSOLE");
-        game.Run("type unlock planets; unlock teleporters", "key Return", "key Escape");
-        foreach (ShipPlanet planet in Globals.ShipTeleporter.PlanetContainer.GetComponentsInChildren<ShipPlanet>(true))
-            if (planet.PlanetID == world) UnityEngine.EventSystems.EventSystem.Click(planet.gameObject);
-        UnityEngine.EventSystems.EventSystem.Click(Globals.ShipTeleporter.TeleportButton.gameObject);
-        game.Run("wait 8");
+        GameHost.Send(trigger, "OnTriggerStay2D");
+        game.Run("key E");
     }
 
+    // J17: the door button lays its path to the door, which unlocks; the player at the door opens it and may pass.
     [Fact]
-    public void Scratch()
+    public void DoorButtonUnlocksTheDoorWhichOpensForThePlayer()
     {
         using (TestGame game = new TestGame())
         {
-            EnterWorld(game, 0);
-            System.Console.WriteLine(game.Output.ToString());
-            System.Console.WriteLine("world " + Globals.DataStoreGeneral.CurrWorldID + " level " + (Globals.LevelController != null));
+            game.EnterWorld(0);
+            FixtureDoorButton button = Fixture<FixtureDoorButton>();
+            FixtureDoor door = button.TheDoor.GetComponent<FixtureDoor>();
+            Assert.Equal(4, door.doorState);
+            Interact(game, button.Trigger);
+            game.Run("wait 5");
+            Assert.Equal(0, door.doorState);
+            GameHost.Send(door.gameObject, "OnTriggerStay2D", Globals.PlayerController.GetComponentsInChildren<Collider2D>().First(c => c.CompareTag("ThePlayerTag")));
+            game.Run("wait 2");
+            Assert.Equal(1, door.doorState);
+            Assert.False(door.theCollider.enabled);
+        }
+    }
+
+    // J17: the player's oxygen runs down; the oxygen station tops it up from its own supply.
+    [Fact]
+    public void OxygenStationRefillsThePlayer()
+    {
+        using (TestGame game = new TestGame())
+        {
+            game.EnterWorld(0);
+            game.Run("wait 3");
+            Assert.True(Globals.PlayerController.PlayerInfo.Oxygen < Globals.PlayerController.PlayerInfo.MaxOxygen);
+            Interact(game, Fixture<FixtureOxygenStation>().Trigger);
+            Assert.Equal(Globals.PlayerController.PlayerInfo.MaxOxygen, Globals.PlayerController.PlayerInfo.Oxygen, 2);
+        }
+    }
+
+    // J17, J18: the unknown grave opens the packet panel with its loot; Take All puts it in the backpack and empties the grave.
+    [Fact]
+    public void GraveLootIsShownAndTakenIntoTheBackpack()
+    {
+        using (TestGame game = new TestGame())
+        {
+            game.EnterWorld(0);
+            FixtureUnknownGrave grave = Fixture<FixtureUnknownGrave>();
+            Interact(game, grave.Trigger);
+            string screen = game.Screen();
+            Assert.Contains("TheTitle: Unknown Grave", screen);
+            Assert.Contains("ItemQtyText: 40", screen);
+            game.Run("click GUI/_Packet/Take All", "wait 2");
+            Assert.False(Globals.GUIController._Packet.activeSelf);
+            Assert.Equal(40, Globals.DataStoreInventory.GetItem(Consts.LOOT_TYPE.ITEM, 5).ItemBackPackCount);
+            Assert.False(grave.Trigger.activeSelf);
+        }
+    }
+
+    // J17: the player near a magnetic block hears it pull.
+    [Fact]
+    public void MagneticBlockPlaysItsPull()
+    {
+        using (TestGame game = new TestGame())
+        {
+            game.EnterWorld(0);
+            GameHost.Send(Fixture<FixtureMagBlock>().gameObject, "OnTriggerStay2D");
+            Assert.True(Globals.SoundController.IsPlaying((int)Consts.SOUND_FILES.GAMEPLAY.MAG_ATTRACT));
         }
     }
 }
