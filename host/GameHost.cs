@@ -121,6 +121,11 @@ public static partial class GameHost
 		{ "GUI_Messages.SelectedItemOverlay", new[] { typeof(Image) } },
 		{ "ShipInvSubItem.Amt", new[] { typeof(TextPulse) } },
 		{ "WheelButton.TheText", new[] { typeof(ImagePulse) } },
+		{ "GUIController._ShipDialogue", new[] { typeof(ShipDialogue), typeof(CanvasGroup) } },
+		{ "ShipDialogue.TheCloseButton", new[] { typeof(ShipDialogueButton), typeof(Image) } },
+		{ "DialogSlideShow.TextBoxBut", new[] { typeof(DialogSlideShowButton) } },
+		{ "DialogSlideShow.SkipBut", new[] { typeof(DialogSlideShowButton) } },
+		{ "WheelController.fader", new[] { typeof(Image) } },
 		{ "Liquid.LiquidLine", new[] { typeof(Water2DTool.Water2D_Tool), typeof(MeshRenderer) } },
 		{ "Liquid.LiquidColour", new[] { typeof(MeshRenderer) } },
 		{ "LevelController.physObjectsGroup", new[] { typeof(PhysObjectController) } },
@@ -167,6 +172,7 @@ public static partial class GameHost
 		{ "ShipTeleporter.TabScrollViews", () => 9 },
 		{ "ShipTeleporter.BackgroundImg", () => 2 },
 		{ "ShipTeleporter.AnimalIcons", () => 12 },
+		{ "ShipInventory.AnimalIcons", () => 12 },
 		{ "ShipTeleporter.EnemyIcons", () => Consts.ENEMY.TERRATOR.ID + Consts.LEVELS.MAX_GAME_WORLDS },
 		{ "PanelBackgroundAI.BackgroundImage", () => 2 },
 		{ "Packet.PacketButtons", () => Names["Packet.PacketButtons"].Length },
@@ -177,6 +183,9 @@ public static partial class GameHost
 		{ "GUI_Hud.TabOrder", () => 13 },
 		{ "SpriteAnimatorSimpleSync.TheFrames", () => 2 },
 		{ "DialogSlideShow.Images", () => Consts.UI_INFO.GAME_MSGS.DIALOG_SLIDE.TEXT.Length },
+		{ "GUIController.UIHighlighters", () => 7 },
+		{ "UIHighlighter.Arrows", () => 5 },
+		{ "ShipTeleporter.TutorialInitHighlightItems", () => 7 },
 	};
 
 	// Where a field's object hangs when not right under its owner, and which of them are active when the scene loads.
@@ -218,6 +227,7 @@ public static partial class GameHost
 		EngineLoop.Reset();
 		roots.Clear();
 		built.Clear();
+		BuildFightPrefabs();
 		foreach (var (name, scripts) in Roots)
 		{
 			GameObject go = new GameObject(name, typeof(RectTransform));
@@ -345,7 +355,7 @@ public static partial class GameHost
 	static int SoundCount() { return SoundConsts().Select(f => (int)f.GetValue(null)).Append(160).Max() + 1; }
 	static IEnumerable<FieldInfo> SoundConsts()
 	{
-		return typeof(SoundController).GetNestedTypes().SelectMany(t => t.GetFields(BindingFlags.Public | BindingFlags.Static)).Where(f => f.IsLiteral && f.FieldType == typeof(int));
+		return typeof(SoundController).GetNestedTypes().Where(t => t != typeof(SoundController.AUDIO_TYPES)).SelectMany(t => t.GetFields(BindingFlags.Public | BindingFlags.Static)).Where(f => f.IsLiteral && f.FieldType == typeof(int));
 	}
 
 	// As loading a scene leaves no serialized reference empty: each empty field gets an object (a child named after the
