@@ -50,7 +50,7 @@ namespace UnityEngine
 		// Destroys every object and resets Time and Input (for tests).
 		public static void Reset()
 		{
-			foreach (GameObject go in gameObjects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
+			foreach (GameObject go in gameObjects.ToArray()) if (go.transform.parent == null && !go.destroyed) DestroyNow(go);
 			gameObjects.Clear();
 			behaviours.Clear();
 			pendingDestroy.Clear();
