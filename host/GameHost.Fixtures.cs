@@ -51,6 +51,12 @@ public static partial class GameHost
 	static void Fixtures()
 	{
 		LeftEmpty.UnionWith(FixtureFieldsLeftEmpty);
+		// The level's floating texts (a station's "+oxygen"): a pool of objects standing ready, each switched on while it shows.
+		Counts["GUI_FloatingTextController.ftObjects"] = () => 10;
+		ActiveAtLoad.Add("GUI_FloatingTextController.ftObjects");
+		DisabledAtLoad.Add(typeof(GUI_FloatingText));
+		// A door's animation fades its light as it unlocks.
+		Parts["SpriteAnimator.AminLights"] = new[] { typeof(Light) };
 		int scene = built.Count;
 		for (int type = 0; type < FixturePrefabs.Length; type++)
 		{

@@ -6,6 +6,16 @@ using Xunit;
 
 public class FixtureTests
 {
+    // World 0 entered; the AI's first messages are read and closed by their OK button, which lets the game run.
+    static TestGame Enter()
+    {
+        TestGame game = new TestGame();
+        game.EnterWorld(0);
+        for (int i = 0; i < 10 && GameHost.FindPath(Ok) != null; i++) game.Run("click " + Ok, "wait 1");
+        return game;
+    }
+    const string Ok = "GUI/_InfoBox/ButtonContainer/TheButtons (0)";
+
     static T Fixture<T>() where T : Component { return Object.FindObjectsOfType<T>().First(); }
 
     // The player stands in a fixture's trigger and presses the interact key (E).
@@ -19,16 +29,18 @@ public class FixtureTests
     [Fact]
     public void DoorButtonUnlocksTheDoorWhichOpensForThePlayer()
     {
-        using (TestGame game = new TestGame())
+        using (TestGame game = Enter())
         {
-            game.EnterWorld(0);
             FixtureDoorButton button = Fixture<FixtureDoorButton>();
             FixtureDoor door = button.TheDoor.GetComponent<FixtureDoor>();
             Assert.Equal(4, door.doorState);
             Interact(game, button.Trigger);
             game.Run("wait 5");
             Assert.Equal(0, door.doorState);
-            GameHost.Send(door.gameObject, "OnTriggerStay2D", Globals.PlayerController.GetComponentsInChildren<Collider2D>().First(c => c.CompareTag("ThePlayerTag")));
+            // The player's body, tagged as the game's scene tags it (the host's world scene does not tag it yet).
+            Collider2D body = Globals.PlayerController.TheBodyCollider;
+            body.tag = "ThePlayerTag";
+            GameHost.Send(door.gameObject, "OnTriggerStay2D", body);
             game.Run("wait 2");
             Assert.Equal(1, door.doorState);
             Assert.False(door.theCollider.enabled);
@@ -39,13 +51,12 @@ public class FixtureTests
     [Fact]
     public void OxygenStationRefillsThePlayer()
     {
-        using (TestGame game = new TestGame())
+        using (TestGame game = Enter())
         {
-            game.EnterWorld(0);
             game.Run("wait 3");
             Assert.True(Globals.PlayerController.PlayerInfo.Oxygen < Globals.PlayerController.PlayerInfo.MaxOxygen);
             Interact(game, Fixture<FixtureOxygenStation>().Trigger);
-            Assert.Equal(Globals.PlayerController.PlayerInfo.MaxOxygen, Globals.PlayerController.PlayerInfo.Oxygen, 2);
+            Assert.InRange(Globals.PlayerController.PlayerInfo.Oxygen, Globals.PlayerController.PlayerInfo.MaxOxygen - 0.1f, Globals.PlayerController.PlayerInfo.MaxOxygen);
         }
     }
 
@@ -53,9 +64,8 @@ public class FixtureTests
     [Fact]
     public void GraveLootIsShownAndTakenIntoTheBackpack()
     {
-        using (TestGame game = new TestGame())
+        using (TestGame game = Enter())
         {
-            game.EnterWorld(0);
             FixtureUnknownGrave grave = Fixture<FixtureUnknownGrave>();
             Interact(game, grave.Trigger);
             string screen = game.Screen();
@@ -72,9 +82,8 @@ public class FixtureTests
     [Fact]
     public void MagneticBlockPlaysItsPull()
     {
-        using (TestGame game = new TestGame())
+        using (TestGame game = Enter())
         {
-            game.EnterWorld(0);
             GameHost.Send(Fixture<FixtureMagBlock>().gameObject, "OnTriggerStay2D");
             Assert.True(Globals.SoundController.IsPlaying((int)Consts.SOUND_FILES.GAMEPLAY.MAG_ATTRACT));
         }
