@@ -88,4 +88,25 @@ public class FixtureTests
             Assert.True(Globals.SoundController.IsPlaying((int)Consts.SOUND_FILES.GAMEPLAY.MAG_ATTRACT));
         }
     }
+
+    // J17: the block under a falling block is mined away; the falling block drops (the engine's solver carries it down a
+    // block) onto its stop collider and settles into the grid there.
+    [Fact]
+    public void FallingBlockSettlesWhereItLands()
+    {
+        using (TestGame game = Enter())
+        {
+            Assert.True(Globals.Blocks.Mine(75, 40, false));
+            game.Run("wait 0.5");
+            PhysBlock block = Fixture<PhysBlock>();
+            Assert.Equal(1, Globals.PhysBlockController.PhysBlocksActive);
+            block.GetComponent<Rigidbody2D>().position = new Vector2(75, 40);
+            block.transform.position = new Vector2(75, 40);
+            GameHost.Send(Fixture<PhysBlockStop>().gameObject, "OnCollisionEnter2D", new Collision2D(block.gameObject));
+            game.Run("wait 0.5");
+            Assert.False(Globals.Blocks.IsEmpty(75, 40));
+            Assert.True(Globals.Blocks.IsEmpty(75, 41));
+            Assert.Equal(0, Globals.PhysBlockController.PhysBlocksActive);
+        }
+    }
 }
