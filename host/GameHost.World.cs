@@ -12,12 +12,12 @@ public static partial class GameHost
 	static readonly (string name, Type[] scripts)[] WorldRoots =
 	{
 		("Level", new[] { typeof(LevelController), typeof(Blocks) }),
-		("Player", new[] { typeof(PlayerController) }),
+		("Player", new[] { typeof(PlayerController), typeof(Rigidbody2D) }),
 		("Controllers", new[] { typeof(PhysBlockController), typeof(EnemyController), typeof(ProjectileController) }),
 	};
 
 	// The level's groups and parts that stand active in the world scene.
-	static readonly string[] WorldActiveAtLoad = { "LevelController._backgroundCamera", "LevelController._playerCameraLights", "LevelController.theBackgroundFar", "LevelController.theBackground", "LevelController.theForeground", "LevelController.fixturesGroup", "LevelController.physBlocksGroup", "LevelController.liquidsGroup", "LevelController.borderGroup", "LevelController.itemParticleGroup", "LevelController.itemLightsGroup", "LevelController.ftGroup", "LevelController.physObjectsGroup", "LevelController.theTilesFG", "LevelController.theTilesBG", "LevelController.MiningCursor", "LevelController.MiningCursorExpGroup", "LevelController.JaxerSpikes", "LevelController.JaxerSpawners", "PhysObject.TheBody", "PhysObject.PickupTrigger" };
+	static readonly string[] WorldActiveAtLoad = { "LevelController._backgroundCamera", "LevelController._playerCameraLights", "LevelController.theBackgroundFar", "LevelController.theBackground", "LevelController.theForeground", "LevelController.fixturesGroup", "LevelController.physBlocksGroup", "LevelController.liquidsGroup", "LevelController.borderGroup", "LevelController.itemParticleGroup", "LevelController.itemLightsGroup", "LevelController.ftGroup", "LevelController.physObjectsGroup", "LevelController.theTilesFG", "LevelController.theTilesBG", "LevelController.MiningCursor", "LevelController.MiningCursorExpGroup", "LevelController.JaxerSpikes", "LevelController.JaxerSpawners", "PhysObject.TheBody", "PhysObject.PickupTrigger", "GUI_Hud.TabOrder" };
 
 	// Prefabs the game loads from Resources by path, with the scripts on their top object.
 	static readonly Dictionary<string, Type[]> Prefabs = new Dictionary<string, Type[]>
@@ -120,6 +120,8 @@ public static partial class GameHost
 		level._playerCamera = camera;
 		level._playerCameraCamera = camera.GetComponent<Camera>();
 		level._playerCameraFollow = camera.GetComponent<CameraFollow>();
+		// The player's body carries its rigidbody (the player info moves the object the controller is on).
+		world[1].GetComponent<PlayerController>().PlayerRB = world[1].GetComponent<Rigidbody2D>();
 		scripts.Add(level._playerCameraFollow);
 		built.AddRange(scripts);
 		foreach (Component c in scripts) Fill(c, c.gameObject, 0);

@@ -135,6 +135,7 @@ public static partial class GameHost
 		{ "GUIController.prefabMiniMapIconsItem", new[] { typeof(TextMeshProUGUI), typeof(MiniMapIconsItem) } },
 		{ "GUI_Hud.TheMessagesRef", new[] { typeof(ScrollRect) } },
 		{ "MiniMapIconsItem.TheChkBox", new[] { typeof(FocusControlHUD) } },
+		{ "GUI_Hud.TabOrder", new[] { typeof(FocusControlHUD) } },
 	};
 
 	// Lengths of the arrays the code indexes (others load empty, as the engine loads an unset array).
@@ -180,18 +181,20 @@ public static partial class GameHost
 		{ "FixtureMagBlock.Particles", () => 4 },
 		{ "SpriteAnimator.AnimIndLights", () => 3 },
 		{ "SpriteAnimatorSimpleSync.TheSRs", () => 2 },
-		{ "GUI_Hud.TabOrder", () => 13 },
+		{ "GUI_Hud.TabOrder", () => 14 },
 		{ "SpriteAnimatorSimpleSync.TheFrames", () => 2 },
 		{ "DialogSlideShow.Images", () => Consts.UI_INFO.GAME_MSGS.DIALOG_SLIDE.TEXT.Length },
 		{ "GUIController.UIHighlighters", () => 7 },
 		{ "UIHighlighter.Arrows", () => 5 },
 		{ "ShipTeleporter.TutorialInitHighlightItems", () => 7 },
+		{ "PlayerController.TheWalkingDust", () => 2 },
 	};
 
 	// Where a field's object hangs when not right under its owner, and which of them are active when the scene loads.
 	static readonly Dictionary<string, string> Parents = new Dictionary<string, string>
 	{
 		{ "GUIController.GUI_FPS", "FPS" },
+		{ "GUI_Hud.FpsCounterText", "FPS" },
 		{ "ShipComputer.GUI_FPS_AI", "FPS" },
 		{ "MainMenu.MainMenuButtons", "ButtonContainer" },
 		{ "EndCredits.EndMarker", "TextToScroll" },

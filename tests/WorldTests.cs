@@ -22,4 +22,26 @@ public class WorldTests
             Assert.True(Globals.GUI_Hud.MiniMap.MiniMapItemsContainer.transform.childCount > 0);
         }
     }
+
+    // J5: once loaded, the first visit's two hints are closed with OK; the HUD shows the player's block, holding the
+    // right key bound in the key bindings (D) walks the Alien right, the camera follows and the HUD's position follows.
+    [Fact]
+    public void PlayerWalksByTheBoundKeyWithCameraAndHud()
+    {
+        using (TestGame game = new TestGame())
+        {
+            game.EnterWorld(0);
+            Assert.False(Globals.DataStoreGeneral.LoadingWorld);
+            game.Run("click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5", "click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5");
+            Assert.DoesNotContain("_InfoBox", game.Screen());
+            Assert.Contains("PosTextX: 76", game.Screen());
+            Assert.True(Globals.GUI_Hud.MiniMap.gameObject.activeInHierarchy);
+            game.Run("hold D 0.5");
+            Vector3 player = Globals.PlayerController.transform.position;
+            Assert.InRange(player.x, 77.3f, 77.7f);
+            Assert.Equal(41.5f, player.y);
+            Assert.Equal(player.x, Globals.LevelController._playerCamera.transform.position.x);
+            Assert.Contains("PosTextX: 77", game.Screen());
+        }
+    }
 }

@@ -11,6 +11,8 @@ namespace UnityEngine
 		static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		static readonly List<Object> pendingDestroy = new List<Object>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+		// While Reset destroys everything, the lists are cleared at its end rather than one object at a time.
+		static bool resetting;
 
 		// One frame in the engine's order.
 		public static void Frame(float deltaTime)
@@ -21,6 +23,7 @@ namespace UnityEngine
 			while (Time.NextFixedStep())
 			{
 				foreach (MonoBehaviour b in Running()) if (IsRunning(b)) Send(b, "FixedUpdate");
+				Rigidbody2D.Simulate(Time.fixedDeltaTime);
 				RunStarts();
 			}
 			Time.EndFixedSteps();
@@ -50,7 +53,9 @@ namespace UnityEngine
 		// Destroys every object and resets Time and Input (for tests).
 		public static void Reset()
 		{
-			foreach (GameObject go in gameObjects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
+			resetting = true;
+			foreach (GameObject go in gameObjects.ToArray()) if (!go.destroyed && go.transform.parent == null) DestroyNow(go);
+			resetting = false;
 			gameObjects.Clear();
 			behaviours.Clear();
 			pendingDestroy.Clear();
@@ -167,6 +172,7 @@ namespace UnityEngine
 			{
 				if (go.activeInHierarchy) DeactivateTree(go);
 				DestroyTree(go);
+				if (!resetting) gameObjects.RemoveAll(g => g.destroyed);
 				go.transform.SetParentRaw(null);
 			}
 			else if (obj is Transform) Debug.LogError("Destroying the transform component is not allowed.");
@@ -184,7 +190,6 @@ namespace UnityEngine
 			foreach (Transform child in go.transform.children.ToArray()) DestroyTree(child.gameObject);
 			foreach (Component c in go.components.ToArray()) DestroyComponent(c);
 			go.destroyed = true;
-			gameObjects.Remove(go);
 		}
 
 		static void DestroyComponent(Component c)
@@ -195,7 +200,7 @@ namespace UnityEngine
 				foreach (Coroutine co in mb.coroutines.ToArray()) co.Stop();
 				mb.invokes.Clear();
 				if (mb.awoken) Send(mb, "OnDestroy");
-				behaviours.Remove(mb);
+				if (!resetting) behaviours.Remove(mb);
 			}
 			c.destroyed = true;
 		}

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's 2D physics (engine not available here): colliders and bodies hold their values; there is no solver and queries find nothing.
+// Stand-in for UnityEngine's 2D physics (engine not available here): colliders and bodies hold their values; bodies move by their velocity (no gravity or contacts) and queries find nothing.
 namespace UnityEngine
 {
 	public enum RigidbodyType2D
@@ -98,6 +98,23 @@ namespace UnityEngine
 	{
 		// The engine's default fixed time step: a force acts for one step.
 		const float FixedStep = 0.02f;
+		static readonly System.Collections.Generic.List<Rigidbody2D> bodies = new System.Collections.Generic.List<Rigidbody2D>();
+
+		public Rigidbody2D() { bodies.Add(this); }
+
+		// The solver's step after FixedUpdate: a body in the scene moves by its velocity (no gravity, no contacts).
+		internal static void Simulate(float dt)
+		{
+			bodies.RemoveAll(b => b.destroyed);
+			foreach (Rigidbody2D b in bodies.ToArray())
+			{
+				if (b.bodyType == RigidbodyType2D.Static || !b.gameObject.activeInHierarchy) continue;
+				Vector2 v = b.velocity;
+				if ((b.constraints & RigidbodyConstraints2D.FreezePositionX) != 0) v.x = 0f;
+				if ((b.constraints & RigidbodyConstraints2D.FreezePositionY) != 0) v.y = 0f;
+				if (v != Vector2.zero) b.position = b.position + v * dt;
+			}
+		}
 
 		public Vector2 velocity { get; set; }
 		public RigidbodyType2D bodyType { get; set; } = RigidbodyType2D.Dynamic;
