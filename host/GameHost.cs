@@ -142,6 +142,7 @@ public static partial class GameHost
 		{ "GUIController.prefabWorldMapIconsItemTitle", new[] { typeof(TextMeshProUGUI) } },
 		{ "GUIController.prefabWorldMapIconsItem", new[] { typeof(TextMeshProUGUI), typeof(WorldMapIconsItem), typeof(FocusControlWorldMap) } },
 		{ "WorldMapIconsItem.TheIcon", new[] { typeof(Image) } },
+		{ "GUI_Hud.TabOrder", new[] { typeof(FocusControlHUD) } },
 	};
 
 	// Lengths of the arrays the code indexes (others load empty, as the engine loads an unset array).
@@ -187,7 +188,7 @@ public static partial class GameHost
 		{ "FixtureMagBlock.Particles", () => 4 },
 		{ "SpriteAnimator.AnimIndLights", () => 3 },
 		{ "SpriteAnimatorSimpleSync.TheSRs", () => 2 },
-		{ "GUI_Hud.TabOrder", () => 13 },
+		{ "GUI_Hud.TabOrder", () => 14 },
 		{ "SpriteAnimatorSimpleSync.TheFrames", () => 2 },
 		{ "DialogSlideShow.Images", () => Consts.UI_INFO.GAME_MSGS.DIALOG_SLIDE.TEXT.Length },
 		{ "GUIController.UIHighlighters", () => 7 },
@@ -198,12 +199,14 @@ public static partial class GameHost
 		{ "WorldMap.ItemScannerNums", () => 3 },
 		{ "MarkerController.TheImages", () => 3 },
 		{ "WorldMapHelp.ColorsOnMap", () => 15 },
+		{ "PlayerController.TheWalkingDust", () => 2 },
 	};
 
 	// Where a field's object hangs when not right under its owner, and which of them are active when the scene loads.
 	static readonly Dictionary<string, string> Parents = new Dictionary<string, string>
 	{
 		{ "GUIController.GUI_FPS", "FPS" },
+		{ "GUI_Hud.FpsCounterText", "FPS" },
 		{ "ShipComputer.GUI_FPS_AI", "FPS" },
 		{ "MainMenu.MainMenuButtons", "ButtonContainer" },
 		{ "EndCredits.EndMarker", "TextToScroll" },
