@@ -113,6 +113,12 @@ public static partial class GameHost
 		{ "TerratorSegment.TheTouchTrigger", "TerratorSegmentTag" },
 	};
 
+	// Tags of the scene's objects the fights test what touched them by.
+	static readonly Dictionary<string, string> SceneTags = new Dictionary<string, string>
+	{
+		{ "PlayerController.TheBodyCollider", "ThePlayerTag" },
+	};
+
 	// Array lengths: the elements made (true) or left for the code to fill (false).
 	static readonly Dictionary<string, (int count, bool made)> FightCounts = new Dictionary<string, (int, bool)>
 	{
@@ -133,6 +139,8 @@ public static partial class GameHost
 		// The enemy sounds, one slot per enemy type (the Terrators of the four worlds last).
 		foreach (string sounds in new[] { "Ambient", "Event0", "Event1", "Fire", "FireImpact", "Death" })
 			Counts["EnemyController.EnemyAudio" + sounds] = () => Consts.ENEMY.TERRATOR.ID + Consts.LEVELS.MAX_GAME_WORLDS;
+		// The floating damage texts over the player and the enemies (a pool the texts go round).
+		Counts["GUI_FloatingTextController.ftObjects"] = () => 10;
 		// Each enemy projectile's trigger sits on its flying part (type 8 has none: its trigger on the impact).
 		for (int i = 0; i <= 10; i++)
 			if (GameType("EnemyProjectileType" + i + "Trigger") is Type trigger)

@@ -439,6 +439,7 @@ public static partial class GameHost
 				Fill(c, go, depth + 1);
 			}
 		if (Names.ContainsKey(key)) go.GetComponentInChildren<TMP_Text>(true).text = name;
+		if (SceneTags.TryGetValue(key, out string tag)) go.tag = tag;
 		if (type == typeof(GameObject)) return go;
 		return typeof(Transform).IsAssignableFrom(type) ? go.transform : go.GetComponent(type);
 	}
