@@ -19,11 +19,11 @@ public static partial class GameHost
 		for (int i = 0; i <= 10; i++) yield return ("Prefabs/EnemyProjectiles_Type" + i, new[] { GameType("EnemyProjectileType" + i) }, true);
 		for (int i = 0; i < Consts.RESOURCES.PREFABS.PLAYER_PROJECTILES.Length; i++)
 			yield return (Consts.RESOURCES.PREFABS.PLAYER_PROJECTILES[i], new[] { i == 3 ? typeof(FlameThrowerController) : typeof(ColliderGen) }, i == 3);
-		yield return ("Prefabs/Terrator/TerratorBase", new[] { typeof(TerratorController) }, true);
+		yield return ("Prefabs/Terrator/TerratorBase", new[] { typeof(TerratorController), typeof(UnityEngine.Rendering.SortingGroup) }, true);
 		yield return ("Prefabs/Terrator/SegmentSeg", new[] { typeof(TerratorSegment), typeof(SpriteAnimator), typeof(MeshRenderer), typeof(CircleCollider2D) }, true);
 		for (int w = 0; w < Consts.LEVELS.MAX_GAME_WORLDS; w++)
 		{
-			yield return ("Prefabs/Terrator/SegmentHead_" + w, new[] { typeof(TerratorHead), typeof(TerratorSegment), typeof(SpriteAnimator), typeof(MeshRenderer), typeof(CircleCollider2D) }, true);
+			yield return ("Prefabs/Terrator/SegmentHead_" + w, new[] { typeof(TerratorHead), typeof(TerratorSegment), typeof(SpriteAnimator), typeof(MeshRenderer), typeof(BoxCollider2D) }, true);
 			yield return ("Prefabs/Terrator/TerratorExplodingRocks" + w, new[] { typeof(ParticleSystem) }, true);
 			Type projectiles = GameType("TerratorProjectileType" + w + "Controller");
 			if (projectiles != null) yield return ("Prefabs/Terrator/TerratorProjectiles_" + w, new[] { projectiles }, true);
@@ -139,6 +139,8 @@ public static partial class GameHost
 		// The enemy sounds, one slot per enemy type (the Terrators of the four worlds last).
 		foreach (string sounds in new[] { "Ambient", "Event0", "Event1", "Fire", "FireImpact", "Death" })
 			Counts["EnemyController.EnemyAudio" + sounds] = () => Consts.ENEMY.TERRATOR.ID + Consts.LEVELS.MAX_GAME_WORLDS;
+		// The Terrators' spawner runs in the world from the start (the Terrators hang under it).
+		ActiveAtLoad.Add("LevelController.TerratorSpawner");
 		// The floating damage texts over the player and the enemies (a pool the texts go round).
 		Counts["GUI_FloatingTextController.ftObjects"] = () => 10;
 		// Each enemy projectile's trigger sits on its flying part (type 8 has none: its trigger on the impact).

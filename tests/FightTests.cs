@@ -58,4 +58,55 @@ public class FightTests
             Assert.Equal(0, Globals.EnemyController.EnemiesActiveGet());
         }
     }
+
+    // J15: the gun key takes out the primary gun and the fire button shoots one of its pooled shots; the shot striking the
+    // enemy's touch trigger hurts it and shows its impact.
+    [Fact]
+    public void PlayersShotHitsTheEnemy()
+    {
+        using (TestGame game = Metis())
+        {
+            EnemyAI enemy = ActiveEnemy();
+            game.Run("key Alpha1");
+            Assert.Equal(Globals.PlayerController.PlayerInfo.DevicePrimary, Globals.PlayerController.PlayerInfo.CurrDevice);
+            Assert.Empty(Globals.ProjectileController.GetComponentsInChildren<ProjectileAI>());
+            game.Run("key Mouse0");
+            ProjectileAI shot = Globals.ProjectileController.GetComponentsInChildren<ProjectileAI>().Single();
+
+            Send(shot, "OnTriggerEnter2D", enemy.EnemyTouchTrigger);
+            Assert.True(shot.TheImpact.activeInHierarchy);
+            Assert.False(shot.gameObject.activeSelf);
+            Assert.True(enemy.HealthBar.activeSelf || !enemy.EnemyIsActive);
+        }
+    }
+
+    // J16: the dev console's "spawn something fore" summons a Terrator: its head and segments come alive, a shot on a
+    // segment's touch trigger damages that segment.
+    [Fact]
+    public void TerratorComesWithItsSegmentsAndTakesShots()
+    {
+        using (TestGame game = Metis())
+        {
+            Assert.Equal(0, Globals.LevelController.TerratorSpawner.TerratorsActive);
+            Globals.GUIController.DisplayPanel("DEV_CONSOLE");
+            game.Run("type spawn something fore", "key Return", "key Escape", "wait 3");
+            Assert.Equal(1, Globals.LevelController.TerratorSpawner.TerratorsActive);
+            Assert.Equal(1f, Time.timeScale);
+            TerratorController terrator = Globals.LevelController.TerratorSpawner.GetComponentsInChildren<TerratorController>(true).First();
+            Assert.True(terrator.IsActive());
+            Assert.Equal(Consts.TERRATOR.SEG_SIZE[2] + 1, terrator.body.transform.childCount);
+            Assert.Same(terrator.TheHead.transform, terrator.body.transform.GetChild(0));
+            TerratorSegment segment = terrator.theSegmentsScript[3];
+            Assert.Equal("TerratorSegmentTag", segment.TheTouchTrigger.tag);
+
+            game.Run("key Alpha1", "key Mouse0");
+            ProjectileAI shot = Globals.ProjectileController.GetComponentsInChildren<ProjectileAI>().Single();
+            float health = segment.GetCurrHealth();
+            Assert.True(health > 0);
+            Send(shot, "OnTriggerEnter2D", segment.TheTouchTrigger);
+            Assert.True(segment.GetCurrHealth() < health);
+            Assert.True(segment.HealthBar.activeSelf);
+            Assert.True(shot.TheImpact.activeInHierarchy);
+        }
+    }
 }
