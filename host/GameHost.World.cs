@@ -17,7 +17,7 @@ public static partial class GameHost
 	};
 
 	// The level's groups and parts that stand active in the world scene.
-	static readonly string[] WorldActiveAtLoad = { "LevelController._backgroundCamera", "LevelController._playerCameraLights", "LevelController.theBackgroundFar", "LevelController.theBackground", "LevelController.theForeground", "LevelController.fixturesGroup", "LevelController.physBlocksGroup", "LevelController.liquidsGroup", "LevelController.borderGroup", "LevelController.itemParticleGroup", "LevelController.itemLightsGroup", "LevelController.ftGroup", "LevelController.physObjectsGroup", "LevelController.theTilesFG", "LevelController.theTilesBG", "LevelController.MiningCursor", "LevelController.MiningCursorExpGroup", "LevelController.JaxerSpikes", "LevelController.JaxerSpawners", "PhysObject.TheBody", "PhysObject.PickupTrigger", "GUI_Hud.TabOrder" };
+	static readonly string[] WorldActiveAtLoad = { "LevelController._backgroundCamera", "LevelController._playerCameraLights", "LevelController.theBackgroundFar", "LevelController.theBackground", "LevelController.theForeground", "LevelController.fixturesGroup", "LevelController.physBlocksGroup", "LevelController.liquidsGroup", "LevelController.borderGroup", "LevelController.itemParticleGroup", "LevelController.itemLightsGroup", "LevelController.ftGroup", "LevelController.physObjectsGroup", "LevelController.theTilesFG", "LevelController.theTilesBG", "LevelController.MiningCursor", "LevelController.MiningCursorExpGroup", "LevelController.JaxerSpikes", "LevelController.JaxerSpawners", "PhysObject.TheBody", "PhysObject.PickupTrigger", "GUI_Hud.TabOrder", "GUI_FloatingTextController.ftObjects" };
 
 	// Prefabs the game loads from Resources by path, with the scripts on their top object.
 	static readonly Dictionary<string, Type[]> Prefabs = new Dictionary<string, Type[]>
@@ -52,8 +52,8 @@ public static partial class GameHost
 	static readonly Dictionary<string, string[]> PrefabChildren = Enumerable.Range(0, 4).ToDictionary(i => string.Format("Prefabs/Particles/Particles_Screen_Effect_{0:D3}", i), i => new[] { "Particles", "Fog" })
 		.Append(new KeyValuePair<string, string[]>("Prefabs/PlanetEffectsAura", new[] { "Swirls", "Motes" })).ToDictionary(p => p.Key, p => p.Value);
 
-	// Scripts the scene holds switched off until the game starts them (a pulse runs only once started).
-	static readonly HashSet<Type> DisabledAtLoad = new HashSet<Type> { typeof(ImagePulse) };
+	// Scripts the scene holds switched off until the game starts them (a pulse or a floating text runs only once started).
+	static readonly HashSet<Type> DisabledAtLoad = new HashSet<Type> { typeof(ImagePulse), typeof(GUI_FloatingText) };
 
 	// Materials the game loads from Resources by path.
 	static readonly string[] Materials = Enumerable.Range(0, Consts.SPRITES.ATLAS_SIZE.Length)

@@ -136,6 +136,8 @@ public static partial class GameHost
 		{ "GUI_Hud.TheMessagesRef", new[] { typeof(ScrollRect) } },
 		{ "MiniMapIconsItem.TheChkBox", new[] { typeof(FocusControlHUD) } },
 		{ "GUI_Hud.TabOrder", new[] { typeof(FocusControlHUD) } },
+		{ "LevelController.MiningLaserParticle", new[] { typeof(ParticleSystem) } },
+		{ "GUI_Backpack.BackPackItemPrefab", new[] { typeof(BackPackItem) } },
 	};
 
 	// Lengths of the arrays the code indexes (others load empty, as the engine loads an unset array).
@@ -188,6 +190,8 @@ public static partial class GameHost
 		{ "UIHighlighter.Arrows", () => 5 },
 		{ "ShipTeleporter.TutorialInitHighlightItems", () => 7 },
 		{ "PlayerController.TheWalkingDust", () => 2 },
+		{ "GUI_FloatingTextController.ftObjects", () => 10 },
+		{ "ColliderGen._TheColliders", () => 1 },
 	};
 
 	// Where a field's object hangs when not right under its owner, and which of them are active when the scene loads.

@@ -1,4 +1,5 @@
 // J5-J7: a world entered by the ship's teleporter loads from its world data.
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -42,6 +43,40 @@ public class WorldTests
             Assert.Equal(41.5f, player.y);
             Assert.Equal(player.x, Globals.LevelController._playerCamera.transform.position.x);
             Assert.Contains("PosTextX: 77", game.Screen());
+        }
+    }
+
+    // J6: the left mouse button (the bound fire/mine key) held on the Deranium block under the Alien (76,40 in world 0's
+    // data) cracks it for a while, then mines it: the block is gone and the mineral is in the backpack. A Robinium drop
+    // (spawned by the dev console beside the Alien) is picked up when its trigger is entered, as the engine would call it.
+    [Fact]
+    public void MiningAndPickupFillTheBackpack()
+    {
+        using (TestGame game = new TestGame())
+        {
+            game.EnterWorld(0);
+            game.Run("click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5", "click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5");
+            Input.SetMousePosition(Globals.LevelController._playerCameraCamera.WorldToScreenPoint(new Vector3(76.5f, 40.5f, 0f)));
+            Input.SetMouseButton(0, true);
+            game.Run("wait 0.5");
+            Assert.False(Globals.Blocks.IsEmpty(76, 40));
+            game.Run("wait 1.5");
+            Input.SetMouseButton(0, false);
+            game.Run("wait 0.1");
+            Assert.True(Globals.Blocks.IsEmpty(76, 40));
+            Assert.Equal(1, Globals.DataStoreInventory.GetItem(2, 0).ItemBackPackCount);
+            Assert.Contains("Backpack Weight: 2/100  Selected: Deranium", game.Screen());
+
+            game.Run("click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5");
+            Input.SetKey(KeyCode.LeftControl, true);
+            game.Run("key D");
+            Input.SetKey(KeyCode.LeftControl, false);
+            game.Run("type spawn physobject eff 77,41", "key Return", "key Escape");
+            PhysObject drop = Assert.Single(Globals.PhysObjectController.GetComponentsInChildren<PhysObject>());
+            typeof(PhysObjectPickupTrigger).GetMethod("OnTriggerEnter2D", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(drop.PickupTrigger.GetComponent<PhysObjectPickupTrigger>(), null);
+            Assert.False(drop.gameObject.activeSelf);
+            Assert.Equal(1, Globals.DataStoreInventory.GetItem(17, 0).ItemBackPackCount);
+            Assert.Contains("Backpack Weight: 7/100  Selected: Robinium", game.Screen());
         }
     }
 }

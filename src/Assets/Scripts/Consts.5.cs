@@ -41,8 +41,8 @@ public static partial class Consts
     {
         public static class TYPES
         {
-            public const int CRYSTAL = 0;
-            public const int BOMB = 1;
+            public const int CRYSTAL = 3;
+            public const int BOMB = 4;
         }
     }
 
