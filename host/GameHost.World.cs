@@ -17,7 +17,7 @@ public static partial class GameHost
 	};
 
 	// The level's groups and parts that stand active in the world scene.
-	static readonly string[] WorldActiveAtLoad = { "LevelController._backgroundCamera", "LevelController._playerCameraLights", "LevelController.theBackgroundFar", "LevelController.theBackground", "LevelController.theForeground", "LevelController.fixturesGroup", "LevelController.physBlocksGroup", "LevelController.liquidsGroup", "LevelController.borderGroup", "LevelController.itemParticleGroup", "LevelController.itemLightsGroup", "LevelController.ftGroup", "LevelController.physObjectsGroup", "LevelController.theTilesFG", "LevelController.theTilesBG", "LevelController.MiningCursor", "LevelController.MiningCursorExpGroup", "LevelController.JaxerSpikes", "LevelController.JaxerSpawners", "PhysObject.TheBody", "PhysObject.PickupTrigger", "GUI_Hud.TabOrder", "GUI_FloatingTextController.ftObjects" };
+	static readonly string[] WorldActiveAtLoad = { "LevelController._backgroundCamera", "LevelController._playerCameraLights", "LevelController.theBackgroundFar", "LevelController.theBackground", "LevelController.theForeground", "LevelController.fixturesGroup", "LevelController.physBlocksGroup", "LevelController.liquidsGroup", "LevelController.borderGroup", "LevelController.itemParticleGroup", "LevelController.itemLightsGroup", "LevelController.ftGroup", "LevelController.physObjectsGroup", "LevelController.theTilesFG", "LevelController.theTilesBG", "LevelController.MiningCursor", "LevelController.MiningCursorExpGroup", "LevelController.JaxerSpikes", "LevelController.JaxerSpawners", "PhysObject.TheBody", "PhysObject.PickupTrigger", "GUI_FloatingTextController.ftObjects" };
 
 	// Prefabs the game loads from Resources by path, with the scripts on their top object.
 	static readonly Dictionary<string, Type[]> Prefabs = new Dictionary<string, Type[]>
@@ -93,6 +93,10 @@ public static partial class GameHost
 		ScrollRect items = hud.TabOrder[12].AddComponent<ScrollRect>();
 		items.content = hud.MiniMap.MiniMapItemsContainer.GetComponent<RectTransform>();
 		items.viewport = hud.TabOrder[12].GetComponent<RectTransform>();
+		// The HUD's tab stops, device panel and the backpack's grid stand shown in the HUD.
+		foreach (GameObject stop in hud.TabOrder) stop.SetActive(true);
+		hud.TheDevice.SetActive(true);
+		hud.TheBackpackRef.BackPackContainer.SetActive(true);
 		difficulty.TabOrder = difficulty.GameDifficultyButtons.Take(4).Select(b => b.gameObject).Append(difficulty.SkipTutorial.gameObject).Concat(difficulty.GameDifficultyButtons.Skip(4).Take(2).Select(b => b.gameObject)).ToArray();
 	}
 

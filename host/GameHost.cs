@@ -138,6 +138,7 @@ public static partial class GameHost
 		{ "GUI_Hud.TabOrder", new[] { typeof(FocusControlHUD) } },
 		{ "LevelController.MiningLaserParticle", new[] { typeof(ParticleSystem) } },
 		{ "GUI_Backpack.BackPackItemPrefab", new[] { typeof(BackPackItem) } },
+		{ "GUI_Hud.TheDevice", new[] { typeof(DeviceInfo) } },
 	};
 
 	// Lengths of the arrays the code indexes (others load empty, as the engine loads an unset array).

@@ -79,4 +79,36 @@ public class WorldTests
             Assert.Contains("Backpack Weight: 7/100  Selected: Robinium", game.Screen());
         }
     }
+
+    // J7: after mining the Deranium block, clicking its place in the backpack opens the item's info (name, count, the
+    // wish list's ransom still held); clicking the HUD's device panel opens or closes the device info, and a second click turns it back.
+    [Fact]
+    public void BackpackListsItemsWithInfoAndDeviceInfo()
+    {
+        using (TestGame game = new TestGame())
+        {
+            game.EnterWorld(0);
+            game.Run("click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5", "click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5");
+            Input.SetMousePosition(Globals.LevelController._playerCameraCamera.WorldToScreenPoint(new Vector3(76.5f, 40.5f, 0f)));
+            Input.SetMouseButton(0, true);
+            game.Run("wait 2");
+            Input.SetMouseButton(0, false);
+            game.Run("wait 0.1", "click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5");
+            BackPackItem item = Assert.Single(Globals.GUI_Backpack.BackPackContainer.GetComponentsInChildren<BackPackItem>());
+            Assert.Equal("1", item.TheQty.text);
+            UnityEngine.EventSystems.EventSystem.Click(item.gameObject);
+            game.Run("wait 0.1");
+            BackpackItemInfo info = Globals.GUI_Backpack.BackpackItemInfo;
+            Assert.True(info.gameObject.activeInHierarchy);
+            Assert.Equal("Deranium", info.ItemName.text);
+            Assert.Equal("1", info.ItemBackPackQty.text);
+            Assert.Contains("Ransom Remaining: <color=#ba0000>170</color>", info.ItemQtys.text);
+
+            bool devInfoShown = Globals.GUI_Hud.TheDevInfo.activeInHierarchy;
+            UnityEngine.EventSystems.EventSystem.Click(Globals.GUI_Hud.TheDevice);
+            Assert.NotEqual(devInfoShown, Globals.GUI_Hud.TheDevInfo.activeInHierarchy);
+            UnityEngine.EventSystems.EventSystem.Click(Globals.GUI_Hud.TheDevice);
+            Assert.Equal(devInfoShown, Globals.GUI_Hud.TheDevInfo.activeInHierarchy);
+        }
+    }
 }
