@@ -143,6 +143,9 @@ public static partial class GameHost
 		{ "GUIController.prefabWorldMapIconsItem", new[] { typeof(TextMeshProUGUI), typeof(WorldMapIconsItem), typeof(FocusControlWorldMap) } },
 		{ "WorldMapIconsItem.TheIcon", new[] { typeof(Image) } },
 		{ "GUI_Hud.TabOrder", new[] { typeof(FocusControlHUD) } },
+		{ "LevelController.MiningLaserParticle", new[] { typeof(ParticleSystem) } },
+		{ "GUI_Backpack.BackPackItemPrefab", new[] { typeof(BackPackItem) } },
+		{ "GUI_Hud.TheDevice", new[] { typeof(DeviceInfo) } },
 	};
 
 	// Lengths of the arrays the code indexes (others load empty, as the engine loads an unset array).
@@ -200,6 +203,8 @@ public static partial class GameHost
 		{ "MarkerController.TheImages", () => 3 },
 		{ "WorldMapHelp.ColorsOnMap", () => 15 },
 		{ "PlayerController.TheWalkingDust", () => 2 },
+		{ "GUI_FloatingTextController.ftObjects", () => 10 },
+		{ "ColliderGen._TheColliders", () => 1 },
 	};
 
 	// Where a field's object hangs when not right under its owner, and which of them are active when the scene loads.
