@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
 public static partial class GameHost
@@ -48,6 +49,9 @@ public static partial class GameHost
 	// Set by LevelController when it pairs doors with buttons, or by the scripts themselves.
 	static readonly string[] FixtureFieldsLeftEmpty = { "FixtureDoor.TheButton", "FixtureDoorButton.TheDoor", "FixtureFreezer.theFixtureFreezeMain", "InteractableObject.MainGO" };
 
+	// Parts the scene puts on their owner's own object, with the tag it gives that object (the fixtures know the player's body by its tag).
+	static readonly Dictionary<string, string> OwnParts = new Dictionary<string, string> { { "PlayerController.TheBodyCollider", "ThePlayerTag" } };
+
 	static void Fixtures()
 	{
 		LeftEmpty.UnionWith(FixtureFieldsLeftEmpty);
@@ -55,6 +59,8 @@ public static partial class GameHost
 		Counts["GUI_FloatingTextController.ftObjects"] = () => 10;
 		ActiveAtLoad.Add("GUI_FloatingTextController.ftObjects");
 		DisabledAtLoad.Add(typeof(GUI_FloatingText));
+		// Aura's portals show their numbers, one sprite per portal.
+		Counts["LevelController.FixturePortalNum_W000"] = () => Consts.PORTALS.AURA_END_POINTS.Length;
 		// A door's animation fades its light as it unlocks.
 		Parts["SpriteAnimator.AminLights"] = new[] { typeof(Light) };
 		int scene = built.Count;
@@ -100,6 +106,13 @@ public static partial class GameHost
 			packet.PacketButtons[i].gameObject.SetActive(true);
 		}
 		packet.PacketItemsContainer.SetActive(true);
+
+		// The minimap's portal numbers: Aura's ten, or Lelantos' eleven pairs (its icons shown twice).
+		MiniMapController map = UIRoot.GetComponentInChildren<MiniMapController>(true);
+		map.PortalNumbers = Enumerable.Range(0, 22).Select(i => new GameObject("PortalNumbers (" + i + ")", typeof(RectTransform), typeof(Image))).ToArray();
+		foreach (GameObject number in map.PortalNumbers) number.transform.SetParent(map.PortalNumbersGroup.transform, false);
+		map.PortalNumbersIcons_W000 = Enumerable.Range(0, Consts.PORTALS.AURA_END_POINTS.Length).Select(i => new Sprite { name = "PortalNumbersIcons_W000 (" + i + ")" }).ToArray();
+		map.PortalNumbersIcons_W003 = Enumerable.Range(0, 11).Select(i => new Sprite { name = "PortalNumbersIcons_W003 (" + i + ")" }).ToArray();
 
 		// The backpack's item prefab, which the packet's Take fills.
 		GameObject item = UIRoot.GetComponentInChildren<GUI_Backpack>(true).BackPackItemPrefab.gameObject;

@@ -428,6 +428,7 @@ public static partial class GameHost
 	static Object MakeObject(Type type, string key, string name, GameObject host, int depth, bool element)
 	{
 		bool script = type.Assembly == typeof(StartUp).Assembly;
+		if (OwnParts.TryGetValue(key, out string tag)) { host.tag = tag; return host.GetComponent(type) ?? host.AddComponent(type); }
 		if (script && !element)
 		{
 			for (Transform t = host.transform; t != null; t = t.parent)

@@ -1,5 +1,6 @@
 // J17, J18: the fixtures of world 0 (doors and their buttons, an oxygen station, an unknown grave, a magnetic block, a
-// falling block), driven as the engine reports the player in their triggers; the packet panel that gives out a grave's loot.
+// falling block, a puzzle and its chest, lights, a portal), driven as the engine reports the player in their triggers; the
+// packet panel that gives out a grave's or a chest's loot.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -37,10 +38,7 @@ public class FixtureTests
             Interact(game, button.Trigger);
             game.Run("wait 5");
             Assert.Equal(0, door.doorState);
-            // The player's body, tagged as the game's scene tags it (the host's world scene does not tag it yet).
-            Collider2D body = Globals.PlayerController.TheBodyCollider;
-            body.tag = "ThePlayerTag";
-            GameHost.Send(door.gameObject, "OnTriggerStay2D", body);
+            GameHost.Send(door.gameObject, "OnTriggerStay2D", Globals.PlayerController.TheBodyCollider);
             game.Run("wait 2");
             Assert.Equal(1, door.doorState);
             Assert.False(door.theCollider.enabled);
@@ -107,6 +105,67 @@ public class FixtureTests
             Assert.False(Globals.Blocks.IsEmpty(75, 40));
             Assert.True(Globals.Blocks.IsEmpty(75, 41));
             Assert.Equal(0, Globals.PhysBlockController.PhysBlocksActive);
+        }
+    }
+    // J17, J18: the puzzle's falling block is let down onto its end marker of its colour, which solves puzzle 0; its chest
+    // appears and the player at it is shown its loot, which Take All puts in the backpack.
+    [Fact]
+    public void SolvedPuzzleSpawnsItsChestWithLoot()
+    {
+        using (TestGame game = Enter())
+        {
+            FixturePuzzleChest chest = Globals.LevelController.fixturesGroup.GetComponentInChildren<FixturePuzzleChest>(true);
+            Assert.False(chest.gameObject.activeSelf);
+            Assert.True(Globals.Blocks.Mine(77, 41, false));
+            game.Run("wait 0.5");
+            // The engine's solver carries the block down onto the marker, where it meets its stop collider.
+            PhysBlock block = Object.FindObjectsOfType<PhysBlock>().First(b => b.transform.position.x == 77);
+            block.GetComponent<Rigidbody2D>().position = new Vector2(77, 40);
+            block.transform.position = new Vector2(77, 40);
+            GameHost.Send(Object.FindObjectsOfType<PhysBlockStop>().First(s => s.gameObject.activeSelf).gameObject, "OnCollisionEnter2D", new Collision2D(block.gameObject));
+            Assert.True(Globals.PhysBlockController.IsPuzzleComplete(0));
+            Assert.True(chest.gameObject.activeSelf);
+            for (int i = 0; i < 10 && GameHost.FindPath(Ok) != null; i++) game.Run("click " + Ok, "wait 1");
+            Interact(game, chest.Trigger);
+            Assert.Contains("ItemQtyText: 12", game.Screen());
+            game.Run("click GUI/_Packet/Take All", "wait 2");
+            Assert.Equal(12, Globals.DataStoreInventory.GetItem(Consts.LOOT_TYPE.ITEM, 5).ItemBackPackCount);
+        }
+    }
+
+    // J17: a light the player has seen fades on to its intensity (FixtureData); one never seen stays dark.
+    [Fact]
+    public void LightsComeOnOnceSeen()
+    {
+        using (TestGame game = Enter())
+        {
+            FixtureLights[] lights = Globals.LevelController.fixturesGroup.GetComponentsInChildren<FixtureLights>(true);
+            FixtureLights near = lights.Single(l => (int)l.transform.position.x == 74), far = lights.Single(l => (int)l.transform.position.x == 110);
+            game.Run("wait 1");
+            Assert.Equal(1f, near.theLight.intensity);
+            Assert.True(near.lightGO.activeSelf);
+            Assert.Equal(0f, far.theLight.intensity);
+            Assert.False(far.lightGO.activeSelf);
+        }
+    }
+
+    // J17: the player steps into portal 0 and comes out at its end point once its particles have played.
+    [Fact]
+    public void PortalTakesThePlayerToItsEndPoint()
+    {
+        using (TestGame game = Enter())
+        {
+            Interact(game, Fixture<FixturePortal>().Trigger);
+            // The portal's particles, played out, switch themselves off (the engine's stop action), going in and coming out.
+            for (int i = 0; i < 2; i++)
+            {
+                game.Run("wait 1");
+                Globals.PlayerController.PortalParticle.SetActive(false);
+            }
+            game.Run("wait 1");
+            Vector2 at = Globals.PlayerController.PlayerInfo.TheBody.transform.position;
+            Assert.Equal(138f, at.x, 1);
+            Assert.Equal(47, (int)at.y);
         }
     }
 }
