@@ -113,12 +113,6 @@ public static partial class GameHost
 		{ "TerratorSegment.TheTouchTrigger", "TerratorSegmentTag" },
 	};
 
-	// Tags of the scene's objects the fights test what touched them by.
-	static readonly Dictionary<string, string> SceneTags = new Dictionary<string, string>
-	{
-		{ "PlayerController.TheBodyCollider", "ThePlayerTag" },
-	};
-
 	// Array lengths: the elements made (true) or left for the code to fill (false).
 	static readonly Dictionary<string, (int count, bool made)> FightCounts = new Dictionary<string, (int, bool)>
 	{

@@ -433,6 +433,7 @@ public static partial class GameHost
 	static Object MakeObject(Type type, string key, string name, GameObject host, int depth, bool element)
 	{
 		bool script = type.Assembly == typeof(StartUp).Assembly;
+		if (OwnParts.TryGetValue(key, out string tag)) { host.tag = tag; return host.GetComponent(type) ?? host.AddComponent(type); }
 		if (script && !element)
 		{
 			for (Transform t = host.transform; t != null; t = t.parent)
@@ -461,7 +462,6 @@ public static partial class GameHost
 				Fill(c, go, depth + 1);
 			}
 		if (Names.ContainsKey(key)) go.GetComponentInChildren<TMP_Text>(true).text = name;
-		if (SceneTags.TryGetValue(key, out string tag)) go.tag = tag;
 		if (type == typeof(GameObject)) return go;
 		return typeof(Transform).IsAssignableFrom(type) ? go.transform : go.GetComponent(type);
 	}
