@@ -141,6 +141,9 @@ public static partial class GameHost
 			Counts["EnemyController.EnemyAudio" + sounds] = () => Consts.ENEMY.TERRATOR.ID + Consts.LEVELS.MAX_GAME_WORLDS;
 		// The Terrators' spawner runs in the world from the start (the Terrators hang under it).
 		ActiveAtLoad.Add("LevelController.TerratorSpawner");
+		// The gun's muzzle flashes, one per device (the shot's type).
+		Counts["PlayerController.TheWeaponMuzzleParticles"] = () => Consts.DEVICES.NUM_OF;
+		Parts["PlayerController.TheWeaponMuzzleParticles"] = new[] { typeof(ParticleSystem) };
 		// The floating damage texts over the player and the enemies (a pool the texts go round).
 		Counts["GUI_FloatingTextController.ftObjects"] = () => 10;
 		// Each enemy projectile's trigger sits on its flying part (type 8 has none: its trigger on the impact).

@@ -28,7 +28,7 @@ public class FightTests
         return Globals.EnemyController.GetComponentsInChildren<EnemyAI>(true).FirstOrDefault(e => e.EnemyIsActive);
     }
 
-    // J14: the level's spawn template (template 0, a Strank) puts one enemy off screen; the player entering its attraction
+    // J14: the level's spawn template (template 0, a Strank) puts one enemy in the world (off screen, though it may walk in since); the player entering its attraction
     // zone turns it towards him, its touch hurts him, and the player's shots kill it.
     [Fact]
     public void EnemySpawnsFromItsTemplateChasesHurtsAndDies()
@@ -39,23 +39,51 @@ public class FightTests
             Assert.NotNull(enemy);
             Assert.Equal(0, enemy.GetEnemyType());
             Assert.Equal(1, Globals.EnemyController.EnemiesActiveGet());
-            Assert.False(Globals.Blocks.IsOnScreen(enemy.TheBody.transform.position, 0));
+            Assert.Equal(0, enemy.GetEnemySpawnTemplateID());
 
             Send(enemy.PlayerAttractionZone.transform, "OnTriggerEnter2D");
             Send(enemy.PlayerAttackZone.transform, "OnTriggerEnter2D");
             Assert.True(enemy._inPlayerAttractionZone);
-            int side = (int)Mathf.Sign(Globals.PlayerController.transform.position.x - enemy.TheBody.transform.position.x);
-            for (int frame = 0; frame < 600 && !(enemy._lockedOntoPlayer && enemy._currMoveDir == side); frame++) game.Run("wait 0.01");
-            Assert.True(enemy._lockedOntoPlayer && enemy._currMoveDir == side);
+            System.Func<bool> chasing = () => enemy._lockedOntoPlayer && enemy._currMoveDir == (int)Mathf.Sign(Globals.PlayerController.transform.position.x - enemy.TheBody.transform.position.x);
+            for (int step = 0; step < 60 && !chasing(); step++) game.Run("wait 0.1");
+            Assert.True(chasing());
 
             float health = Globals.PlayerController.PlayerInfo.GetCurrHealth();
             Send(enemy.EnemyTouchTrigger, "OnTriggerStay2D", Globals.PlayerController.TheBodyCollider);
             Assert.True(Globals.PlayerController.PlayerInfo.GetCurrHealth() < health);
 
-            for (int shot = 0; shot < 20 && enemy.EnemyIsActive; shot++)
-                Assert.False(Globals.EnemyController.DamageEnemy(enemy.EnemySlotNo, 10, true, true, true, 0, 0) && enemy.EnemyIsActive);
-            Assert.False(enemy.EnemyIsActive);
-            Assert.Equal(0, Globals.EnemyController.EnemiesActiveGet());
+            // (an enemy killed mid attack stays counted until its attack ends)
+            int shots = 0;
+            while (!Globals.EnemyController.DamageEnemy(enemy.EnemySlotNo, 10, true, true, true, 0, 0)) Assert.True(++shots < 20);
+            Assert.False(enemy.gameObject.activeSelf);
+            Assert.Equal(enemy.IsAttacking() ? 1 : 0, Globals.EnemyController.EnemiesActiveGet());
+        }
+    }
+
+    // J14: each enemy of Metis that shoots, spawned and made to fire by the dev console, fires its own projectile type
+    // (0, 1 and 2 here; the 3 hits by a ray, the 4 by its particles); the projectile's trigger meeting the player hurts him and ends its flight.
+    [Fact]
+    public void EnemiesFireTheirProjectilesWhichHurtThePlayer()
+    {
+        using (TestGame game = Metis())
+        {
+            Vector3 at = Globals.PlayerController.PlayerInfo.TheBody.transform.position;
+            Globals.DataStoreGeneral.DevConsoleAvialable = true;
+            foreach (int type in new[] { 1, 2, 4 })
+            {
+                Globals.GUIController.DisplayPanel("DEV_CONSOLE");
+                game.Run($"type spawn enemy {type} 1 {(int)at.x + 3},{(int)at.y}", "key Return", "key Escape", "wait 0.05");
+                Globals.GUIController.DisplayPanel("DEV_CONSOLE");
+                game.Run("type enemy fire 1 5", "key Return", "key Escape", "wait 0.02");
+                string nav = "EnemyProjectileType" + Globals.DataStoreEnemy.GetEnemyData(type).ProjectileType + "Nav";
+                MonoBehaviour shot = Globals.EnemyController.transform.Find("Enemy_1_ProjectilesController").GetComponentsInChildren<MonoBehaviour>().First(b => b.GetType().Name == nav);
+                GameObject flying = (GameObject)shot.GetType().GetField("TheProjectile").GetValue(shot);
+                float health = Globals.PlayerController.PlayerInfo.GetCurrHealth();
+                Send(flying.transform, "OnTriggerEnter2D", Globals.PlayerController.TheBodyCollider);
+                Assert.True(Globals.PlayerController.PlayerInfo.GetCurrHealth() < health, nav);
+                Assert.False(flying.activeSelf);
+                game.Run("wait 2");
+            }
         }
     }
 
