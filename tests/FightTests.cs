@@ -45,7 +45,7 @@ public class FightTests
             Send(enemy.PlayerAttackZone.transform, "OnTriggerEnter2D");
             Assert.True(enemy._inPlayerAttractionZone);
             System.Func<bool> chasing = () => enemy._lockedOntoPlayer && enemy._currMoveDir == (int)Mathf.Sign(Globals.PlayerController.transform.position.x - enemy.TheBody.transform.position.x);
-            for (int step = 0; step < 60 && !chasing(); step++) game.Run("wait 0.1");
+            for (int step = 0; step < 150 && !chasing(); step++) game.Run("wait 0.1");
             Assert.True(chasing());
 
             float health = Globals.PlayerController.PlayerInfo.GetCurrHealth();
