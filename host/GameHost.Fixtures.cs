@@ -47,7 +47,7 @@ public static partial class GameHost
 	};
 
 	// Set by LevelController when it pairs doors with buttons, or by the scripts themselves.
-	static readonly string[] FixtureFieldsLeftEmpty = { "FixtureDoor.TheButton", "FixtureDoorButton.TheDoor", "FixtureFreezer.theFixtureFreezeMain", "InteractableObject.MainGO" };
+	static readonly string[] FixtureFieldsLeftEmpty = { "FixtureDoor.TheButton", "FixtureDoorButton.TheDoor", "FixtureFreezer.theFixtureFreezeMain", "InteractableObject.MainGO", "FixtureFreezerMain.TheFreezerActivators", "FixtureFreezerMain.TheFreezerBeams" };
 
 	// Parts the scene puts on their owner's own object, with the tag it gives that object (the fixtures know the player's body by its tag).
 	static readonly Dictionary<string, string> OwnParts = new Dictionary<string, string> { { "PlayerController.TheBodyCollider", "ThePlayerTag" } };
@@ -63,6 +63,8 @@ public static partial class GameHost
 		Counts["LevelController.FixturePortalNum_W000"] = () => Consts.PORTALS.AURA_END_POINTS.Length;
 		// A door's animation fades its light as it unlocks.
 		Parts["SpriteAnimator.AminLights"] = new[] { typeof(Light) };
+		// The player's close spot light dims while the camera pans to the Terrator level's final chest.
+		Parts["LevelController.LightsPlayerSpotClose"] = new[] { typeof(Light), typeof(LightFader2) };
 		int scene = built.Count;
 		for (int type = 0; type < FixturePrefabs.Length; type++)
 		{
@@ -88,6 +90,18 @@ public static partial class GameHost
 				hit.theDoor = door;
 			}
 			Resources.Register("Prefabs/Fixtures/" + name, go);
+		}
+		// The Terrator level's main freezer and its three beams (each beam's particles play together).
+		Counts["FixtureFreezerMain.TheFixtureFreezerParticles"] = () => 2;
+		Counts["FixtureFreezerBeam.TheFixtureFreezerBeamParticles"] = () => 2;
+		GameObject main = GameObject.CreatePrefab("FixtureFreezerMain", typeof(FixtureFreezerMain));
+		Fill(main.GetComponent<FixtureFreezerMain>(), main, 0);
+		Resources.Register("Prefabs/Fixtures/FixtureFreezerMain", main);
+		for (int fc = 0; fc < 3; fc++)
+		{
+			GameObject beam = GameObject.CreatePrefab("FixtureFreezerBeam" + fc, typeof(FixtureFreezerBeam));
+			Fill(beam.GetComponent<FixtureFreezerBeam>(), beam, 0);
+			Resources.Register("Prefabs/Fixtures/FixtureFreezerBeam" + fc, beam);
 		}
 		foreach (var (path, parts) in PhysBlockPrefabs)
 		{
@@ -117,6 +131,13 @@ public static partial class GameHost
 		// The backpack's item prefab, which the packet's Take fills.
 		GameObject item = UIRoot.GetComponentInChildren<GUI_Backpack>(true).BackPackItemPrefab.gameObject;
 		if (item.GetComponent<BackPackItem>() == null) Fill(item.AddComponent<BackPackItem>(), item, 1);
+	}
+
+	// The Aura Terrator level's dolly track the camera's cart runs along past the freezers (the ends are laid at the player).
+	static void DollyTrack(CameraFollow follow)
+	{
+		follow.TheDollyTrackAuraFinal.m_Waypoints = Enumerable.Range(0, 7).Select(i => new Cinemachine.CinemachineSmoothPath.Waypoint { position = new Vector3(4 * i, 0, 0) }).ToArray();
+		follow.TheDollyCart.m_Path = follow.TheDollyTrackAuraFinal;
 	}
 
 	// Where the engine calls the game (a trigger stayed in, a collision): the message to every script on the object that has it.

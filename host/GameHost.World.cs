@@ -129,6 +129,7 @@ public static partial class GameHost
 		scripts.Add(level._playerCameraFollow);
 		built.AddRange(scripts);
 		foreach (Component c in scripts) Fill(c, c.gameObject, 0);
+		DollyTrack(level._playerCameraFollow);
 		foreach (GameObject r in world) r.SetActive(true);
 	}
 }

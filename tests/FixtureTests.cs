@@ -168,4 +168,41 @@ public class FixtureTests
             Assert.Equal(47, (int)at.y);
         }
     }
+
+    // The dev console opened in the world by its keys (Ctrl+D), a command typed and entered.
+    static void DevConsole(TestGame game, string command)
+    {
+        Input.SetKey(KeyCode.LeftControl, true);
+        game.Run("key D");
+        Input.SetKey(KeyCode.LeftControl, false);
+        game.Run("type " + command, "key Return");
+    }
+
+    // J17: Aura's secret teleporter (the console's "jump to final") takes the player to the Terrator level, whose freezers
+    // stand iced over; the boss fight ("spawn boss") pans the camera along the track, breaking their ice, and summons the
+    // two Terrators. The player at a freezer presses E: its beam starts and the main freezer counts down from 10.
+    [Fact]
+    public void FreezerOnTheTerratorLevelStartsItsBeam()
+    {
+        using (TestGame game = Enter())
+        {
+            DevConsole(game, "jump to final");
+            game.Run("wait 10");
+            Assert.True(Globals.DataStoreGeneral.IsTerratorLevel);
+            FixtureFreezer freezer = Globals.LevelController.TheFreezers[1];
+            Assert.True(freezer.IsFrozen());
+            DevConsole(game, "spawn boss");
+            game.Run("wait 10");
+            Assert.False(freezer.IsFrozen());
+            Assert.Equal(2, Globals.LevelController.TerratorSpawner.TerratorsActive);
+            for (int i = 0; i < 10 && GameHost.FindPath(Ok) != null; i++) game.Run("click " + Ok, "wait 1");
+            Interact(game, freezer.Trigger);
+            FixtureFreezerMain main = Globals.LevelController.FixtureFreezerMain;
+            Assert.True(Globals.PlayerController.FreezerCountdownText.gameObject.activeSelf);
+            Assert.Equal("10", Globals.PlayerController.FreezerCountdownText.text);
+            Assert.True(main.TheFreezerBeams[1].TheFixtureFreezerBeamParticles[0].isPlaying);
+            Assert.False(main.TheFreezerBeams[0].TheFixtureFreezerBeamParticles[0].isPlaying);
+            Assert.False(main.IsFreezing());
+        }
+    }
 }
