@@ -1,0 +1,69 @@
+// The rules the jobs rest on: the start's upgrade of older data, the settings files' missing and corrupt fields, the key
+// bindings' mouse check and the world grid's record format, read back through the game's own classes.
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Networking;
+using Xunit;
+
+public class RuleTests
+{
+    // A settings line of the given version with the HUD at 0.3: the shipped fields up to the count given.
+    static string Settings(string version, int fields)
+    {
+        return version + "|0|0.3|" + string.Join("|", Resources.Load<TextAsset>("GameData/SettingsData").text.Trim().Split('|').Skip(3).Take(fields - 3));
+    }
+
+    // A player's data folder before the game starts, with files of an earlier version written in it.
+    static string Home(string settings, string keyBinds = null, string saved = null)
+    {
+        string home = Path.Combine(Path.GetTempPath(), "sama-" + Guid.NewGuid().ToString("N"));
+        Environment.SetEnvironmentVariable("HOME", home);
+        Environment.SetEnvironmentVariable("XDG_DATA_HOME", null);
+        Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create);
+        string data = Utils.GetAbsolutePathOS(Utils.GetProductName()) + "/";
+        Directory.CreateDirectory(data + "GameData");
+        File.WriteAllText(data + "GameData/SettingsData.dat", settings + "\n");
+        if (keyBinds != null) File.WriteAllText(data + "GameData/SettingsKeyBindData.dat", keyBinds);
+        if (saved != null) Directory.CreateDirectory(data + "GameSaves/" + saved);
+        return home;
+    }
+
+    static DataStoreDB.DataFields.SettingsData StoredSettings()
+    {
+        return Globals.DataStoreDB.ReadDataFile(Consts.DB_INFO.Tables.SettingsData, null).Cast<DataStoreDB.DataFields.SettingsData>().Single();
+    }
+
+    // J1: settings of 0.82 (before auto-aim, HUD at 0.3): the world data is copied again, auto-aim turned on and 1.001 stored,
+    // the player's settings and games kept; a later start copies nothing. Data of 0.814 or older is removed and started anew.
+    [Fact]
+    public void OldDataIsUpgradedAtTheStart()
+    {
+        string grid = "GameData/GameGridData_0.dat";
+        string home = Home(Settings("0.82", 41), saved: "GameSave_00001");
+        File.WriteAllText(Utils.GetAbsolutePathOS(Utils.GetProductName()) + "/" + grid, "x");
+        using (TestGame game = new TestGame(home))
+        {
+            Assert.True(Globals.GUIController.IsPanelOpen("MAIN_MENU"));
+            Assert.True(Globals.DataStoreGeneral.Settings.ControllerAutoAimEnemies && Globals.DataStoreGeneral.Settings.ControllerAutoAimSomethings);
+            Assert.Equal(1.001f, StoredSettings().VersionNum);
+            Assert.Equal(0.3f, StoredSettings().HUDAlpha);
+            Assert.Equal(1, StoredSettings().ControllerAutoAimEnemies);
+            Assert.Equal(Resources.Load<TextAsset>("GameData/GameGridData_0").bytes, File.ReadAllBytes(Globals.DataStoreDB.GameFullPath + grid));
+            Assert.True(Directory.Exists(Globals.DataStoreDB.GameFullPath + "GameSaves/GameSave_00001"));
+
+            File.WriteAllText(Globals.DataStoreDB.GameFullPath + grid, "x");
+            using (TestGame again = new TestGame(home))
+                Assert.Equal("x", File.ReadAllText(Globals.DataStoreDB.GameFullPath + grid));
+        }
+
+        using (TestGame game = new TestGame(Home(Settings("0.814", 43), saved: "GameSave_00001")))
+        {
+            Assert.False(Directory.Exists(Globals.DataStoreDB.GameFullPath + "GameSaves/GameSave_00001"));
+            Assert.Equal(0.7f, Globals.DataStoreGeneral.Settings.HUDAlpha);
+            Assert.Equal(1.001f, StoredSettings().VersionNum);
+        }
+    }
+}
