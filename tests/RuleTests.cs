@@ -66,4 +66,28 @@ public class RuleTests
             Assert.Equal(1.001f, StoredSettings().VersionNum);
         }
     }
+
+    // J1, J4: an older key bindings file (20 actions, no controller fields) is read with no controller button (0), no modifier
+    // (-1) and the later actions unbound; in beta mode a settings file whose first field is empty is reported as corrupt.
+    [Fact]
+    public void OlderKeyBindingsAndCorruptSettingsAreReadAtTheStart()
+    {
+        string keyBinds = string.Join("\n", Resources.Load<TextAsset>("GameData/SettingsKeyBindData").text.Trim().Split('\n').Take(20).Select(l => string.Join("|", l.Trim().Split('|').Take(3))));
+        Consts.ENV_ALPHA = true;
+        try
+        {
+            using (TestGame game = new TestGame(Home(Settings("", 43), keyBinds)))
+            {
+                GUIController.KeyBindingData left = Globals.GUIController.SettingsKeyBindings[0];
+                Assert.Equal(new[] { (int)KeyCode.A, -1, 0, -1 }, new[] { (int)left.KeyCode, left.MouseButton, left.ControllerButton, left.ControllerButtonMod });
+                Assert.Equal(KeyCode.None, Globals.GUIController.SettingsKeyBindings[23].KeyCode);
+                Assert.Contains("|CORRUPT FILE|True|True|", UnityWebRequest.Sent.First());
+                Assert.StartsWith("http://stats.example/alpha/send.php TYPE99|011|SettingsData|", UnityWebRequest.Sent.First());
+            }
+        }
+        finally
+        {
+            Consts.ENV_ALPHA = false;
+        }
+    }
 }
