@@ -90,4 +90,18 @@ public class RuleTests
             Consts.ENV_ALPHA = false;
         }
     }
+
+    // J4: a mouse button on two actions (Fire Device moved onto the right button of Push / Pull Block) is refused, nothing saved.
+    [Fact]
+    public void MouseButtonOnTwoActionsIsRefused()
+    {
+        using (TestGame game = new TestGame())
+        {
+            const string Keys = "GUI/_KeyBindings/";
+            game.Run("click GUI/_MainMenu/ButtonContainer/Settings", "wait 1", "click GUI/_Settings/Key Bindings", "wait 1");
+            game.Run("click " + Keys + "KeyItemsContainer/Fire Device/KeyAssignedImage", "wait 1", "key Mouse1", "wait 1", "click " + Keys + "OK", "wait 1");
+            Assert.Contains("Invalid. The Button 'Mouse Right' is assigned to 2 activities.", game.Screen());
+            Assert.Equal(0, Globals.DataStoreDB.ReadDataFile(Consts.DB_INFO.Tables.SettingsKeyBindData, null).Cast<DataStoreDB.DataFields.SettingsKeyBindData>().Single(k => k.KeyID == 4).MouseButton);
+        }
+    }
 }
