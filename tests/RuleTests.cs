@@ -104,4 +104,25 @@ public class RuleTests
             Assert.Equal(0, Globals.DataStoreDB.ReadDataFile(Consts.DB_INFO.Tables.SettingsKeyBindData, null).Cast<DataStoreDB.DataFields.SettingsKeyBindData>().Single(k => k.KeyID == 4).MouseButton);
         }
     }
+
+    // J5: the world's grid saved by the game's writer (a record per block ended by 254, a run of n empty fields written as
+    // 255 n) is read back by the level's reader: a block mined and unseen since the save is there and seen again.
+    [Fact]
+    public void SavedWorldGridIsReadBack()
+    {
+        using (TestGame game = new TestGame())
+        {
+            game.EnterWorld(0);
+            Assert.True(Globals.Blocks.IsSeen(76, 40));
+            Globals.Blocks.SaveData();
+            Globals.Blocks.Mine(76, 40, false);
+            Globals.Blocks.SetSeen(76, 40, false, false);
+            Assert.True(Globals.Blocks.IsEmpty(76, 40));
+
+            for (IEnumerator load = Globals.DataStoreDB.ReadGridData(); load.MoveNext();) { }
+            Assert.False(Globals.Blocks.IsEmpty(76, 40));
+            Assert.True(Globals.Blocks.IsSeen(76, 40));
+            Assert.True(Globals.Blocks.IsEmpty(76, 41));
+        }
+    }
 }
