@@ -17,6 +17,7 @@ public sealed class TestGame : IDisposable
         Environment.SetEnvironmentVariable("HOME", Home);
         Environment.SetEnvironmentVariable("XDG_DATA_HOME", null);
         GameHost.Build();
+        UnityEngine.Random.InitState(1);
         GameHost.Boot();
         Run("wait 3");
     }
