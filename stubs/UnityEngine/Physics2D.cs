@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's 2D physics (engine not available here): colliders and bodies hold their values; bodies move by their velocity (no gravity or contacts) and queries find nothing.
+// Stand-in for UnityEngine's 2D physics (engine not available here): colliders and bodies hold their values; bodies move by their velocity (no gravity or contacts) and queries test the colliders' bounds.
 namespace UnityEngine
 {
 	public enum RigidbodyType2D
@@ -174,10 +174,88 @@ namespace UnityEngine
 
 		public static void IgnoreCollision(Collider2D collider1, Collider2D collider2, bool ignore = true) { }
 
-		public static int OverlapCircleNonAlloc(Vector2 point, float radius, Collider2D[] results, int layerMask = DefaultRaycastLayers) { return 0; }
-		public static int OverlapAreaNonAlloc(Vector2 pointA, Vector2 pointB, Collider2D[] results, int layerMask = DefaultRaycastLayers) { return 0; }
-		public static int OverlapBoxNonAlloc(Vector2 point, Vector2 size, float angle, Collider2D[] results, int layerMask = DefaultRaycastLayers) { return 0; }
-		public static int RaycastNonAlloc(Vector2 origin, Vector2 direction, RaycastHit2D[] results, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) { return 0; }
-		public static int LinecastNonAlloc(Vector2 start, Vector2 end, RaycastHit2D[] results, int layerMask = DefaultRaycastLayers) { return 0; }
+		// The active, enabled colliders on the mask's layers (triggers included, as the engine's default settings query them).
+		static System.Collections.Generic.IEnumerable<Collider2D> Colliders(int layerMask)
+		{
+			foreach (Component c in EngineLoop.AllComponents())
+				if (c is Collider2D col && col.enabled && col.gameObject.activeInHierarchy && ((1 << col.gameObject.layer) & layerMask) != 0) yield return col;
+		}
+
+		static int Fill(Collider2D[] results, int layerMask, System.Func<Bounds, bool> overlaps)
+		{
+			int n = 0;
+			foreach (Collider2D col in Colliders(layerMask))
+			{
+				if (n == results.Length) break;
+				if (overlaps(col.bounds)) results[n++] = col;
+			}
+			return n;
+		}
+
+		public static int OverlapCircleNonAlloc(Vector2 point, float radius, Collider2D[] results, int layerMask = DefaultRaycastLayers)
+		{
+			return Fill(results, layerMask, b =>
+			{
+				Vector3 c = b.ClosestPoint(new Vector3(point.x, point.y, b.center.z));
+				return Vector2.Distance(new Vector2(c.x, c.y), point) < radius;
+			});
+		}
+
+		public static int OverlapAreaNonAlloc(Vector2 pointA, Vector2 pointB, Collider2D[] results, int layerMask = DefaultRaycastLayers)
+		{
+			return OverlapBoxNonAlloc((pointA + pointB) / 2f, new Vector2(System.Math.Abs(pointB.x - pointA.x), System.Math.Abs(pointB.y - pointA.y)), 0f, results, layerMask);
+		}
+
+		// The box turned by angle (degrees) against each collider's bounds: they overlap unless one of the four edge axes separates them.
+		public static int OverlapBoxNonAlloc(Vector2 point, Vector2 size, float angle, Collider2D[] results, int layerMask = DefaultRaycastLayers)
+		{
+			float rad = angle * Mathf.Deg2Rad;
+			Vector2 u = new Vector2((float)System.Math.Cos(rad), (float)System.Math.Sin(rad)), v = new Vector2(-u.y, u.x);
+			Vector2[] axes = { new Vector2(1f, 0f), new Vector2(0f, 1f), u, v };
+			return Fill(results, layerMask, b =>
+			{
+				Vector2 d = new Vector2(b.center.x - point.x, b.center.y - point.y);
+				foreach (Vector2 n in axes)
+				{
+					float reach = size.x / 2f * System.Math.Abs(u.x * n.x + u.y * n.y) + size.y / 2f * System.Math.Abs(v.x * n.x + v.y * n.y) + b.extents.x * System.Math.Abs(n.x) + b.extents.y * System.Math.Abs(n.y);
+					if (System.Math.Abs(d.x * n.x + d.y * n.y) >= reach) return false;
+				}
+				return true;
+			});
+		}
+
+		// Where the ray first meets each collider's bounds (at the origin if it starts inside), nearest first.
+		public static int RaycastNonAlloc(Vector2 origin, Vector2 direction, RaycastHit2D[] results, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+		{
+			Vector2 dir = direction.normalized;
+			System.Collections.Generic.List<float> hits = new System.Collections.Generic.List<float>();
+			foreach (Collider2D col in Colliders(layerMask))
+			{
+				Bounds b = col.bounds;
+				float enter = 0f, exit = distance;
+				for (int i = 0; i < 2 && enter <= exit; i++)
+				{
+					float o = i == 0 ? origin.x : origin.y, d = i == 0 ? dir.x : dir.y, c = i == 0 ? b.center.x : b.center.y, e = i == 0 ? b.extents.x : b.extents.y;
+					if (d == 0f)
+					{
+						if (System.Math.Abs(o - c) > e) exit = -1f;
+						continue;
+					}
+					float t1 = (c - e - o) / d, t2 = (c + e - o) / d;
+					enter = Mathf.Max(enter, Mathf.Min(t1, t2));
+					exit = Mathf.Min(exit, Mathf.Max(t1, t2));
+				}
+				if (enter <= exit) hits.Add(enter);
+			}
+			hits.Sort();
+			int n = System.Math.Min(hits.Count, results.Length);
+			for (int i = 0; i < n; i++) results[i] = new RaycastHit2D { point = origin + dir * hits[i] };
+			return n;
+		}
+
+		public static int LinecastNonAlloc(Vector2 start, Vector2 end, RaycastHit2D[] results, int layerMask = DefaultRaycastLayers)
+		{
+			return RaycastNonAlloc(start, end - start, results, (end - start).magnitude, layerMask);
+		}
 	}
 }
