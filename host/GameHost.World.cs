@@ -31,6 +31,7 @@ public static partial class GameHost
 		{ "Prefabs/PlayerProjectiles_Type6", new[] { typeof(ColliderGen) } },
 		{ "Prefabs/SpriteAnimation", new[] { typeof(SpriteAnimator) } },
 		{ "Prefabs/PhysObject", new[] { typeof(PhysObject), typeof(ColliderGen) } },
+		{ "Prefabs/Particles/Particle_Grave", new[] { typeof(GraveParticles) } },
 		{ "Prefabs/Particles/Particle_Minerals", new[] { typeof(ParticleSystem) } },
 		{ "Prefabs/Particles/Particle_Gems", new[] { typeof(ParticleSystem) } },
 		{ "Prefabs/Particles/Particle_Gases", new[] { typeof(ParticleSystem) } },

@@ -457,6 +457,7 @@ public static partial class GameHost
 			}
 		if (Names.ContainsKey(key)) go.GetComponentInChildren<TMP_Text>(true).text = name;
 		if (SceneTags.TryGetValue(key, out string tag)) go.tag = tag;
+		if (SceneLayers.TryGetValue(key, out int layer)) go.layer = layer;
 		if (type == typeof(GameObject)) return go;
 		return typeof(Transform).IsAssignableFrom(type) ? go.transform : go.GetComponent(type);
 	}
