@@ -413,7 +413,7 @@ public static partial class GameHost
 	{
 		// An abstract component field holds the one kind its package makes (a path holds a smooth path).
 		if (type.IsAbstract && typeof(Component).IsAssignableFrom(type)) type = type.Assembly.GetTypes().First(t => type.IsAssignableFrom(t) && !t.IsAbstract);
-		if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) return MakeObject(type, key, name, host, depth, element);
+		if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) return Layered(MakeObject(type, key, name, host, depth, element), key);
 		if (typeof(Object).IsAssignableFrom(type)) return Blank(type, name);
 		if (type.IsClass && type.IsDefined(typeof(SerializableAttribute)) && type.Assembly == typeof(StartUp).Assembly && type.GetConstructor(Type.EmptyTypes) != null)
 		{
@@ -457,7 +457,6 @@ public static partial class GameHost
 			}
 		if (Names.ContainsKey(key)) go.GetComponentInChildren<TMP_Text>(true).text = name;
 		if (SceneTags.TryGetValue(key, out string tag)) go.tag = tag;
-		if (SceneLayers.TryGetValue(key, out int layer)) go.layer = layer;
 		if (type == typeof(GameObject)) return go;
 		return typeof(Transform).IsAssignableFrom(type) ? go.transform : go.GetComponent(type);
 	}
