@@ -6,13 +6,14 @@ using Xunit;
 
 public class PhysicsQueryTests
 {
-    // Two graves dropped on one spot (as the backpack drops its overflow) merge: one stays, holding both packets' items.
+    // Two graves dropped on one spot in Metis (as the backpack drops its overflow) merge: one stays, holding both packets' items.
     [Fact]
     public void GraveDroppedOnAnotherMergesTheirLoot()
     {
         using (TestGame game = new TestGame())
         {
-            game.EnterWorld(0);
+            Globals.DataStoreGeneral.Settings.SkipTutorial = true;
+            game.EnterWorld(2);
             Vector2 spot = Globals.PlayerController.transform.position;
             int grave = Consts.PHYS_OBJECT_TYPES.GRAVE;
             Globals.PhysObjectController.SpawnObject(spot, grave, new List<Packet.PacketData> { new Packet.PacketData { ItemType = 1, ItemID = 2, Qty = 3 } }, 0, false);
