@@ -418,7 +418,7 @@ public static partial class GameHost
 	{
 		// An abstract component field holds the one kind its package makes (a path holds a smooth path).
 		if (type.IsAbstract && typeof(Component).IsAssignableFrom(type)) type = type.Assembly.GetTypes().First(t => type.IsAssignableFrom(t) && !t.IsAbstract);
-		if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) return MakeObject(type, key, name, host, depth, element);
+		if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) return Layered(MakeObject(type, key, name, host, depth, element), key);
 		if (typeof(Object).IsAssignableFrom(type)) return Blank(type, name);
 		if (type.IsClass && type.IsDefined(typeof(SerializableAttribute)) && type.Assembly == typeof(StartUp).Assembly && type.GetConstructor(Type.EmptyTypes) != null)
 		{
