@@ -11,7 +11,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Write(LogType.Log, message?.ToString() ?? "Null", Environment.StackTrace); }
-		public static void LogWarning(object message) { Write(LogType.Warning, message?.ToString() ?? "Null", Environment.StackTrace); }
 		public static void LogError(object message) { Write(LogType.Error, message?.ToString() ?? "Null", Environment.StackTrace); }
 		public static void LogException(Exception exception) { Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? ""); }
 

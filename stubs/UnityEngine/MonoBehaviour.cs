@@ -33,7 +33,6 @@ namespace UnityEngine
 		{
 			foreach (Coroutine c in coroutines.ToArray()) if (c.Runs(routine)) c.Stop();
 		}
-		public void StopAllCoroutines() { foreach (Coroutine c in coroutines.ToArray()) c.Stop(); }
 
 		public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, -1f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate)
@@ -42,6 +41,5 @@ namespace UnityEngine
 		}
 		public void CancelInvoke() { invokes.Clear(); }
 		public void CancelInvoke(string methodName) { invokes.RemoveAll(i => i.method == methodName); }
-		public bool IsInvoking(string methodName) { return invokes.Exists(i => i.method == methodName); }
 	}
 }

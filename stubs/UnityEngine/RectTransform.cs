@@ -18,18 +18,6 @@ namespace UnityEngine
 			set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
 		}
 
-		public Vector2 offsetMin
-		{
-			get { return new Vector2(anchoredPosition.x - size.x * pivotValue.x, anchoredPosition.y - size.y * pivotValue.y); }
-			set
-			{
-				Vector2 o = offsetMin;
-				float dx = value.x - o.x, dy = value.y - o.y;
-				sizeDelta = new Vector2(size.x - dx, size.y - dy);
-				anchoredPosition = new Vector2(anchoredPosition.x + dx * (1f - pivotValue.x), anchoredPosition.y + dy * (1f - pivotValue.y));
-			}
-		}
-
 		public Vector2 offsetMax
 		{
 			get { return new Vector2(anchoredPosition.x + size.x * (1f - pivotValue.x), anchoredPosition.y + size.y * (1f - pivotValue.y)); }

@@ -10,21 +10,17 @@ namespace UnityEngine.Events
 	public abstract class UnityEventBase
 	{
 		internal readonly List<Delegate> listeners = new List<Delegate>();
-
-		public void RemoveAllListeners() { listeners.Clear(); }
 	}
 
 	public class UnityEvent : UnityEventBase
 	{
 		public void AddListener(UnityAction call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
 		public void Invoke() { foreach (Delegate d in listeners.ToArray()) ((UnityAction)d)(); }
 	}
 
 	public class UnityEvent<T0> : UnityEventBase
 	{
 		public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
 		public void Invoke(T0 arg0) { foreach (Delegate d in listeners.ToArray()) ((UnityAction<T0>)d)(arg0); }
 	}
 }
