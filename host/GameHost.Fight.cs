@@ -138,6 +138,8 @@ public static partial class GameHost
 		// The gun's muzzle flashes, one per device (the shot's type).
 		Counts["PlayerController.TheWeaponMuzzleParticles"] = () => Consts.DEVICES.NUM_OF;
 		Parts["PlayerController.TheWeaponMuzzleParticles"] = new[] { typeof(ParticleSystem) };
+		// The player's close spot light fades out as he dies or is eaten.
+		Parts["LevelController.LightsPlayerSpotClose"] = new[] { typeof(LightFader2) };
 		// The floating damage texts over the player and the enemies (a pool the texts go round).
 		Counts["GUI_FloatingTextController.ftObjects"] = () => 10;
 		// Each enemy projectile's trigger sits on its flying part (type 8 has none: its trigger on the impact).

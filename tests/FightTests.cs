@@ -137,4 +137,35 @@ public class FightTests
             Assert.True(shot.TheImpact.activeInHierarchy);
         }
     }
+
+    // J16: the player inside the Terrator's mouth zone makes it open its mouth (breathing flames, world 2); its eat zone
+    // catching him swallows him: frozen and pulled into the mouth, he is counted eaten and the death message says so.
+    [Fact]
+    public void TerratorEatsThePlayer()
+    {
+        using (TestGame game = Metis())
+        {
+            Globals.GUIController.DisplayPanel("DEV_CONSOLE");
+            game.Run("type spawn something fore", "key Return", "key Escape", "wait 3");
+            TerratorSpawner spawner = Globals.LevelController.TerratorSpawner;
+            TerratorController terrator = spawner.GetComponentsInChildren<TerratorController>(true).First();
+            TerratorHead head = terrator.TheHead.GetComponent<TerratorHead>();
+            Collider2D body = Globals.PlayerController.TheBodyCollider;
+            // (the mouth opens only when shut; a seed its one-in-three "not this time" does not fall on)
+            for (int step = 0; spawner.TerratorEating == -1; step++)
+            {
+                Assert.True(step < 100);
+                Random.InitState(1);
+                Send(head.mouthOpenZone.transform, "OnTriggerEnter2D", body);
+                if (spawner.TerratorEating == -1) game.Run("wait 0.1");
+            }
+            Assert.True(head.Flames.IsFlaming());
+
+            Globals.PlayerController.PlayerInfo.CachePlayerTransform.position = head.eatZone.transform.position;
+            Send(head.eatZone.transform, "OnTriggerStay2D", body);
+            for (int step = 0; step < 100 && !Globals.GUIController.IsModalOpen(); step++) game.Run("wait 0.2");
+            Assert.Equal(1, Globals.DataStoreStats.NumTimesEaten[2]);
+            Assert.Contains("Something ate my Alien!", game.Screen());
+        }
+    }
 }

@@ -46,6 +46,7 @@ public class TerratorSegment : MonoBehaviour {
 		// The health bar is a child of the flipped segment, so flip it back.
 		HealthBar.transform.localScale = new Vector3(travelDir, 1f, 1f);
 		HealthBar.SetActive(false);
+		TheShield.AnimationSet(19, 0, 9, 0f, 0f, false, false, false, 2);
 		// The head stays shielded until it is the last segment alive.
 		shieldMR.enabled = IsHead();
 		TheController.segmentsAlive++;

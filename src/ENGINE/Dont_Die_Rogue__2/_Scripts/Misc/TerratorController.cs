@@ -186,6 +186,9 @@ public class TerratorController : MonoBehaviour
     public void TerratorInit()
     {
         TheHead.GetComponent<TerratorSegment>().TheController = this;
+        TheHead.GetComponent<TerratorHead>().eatZone.GetComponent<TerratorEatPlayerTrigger>().TheController = this;
+        TheHead.GetComponent<TerratorHead>().mouthOpenZone.GetComponent<TerratorMouthOpenTrigger>().TheController = this;
+        TheHead.GetComponent<TerratorHead>().Flames.TheController = this;
         TheHead.transform.parent = body.transform;
         TheHead.transform.SetAsFirstSibling();
         swallowPoint = TheHead.GetComponent<TerratorHead>().swallowPoint;
