@@ -9,7 +9,7 @@ using Object = UnityEngine.Object;
 
 public static partial class GameHost
 {
-	// The prefabs by Resources path, with the scripts on their top object (player shots wait inactive until fired); they take the place of the world's first ones.
+	// The prefabs by Resources path, with the scripts on their top object (player shots and the flame thrower wait inactive until fired); they take the place of the world's first ones.
 	static IEnumerable<(string path, Type[] scripts, bool active)> FightPrefabs()
 	{
 		yield return ("Prefabs/Enemy", new[] { typeof(EnemyAI), typeof(ColliderGen) }, true);
@@ -18,7 +18,7 @@ public static partial class GameHost
 		yield return ("Prefabs/EnemyWeb", new[] { typeof(Webs), typeof(MeshRenderer) }, true);
 		for (int i = 0; i <= 10; i++) yield return ("Prefabs/EnemyProjectiles_Type" + i, new[] { GameType("EnemyProjectileType" + i) }, true);
 		for (int i = 0; i < Consts.RESOURCES.PREFABS.PLAYER_PROJECTILES.Length; i++)
-			yield return (Consts.RESOURCES.PREFABS.PLAYER_PROJECTILES[i], new[] { i == 3 ? typeof(FlameThrowerController) : typeof(ColliderGen) }, i == 3);
+			yield return (Consts.RESOURCES.PREFABS.PLAYER_PROJECTILES[i], new[] { i == 3 ? typeof(FlameThrowerController) : typeof(ColliderGen) }, false);
 		yield return ("Prefabs/Terrator/TerratorBase", new[] { typeof(TerratorController), typeof(UnityEngine.Rendering.SortingGroup) }, true);
 		yield return ("Prefabs/Terrator/SegmentSeg", new[] { typeof(TerratorSegment), typeof(SpriteAnimator), typeof(MeshRenderer), typeof(CircleCollider2D) }, true);
 		for (int w = 0; w < Consts.LEVELS.MAX_GAME_WORLDS; w++)
@@ -109,6 +109,7 @@ public static partial class GameHost
 	static readonly Dictionary<string, string> FightTags = new Dictionary<string, string>
 	{
 		{ "EnemyAI.EnemyTouchTrigger", "EnemyTag" },
+		{ "EnemyAI._EnemyCollider", "EnemyTag" },
 		{ "EnemyWeb:", "EnemyWeb" },
 		{ "TerratorSegment.TheTouchTrigger", "TerratorSegmentTag" },
 	};

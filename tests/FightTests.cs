@@ -8,11 +8,11 @@ using Xunit;
 public class FightTests
 {
     // A new game (tutorial skipped, as the difficulty panel's toggle stores it) entered into Metis, whose floor reaches past the screen.
-    static TestGame Metis()
+    static TestGame Metis(System.Action<TestGame> atShip = null)
     {
         TestGame game = new TestGame();
         Globals.DataStoreGeneral.Settings.SkipTutorial = true;
-        game.EnterWorld(2);
+        game.EnterWorld(2, () => atShip?.Invoke(game));
         return game;
     }
 
@@ -166,6 +166,36 @@ public class FightTests
             for (int step = 0; step < 100 && !Globals.GUIController.IsModalOpen(); step++) game.Run("wait 0.2");
             Assert.Equal(1, Globals.DataStoreStats.NumTimesEaten[2]);
             Assert.Contains("Something ate my Alien!", game.Screen());
+        }
+    }
+
+    // J15: the flame thrower built at the ship (dev console) and set as the second gun (as the weapons set button stores it);
+    // its key takes it out, a pull of the fire button lets out a burst of flame whose light fades out; its particles meeting an
+    // enemy's body burn it.
+    [Fact]
+    public void FlameThrowerBurnsTheEnemy()
+    {
+        using (TestGame game = Metis(atShip =>
+        {
+            Globals.DataStoreGeneral.DevConsoleAvialable = true;
+            Globals.GUIController.DisplayPanel("DEV_CONSOLE");
+            atShip.Run("type build item 24,3", "key Return", "key Escape");
+            Globals.DataStoreGeneral.Customize.CurrSecondaryGun = Consts.DEVICES.FLAMER;
+        }))
+        {
+            game.Run("key Alpha2");
+            Assert.Equal(Consts.DEVICES.FLAMER, Globals.PlayerController.PlayerInfo.CurrDevice);
+            FlameThrowerController flames = Globals.ProjectileController.FlameThrower;
+            Assert.False(flames.gameObject.activeSelf);
+            game.Run("key Mouse0");
+            Assert.True(flames.gameObject.activeSelf);
+            game.Run("wait 1.5");
+            Assert.False(flames.gameObject.activeSelf);
+
+            EnemyAI enemy = ActiveEnemy();
+            Assert.False(enemy.HealthBar.activeSelf);
+            flames.GetType().GetMethod("OnParticleCollision", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(flames, new object[] { enemy.TheBody });
+            Assert.True(enemy.HealthBar.activeSelf);
         }
     }
 }

@@ -23,10 +23,11 @@ public sealed class TestGame : IDisposable
 
     // A new game (the difficulty panel's choice) lands at the ship computer; the dev console unlocks every planet, the
     // teleporter's planet is clicked and its teleport button pressed, which loads the world scene.
-    public void EnterWorld(int world)
+    public void EnterWorld(int world, Action atShip = null)
     {
         Globals.GUIController._MainMenu.GetComponent<MainMenu>().NewGameReally(1);
         Run("wait 6");
+        atShip?.Invoke();
         Globals.DataStoreGeneral.DevConsoleAvialable = true;
         Globals.GUIController.DisplayPanel("DEV_CONSOLE");
         Run("type unlock planets; unlock teleporters", "key Return", "key Escape");
