@@ -77,6 +77,7 @@ public static partial class GameHost
 		{ "EnemyAI.PlayerAttackZone", "TheBody/PlayerAttackZone" },
 		{ "EnemyAI._EnemyAttackZoneCol", "TheBody/PlayerAttackZone" },
 		{ "EnemyAI.PS", "TheBody/PS" },
+		{ "ColliderGen._TheColliders", "." },
 		{ "ProjectileAI.ColliderObject", "" },
 		{ "ProjectileAI.TheRB", "TheObject" },
 		{ "ProjectileAI.TheImpact", "TheImpact" },
@@ -120,6 +121,8 @@ public static partial class GameHost
 		// the most fire points an enemy type has (DataStoreEnemy: 8), and the projectile sub types used (0-3)
 		{ "TheProjectiles", (8, true) },
 		{ "ProjectileSubTypes", (4, true) },
+		// the edge the collider maker lays under a body standing on a block (types 1 and 2 use the first; type 0 adds more)
+		{ "ColliderGen._TheColliders", (1, true) },
 		{ "TerratorController.theSegmentsTransform", (Consts.TERRATOR.SEG_SIZE.Max() + 1, false) },
 		{ "TerratorController.theSegmentsScript", (Consts.TERRATOR.SEG_SIZE.Max() + 1, false) },
 		{ "TerratorController.theSegmentsShieldAnim", (Consts.TERRATOR.SEG_SIZE.Max() + 1, false) },
