@@ -138,8 +138,8 @@ public class FightTests
         }
     }
 
-    // J16: the player inside the Terrator's mouth zone makes it open its mouth (breathing flames, world 2); its eat zone
-    // catching him swallows him: frozen and pulled into the mouth, he is counted eaten and the death message says so.
+    // J16: the player inside the Terrator's mouth zone makes it open its mouth (breathing flames, world 2, which burn him); its
+    // eat zone catching him swallows him: frozen and pulled into the mouth, he is counted eaten and the death message says so.
     [Fact]
     public void TerratorEatsThePlayer()
     {
@@ -160,6 +160,10 @@ public class FightTests
                 if (spawner.TerratorEating == -1) game.Run("wait 0.1");
             }
             Assert.True(head.Flames.IsFlaming());
+            float health = Globals.PlayerController.PlayerInfo.GetCurrHealth();
+            Send(head.Flames, "OnParticleCollision", body.gameObject);
+            game.Run("wait 0.2");
+            Assert.True(Globals.PlayerController.PlayerInfo.GetCurrHealth() < health);
 
             Globals.PlayerController.PlayerInfo.CachePlayerTransform.position = head.eatZone.transform.position;
             Send(head.eatZone.transform, "OnTriggerStay2D", body);
