@@ -9,7 +9,7 @@ using Object = UnityEngine.Object;
 
 public static partial class GameHost
 {
-	// The prefabs by Resources path, with the scripts on their top object (player shots wait inactive until fired); they take the place of the world's first ones.
+	// The prefabs by Resources path, with the scripts on their top object (player shots and the flame thrower wait inactive until fired); they take the place of the world's first ones.
 	static IEnumerable<(string path, Type[] scripts, bool active)> FightPrefabs()
 	{
 		yield return ("Prefabs/Enemy", new[] { typeof(EnemyAI), typeof(ColliderGen) }, true);
@@ -18,7 +18,7 @@ public static partial class GameHost
 		yield return ("Prefabs/EnemyWeb", new[] { typeof(Webs), typeof(MeshRenderer) }, true);
 		for (int i = 0; i <= 10; i++) yield return ("Prefabs/EnemyProjectiles_Type" + i, new[] { GameType("EnemyProjectileType" + i) }, true);
 		for (int i = 0; i < Consts.RESOURCES.PREFABS.PLAYER_PROJECTILES.Length; i++)
-			yield return (Consts.RESOURCES.PREFABS.PLAYER_PROJECTILES[i], new[] { i == 3 ? typeof(FlameThrowerController) : typeof(ColliderGen) }, i == 3);
+			yield return (Consts.RESOURCES.PREFABS.PLAYER_PROJECTILES[i], new[] { i == 3 ? typeof(FlameThrowerController) : typeof(ColliderGen) }, false);
 		yield return ("Prefabs/Terrator/TerratorBase", new[] { typeof(TerratorController), typeof(UnityEngine.Rendering.SortingGroup) }, true);
 		yield return ("Prefabs/Terrator/SegmentSeg", new[] { typeof(TerratorSegment), typeof(SpriteAnimator), typeof(MeshRenderer), typeof(CircleCollider2D) }, true);
 		for (int w = 0; w < Consts.LEVELS.MAX_GAME_WORLDS; w++)
@@ -77,6 +77,7 @@ public static partial class GameHost
 		{ "EnemyAI.PlayerAttackZone", "TheBody/PlayerAttackZone" },
 		{ "EnemyAI._EnemyAttackZoneCol", "TheBody/PlayerAttackZone" },
 		{ "EnemyAI.PS", "TheBody/PS" },
+		{ "ColliderGen._TheColliders", "." },
 		{ "ProjectileAI.ColliderObject", "" },
 		{ "ProjectileAI.TheRB", "TheObject" },
 		{ "ProjectileAI.TheImpact", "TheImpact" },
@@ -109,6 +110,7 @@ public static partial class GameHost
 	static readonly Dictionary<string, string> FightTags = new Dictionary<string, string>
 	{
 		{ "EnemyAI.EnemyTouchTrigger", "EnemyTag" },
+		{ "EnemyAI._EnemyCollider", "EnemyTag" },
 		{ "EnemyWeb:", "EnemyWeb" },
 		{ "TerratorSegment.TheTouchTrigger", "TerratorSegmentTag" },
 	};
@@ -119,6 +121,8 @@ public static partial class GameHost
 		// the most fire points an enemy type has (DataStoreEnemy: 8), and the projectile sub types used (0-3)
 		{ "TheProjectiles", (8, true) },
 		{ "ProjectileSubTypes", (4, true) },
+		// the edge the collider maker lays under a body standing on a block (types 1 and 2 use the first; type 0 adds more)
+		{ "ColliderGen._TheColliders", (1, true) },
 		{ "TerratorController.theSegmentsTransform", (Consts.TERRATOR.SEG_SIZE.Max() + 1, false) },
 		{ "TerratorController.theSegmentsScript", (Consts.TERRATOR.SEG_SIZE.Max() + 1, false) },
 		{ "TerratorController.theSegmentsShieldAnim", (Consts.TERRATOR.SEG_SIZE.Max() + 1, false) },
@@ -138,6 +142,8 @@ public static partial class GameHost
 		// The gun's muzzle flashes, one per device (the shot's type).
 		Counts["PlayerController.TheWeaponMuzzleParticles"] = () => Consts.DEVICES.NUM_OF;
 		Parts["PlayerController.TheWeaponMuzzleParticles"] = new[] { typeof(ParticleSystem) };
+		// The player's close spot light fades out as he dies or is eaten.
+		Parts["LevelController.LightsPlayerSpotClose"] = new[] { typeof(LightFader2) };
 		// The floating damage texts over the player and the enemies (a pool the texts go round).
 		Counts["GUI_FloatingTextController.ftObjects"] = () => 10;
 		// Each enemy projectile's trigger sits on its flying part (type 8 has none: its trigger on the impact).

@@ -8,11 +8,11 @@ using Xunit;
 public class FightTests
 {
     // A new game (tutorial skipped, as the difficulty panel's toggle stores it) entered into Metis, whose floor reaches past the screen.
-    static TestGame Metis()
+    static TestGame Metis(System.Action<TestGame> atShip = null)
     {
         TestGame game = new TestGame();
         Globals.DataStoreGeneral.Settings.SkipTutorial = true;
-        game.EnterWorld(2);
+        game.EnterWorld(2, () => atShip?.Invoke(game));
         return game;
     }
 
@@ -135,6 +135,71 @@ public class FightTests
             Assert.True(segment.GetCurrHealth() < health);
             Assert.True(segment.HealthBar.activeSelf);
             Assert.True(shot.TheImpact.activeInHierarchy);
+        }
+    }
+
+    // J16: the player inside the Terrator's mouth zone makes it open its mouth (breathing flames, world 2, which burn him); its
+    // eat zone catching him swallows him: frozen and pulled into the mouth, he is counted eaten and the death message says so.
+    [Fact]
+    public void TerratorEatsThePlayer()
+    {
+        using (TestGame game = Metis())
+        {
+            Globals.GUIController.DisplayPanel("DEV_CONSOLE");
+            game.Run("type spawn something fore", "key Return", "key Escape", "wait 3");
+            TerratorSpawner spawner = Globals.LevelController.TerratorSpawner;
+            TerratorController terrator = spawner.GetComponentsInChildren<TerratorController>(true).First();
+            TerratorHead head = terrator.TheHead.GetComponent<TerratorHead>();
+            Collider2D body = Globals.PlayerController.TheBodyCollider;
+            // (the mouth opens only when shut; a seed its one-in-three "not this time" does not fall on)
+            for (int step = 0; spawner.TerratorEating == -1; step++)
+            {
+                Assert.True(step < 100);
+                Random.InitState(1);
+                Send(head.mouthOpenZone.transform, "OnTriggerEnter2D", body);
+                if (spawner.TerratorEating == -1) game.Run("wait 0.1");
+            }
+            Assert.True(head.Flames.IsFlaming());
+            float health = Globals.PlayerController.PlayerInfo.GetCurrHealth();
+            Send(head.Flames, "OnParticleCollision", body.gameObject);
+            game.Run("wait 0.2");
+            Assert.True(Globals.PlayerController.PlayerInfo.GetCurrHealth() < health);
+
+            Globals.PlayerController.PlayerInfo.CachePlayerTransform.position = head.eatZone.transform.position;
+            Send(head.eatZone.transform, "OnTriggerStay2D", body);
+            for (int step = 0; step < 100 && !Globals.GUIController.IsModalOpen(); step++) game.Run("wait 0.2");
+            Assert.Equal(1, Globals.DataStoreStats.NumTimesEaten[2]);
+            Assert.Contains("Something ate my Alien!", game.Screen());
+        }
+    }
+
+    // J15: the flame thrower built at the ship (dev console) and set as the second gun (as the weapons set button stores it);
+    // its key takes it out, a pull of the fire button lets out a burst of flame whose light fades out; its particles meeting an
+    // enemy's body burn it.
+    [Fact]
+    public void FlameThrowerBurnsTheEnemy()
+    {
+        using (TestGame game = Metis(atShip =>
+        {
+            Globals.DataStoreGeneral.DevConsoleAvialable = true;
+            Globals.GUIController.DisplayPanel("DEV_CONSOLE");
+            atShip.Run("type build item 24,3", "key Return", "key Escape");
+            Globals.DataStoreGeneral.Customize.CurrSecondaryGun = Consts.DEVICES.FLAMER;
+        }))
+        {
+            game.Run("key Alpha2");
+            Assert.Equal(Consts.DEVICES.FLAMER, Globals.PlayerController.PlayerInfo.CurrDevice);
+            FlameThrowerController flames = Globals.ProjectileController.FlameThrower;
+            Assert.False(flames.gameObject.activeSelf);
+            game.Run("key Mouse0");
+            Assert.True(flames.gameObject.activeSelf);
+            game.Run("wait 1.5");
+            Assert.False(flames.gameObject.activeSelf);
+
+            EnemyAI enemy = ActiveEnemy();
+            Assert.False(enemy.HealthBar.activeSelf);
+            flames.GetType().GetMethod("OnParticleCollision", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(flames, new object[] { enemy.TheBody });
+            Assert.True(enemy.HealthBar.activeSelf);
         }
     }
 }
