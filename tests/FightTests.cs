@@ -61,7 +61,8 @@ public class FightTests
     }
 
     // J14: each enemy of Metis that shoots, spawned and made to fire by the dev console, fires its own projectile type
-    // (0, 1 and 2 here; the 3 hits by a ray, the 4 by its particles); the projectile's trigger meeting the player hurts him and ends its flight.
+    // (0, 1 and 2 here; the 4 hits by its particles, which the stand-in does not simulate); the projectile's trigger meeting the player hurts him
+    // and ends its flight, the 3 hits him by its ray.
     [Fact]
     public void EnemiesFireTheirProjectilesWhichHurtThePlayer()
     {
@@ -84,6 +85,19 @@ public class FightTests
                 Assert.False(flying.activeSelf);
                 game.Run("wait 2");
             }
+
+            // (the Dipper's waves rise from its fire points: the player standing over one is hit by its raycast, the impact at him)
+            Globals.GUIController.DisplayPanel("DEV_CONSOLE");
+            game.Run($"type spawn enemy 5 1 {(int)at.x + 3},{(int)at.y}", "key Return", "key Escape", "wait 0.05");
+            Globals.GUIController.DisplayPanel("DEV_CONSOLE");
+            game.Run("type enemy fire 1 5", "key Return", "key Escape");
+            EnemyProjectileType3Nav wave = Globals.EnemyController.transform.Find("Enemy_1_ProjectilesController").GetComponentsInChildren<EnemyProjectileType3Nav>().First();
+            float before = Globals.PlayerController.PlayerInfo.GetCurrHealth();
+            Globals.PlayerController.transform.position = wave.transform.position + new Vector3(0f, 1f, 0f);
+            game.Run("wait 0.3");
+            Assert.True(Globals.PlayerController.PlayerInfo.GetCurrHealth() < before);
+            Assert.True(wave.TheImpact.activeSelf);
+            Assert.Equal(Globals.PlayerController.transform.position, wave.TheImpact.transform.position);
         }
     }
 
