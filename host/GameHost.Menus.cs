@@ -52,6 +52,31 @@ public static partial class GameHost
 		}
 		settings.TabOrder = order.ToArray();
 
+		// Each dropdown's list template: an inactive "Template" scroll view (DropDownClose) whose item (a toggle the settings keep in view) holds the
+		// option's label; the resolution items' label splits into width and height (SettingsResLabel). The items sit four levels below the scroll view.
+		TMP_Dropdown[] dropdowns = { settings.GraphicsRes, settings.WindowMode, settings.TexturesQual };
+		for (int i = 0; i < dropdowns.Length; i++)
+		{
+			Transform template = dropdowns[i].template.transform;
+			template.name = "Template";
+			template.gameObject.SetActive(false);
+			ScrollRect scroll = template.gameObject.AddComponent<ScrollRect>();
+			scroll.viewport = (RectTransform)Child(template, "Viewport", true);
+			scroll.content = (RectTransform)Child(scroll.viewport, "Content", true);
+			DropDownClose close = template.gameObject.AddComponent<DropDownClose>();
+			close.BackRef = settings;
+			close.Which = i;
+			GameObject item = Child(Child(scroll.content, "Items", true), "Item", true).gameObject;
+			item.AddComponent<Toggle>();
+			item.AddComponent<SettingsResolutionKeepInView>();
+			Object.DestroyImmediate(dropdowns[i].itemText.gameObject);
+			dropdowns[i].itemText = Child(item.transform, "Item Label", true).gameObject.AddComponent<TextMeshProUGUI>();
+			if (i > 0) continue;
+			SettingsResLabel label = dropdowns[i].itemText.gameObject.AddComponent<SettingsResLabel>();
+			label.TheWidth = Child(item.transform, "Width", true).gameObject.AddComponent<TextMeshProUGUI>();
+			label.TheHeight = Child(item.transform, "Height", true).gameObject.AddComponent<TextMeshProUGUI>();
+		}
+
 		// The key bindings panel: a row per key bind (SettingsKeyBindings) and a filler below them; rows 20-22 take only controller
 		// buttons, the rows without a controller default take only keys and mouse; a click on a row's key or button binds it.
 		KeyBindings keys = Built<KeyBindings>();

@@ -90,6 +90,37 @@ public class MenuTests
         }
     }
 
+    [Fact]
+    public void ResolutionListSplitsEachResolutionAndKeepsTheCurrentOneSelected()
+    {
+        using (TestGame game = new TestGame())
+        {
+            MainMenuSettings settings = Globals.GUIController._Settings;
+            game.Run("click " + Menu + "Settings", "wait 1", "click GUI/_Settings/GraphicsRes", "wait 1");
+            const string Items = "GUI/_Settings/GraphicsRes/Dropdown List/Viewport/Content/Items/";
+            SettingsResLabel max = GameHost.FindPath(Items + "Item 2: 1920 x 1080/Item Label").GetComponent<SettingsResLabel>();
+            Assert.Equal("1920", max.TheWidth.text);
+            Assert.Equal("1080", max.TheHeight.text);
+            Assert.Equal("720", GameHost.FindPath(Items + "Item 0: 1280 x 720/Item Label").GetComponent<SettingsResLabel>().TheHeight.text);
+            GameObject current = UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject;
+            Assert.NotNull(current.GetComponent<SettingsResolutionKeepInView>());
+            Assert.Equal(settings.GraphicsRes.value + 1, current.transform.GetSiblingIndex());
+            Assert.Equal(settings.DropDownRef0, GameHost.FindPath("GUI/_Settings/GraphicsRes/Dropdown List"));
+
+            // Escape leaves the settings open while the list is shown; Return closes the list; closing the settings drops a list left open.
+            game.Run("key Escape", "wait 1");
+            Assert.True(settings.gameObject.activeSelf);
+            game.Run("key Return", "wait 1");
+            Assert.Null(GameHost.FindPath("GUI/_Settings/GraphicsRes/Dropdown List"));
+            Assert.True(settings.gameObject.activeSelf);
+            game.Run("click GUI/_Settings/GraphicsRes", "wait 1", "click GUI/_Settings/Cancel", "wait 1");
+            Assert.False(settings.gameObject.activeSelf);
+            Assert.False(settings.DropDownRef0);
+            game.Run("click " + Menu + "Settings", "wait 1", "click GUI/_Settings/GraphicsRes", "wait 1");
+            Assert.NotNull(GameHost.FindPath(Items + "Item 1: 1600 x 900"));
+        }
+    }
+
     const string Keys = "GUI/_KeyBindings/";
 
     static DataStoreDB.DataFields.SettingsKeyBindData StoredKey(int keyID)

@@ -1,5 +1,6 @@
-// Stand-in for TextMeshPro's TMP_Dropdown (package not available here): it keeps its options, value and caption; no list is built when shown.
+// Stand-in for TextMeshPro's TMP_Dropdown (package not available here): it keeps its options, value and caption; shown, it builds its list from its template.
 using System.Collections.Generic;
+using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
@@ -14,8 +15,11 @@ namespace TMPro
 
 		int theValue;
 		bool expanded;
+		GameObject list;
 
 		public TMP_Text captionText;
+		public RectTransform template;
+		public TMP_Text itemText;
 
 		public List<OptionData> options { get; } = new List<OptionData>();
 
@@ -30,10 +34,34 @@ namespace TMPro
 			}
 		}
 
-		public bool IsExpanded { get { return expanded; } }
+		public bool IsExpanded { get { return expanded && (template == null || list != null); } }
 
-		public void Show() { if (interactable) expanded = true; }
-		public void Hide() { expanded = false; }
+		// The list is a copy of the template: its item copied once per option (after the template's own, which is hidden), the option's text in the item's label; the current option's item is selected.
+		public void Show()
+		{
+			if (!interactable || IsExpanded) return;
+			expanded = true;
+			if (template == null) return;
+			list = Instantiate(template.gameObject, transform);
+			list.name = "Dropdown List";
+			list.SetActive(true);
+			Toggle item = list.GetComponentInChildren<Toggle>(true);
+			for (int i = 0; i < options.Count; i++)
+			{
+				GameObject copy = Instantiate(item.gameObject, item.transform.parent);
+				copy.name = "Item " + i + ": " + options[i].text;
+				copy.transform.Find(itemText.name).GetComponent<TMP_Text>().text = options[i].text;
+				copy.SetActive(true);
+				if (i == theValue) EventSystem.current.SetSelectedGameObject(copy);
+			}
+			item.gameObject.SetActive(false);
+		}
+
+		public void Hide()
+		{
+			expanded = false;
+			if (list != null) Destroy(list);
+		}
 
 		public void ClearOptions()
 		{
