@@ -6,13 +6,16 @@ using Xunit;
 public class WorldTests
 {
     // J5: the teleporter takes a new game's Alien down to Aura; the level builds its grid from the world's data (the floor at
-    // rows 38-39, columns 70-79), the player's camera and the HUD's minimap list of the planet's items.
+    // rows 38-39, columns 70-79), the player's camera and the HUD's minimap list of the planet's items; no script logs an exception.
     [Fact]
     public void TeleporterLoadsTheWorldFromItsData()
     {
         using (TestGame game = new TestGame())
         {
+            System.Collections.Generic.List<string> errors = new System.Collections.Generic.List<string>();
+            Application.logMessageReceived += (condition, stackTrace, type) => { if (type == LogType.Exception) errors.Add(condition + stackTrace); };
             game.EnterWorld(0);
+            Assert.Empty(errors);
             Assert.Equal(0, Globals.DataStoreGeneral.CurrWorldID);
             Assert.Contains("Teleporting Alien to Aura.", game.Screen());
             Assert.False(Globals.Blocks.IsEmpty(75, 39));
