@@ -146,6 +146,7 @@ public static partial class GameHost
 		{ "LevelController.MiningLaserParticle", new[] { typeof(ParticleSystem) } },
 		{ "GUI_Backpack.BackPackItemPrefab", new[] { typeof(BackPackItem) } },
 		{ "GUI_Hud.TheDevice", new[] { typeof(DeviceInfo) } },
+		{ "PickupTokenEffect.TheToken", new[] { typeof(MeshFilter), typeof(MeshRenderer) } },
 	};
 
 	// Lengths of the arrays the code indexes (others load empty, as the engine loads an unset array).

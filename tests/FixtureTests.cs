@@ -108,12 +108,14 @@ public class FixtureTests
         }
     }
     // J17, J18: the puzzle's falling block is let down onto its end marker of its colour, which solves puzzle 0; its chest
-    // appears and the player at it is shown its loot, which Take All puts in the backpack.
+    // appears and the player at it is shown its loot, which Take All puts in the backpack (its token with the token effect).
     [Fact]
     public void SolvedPuzzleSpawnsItsChestWithLoot()
     {
         using (TestGame game = Enter())
         {
+            System.Collections.Generic.List<string> errors = new System.Collections.Generic.List<string>();
+            Application.logMessageReceived += (condition, stackTrace, type) => { if (type == LogType.Exception) errors.Add(condition + stackTrace); };
             FixturePuzzleChest chest = Globals.LevelController.fixturesGroup.GetComponentInChildren<FixturePuzzleChest>(true);
             Assert.False(chest.gameObject.activeSelf);
             Assert.True(Globals.Blocks.Mine(77, 41, false));
@@ -130,6 +132,7 @@ public class FixtureTests
             Assert.Contains("ItemQtyText: 12", game.Screen());
             game.Run("click GUI/_Packet/Take All", "wait 2");
             Assert.Equal(12, Globals.DataStoreInventory.GetItem(Consts.LOOT_TYPE.ITEM, 5).ItemBackPackCount);
+            Assert.Empty(errors);
         }
     }
 

@@ -8,10 +8,12 @@ public class WorldMapTests
     const string Teleporter = "GUI/ScreenScalerUI/Computer(Clone)/ShipTeleporter/";
 
     // A new game (tutorial skipped) sends the Alien to Tartarus, where it lands on the teleporter "Oris' Arena"; the engine
-    // reports it in the teleporter's trigger, E asks to return with an empty backpack, and the game saves the world on the way up.
+    // reports it in the teleporter's trigger, E asks to return with an empty backpack, and the game saves the world on the way up (and unloads it: no script logs an exception).
     static TestGame VisitTartarus()
     {
         TestGame game = new TestGame();
+        System.Collections.Generic.List<string> errors = new System.Collections.Generic.List<string>();
+        Application.logMessageReceived += (condition, stackTrace, type) => { if (type == LogType.Exception) errors.Add(condition + stackTrace); };
         game.Run("click GUI/_MainMenu/ButtonContainer/New Game", "wait 1", "click GUI/_GameDifficulty/Normal", "click GUI/_GameDifficulty/SkipTutorial", "wait 1", "click GUI/_GameDifficulty/Start", "wait 6");
         Globals.DataStoreGeneral.DevConsoleAvialable = true;
         Globals.GUIController.DisplayPanel("DEV_CONSOLE");
@@ -19,6 +21,7 @@ public class WorldMapTests
         GameObject trigger = Globals.LevelController.GetComponentInChildren<FixtureTeleporter>().Trigger;
         trigger.GetComponent<InteractableObject>().GetType().GetMethod("OnTriggerStay2D", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(trigger.GetComponent<InteractableObject>(), null);
         game.Run("key E", "wait 1", "click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 6");
+        Assert.Empty(errors);
         return game;
     }
 

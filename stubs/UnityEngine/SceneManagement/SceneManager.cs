@@ -1,5 +1,6 @@
-// Stand-in for UnityEngine.SceneManagement's SceneManager: records the scenes asked for (engine not available here).
+// Stand-in for UnityEngine.SceneManagement's SceneManager: records the scenes asked for and destroys a scene's objects when it unloads (engine not available here).
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine.SceneManagement
 {
@@ -11,18 +12,23 @@ namespace UnityEngine.SceneManagement
 		public static readonly List<string> Loaded = new List<string>();
 		// Host side: what builds a scene's objects when it loads, by name.
 		public static readonly Dictionary<string, System.Action> Builders = new Dictionary<string, System.Action>();
+		// The top objects each loaded scene built, destroyed when it unloads.
+		static readonly Dictionary<string, List<GameObject>> sceneRoots = new Dictionary<string, List<GameObject>>();
 
 		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
 		{
 			if (mode == LoadSceneMode.Single) Loaded.Clear();
 			Loaded.Add(sceneName);
+			HashSet<GameObject> before = new HashSet<GameObject>(EngineLoop.AllGameObjects());
 			if (Builders.TryGetValue(sceneName, out System.Action build)) build();
+			sceneRoots[sceneName] = EngineLoop.AllGameObjects().Where(g => !before.Contains(g) && g.transform.parent == null).ToList();
 			return new AsyncOperation();
 		}
 
 		public static AsyncOperation UnloadSceneAsync(string sceneName)
 		{
 			Loaded.Remove(sceneName);
+			if (sceneRoots.Remove(sceneName, out List<GameObject> gone)) foreach (GameObject g in gone) Object.Destroy(g);
 			return new AsyncOperation();
 		}
 	}
