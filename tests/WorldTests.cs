@@ -57,10 +57,7 @@ public class WorldTests
     {
         using (TestGame game = new TestGame())
         {
-            game.EnterWorld(0);
-            game.Run("click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5", "click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5");
-            Input.SetMousePosition(Globals.LevelController._playerCameraCamera.WorldToScreenPoint(new Vector3(76.5f, 40.5f, 0f)));
-            Input.SetMouseButton(0, true);
+            HoldMineOnTheDeranium(game);
             game.Run("wait 0.5");
             Assert.False(Globals.Blocks.IsEmpty(76, 40));
             game.Run("wait 1.5");
@@ -90,10 +87,7 @@ public class WorldTests
     {
         using (TestGame game = new TestGame())
         {
-            game.EnterWorld(0);
-            game.Run("click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5", "click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5");
-            Input.SetMousePosition(Globals.LevelController._playerCameraCamera.WorldToScreenPoint(new Vector3(76.5f, 40.5f, 0f)));
-            Input.SetMouseButton(0, true);
+            HoldMineOnTheDeranium(game);
             game.Run("wait 2");
             Input.SetMouseButton(0, false);
             game.Run("wait 0.1", "click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5");
@@ -113,5 +107,15 @@ public class WorldTests
             UnityEngine.EventSystems.EventSystem.Click(Globals.GUI_Hud.TheDevice);
             Assert.Equal(devInfoShown, Globals.GUI_Hud.TheDevInfo.activeInHierarchy);
         }
+    }
+
+    // World 0 entered, its first two hints closed, and the left mouse button (the bound mining key) held on the
+    // Deranium block under the Alien (76,40).
+    static void HoldMineOnTheDeranium(TestGame game)
+    {
+        game.EnterWorld(0);
+        game.Run("click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5", "click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5");
+        Input.SetMousePosition(Globals.LevelController._playerCameraCamera.WorldToScreenPoint(new Vector3(76.5f, 40.5f, 0f)));
+        Input.SetMouseButton(0, true);
     }
 }
