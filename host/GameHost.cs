@@ -301,6 +301,19 @@ public static partial class GameHost
 				Input.SetKey(ParseKey(arg), false);
 				Frames(FrameTime);
 				break;
+			case "down":
+			case "up":
+				Input.SetKey(ParseKey(arg), words[0] == "down");
+				Frames(FrameTime);
+				break;
+			case "point":
+				string[] xy = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+				Camera camera = Globals.LevelController != null ? Globals.LevelController._playerCameraCamera : null;
+				Vector3 world = new Vector3(float.Parse(xy[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(xy[1], System.Globalization.CultureInfo.InvariantCulture), 0f);
+				if (camera == null) output.WriteLine("no camera shows the world");
+				else Input.SetMousePosition(camera.WorldToScreenPoint(world));
+				Frames(FrameTime);
+				break;
 			case "hold":
 				string[] kv = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 				Input.SetKey(ParseKey(kv[0]), true);
@@ -329,7 +342,7 @@ public static partial class GameHost
 			case "quit":
 				return false;
 			default:
-				output.WriteLine("commands: key <KeyCode>, hold <KeyCode> <seconds>, click <path>, type <text>, wait <seconds>, show, quit");
+				output.WriteLine("commands: key <KeyCode>, down <KeyCode>, up <KeyCode>, hold <KeyCode> <seconds>, point <x> <y>, click <path>, type <text>, wait <seconds>, show, quit");
 				break;
 		}
 		return !Application.QuitRequested;
@@ -356,12 +369,19 @@ public static partial class GameHost
 		}
 	}
 
-	// "GUI/_MainMenu/ButtonContainer/New Game": a root's name, then the path under it.
+	// "GUI/_MainMenu/ButtonContainer/New Game": a root's name, then the path under it; "Name[n]" is the n-th child of that name.
 	public static GameObject FindPath(string path)
 	{
-		string[] parts = path.Trim('/').Split('/', 2);
+		string[] parts = path.Trim('/').Split('/');
 		GameObject root = roots.FirstOrDefault(r => r && r.name == parts[0]);
-		Transform found = root == null ? null : parts.Length == 1 ? root.transform : root.transform.Find(parts[1]);
+		Transform found = root == null ? null : root.transform;
+		for (int i = 1; i < parts.Length && found != null; i++)
+		{
+			string name = parts[i];
+			int nth = 0, open = name.LastIndexOf('[');
+			if (name.EndsWith("]") && open > 0 && int.TryParse(name.Substring(open + 1, name.Length - open - 2), out nth)) name = name.Substring(0, open);
+			found = found.Cast<Transform>().Where(c => c.name == name).Skip(nth).FirstOrDefault();
+		}
 		return found != null && found.gameObject.activeInHierarchy ? found.gameObject : null;
 	}
 
