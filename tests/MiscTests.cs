@@ -1,4 +1,7 @@
 // J23-J27: dev console, demo and GDPR screens, end credits, stats upload in beta mode, sound volumes.
+using System;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Networking;
@@ -70,26 +73,41 @@ public class MiscTests
         }
     }
 
-    // J24: the demo screen (StartUp opens it in the demo build) takes an e-mail and makes the key; the demo's links and
-    // social media buttons open their pages.
+    // J24: the demo build (`dotnet run -p:Demo=true --project host`, here with -beta) starts at the DEMO screen; the e-mail and
+    // OK make the key and lead to the main menu, whose New Game asks the demo's GDPR question; the demo's links and social
+    // media buttons open their pages.
     [Fact]
-    public void DemoScreenAndLinks()
+    public void DemoBuildStartsAtTheDemoScreen()
     {
-        using (TestGame game = new TestGame())
+        string home = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "sama-" + Guid.NewGuid().ToString("N"))).FullName;
+        ProcessStartInfo start = new ProcessStartInfo("dotnet", "run -p:Demo=true --project " + Path.Combine(AppContext.BaseDirectory, "../../../../host") + " -- -beta")
         {
-            Globals.GUIController.DisplayPanel("DEMO");
-            Assert.False(Globals.GUIController._MainMenu.GetComponent<MainMenu>().enabled);
-            game.Run("click GUI/_DEMO/TheEmail", "type player@mail.example", "click GUI/_DEMO/OK", "wait 1");
-            Assert.False(Globals.GUIController._DEMO.activeSelf);
-            Assert.NotEqual("", Globals.DataStoreGeneral.Settings.SerialKey);
-
-            Globals.GUIController.DEMO_Links.SetActive(true);
-            Globals.GUIController.DEMO_SocialMedia.SetActive(true);
-            game.Run("click GUI/DEMO_Links/Discord");
-            Assert.Equal(Consts.DEMO_LINKS[1], Application.OpenedURL);
-            game.Run("click GUI/DEMO_SocialMedia/YOUTUBE");
-            Assert.Equal(Consts.SOCIAL_MEDIA.URLS[3], Application.OpenedURL);
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+        };
+        start.Environment["HOME"] = home;
+        start.Environment.Remove("XDG_DATA_HOME");
+        start.Environment["MSBUILDDISABLENODEREUSE"] = "1";
+        string output;
+        using (Process host = Process.Start(start))
+        {
+            host.StandardInput.Write(string.Join("\n", "wait 3", "show", "click GUI/_DEMO/TheEmail", "type player@mail.example",
+                "click GUI/_DEMO/OK", "wait 1", "click GUI/_MainMenu/ButtonContainer/Settings", "wait 1", "show", "key Escape", "wait 1",
+                "click GUI/_MainMenu/ButtonContainer/New Game", "wait 1", "show", "click GUI/DEMO_Links/Discord",
+                "click GUI/DEMO_SocialMedia/YOUTUBE", "quit") + "\n");
+            host.StandardInput.Close();
+            output = host.StandardOutput.ReadToEnd();
+            host.WaitForExit();
         }
+        Directory.Delete(home, true);
+
+        string[] screens = output.Split("GUI\n");
+        Assert.Contains("  _DEMO\n", screens[1]);
+        Assert.DoesNotContain("  _DEMO\n", screens[2]);
+        Assert.Matches("BetaSerialKey: ID: [A-Z0-9]{40}", screens[2]);
+        Assert.Contains("  _GDPR_DEMO\n", screens[3]);
+        Assert.Contains("[OpenURL] " + Consts.DEMO_LINKS[1], output);
+        Assert.Contains("[OpenURL] " + Consts.SOCIAL_MEDIA.URLS[3], output);
     }
 
     // J25: the credits (from the settings' Credits button or the game's end) scroll up until their end marker is past the screen.
