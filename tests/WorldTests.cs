@@ -80,6 +80,30 @@ public class WorldTests
         }
     }
 
+    // J6: an oxygen drop spawned by the dev console lies where it was spawned (world 0's sprite rows hold the pickups);
+    // entering its trigger, as the engine would call it, tops up the player's oxygen.
+    [Fact]
+    public void OxygenDropLiesWhereSpawnedAndRefillsOxygen()
+    {
+        using (TestGame game = new TestGame())
+        {
+            game.EnterWorld(0);
+            game.Run("click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5", "click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 3");
+            Input.SetKey(KeyCode.LeftControl, true);
+            game.Run("key D");
+            Input.SetKey(KeyCode.LeftControl, false);
+            game.Run("type spawn physobject oxygen 77,41", "key Return", "key Escape", "wait 1");
+            PhysObject drop = Assert.Single(Globals.PhysObjectController.GetComponentsInChildren<PhysObject>());
+            Assert.Equal(Consts.PHYS_OBJECT_TYPES.MINI_OXYGEN, drop.ObjectType);
+            Assert.Equal(77, (int)drop.TheBody.transform.position.x);
+            Assert.Equal(41, (int)drop.TheBody.transform.position.y);
+            Assert.True(Globals.PlayerController.PlayerInfo.Oxygen < Globals.PlayerController.PlayerInfo.MaxOxygen);
+            typeof(PhysObjectPickupTrigger).GetMethod("OnTriggerEnter2D", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(drop.PickupTrigger.GetComponent<PhysObjectPickupTrigger>(), null);
+            Assert.False(drop.gameObject.activeSelf);
+            Assert.Equal(Globals.PlayerController.PlayerInfo.MaxOxygen, Globals.PlayerController.PlayerInfo.Oxygen);
+        }
+    }
+
     // J7: after mining the Deranium block, clicking its place in the backpack opens the item's info (name, count, the
     // wish list's ransom still held); clicking the HUD's device panel opens or closes the device info, and a second click turns it back.
     [Fact]
