@@ -183,7 +183,8 @@ public class FixtureTests
 
     // J17: Aura's secret teleporter (the console's "jump to final") takes the player to the Terrator level, whose freezers
     // stand iced over; the boss fight ("spawn boss") pans the camera along the track, breaking their ice, and summons the
-    // two Terrators. The player at a freezer presses E: its beam starts and the main freezer counts down from 10.
+    // two Terrators. The player at a freezer presses E: its beam starts and the main freezer counts down from 10 (no countdown
+    // shows before).
     [Fact]
     public void FreezerOnTheTerratorLevelStartsItsBeam()
     {
@@ -194,6 +195,10 @@ public class FixtureTests
             Assert.True(Globals.DataStoreGeneral.IsTerratorLevel);
             FixtureFreezer freezer = Globals.LevelController.TheFreezers[1];
             Assert.True(freezer.IsFrozen());
+            // Iced over, its trigger is off (the player meets nothing there to press E at) and no countdown shows.
+            game.Run("key E");
+            Assert.False(freezer.Trigger.activeSelf);
+            Assert.False(Globals.PlayerController.FreezerCountdownText.gameObject.activeSelf);
             DevConsole(game, "spawn boss");
             game.Run("wait 10");
             Assert.False(freezer.IsFrozen());
