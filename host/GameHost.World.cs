@@ -98,6 +98,11 @@ public static partial class GameHost
 		foreach (GameObject stop in hud.TabOrder) stop.SetActive(true);
 		hud.TheDevice.SetActive(true);
 		hud.TheBackpackRef.BackPackContainer.SetActive(true);
+		// The backpack item info's rows of the weapons and upgrades an item goes into: an icon for each of the customize
+		// panel's weapons and upgrades, over its mark for "all materials got".
+		BackpackItemInfo info = hud.TheBackpackRef.BackpackItemInfo;
+		foreach (Component icon in FirstChildren<Image>(info.BuildingWeaponsContainer, 0, CustWeapons).Concat<Component>(FirstChildren<RawImage>(info.BuildingUpgradesContainer, 0, CustGridBoxes.Sum(b => b.count))))
+			new GameObject("AllMaterialsGot", typeof(RectTransform)).transform.SetParent(icon.transform, false);
 		difficulty.TabOrder = difficulty.GameDifficultyButtons.Take(4).Select(b => b.gameObject).Append(difficulty.SkipTutorial.gameObject).Concat(difficulty.GameDifficultyButtons.Skip(4).Take(2).Select(b => b.gameObject)).ToArray();
 	}
 

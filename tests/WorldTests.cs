@@ -105,7 +105,8 @@ public class WorldTests
     }
 
     // J7: after mining the Deranium block, clicking its place in the backpack opens the item's info (name, count, the
-    // wish list's ransom still held); clicking the HUD's device panel opens or closes the device info, and a second click turns it back.
+    // wish list's ransom still held), a click on the selected item closes it; clicking the HUD's device panel opens or
+    // closes the device info, and a second click turns it back.
     [Fact]
     public void BackpackListsItemsWithInfoAndDeviceInfo()
     {
@@ -124,6 +125,14 @@ public class WorldTests
             Assert.Equal("Deranium", info.ItemName.text);
             Assert.Equal("1", info.ItemBackPackQty.text);
             Assert.Contains("Ransom Remaining: <color=#ba0000>170</color>", info.ItemQtys.text);
+            // Grittium (it goes into upgrades) added by the dev console is selected and its info shown; a click on it closes the info.
+            Input.SetKey(KeyCode.LeftControl, true);
+            game.Run("key D");
+            Input.SetKey(KeyCode.LeftControl, false);
+            game.Run("type backpack add 2,1 1", "key Return", "key Escape");
+            Assert.Equal("Grittium", info.ItemName.text);
+            UnityEngine.EventSystems.EventSystem.Click(Globals.GUI_Backpack.BackPackContainer.GetComponentsInChildren<BackPackItem>()[1].gameObject);
+            Assert.False(info.gameObject.activeInHierarchy);
 
             bool devInfoShown = Globals.GUI_Hud.TheDevInfo.activeInHierarchy;
             UnityEngine.EventSystems.EventSystem.Click(Globals.GUI_Hud.TheDevice);
