@@ -58,17 +58,28 @@ public class FixtureTests
         }
     }
 
-    // J17, J18: the unknown grave opens the packet panel with its loot; Take All puts it in the backpack and empties the grave.
+    // J17, J18: the unknown grave opens the packet panel with its loot (Energy 40 and a relic). Ctrl-click leaves Energy out,
+    // Take Selected takes the relic, whose message's OK lets the game run on; the grave opens again with Energy 40, which
+    // Take All puts in the backpack, emptying the grave. The block under the Alien is mined first, as a player digs to a grave.
     [Fact]
     public void GraveLootIsShownAndTakenIntoTheBackpack()
     {
         using (TestGame game = Enter())
         {
+            game.Run("point 76.5 40.5", "hold Mouse0 2", "wait 0.5", "click " + Ok, "wait 1");
             FixtureUnknownGrave grave = Fixture<FixtureUnknownGrave>();
             Interact(game, grave.Trigger);
             string screen = game.Screen();
             Assert.Contains("TheTitle: Unknown Grave", screen);
             Assert.Contains("ItemQtyText: 40", screen);
+            game.Run("down LeftControl", "click GUI/_Packet/PacketItemsContainer/PacketItemPrefab(Clone)", "up LeftControl", "click GUI/_Packet/Take Selected", "wait 2");
+            Assert.Contains("Amtashet's Relic", game.Screen());
+            game.Run("click " + Ok, "wait 1");
+            Assert.Equal(1f, Time.timeScale);
+            Assert.False(Globals.GUIController.IsModalOpen());
+            Interact(game, grave.Trigger);
+            Assert.Contains("ItemQtyText: 40", game.Screen());
+            Assert.DoesNotContain("ItemName: Relic", game.Screen());
             game.Run("click GUI/_Packet/Take All", "wait 2");
             Assert.False(Globals.GUIController._Packet.activeSelf);
             Assert.Equal(40, Globals.DataStoreInventory.GetItem(Consts.LOOT_TYPE.ITEM, 5).ItemBackPackCount);
