@@ -58,17 +58,28 @@ public class FixtureTests
         }
     }
 
-    // J17, J18: the unknown grave opens the packet panel with its loot; Take All puts it in the backpack and empties the grave.
+    // J17, J18: the unknown grave opens the packet panel with its loot (Energy 40 and a relic). Ctrl-click leaves Energy out,
+    // Take Selected takes the relic, whose message's OK lets the game run on; the grave opens again with Energy 40, which
+    // Take All puts in the backpack, emptying the grave. The block under the Alien is mined first, as a player digs to a grave.
     [Fact]
     public void GraveLootIsShownAndTakenIntoTheBackpack()
     {
         using (TestGame game = Enter())
         {
+            game.Run("point 76.5 40.5", "hold Mouse0 2", "wait 0.5", "click " + Ok, "wait 1");
             FixtureUnknownGrave grave = Fixture<FixtureUnknownGrave>();
             Interact(game, grave.Trigger);
             string screen = game.Screen();
             Assert.Contains("TheTitle: Unknown Grave", screen);
             Assert.Contains("ItemQtyText: 40", screen);
+            game.Run("down LeftControl", "click GUI/_Packet/PacketItemsContainer/PacketItemPrefab(Clone)", "up LeftControl", "click GUI/_Packet/Take Selected", "wait 2");
+            Assert.Contains("Amtashet's Relic", game.Screen());
+            game.Run("click " + Ok, "wait 1");
+            Assert.Equal(1f, Time.timeScale);
+            Assert.False(Globals.GUIController.IsModalOpen());
+            Interact(game, grave.Trigger);
+            Assert.Contains("ItemQtyText: 40", game.Screen());
+            Assert.DoesNotContain("ItemName: Relic", game.Screen());
             game.Run("click GUI/_Packet/Take All", "wait 2");
             Assert.False(Globals.GUIController._Packet.activeSelf);
             Assert.Equal(40, Globals.DataStoreInventory.GetItem(Consts.LOOT_TYPE.ITEM, 5).ItemBackPackCount);
@@ -183,7 +194,8 @@ public class FixtureTests
 
     // J17: Aura's secret teleporter (the console's "jump to final") takes the player to the Terrator level, whose freezers
     // stand iced over; the boss fight ("spawn boss") pans the camera along the track, breaking their ice, and summons the
-    // two Terrators. The player at a freezer presses E: its beam starts and the main freezer counts down from 10.
+    // two Terrators. The player at a freezer presses E: its beam starts and the main freezer counts down from 10 (no countdown
+    // shows before).
     [Fact]
     public void FreezerOnTheTerratorLevelStartsItsBeam()
     {
@@ -194,6 +206,10 @@ public class FixtureTests
             Assert.True(Globals.DataStoreGeneral.IsTerratorLevel);
             FixtureFreezer freezer = Globals.LevelController.TheFreezers[1];
             Assert.True(freezer.IsFrozen());
+            // Iced over, its trigger is off (the player meets nothing there to press E at) and no countdown shows.
+            game.Run("key E");
+            Assert.False(freezer.Trigger.activeSelf);
+            Assert.False(Globals.PlayerController.FreezerCountdownText.gameObject.activeSelf);
             DevConsole(game, "spawn boss");
             game.Run("wait 10");
             Assert.False(freezer.IsFrozen());

@@ -80,8 +80,33 @@ public class WorldTests
         }
     }
 
+    // J6: an oxygen drop spawned by the dev console lies where it was spawned (world 0's sprite rows hold the pickups);
+    // entering its trigger, as the engine would call it, tops up the player's oxygen.
+    [Fact]
+    public void OxygenDropLiesWhereSpawnedAndRefillsOxygen()
+    {
+        using (TestGame game = new TestGame())
+        {
+            game.EnterWorld(0);
+            game.Run("click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5", "click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 3");
+            Input.SetKey(KeyCode.LeftControl, true);
+            game.Run("key D");
+            Input.SetKey(KeyCode.LeftControl, false);
+            game.Run("type spawn physobject oxygen 77,41", "key Return", "key Escape", "wait 1");
+            PhysObject drop = Assert.Single(Globals.PhysObjectController.GetComponentsInChildren<PhysObject>());
+            Assert.Equal(Consts.PHYS_OBJECT_TYPES.MINI_OXYGEN, drop.ObjectType);
+            Assert.Equal(77, (int)drop.TheBody.transform.position.x);
+            Assert.Equal(41, (int)drop.TheBody.transform.position.y);
+            Assert.True(Globals.PlayerController.PlayerInfo.Oxygen < Globals.PlayerController.PlayerInfo.MaxOxygen);
+            typeof(PhysObjectPickupTrigger).GetMethod("OnTriggerEnter2D", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(drop.PickupTrigger.GetComponent<PhysObjectPickupTrigger>(), null);
+            Assert.False(drop.gameObject.activeSelf);
+            Assert.Equal(Globals.PlayerController.PlayerInfo.MaxOxygen, Globals.PlayerController.PlayerInfo.Oxygen);
+        }
+    }
+
     // J7: after mining the Deranium block, clicking its place in the backpack opens the item's info (name, count, the
-    // wish list's ransom still held); clicking the HUD's device panel opens or closes the device info, and a second click turns it back.
+    // wish list's ransom still held), a click on the selected item closes it; clicking the HUD's device panel opens or
+    // closes the device info, and a second click turns it back.
     [Fact]
     public void BackpackListsItemsWithInfoAndDeviceInfo()
     {
@@ -100,6 +125,14 @@ public class WorldTests
             Assert.Equal("Deranium", info.ItemName.text);
             Assert.Equal("1", info.ItemBackPackQty.text);
             Assert.Contains("Ransom Remaining: <color=#ba0000>170</color>", info.ItemQtys.text);
+            // Grittium (it goes into upgrades) added by the dev console is selected and its info shown; a click on it closes the info.
+            Input.SetKey(KeyCode.LeftControl, true);
+            game.Run("key D");
+            Input.SetKey(KeyCode.LeftControl, false);
+            game.Run("type backpack add 2,1 1", "key Return", "key Escape");
+            Assert.Equal("Grittium", info.ItemName.text);
+            UnityEngine.EventSystems.EventSystem.Click(Globals.GUI_Backpack.BackPackContainer.GetComponentsInChildren<BackPackItem>()[1].gameObject);
+            Assert.False(info.gameObject.activeInHierarchy);
 
             bool devInfoShown = Globals.GUI_Hud.TheDevInfo.activeInHierarchy;
             UnityEngine.EventSystems.EventSystem.Click(Globals.GUI_Hud.TheDevice);
