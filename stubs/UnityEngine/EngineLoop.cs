@@ -32,9 +32,10 @@ namespace UnityEngine
 				foreach (Coroutine c in b.coroutines.ToArray()) if (c.Ready) c.Step();
 			RunInvokes();
 			foreach (MonoBehaviour b in Running()) if (IsRunning(b)) Send(b, "LateUpdate");
-			// Each key or mouse button pressed this frame comes to every OnGUI as Event.current.
+			// Each key or mouse button pressed this frame comes to every OnGUI as Event.current (joystick buttons are no GUI events).
 			foreach (KeyCode key in Input.PressedThisFrame())
 			{
+				if (key >= KeyCode.JoystickButton0) continue;
 				Event.current = key >= KeyCode.Mouse0 && key <= KeyCode.Mouse6 ? new Event { type = EventType.MouseDown, button = key - KeyCode.Mouse0 } : new Event { type = EventType.KeyDown, keyCode = key };
 				foreach (MonoBehaviour b in behaviours.ToArray()) if (IsRunning(b)) Send(b, "OnGUI");
 			}
