@@ -38,6 +38,12 @@ public static partial class GameHost
 			UnityAction call = changed[i];
 			if (call != null) sliders[i].onValueChanged.AddListener(v => call());
 		}
+		// Its toggles and the window mode and texture dropdowns report to their handlers.
+		settings.ColorBlindFlag.onValueChanged.AddListener(on => settings.OnChangeColorBlindFlag());
+		settings.FogFlag.onValueChanged.AddListener(on => settings.OnChangeFogFlag());
+		settings.RunInBackground.onValueChanged.AddListener(on => settings.OnChangeRunInBackground());
+		settings.WindowMode.onValueChanged.AddListener(v => settings.OnChangedWindowMode());
+		settings.TexturesQual.onValueChanged.AddListener(v => settings.OnChangeTexturesQual());
 		List<GameObject> order = new List<GameObject> { settings.GraphicsRes.gameObject, settings.WindowMode.gameObject, settings.TexturesQual.gameObject, settings.GraphicsVsync.gameObject, settings.GraphicsFPS.gameObject, settings.GraphicsBrightness.gameObject, settings.FogFlag.gameObject };
 		order.AddRange(sliders.Skip(1).Select(s => s.gameObject));
 		order.AddRange(new Toggle[] { settings.ColorBlindFlag, settings.RunInBackground, settings.LockMouse }.Select(t => t.gameObject));

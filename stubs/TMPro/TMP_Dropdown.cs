@@ -1,6 +1,7 @@
-// Stand-in for TextMeshPro's TMP_Dropdown (package not available here): it keeps its options, value and caption; shown, it builds its list from its template.
+// Stand-in for TextMeshPro's TMP_Dropdown (package not available here): it keeps its options, value and caption and raises onValueChanged; shown, it builds its list from its template, whose items pick their option.
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
@@ -13,6 +14,8 @@ namespace TMPro
 			public string text { get; set; }
 		}
 
+		public class DropdownEvent : UnityEvent<int> { }
+
 		int theValue;
 		bool expanded;
 		GameObject list;
@@ -23,6 +26,8 @@ namespace TMPro
 
 		public List<OptionData> options { get; } = new List<OptionData>();
 
+		public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();
+
 		public int value
 		{
 			get { return theValue; }
@@ -31,12 +36,14 @@ namespace TMPro
 				if (value == theValue || options.Count == 0) return;
 				theValue = UnityEngine.Mathf.Clamp(value, 0, options.Count - 1);
 				RefreshShownValue();
+				onValueChanged.Invoke(theValue);
 			}
 		}
 
 		public bool IsExpanded { get { return expanded && (template == null || list != null); } }
 
-		// The list is a copy of the template: its item copied once per option (after the template's own, which is hidden), the option's text in the item's label; the current option's item is selected.
+		// The list is a copy of the template: its item copied once per option (after the template's own, which is hidden), the option's text in the item's label,
+		// its toggle on for the current option (whose item is selected); a click on an item picks its option and hides the list.
 		public void Show()
 		{
 			if (!interactable || IsExpanded) return;
@@ -51,6 +58,10 @@ namespace TMPro
 				GameObject copy = Instantiate(item.gameObject, item.transform.parent);
 				copy.name = "Item " + i + ": " + options[i].text;
 				copy.transform.Find(itemText.name).GetComponent<TMP_Text>().text = options[i].text;
+				Toggle toggle = copy.GetComponent<Toggle>();
+				toggle.isOn = i == theValue;
+				int option = i;
+				toggle.onValueChanged.AddListener(on => SelectItem(option));
 				copy.SetActive(true);
 				if (i == theValue) EventSystem.current.SetSelectedGameObject(copy);
 			}
@@ -61,6 +72,12 @@ namespace TMPro
 		{
 			expanded = false;
 			if (list != null) Destroy(list);
+		}
+
+		void SelectItem(int option)
+		{
+			value = option;
+			Hide();
 		}
 
 		public void ClearOptions()

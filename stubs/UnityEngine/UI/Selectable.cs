@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI's Selectable, ColorBlock, Toggle, Slider and Scrollbar (engine not available here): they keep their values and raise their events.
+// Stand-in for UnityEngine.UI's Selectable, ColorBlock, Button, Toggle, Slider and Scrollbar (engine not available here): they keep their values and raise their events.
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -17,9 +17,35 @@ namespace UnityEngine.UI
 		public Graphic targetGraphic;
 	}
 
+	public class Button : Selectable, IPointerClickHandler
+	{
+		public UnityEvent onClick { get; set; } = new UnityEvent();
+
+		// A left click presses the button.
+		public void OnPointerClick(PointerEventData eventData)
+		{
+			if (eventData.button == PointerEventData.InputButton.Left && interactable && isActiveAndEnabled) onClick.Invoke();
+		}
+	}
+
 	public class Toggle : Selectable, IPointerClickHandler
 	{
-		public bool isOn { get; set; }
+		public class ToggleEvent : UnityEvent<bool> { }
+
+		bool on;
+
+		public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
+
+		public bool isOn
+		{
+			get { return on; }
+			set
+			{
+				if (value == on) return;
+				on = value;
+				onValueChanged.Invoke(on);
+			}
+		}
 
 		// A click flips the toggle, as the engine's toggle does.
 		public void OnPointerClick(PointerEventData eventData)
