@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static partial class GameHost
 {
@@ -33,5 +34,17 @@ public static partial class GameHost
 		foreach (EscMenu esc in built.OfType<EscMenu>()) esc.QuitGameButton = esc.EscMenuButtons[EscMenu.BUTTONS.QUIT_GAME].Text;
 		// The achievement items go in the window's list.
 		foreach (Achievements a in built.OfType<Achievements>()) a.TheAchievementistContainer = a.TheAchievementsWindow.AchievementListContainer;
+	}
+
+	// Buttons no field names: the start error's cover is a button that closes the game; the HUD's backpack button sits beside the backpack, the item info's close button in the info.
+	static void AddButtons()
+	{
+		GUIController gui = UIRoot.GetComponent<GUIController>();
+		gui.ClickToCloseError.AddComponent<Button>().onClick.AddListener(gui.ClickToCloseError.GetComponent<ClickToCloseGameError>().CloseGameError);
+		GUI_Hud hud = gui._TheHud.GetComponent<GUI_Hud>();
+		GameObject backpack = Child(hud.TheBackpackRef.transform.parent, "BackpackButton", true).gameObject;
+		backpack.AddComponent<Image>();
+		AddPart<GUI_BackpackButton>(backpack).TheText.text = "Backpack";
+		AddPart<BackpackItemInfoButton>(Child(hud.TheBackpackRef.BackpackItemInfo.transform, "CloseButton", true).gameObject);
 	}
 }

@@ -33,7 +33,7 @@ public static partial class GameHost
 		{ "GUIController._TheHud", new[] { typeof(GUI_Hud), typeof(Camera) } },
 		{ "GUIController._InfoBox", new[] { typeof(InfoBox) } },
 		{ "GUIController._ModalFade", new[] { typeof(Image) } },
-		{ "GUIController.ClickToCloseError", new[] { typeof(ClickToCloseGameError) } },
+		{ "GUIController.ClickToCloseError", new[] { typeof(ClickToCloseGameError), typeof(Image) } },
 		{ "InfoBox.TheButtons", new[] { typeof(ControllerButtonController) } },
 		{ "GUIController._EscMenu", new[] { typeof(EscMenu), typeof(PanelBackground) } },
 		{ "EscMenu.EscMenuButtons", new[] { typeof(ControllerButtonController), typeof(Image) } },
@@ -260,6 +260,7 @@ public static partial class GameHost
 		UIRoot = roots.First(r => r.name == "GUI");
 		foreach (Component c in built.OrderBy(c => c.gameObject == UIRoot ? 0 : 1).ToArray()) Fill(c, c.gameObject, 0);
 		Number();
+		AddButtons();
 		WireMenus();
 		Fixtures();
 		SoundController sound = roots.Select(r => r.GetComponent<SoundController>()).First(s => s != null);
@@ -327,10 +328,18 @@ public static partial class GameHost
 				else EventSystem.Click(target);
 				Frames(FrameTime);
 				break;
+			case "slide":
+				int cut = arg.LastIndexOf(' ');
+				GameObject handle = cut > 0 ? FindPath(arg.Substring(0, cut)) : null;
+				Slider slider = handle != null ? handle.GetComponent<Slider>() : null;
+				if (slider == null || !slider.interactable) output.WriteLine("no active slider " + arg);
+				else slider.value = float.Parse(arg.Substring(cut + 1), System.Globalization.CultureInfo.InvariantCulture);
+				Frames(FrameTime);
+				break;
 			case "type":
 				TMP_InputField field = FocusedInput();
 				if (field == null) output.WriteLine("no input field has the focus");
-				else field.text += arg;
+				else field.Type(arg);
 				Frames(FrameTime);
 				break;
 			case "wait":
@@ -342,7 +351,7 @@ public static partial class GameHost
 			case "quit":
 				return false;
 			default:
-				output.WriteLine("commands: key <KeyCode>, down <KeyCode>, up <KeyCode>, hold <KeyCode> <seconds>, point <x> <y>, click <path>, type <text>, wait <seconds>, show, quit");
+				output.WriteLine("commands: key <KeyCode>, down <KeyCode>, up <KeyCode>, hold <KeyCode> <seconds>, point <x> <y>, click <path>, slide <path> <value>, type <text>, wait <seconds>, show, quit");
 				break;
 		}
 		return !Application.QuitRequested;
@@ -354,19 +363,32 @@ public static partial class GameHost
 		while ((line = input.ReadLine()) != null && Run(line, output)) { }
 	}
 
-	// The screen: every active object under the UI root that carries text, under the active objects that lead to it.
+	// The screen: every visible object under the UI root that carries text, under the active objects that lead to it.
 	public static void Show(TextWriter output)
 	{
 		HashSet<Transform> shown = new HashSet<Transform>();
 		foreach (TMP_Text text in UIRoot.GetComponentsInChildren<TMP_Text>())
 		{
-			if (string.IsNullOrEmpty(text.text)) continue;
+			if (string.IsNullOrEmpty(text.text) || !Visible(text)) continue;
 			List<Transform> path = new List<Transform>();
 			for (Transform t = text.transform; t != null; t = t.parent) path.Insert(0, t);
 			for (int i = 0; i < path.Count - 1; i++)
 				if (shown.Add(path[i])) output.WriteLine(new string(' ', 2 * i) + path[i].name);
 			output.WriteLine(new string(' ', 2 * (path.Count - 1)) + text.name + ": " + text.text.Replace("\n", "\\n"));
 		}
+	}
+
+	// A text is seen unless a group above it is faded out, or a canvas or camera above it is off.
+	static bool Visible(TMP_Text text)
+	{
+		for (Transform t = text.transform; t != null; t = t.parent)
+		{
+			CanvasGroup group = t.GetComponent<CanvasGroup>();
+			Canvas canvas = t.GetComponent<Canvas>();
+			Camera camera = t.GetComponent<Camera>();
+			if (group != null && group.alpha <= 0f || canvas != null && !canvas.enabled || camera != null && !camera.enabled) return false;
+		}
+		return true;
 	}
 
 	// "GUI/_MainMenu/ButtonContainer/New Game": a root's name, then the path under it; "Name[n]" is the n-th child of that name.

@@ -29,7 +29,9 @@ public class ShipTests
         {
             Assert.True(Globals.GUIController._Computer.activeInHierarchy);
             int wanted = Globals.DataStorePirateList.GetRansomTotalItems();
-            Assert.Contains("Ransom Status: 0<size=20> </size>/<size=20> </size>" + wanted + " (0%)", game.Screen());
+            // The inventory's panel is faded out behind the teleporter's until the wheel turns to it.
+            Assert.Equal("Ransom Status: 0<size=20> </size>/<size=20> </size>" + wanted + " (0%)", Globals.ShipInventory.RansomStatus.text);
+            Assert.DoesNotContain("RansomStatus", game.Screen());
             PressThroughIntro(game);
             // The tutorial keeps the inventory locked until the first trip.
             game.Run("click " + Computer + "TheWheelController/INVENTORY", "wait 1");
