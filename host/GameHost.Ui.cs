@@ -1,4 +1,5 @@
-// The engine's part for the info box, the pause menu and the achievements window: the numbers the scene gives each of a panel's buttons, and the objects they share.
+// The engine's part for the info box, the pause menu and the achievements window: the numbers the scene gives each of a panel's buttons, and the objects they share;
+// and the buttons and slots no field names.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -45,6 +46,15 @@ public static partial class GameHost
 		GameObject backpack = Child(hud.TheBackpackRef.transform.parent, "BackpackButton", true).gameObject;
 		backpack.AddComponent<Image>();
 		AddPart<GUI_BackpackButton>(backpack).TheText.text = "Backpack";
-		AddPart<BackpackItemInfoButton>(Child(hud.TheBackpackRef.BackpackItemInfo.transform, "CloseButton", true).gameObject);
+		BackpackItemInfo info = hud.TheBackpackRef.BackpackItemInfo;
+		AddPart<BackpackItemInfoButton>(Child(info.transform, "CloseButton", true).gameObject);
+		// The item info's build slots: one per weapon and per upgrade an item goes into (at most 5 and 31 in the item data), each an icon over its got-all-materials mark.
+		for (int i = 0; i < 36; i++)
+		{
+			Transform slot = Child(i < 5 ? info.BuildingWeaponsContainer.transform : info.BuildingUpgradesContainer.transform, (i < 5 ? "Weapon (" + i : "Upgrade (" + (i - 5)) + ")", false);
+			if (i < 5) slot.gameObject.AddComponent<Image>();
+			else slot.gameObject.AddComponent<RawImage>();
+			Child(slot, "GotAll", false);
+		}
 	}
 }
