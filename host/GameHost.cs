@@ -179,6 +179,7 @@ public static partial class GameHost
 		{ "GUI_Hud.FuelSegmentsAmt", () => 8 },
 		{ "KeyBindings.KeyBindingsButtons", () => Names["KeyBindings.KeyBindingsButtons"].Length },
 		{ "KeyBindings.ControllerButtonImgs", () => Consts.CONTROLLERS.TYPE_NAMES.Length },
+		{ "GUIController.ControllerButtonImgs", () => Consts.CONTROLLERS.TYPE_NAMES.Length },
 		{ "ControllerButtonImg.TheImage", () => (int)ControllerButtons.DisplayCount },
 		{ "GameDifficulty.GameDifficultyButtons", () => Names["GameDifficulty.GameDifficultyButtons"].Length },
 		{ "ShipTeleporter.TabScrollViews", () => 9 },
@@ -418,7 +419,13 @@ public static partial class GameHost
 		return fields.FirstOrDefault(f => f.isFocused) ?? fields.FirstOrDefault(f => f.gameObject == selected);
 	}
 
-	static KeyCode ParseKey(string name) { return (KeyCode)Enum.Parse(typeof(KeyCode), name, true); }
+	// A controller button typed means a controller is plugged in, which the engine then lists.
+	static KeyCode ParseKey(string name)
+	{
+		KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), name, true);
+		if (key >= KeyCode.JoystickButton0 && Input.GetJoystickNames().Length == 0) Input.SetJoystickNames(new[] { "Controller" });
+		return key;
+	}
 
 	// The sound slots: every SoundController constant and every number the code plays (up to 160).
 	static int SoundCount() { return SoundConsts().Select(f => (int)f.GetValue(null)).Append(160).Max() + 1; }
