@@ -15,10 +15,12 @@ public class MenuTests
         return game.Home;
     }
 
-    static int StoredDifficulty(int gameID)
+    static DataStoreDB.DataFields.GameData StoredGame(int gameID)
     {
-        return Globals.DataStoreDB.ReadDataFile(Consts.DB_INFO.Tables.GameData, null, gameID, -1).Cast<DataStoreDB.DataFields.GameData>().Single().DifficultyLevel.Value;
+        return Globals.DataStoreDB.ReadDataFile(Consts.DB_INFO.Tables.GameData, null, gameID, -1).Cast<DataStoreDB.DataFields.GameData>().Single();
     }
+
+    static int StoredDifficulty(int gameID) { return StoredGame(gameID).DifficultyLevel.Value; }
 
     [Fact]
     public void NewGameStoresTheChosenDifficulty()
@@ -42,6 +44,13 @@ public class MenuTests
             Assert.Contains("Game 1", screen);
             Assert.Contains("GameDifficulty: " + Consts.GAME_DIFFICULTY.TEXT[GameDifficulty.BUTTONS.INSANE], screen);
 
+            // A name typed over the selected one and ended by Return is saved; a blank one is refused with the game's message.
+            game.Run("click " + Select + "RenameButton", "wait 0.5", "type Mars", "key Return", "wait 0.5");
+            Assert.Equal("Mars", StoredGame(1).GameName);
+            game.Run("click " + Select + "RenameButton", "wait 0.5", "type ", "key Return", "wait 0.5");
+            Assert.Contains("TheMsg: Game name cannot be blank.", game.Screen());
+            game.Run("click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5");
+
             game.Run("click " + Select + "RemoveButton", "wait 1", "click GUI/_InfoBox/ButtonContainer/TheButtons (1)", "wait 1");
             Assert.True(Directory.Exists(Globals.DataStoreDB.GameFullPath + Globals.DataStoreDB.GameSaveRelPath + "GameSave_00001"));
 
@@ -57,30 +66,37 @@ public class MenuTests
         return Globals.DataStoreDB.ReadDataFile(Consts.DB_INFO.Tables.SettingsData, null, -1, -1).Cast<DataStoreDB.DataFields.SettingsData>().Single();
     }
 
-    // A slider dragged by the player: the engine sets its value.
-    static void Drag(UnityEngine.UI.Slider slider, float value) { slider.value = value; }
-
     [Fact]
     public void SettingsAreSavedReadBackAndReset()
     {
-        using (TestGame game = new TestGame())
-        {
-            MainMenuSettings settings = Globals.GUIController._Settings;
-            game.Run("click " + Menu + "Settings", "wait 1");
-            Drag(settings.AudioVolMusic, 0.5f);
-            Drag(settings.HudOpacity, 0.3f);
-            Assert.Equal(0.3f, Globals.DataStoreGeneral.Settings.HUDAlpha);
-            Assert.Equal("(30)", settings.HudOpacity.GetComponent<SliderSnap>().TheTextValue.text);
-            game.Run("click GUI/_Settings/GraphicsFPS", "click GUI/_Settings/OK", "wait 1");
-            Assert.False(settings.gameObject.activeSelf);
-            Assert.Equal(0.5f, StoredSettings().AudioVolMusic);
-            Assert.Equal(1, StoredSettings().GraphicsFPS);
-            Assert.Equal(0.3f, StoredSettings().HUDAlpha);
+        TestGame game = new TestGame();
+        MainMenuSettings settings = Globals.GUIController._Settings;
+        game.Run("click " + Menu + "Settings", "wait 1", "slide GUI/_Settings/AudioVolMusic 0.5", "slide GUI/_Settings/HudOpacity 0.3");
+        Assert.Equal(0.3f, Globals.DataStoreGeneral.Settings.HUDAlpha);
+        Assert.Equal("(30)", settings.HudOpacity.GetComponent<SliderSnap>().TheTextValue.text);
+        // Turning fog off is explained first.
+        game.Run("click GUI/_Settings/FogFlag", "wait 0.5");
+        Assert.Contains("TheMsg: Turning off Fog will help", game.Screen());
+        game.Run("click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5", "click GUI/_Settings/GraphicsFPS", "click GUI/_Settings/GraphicsRes", "wait 0.5",
+            "click GUI/_Settings/GraphicsRes/Dropdown List/Viewport/Content/Items/Item 0: 1280 x 720", "wait 0.5");
+        Assert.Equal("1280 x 720", settings.GraphicsRes.captionText.text);
+        Assert.Null(GameHost.FindPath("GUI/_Settings/GraphicsRes/Dropdown List"));
+        game.Run("click GUI/_Settings/OK", "wait 1");
+        Assert.False(settings.gameObject.activeSelf);
+        Assert.Equal(0.5f, StoredSettings().AudioVolMusic);
+        Assert.Equal(1, StoredSettings().GraphicsFPS);
+        Assert.Equal(0.3f, StoredSettings().HUDAlpha);
+        Assert.Equal(1280, StoredSettings().GraphicsResWidth);
+        Assert.Equal(0, StoredSettings().FogFlag);
 
-            // Cancel puts the HUD back as it was; a reset brings back the shipped settings.
+        // Read back after a restart; Cancel puts the HUD back as it was; a reset brings back the shipped settings.
+        using (game = new TestGame(game.Home))
+        {
+            settings = Globals.GUIController._Settings;
             game.Run("click " + Menu + "Settings", "wait 1");
             Assert.Equal(0.5f, settings.AudioVolMusic.value);
-            Drag(settings.HudOpacity, 0.9f);
+            Assert.Equal("1280 x 720", settings.GraphicsRes.captionText.text);
+            game.Run("slide GUI/_Settings/HudOpacity 0.9");
             game.Run("click GUI/_Settings/Cancel", "wait 1");
             Assert.Equal(0.3f, Globals.DataStoreGeneral.Settings.HUDAlpha);
             game.Run("click " + Menu + "Settings", "wait 1", "click GUI/_Settings/Reset", "wait 1", "click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 1");
@@ -129,14 +145,17 @@ public class MenuTests
     }
 
     [Fact]
-    public void KeysAndMouseButtonsAreBoundConflictsShownSavedAndReset()
+    public void KeysMouseAndControllerButtonsAreBoundConflictsShownSavedAndReset()
     {
         using (TestGame game = new TestGame())
         {
-            game.Run("click " + Menu + "Settings", "wait 1", "click GUI/_Settings/Key Bindings", "wait 1");
+            // A controller is plugged in (its button pressed) before the panel opens.
+            game.Run("key Joystick1Button8", "wait 1.5", "click " + Menu + "Settings", "wait 1", "click GUI/_Settings/Key Bindings", "wait 1");
             game.Run("click " + Keys + "KeyItemsContainer/Jetpack/KeyAssignedImage", "wait 1");
             Assert.Contains("KeyAction: 'Jetpack'", game.Screen());
             game.Run("key Space", "wait 1", "click " + Keys + "KeyItemsContainer/Fire Device/KeyAssignedImage", "wait 1", "key Mouse2", "wait 1");
+            // The left stick's button (joystick button 8) binds beside the key, which it leaves as it is.
+            game.Run("click " + Keys + "KeyItemsContainer/Jetpack/KeyAssignedButtonImage", "wait 1", "key Joystick1Button8", "wait 1");
             Assert.Contains("KeyAssignedDesc: Mouse Middle", game.Screen());
 
             // A key on two actions is refused and nothing is saved.
@@ -146,6 +165,7 @@ public class MenuTests
             game.Run("click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 1", "click " + Keys + "KeyItemsContainer/Move Right/KeyAssignedImage", "wait 1", "key D", "wait 1", "click " + Keys + "OK", "wait 1");
             Assert.Null(GameHost.FindPath(Keys));
             Assert.Equal((int)KeyCode.Space, StoredKey((int)KeyBindings.Control.SECONDARY_CONFIRM).KeyCode);
+            Assert.Equal(Consts.CONTROLLERS.BUTTON.STICK_L, StoredKey((int)KeyBindings.Control.SECONDARY_CONFIRM).ControllerButton);
             Assert.Equal(2, StoredKey((int)KeyBindings.Control.PRI_PROJECTILE_FIRE).MouseButton);
             Assert.Equal(KeyCode.Space, Globals.GUIController.SettingsKeyBindings[(int)KeyBindings.Control.SECONDARY_CONFIRM].KeyCode);
 

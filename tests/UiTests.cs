@@ -53,7 +53,7 @@ public class UiTests
             Assert.False(Globals.GUIController.IsPanelOpen("MAIN_MENU"));
             Assert.False(Application.QuitRequested);
 
-            Globals.GUIController.ClickToCloseError.GetComponent<ClickToCloseGameError>().CloseGameError();
+            GameHost.Run("click GUI/ClickToCloseError", TextWriter.Null);
             Assert.True(Application.QuitRequested);
             Assert.Equal(5, Globals.Startup.ApplicationQuitStatus);
         }

@@ -17,7 +17,9 @@ public class WorldTests
             game.EnterWorld(0);
             Assert.Empty(errors);
             Assert.Equal(0, Globals.DataStoreGeneral.CurrWorldID);
-            Assert.Contains("Teleporting Alien to Aura.", game.Screen());
+            // The teleport's text has faded out once the Alien has landed.
+            Assert.Equal("Teleporting Alien to Aura.", Globals.GUIController.TeleportText1.text);
+            Assert.DoesNotContain("TeleportText1", game.Screen());
             Assert.False(Globals.Blocks.IsEmpty(75, 39));
             Assert.True(Globals.Blocks.IsEmpty(75, 45));
             Assert.True(Globals.Blocks.IsEmpty(65, 39));
@@ -80,42 +82,49 @@ public class WorldTests
         }
     }
 
-    // J7: after mining the Deranium block, clicking its place in the backpack opens the item's info (name, count, the
-    // wish list's ransom still held); clicking the HUD's device panel opens or closes the device info, and a second click turns it back.
+    // J7: after mining the Deranium block and adding two Robinium by the dev console, a click on each in the backpack opens
+    // its info (name, count, the wish list's ransom still held for Deranium), the info's X closes it; the HUD's backpack button
+    // closes and opens the backpack; a click on the HUD's device panel opens or closes the device info, and a second turns it back.
     [Fact]
     public void BackpackListsItemsWithInfoAndDeviceInfo()
     {
         using (TestGame game = new TestGame())
         {
+            const string Backpack = "GUI/_TheHud/TheBackpackRef/";
             HoldMineOnTheDeranium(game);
-            game.Run("wait 2");
-            Input.SetMouseButton(0, false);
-            game.Run("wait 0.1", "click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5");
-            BackPackItem item = Assert.Single(Globals.GUI_Backpack.BackPackContainer.GetComponentsInChildren<BackPackItem>());
-            Assert.Equal("1", item.TheQty.text);
-            UnityEngine.EventSystems.EventSystem.Click(item.gameObject);
-            game.Run("wait 0.1");
+            game.Run("wait 2", "up Mouse0", "wait 0.1", "click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5");
+            game.Run("down LeftControl", "key D", "up LeftControl", "type backpack add 17,0 2", "key Return", "key Escape");
+            game.Run("click " + Backpack + "BackPackContainer/BackPackItemPrefab(Clone)[0]", "wait 0.1");
             BackpackItemInfo info = Globals.GUI_Backpack.BackpackItemInfo;
             Assert.True(info.gameObject.activeInHierarchy);
             Assert.Equal("Deranium", info.ItemName.text);
-            Assert.Equal("1", info.ItemBackPackQty.text);
             Assert.Contains("Ransom Remaining: <color=#ba0000>170</color>", info.ItemQtys.text);
+            game.Run("click " + Backpack + "BackPackContainer/BackPackItemPrefab(Clone)[1]", "wait 0.1");
+            Assert.Equal("Robinium", info.ItemName.text);
+            Assert.Equal("2", info.ItemBackPackQty.text);
+            game.Run("click " + Backpack + "BackpackItemInfo/CloseButton", "wait 0.1");
+            Assert.False(info.gameObject.activeInHierarchy);
+
+            game.Run("click GUI/_TheHud/BackpackButton", "wait 0.1");
+            Assert.False(Globals.GUI_Backpack.IsOpen());
+            Assert.DoesNotContain("Backpack Weight", game.Screen());
+            game.Run("click GUI/_TheHud/BackpackButton", "wait 0.1");
+            Assert.True(Globals.GUI_Backpack.IsOpen());
 
             bool devInfoShown = Globals.GUI_Hud.TheDevInfo.activeInHierarchy;
-            UnityEngine.EventSystems.EventSystem.Click(Globals.GUI_Hud.TheDevice);
+            game.Run("click GUI/_TheHud/TheDevice");
             Assert.NotEqual(devInfoShown, Globals.GUI_Hud.TheDevInfo.activeInHierarchy);
-            UnityEngine.EventSystems.EventSystem.Click(Globals.GUI_Hud.TheDevice);
+            game.Run("click GUI/_TheHud/TheDevice");
             Assert.Equal(devInfoShown, Globals.GUI_Hud.TheDevInfo.activeInHierarchy);
         }
     }
 
-    // World 0 entered, its first two hints closed, and the left mouse button (the bound mining key) held on the
+    // World 0 entered, its first two hints closed, and the left mouse button (the bound mining key) held with the pointer on the
     // Deranium block under the Alien (76,40).
     static void HoldMineOnTheDeranium(TestGame game)
     {
         game.EnterWorld(0);
         game.Run("click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5", "click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5");
-        Input.SetMousePosition(Globals.LevelController._playerCameraCamera.WorldToScreenPoint(new Vector3(76.5f, 40.5f, 0f)));
-        Input.SetMouseButton(0, true);
+        game.Run("point 76.5 40.5", "down Mouse0");
     }
 }
