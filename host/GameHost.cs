@@ -33,7 +33,7 @@ public static partial class GameHost
 		{ "GUIController._TheHud", new[] { typeof(GUI_Hud), typeof(Camera) } },
 		{ "GUIController._InfoBox", new[] { typeof(InfoBox) } },
 		{ "GUIController._ModalFade", new[] { typeof(Image) } },
-		{ "GUIController.ClickToCloseError", new[] { typeof(ClickToCloseGameError) } },
+		{ "GUIController.ClickToCloseError", new[] { typeof(ClickToCloseGameError), typeof(Image) } },
 		{ "InfoBox.TheButtons", new[] { typeof(ControllerButtonController) } },
 		{ "GUIController._EscMenu", new[] { typeof(EscMenu), typeof(PanelBackground) } },
 		{ "EscMenu.EscMenuButtons", new[] { typeof(ControllerButtonController), typeof(Image) } },
@@ -179,6 +179,7 @@ public static partial class GameHost
 		{ "GUI_Hud.FuelSegmentsAmt", () => 8 },
 		{ "KeyBindings.KeyBindingsButtons", () => Names["KeyBindings.KeyBindingsButtons"].Length },
 		{ "KeyBindings.ControllerButtonImgs", () => Consts.CONTROLLERS.TYPE_NAMES.Length },
+		{ "GUIController.ControllerButtonImgs", () => Consts.CONTROLLERS.TYPE_NAMES.Length },
 		{ "ControllerButtonImg.TheImage", () => (int)ControllerButtons.DisplayCount },
 		{ "GameDifficulty.GameDifficultyButtons", () => Names["GameDifficulty.GameDifficultyButtons"].Length },
 		{ "ShipTeleporter.TabScrollViews", () => 9 },
@@ -217,6 +218,10 @@ public static partial class GameHost
 		{ "MainMenu.MainMenuButtons", "ButtonContainer" },
 		{ "EndCredits.EndMarker", "TextToScroll" },
 		{ "InfoBox.TheButtons", "ButtonContainer" },
+		{ "GUIController.TeleportText1", "TeleportTextContainer" },
+		{ "GUIController.TeleportText2", "TeleportTextContainer" },
+		{ "GUIController.TeleportTextDots", "TeleportTextContainer" },
+		{ "GUIController.TeleportTextAnimate", "TeleportTextContainer" },
 	};
 	static readonly HashSet<string> ActiveAtLoad = new HashSet<string> { "GUIController._TheHud", "MainMenu.MainMenuButtons", "EscMenu.EscMenuButtons", "AchievementsWindow.AchievementListContainer", "GUIController.ClickToCloseError", "AchievementsWindow.CloseButton", "GUI_Hud.TheMessagesRef", "GUI_Hud.TheBackpackRef", "GUI_Hud.MiniMap", "GameDifficulty.GameDifficultyButtons", "MainMenuGameSelect.GameSelectList", "MainMenuGameSelect.LoadButton", "MainMenuGameSelect.RemoveButton", "MainMenuGameSelect.RenameButton", "MainMenuGameSelect.CancelButton", "KeyBindings.KeyBindingsButtons", "KeyBindings.KeyItemsContainer", "KeyBindSet.TheCancelButton", "GUIController.ScreenScalerUI" };
 
@@ -260,6 +265,7 @@ public static partial class GameHost
 		UIRoot = roots.First(r => r.name == "GUI");
 		foreach (Component c in built.OrderBy(c => c.gameObject == UIRoot ? 0 : 1).ToArray()) Fill(c, c.gameObject, 0);
 		Number();
+		AddButtons();
 		WireMenus();
 		Fixtures();
 		SoundController sound = roots.Select(r => r.GetComponent<SoundController>()).First(s => s != null);
@@ -327,10 +333,18 @@ public static partial class GameHost
 				else EventSystem.Click(target);
 				Frames(FrameTime);
 				break;
+			case "slide":
+				int cut = arg.LastIndexOf(' ');
+				GameObject handle = cut > 0 ? FindPath(arg.Substring(0, cut)) : null;
+				Slider slider = handle != null ? handle.GetComponent<Slider>() : null;
+				if (slider == null || !slider.interactable) output.WriteLine("no active slider " + arg);
+				else slider.value = float.Parse(arg.Substring(cut + 1), System.Globalization.CultureInfo.InvariantCulture);
+				Frames(FrameTime);
+				break;
 			case "type":
 				TMP_InputField field = FocusedInput();
 				if (field == null) output.WriteLine("no input field has the focus");
-				else field.text += arg;
+				else field.Type(arg);
 				Frames(FrameTime);
 				break;
 			case "wait":
@@ -342,7 +356,7 @@ public static partial class GameHost
 			case "quit":
 				return false;
 			default:
-				output.WriteLine("commands: key <KeyCode>, down <KeyCode>, up <KeyCode>, hold <KeyCode> <seconds>, point <x> <y>, click <path>, type <text>, wait <seconds>, show, quit");
+				output.WriteLine("commands: key <KeyCode>, down <KeyCode>, up <KeyCode>, hold <KeyCode> <seconds>, point <x> <y>, click <path>, slide <path> <value>, type <text>, wait <seconds>, show, quit");
 				break;
 		}
 		return !Application.QuitRequested;
@@ -354,19 +368,32 @@ public static partial class GameHost
 		while ((line = input.ReadLine()) != null && Run(line, output)) { }
 	}
 
-	// The screen: every active object under the UI root that carries text, under the active objects that lead to it.
+	// The screen: every visible object under the UI root that carries text, under the active objects that lead to it.
 	public static void Show(TextWriter output)
 	{
 		HashSet<Transform> shown = new HashSet<Transform>();
 		foreach (TMP_Text text in UIRoot.GetComponentsInChildren<TMP_Text>())
 		{
-			if (string.IsNullOrEmpty(text.text)) continue;
+			if (string.IsNullOrEmpty(text.text) || !Visible(text)) continue;
 			List<Transform> path = new List<Transform>();
 			for (Transform t = text.transform; t != null; t = t.parent) path.Insert(0, t);
 			for (int i = 0; i < path.Count - 1; i++)
 				if (shown.Add(path[i])) output.WriteLine(new string(' ', 2 * i) + path[i].name);
 			output.WriteLine(new string(' ', 2 * (path.Count - 1)) + text.name + ": " + text.text.Replace("\n", "\\n"));
 		}
+	}
+
+	// A text is seen unless a group above it is faded out, or a canvas or camera above it is off.
+	static bool Visible(TMP_Text text)
+	{
+		for (Transform t = text.transform; t != null; t = t.parent)
+		{
+			CanvasGroup group = t.GetComponent<CanvasGroup>();
+			Canvas canvas = t.GetComponent<Canvas>();
+			Camera camera = t.GetComponent<Camera>();
+			if (group != null && group.alpha <= 0f || canvas != null && !canvas.enabled || camera != null && !camera.enabled) return false;
+		}
+		return true;
 	}
 
 	// "GUI/_MainMenu/ButtonContainer/New Game": a root's name, then the path under it; "Name[n]" is the n-th child of that name.
@@ -392,7 +419,13 @@ public static partial class GameHost
 		return fields.FirstOrDefault(f => f.isFocused) ?? fields.FirstOrDefault(f => f.gameObject == selected);
 	}
 
-	static KeyCode ParseKey(string name) { return (KeyCode)Enum.Parse(typeof(KeyCode), name, true); }
+	// A controller button typed means a controller is plugged in, which the engine then lists.
+	static KeyCode ParseKey(string name)
+	{
+		KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), name, true);
+		if (key >= KeyCode.JoystickButton0 && Input.GetJoystickNames().Length == 0) Input.SetJoystickNames(new[] { "Controller" });
+		return key;
+	}
 
 	// The sound slots: every SoundController constant and every number the code plays (up to 160).
 	static int SoundCount() { return SoundConsts().Select(f => (int)f.GetValue(null)).Append(160).Max() + 1; }
