@@ -40,10 +40,10 @@ public static partial class GameHost
 		}
 		DevConsoleButton[] consoleButtons = gui._DevConsole.GetComponent<DevConsole>().DevConsoleButtons;
 		for (int i = 0; i < consoleButtons.Length; i++) consoleButtons[i].ButtonType = i;
-		// Music and the sound loops play on looping sources.
+		// Music and the teleport's hum (stopped by the code when the teleport lands) play on looping sources.
 		SoundController sound = roots.Select(r => r.GetComponent<SoundController>()).First(c => c != null);
-		foreach (FieldInfo f in SoundConsts())
-			if (f.DeclaringType == typeof(SoundController.SND)) sound.Audio[(int)f.GetValue(null)].loop = true;
+		for (int i = 0; i < sound.Audio.Length; i++)
+			sound.Audio[i].loop = sound.AudioType[i] == SoundController.AUDIO_TYPES.MUSIC || i == SoundController.SND.LOOP_TELEPORT_UP;
 		// A developer's build has the console on (the scene's DataStoreGeneral.DevConsoleAvialable): started with -console.
 		if (Utils.ChkCommandLineArg(Consts.COMMAND_LINE_ARG_DEV_CONSOLE)) roots.Select(r => r.GetComponent<DataStoreGeneral>()).First(d => d != null).DevConsoleAvialable = true;
 	}

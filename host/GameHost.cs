@@ -264,8 +264,10 @@ public static partial class GameHost
 		Fixtures();
 		SoundController sound = roots.Select(r => r.GetComponent<SoundController>()).First(s => s != null);
 		for (int i = 0; i < sound.Audio.Length; i++) sound.Audio[i].clip = (AudioClip)Blank(typeof(AudioClip), sound.Audio[i].name);
-		foreach (FieldInfo f in SoundConsts())
+		// The music slots play at the music volume, the chatter voices at the voices volume (Consts.SOUNDS names them).
+		foreach (FieldInfo f in typeof(Consts.SOUNDS).GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => f.IsLiteral && f.FieldType == typeof(int)))
 			if (f.Name.StartsWith("MUSIC")) sound.AudioType[(int)f.GetValue(null)] = SoundController.AUDIO_TYPES.MUSIC;
+			else if (f.Name.StartsWith("CHATTER")) sound.AudioType[(int)f.GetValue(null)] = SoundController.AUDIO_TYPES.VOICES;
 		AddMiscParts();
 		BuildComputer();
 		BuildShip2();

@@ -110,7 +110,7 @@ public class MiscTests
         }
     }
 
-    // J27: music and effects play at the set volumes (master times the kind's own).
+    // J27: music (the menu's and each planet's), voices and effects play at the set volumes (master times the kind's own).
     [Fact]
     public void SoundsPlayAtTheSetVolumes()
     {
@@ -120,10 +120,13 @@ public class MiscTests
             Assert.True(sound.IsPlaying(SoundController.SND.MUSIC_LEVEL_05_SHIP));
             Globals.DataStoreGeneral.Settings.AudioVolMaster = 0.5f;
             Globals.DataStoreGeneral.Settings.AudioVolMusic = 0.4f;
+            Globals.DataStoreGeneral.Settings.AudioVolVoices = 0.6f;
             Globals.DataStoreGeneral.Settings.AudioVolEffects = 0.8f;
             Globals.DataStoreGeneral.Settings.AudioVolButtonClick = 1f;
             sound.AdjustVolAll();
             Assert.Equal(0.2f, sound.GetCurrentVol(SoundController.SND.MUSIC_LEVEL_05_SHIP), 3);
+            Assert.Equal(0.2f, sound.GetCurrentVol(Consts.SOUNDS.MUSIC_GAME_METIS), 3);
+            Assert.Equal(0.3f, sound.GetCurrentVol(Consts.SOUNDS.CHATTER_AI), 3);
             game.Run("key End");
             Assert.True(sound.IsPlaying(9));
             Assert.Equal(0.4f, sound.GetCurrentVol(9), 3);
