@@ -87,6 +87,8 @@ public static partial class GameHost
 			KeyBindingsKeyButton key = AddPart<KeyBindingsKeyButton>(row);
 			key.Text.text = KeyRows[i];
 			key.KeyDisabled = i >= 20 && i <= 22;
+			// Their keys are the scene's, as the shipped SettingsKeyBindData has them (HUD Clean H, Focus HUD Tab).
+			if (key.KeyDisabled) key.KeyCodeVal = i == 21 ? KeyCode.H : i == 22 ? KeyCode.Tab : KeyCode.None;
 			key.KeyDisabledController = i == 3 || i == 11 || (i >= 13 && i <= 19) || i == 23;
 			AddPart<KeyBindingsKeyAssigned>(key.KeyAssignedImage.gameObject).TheKey = row;
 			AddPart<KeyBindingsButtonAssigned>(key.KeyAssignedButtonImage.gameObject).TheKey = row;

@@ -147,6 +147,7 @@ public class MenuTests
             Assert.Null(GameHost.FindPath(Keys));
             Assert.Equal((int)KeyCode.Space, StoredKey((int)KeyBindings.Control.SECONDARY_CONFIRM).KeyCode);
             Assert.Equal(2, StoredKey((int)KeyBindings.Control.PRI_PROJECTILE_FIRE).MouseButton);
+            Assert.Equal((int)KeyCode.H, StoredKey((int)KeyBindings.Control.EXT_HUD_NO_CLEAN).KeyCode);
             Assert.Equal(KeyCode.Space, Globals.GUIController.SettingsKeyBindings[(int)KeyBindings.Control.SECONDARY_CONFIRM].KeyCode);
 
             game.Run("click GUI/_Settings/Key Bindings", "wait 1", "click " + Keys + "Reset", "wait 1", "click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 1");
