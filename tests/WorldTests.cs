@@ -27,7 +27,7 @@ public class WorldTests
         }
     }
 
-    // J5: once loaded, the first visit's two hints are closed with OK; the HUD shows the player's block, holding the
+    // J5, J9: once loaded, the first visit's two hints are closed with OK; the HUD shows the player's block and the log its message, holding the
     // right key bound in the key bindings (D) walks the Alien right, the camera follows and the HUD's position follows.
     [Fact]
     public void PlayerWalksByTheBoundKeyWithCameraAndHud()
@@ -39,6 +39,7 @@ public class WorldTests
             game.Run("click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5", "click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5");
             Assert.DoesNotContain("_InfoBox", game.Screen());
             Assert.Contains("PosTextX: 76", game.Screen());
+            Assert.Contains("MessageContainer\n        HUDMsgItemPrefab(Clone)\n          Text: ", game.Screen());
             Assert.True(Globals.GUI_Hud.MiniMap.gameObject.activeInHierarchy);
             game.Run("hold D 0.5");
             Vector3 player = Globals.PlayerController.transform.position;
