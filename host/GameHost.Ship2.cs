@@ -35,6 +35,10 @@ public static partial class GameHost
 			foreach (ShipPlanetItem item in FirstChildren<ShipPlanetItem>(view.ScrollViewContent, 0, ShipPlanetSlots)) item.ShipPlanetTabScrollView = view;
 		}
 		ShipPlanetToken tokens = teleporter.PlanetTokens.GetComponent<ShipPlanetToken>();
+		// The tokens are their own tab group; the frames over the token selected are tinted.
+		tokens.TabGroup = Consts.TELEPORTER.TAB_GROUPS.TOKENS;
+		tokens.SelectedItemOverlay.AddComponent<Image>();
+		tokens.SelectedItemOverlay2.AddComponent<Image>();
 		foreach (ShipPlanetTokenItem item in FirstChildren<ShipPlanetTokenItem>(tokens.gameObject, 0, ShipTokenSlots))
 		{
 			item.ShipPlanetToken = tokens;

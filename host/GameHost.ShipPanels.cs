@@ -79,5 +79,8 @@ public static partial class GameHost
 			relic.transform.SetParent(inv.RelicItems.transform, false);
 			Fill(relic.AddComponent<ShipRelicItem>(), relic, 1);
 		}
+		// The relic row is shown in the prefab; the frame over the relic selected is tinted.
+		inv.RelicItems.SetActive(true);
+		inv.RelicSelectedItemOverlay.AddComponent<Image>();
 	}
 }

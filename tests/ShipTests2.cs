@@ -47,6 +47,9 @@ public class ShipTests2
     {
         using (TestGame game = SavedGame())
         {
+            // a token clicked shows what it unlocks
+            game.Run("click " + Teleporter + "PlanetTokens/ShipPlanetTokenItem (0)", "wait 1");
+            Assert.Contains("InfoBoxDesc: Teleporter Token<br>Contains part of the code to unlock the teleporter to Tartarus", game.Screen());
             game.Run("click " + Teleporter + "PlanetContainer/" + Planet(Consts.INVENT.ITEM_PLANET_ID.BARON).name, "wait 1", "click " + Teleporter + "TeleportButton", "wait 1");
             Assert.Contains("We need to collect all the Teleporter tokens on Metis before this planet is unlocked.", game.Screen());
             Assert.False(Globals.DataStoreGeneral.LoadingWorld);

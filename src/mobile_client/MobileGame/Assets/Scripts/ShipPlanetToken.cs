@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 
-public class ShipPlanetToken : MonoBehaviour
+public class ShipPlanetToken : MonoBehaviour, IPointerClickHandler
 {
 	public GameObject SelectedItemOverlay;
 	public GameObject SelectedItemOverlay2;

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 
-public class ShipPlanetTokenItem : MonoBehaviour
+public class ShipPlanetTokenItem : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
 {
 	public RawImage ItemIcon;
 	public Image OutLine;
