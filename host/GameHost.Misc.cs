@@ -44,6 +44,9 @@ public static partial class GameHost
 		SoundController sound = roots.Select(r => r.GetComponent<SoundController>()).First(c => c != null);
 		for (int i = 0; i < sound.Audio.Length; i++)
 			sound.Audio[i].loop = sound.AudioType[i] == SoundController.AUDIO_TYPES.MUSIC || i == SoundController.SND.LOOP_TELEPORT_UP;
+		// The credits' text starts below the screen, its end marker at the text's end.
+		gui._EndCredits.TextToScroll.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, -Screen.height / 2f);
+		gui._EndCredits.EndMarker.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, -Screen.height / 2f);
 		// A developer's build has the console on (the scene's DataStoreGeneral.DevConsoleAvialable): started with -console.
 		if (Utils.ChkCommandLineArg(Consts.COMMAND_LINE_ARG_DEV_CONSOLE)) roots.Select(r => r.GetComponent<DataStoreGeneral>()).First(d => d != null).DevConsoleAvialable = true;
 	}

@@ -92,7 +92,8 @@ public class MiscTests
         }
     }
 
-    // J25: the credits (from the settings' Credits button or the game's end) scroll up until their end marker is past the screen.
+    // J25: the credits (from the settings' Credits button or the game's end) scroll up from below the screen until their end
+    // marker is past it; Escape ends them, and a second showing starts again from below the screen.
     [Fact]
     public void EndCreditsScrollToTheEnd()
     {
@@ -100,11 +101,14 @@ public class MiscTests
         {
             EndCredits credits = Globals.GUIController._EndCredits;
             credits.StartEndCredits();
+            game.Run("wait 1", "key Escape", "wait 0.1");
+            Assert.False(credits.gameObject.activeSelf);
+            credits.StartEndCredits();
             game.Run("wait 3");
             Assert.True(credits.gameObject.activeSelf);
-            Assert.InRange(credits.TextToScroll.GetComponent<RectTransform>().anchoredPosition.y, 550f, 650f);
+            Assert.InRange(credits.TextToScroll.GetComponent<RectTransform>().anchoredPosition.y, 10f, 110f);
             Assert.Equal(1f, credits.AlienLeft.color.a);
-            game.Run("wait 4");
+            game.Run("wait 9");
             Assert.True(credits.Finished);
             Assert.False(credits.gameObject.activeSelf);
         }
