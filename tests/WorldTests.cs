@@ -6,7 +6,7 @@ using Xunit;
 public class WorldTests
 {
     // J5: the teleporter takes a new game's Alien down to Aura; the level builds its grid from the world's data (the floor at
-    // rows 38-39, columns 70-79), the player's camera and the HUD's minimap list of the planet's items; no script logs an exception.
+    // rows 38-39, columns 70-79, row 39 reaching from column 30 to 120), the player's camera and the HUD's minimap list of the planet's items; no script logs an exception.
     [Fact]
     public void TeleporterLoadsTheWorldFromItsData()
     {
@@ -20,7 +20,8 @@ public class WorldTests
             Assert.Contains("Teleporting Alien to Aura.", game.Screen());
             Assert.False(Globals.Blocks.IsEmpty(75, 39));
             Assert.True(Globals.Blocks.IsEmpty(75, 45));
-            Assert.True(Globals.Blocks.IsEmpty(65, 39));
+            Assert.True(Globals.Blocks.IsEmpty(65, 38));
+            Assert.False(Globals.Blocks.IsEmpty(65, 39));
             Assert.Same(Globals.LevelController._playerCamera, Globals.LevelController._playerCameraFollow.gameObject);
             Assert.NotNull(Globals.LevelController.TheScreenEffects);
             Assert.True(Globals.GUI_Hud.MiniMap.MiniMapItemsContainer.transform.childCount > 0);
