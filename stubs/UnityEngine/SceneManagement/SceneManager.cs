@@ -28,7 +28,8 @@ namespace UnityEngine.SceneManagement
 		public static AsyncOperation UnloadSceneAsync(string sceneName)
 		{
 			Loaded.Remove(sceneName);
-			if (sceneRoots.Remove(sceneName, out List<GameObject> gone)) foreach (GameObject g in gone) Object.Destroy(g);
+			// The operation is done at once, so the scene's objects are gone before the caller goes on (as the engine's unload ends).
+			if (sceneRoots.Remove(sceneName, out List<GameObject> gone)) foreach (GameObject g in gone) if (g) EngineLoop.DestroyNow(g);
 			return new AsyncOperation();
 		}
 	}
