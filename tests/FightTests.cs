@@ -60,6 +60,25 @@ public class FightTests
         }
     }
 
+    // J14: the other planets' spawn templates put their enemy in the world too, from its own sprite rows; no script logs an exception.
+    [Theory]
+    [InlineData(Consts.TELEPORTER.PLANETS.AURA)]
+    [InlineData(Consts.TELEPORTER.PLANETS.TARTARUS)]
+    [InlineData(Consts.TELEPORTER.PLANETS.LELANTOS)]
+    public void EnemiesSpawnOnEveryPlanet(int world)
+    {
+        using (TestGame game = new TestGame())
+        {
+            System.Collections.Generic.List<string> errors = new System.Collections.Generic.List<string>();
+            Application.logMessageReceived += (condition, stackTrace, type) => { if (type == LogType.Exception) errors.Add(condition + stackTrace); };
+            Globals.DataStoreGeneral.Settings.SkipTutorial = true;
+            game.EnterWorld(world);
+            Assert.Equal(world, Globals.DataStoreGeneral.CurrWorldID);
+            Assert.NotNull(ActiveEnemy());
+            Assert.Empty(errors);
+        }
+    }
+
     // J14: each enemy of Metis that shoots, spawned and made to fire by the dev console, fires its own projectile type
     // (0, 1 and 2 here; the 4 hits by its particles, which the stand-in does not simulate); the projectile's trigger meeting the player hurts him
     // and ends its flight, the 3 hits him by its ray.

@@ -36,6 +36,19 @@ public class RuleTests
         return Globals.DataStoreDB.ReadDataFile(Consts.DB_INFO.Tables.SettingsData, null).Cast<DataStoreDB.DataFields.SettingsData>().Single();
     }
 
+    // J21: a new game, nothing done yet, earns no achievement: each planet's data counts the fossils, consumables and door buttons
+    // that the totals' achievements compare against.
+    [Fact]
+    public void NewGameUnlocksNoAchievement()
+    {
+        using (TestGame game = new TestGame())
+        {
+            game.Run("click GUI/_MainMenu/ButtonContainer/New Game", "wait 1", "click GUI/_GameDifficulty/Normal", "wait 1", "click GUI/_GameDifficulty/Start", "wait 6");
+            Assert.True(Globals.GUIController._Computer.activeInHierarchy);
+            Assert.DoesNotContain(Globals.DataStoreDB.ReadDataFile(Consts.DB_INFO.Tables.AchievementData, null, -1, -1).Cast<DataStoreDB.DataFields.AchievementData>(), a => a.AchievementUnlocked == 1);
+        }
+    }
+
     // J1: settings of 0.82 (before auto-aim, HUD at 0.3): the world data is copied again, auto-aim turned on and 1.001 stored,
     // the player's settings and games kept; a later start copies nothing. Data of 0.814 or older is removed and started anew.
     [Fact]
