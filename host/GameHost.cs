@@ -223,7 +223,7 @@ public static partial class GameHost
 		{ "GUIController.TeleportTextDots", "TeleportTextContainer" },
 		{ "GUIController.TeleportTextAnimate", "TeleportTextContainer" },
 	};
-	static readonly HashSet<string> ActiveAtLoad = new HashSet<string> { "GUIController._TheHud", "MainMenu.MainMenuButtons", "EscMenu.EscMenuButtons", "AchievementsWindow.AchievementListContainer", "GUIController.ClickToCloseError", "AchievementsWindow.CloseButton", "GUI_Hud.TheMessagesRef", "GUI_Hud.TheBackpackRef", "GUI_Hud.MiniMap", "GameDifficulty.GameDifficultyButtons", "MainMenuGameSelect.GameSelectList", "MainMenuGameSelect.LoadButton", "MainMenuGameSelect.RemoveButton", "MainMenuGameSelect.RenameButton", "MainMenuGameSelect.CancelButton", "KeyBindings.KeyBindingsButtons", "KeyBindings.KeyItemsContainer", "KeyBindSet.TheCancelButton", "GUIController.ScreenScalerUI" };
+	static readonly HashSet<string> ActiveAtLoad = new HashSet<string> { "GUIController._TheHud", "MainMenu.MainMenuButtons", "EscMenu.EscMenuButtons", "AchievementsWindow.AchievementListContainer", "GUIController.ClickToCloseError", "AchievementsWindow.CloseButton", "GUI_Hud.TheMessagesRef", "GUI_Messages.MessageContainer", "GUI_Hud.TheBackpackRef", "GUI_Hud.MiniMap", "GameDifficulty.GameDifficultyButtons", "MainMenuGameSelect.GameSelectList", "MainMenuGameSelect.LoadButton", "MainMenuGameSelect.RemoveButton", "MainMenuGameSelect.RenameButton", "MainMenuGameSelect.CancelButton", "KeyBindings.KeyBindingsButtons", "KeyBindings.KeyItemsContainer", "KeyBindSet.TheCancelButton", "GUIController.ScreenScalerUI" };
 
 	// Fields the code fills itself on demand (the ship computer comes from Resources when first opened).
 	static readonly HashSet<string> LeftEmpty = new HashSet<string> { "GUIController._Computer", "EscMenu.QuitGameButton", "Achievements.TheAchievementistContainer" };
@@ -270,8 +270,10 @@ public static partial class GameHost
 		Fixtures();
 		SoundController sound = roots.Select(r => r.GetComponent<SoundController>()).First(s => s != null);
 		for (int i = 0; i < sound.Audio.Length; i++) sound.Audio[i].clip = (AudioClip)Blank(typeof(AudioClip), sound.Audio[i].name);
-		foreach (FieldInfo f in SoundConsts())
+		// The music slots play at the music volume, the chatter voices at the voices volume (Consts.SOUNDS names them).
+		foreach (FieldInfo f in typeof(Consts.SOUNDS).GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => f.IsLiteral && f.FieldType == typeof(int)))
 			if (f.Name.StartsWith("MUSIC")) sound.AudioType[(int)f.GetValue(null)] = SoundController.AUDIO_TYPES.MUSIC;
+			else if (f.Name.StartsWith("CHATTER")) sound.AudioType[(int)f.GetValue(null)] = SoundController.AUDIO_TYPES.VOICES;
 		AddMiscParts();
 		BuildComputer();
 		BuildShip2();

@@ -110,7 +110,8 @@ public class MiscTests
         Assert.Contains("[OpenURL] " + Consts.SOCIAL_MEDIA.URLS[3], output);
     }
 
-    // J25: the credits (from the settings' Credits button or the game's end) scroll up until their end marker is past the screen.
+    // J25: the credits (from the settings' Credits button or the game's end) scroll up from below the screen until their end
+    // marker is past it; Escape ends them, and a second showing starts again from below the screen.
     [Fact]
     public void EndCreditsScrollToTheEnd()
     {
@@ -118,17 +119,20 @@ public class MiscTests
         {
             EndCredits credits = Globals.GUIController._EndCredits;
             credits.StartEndCredits();
+            game.Run("wait 1", "key Escape", "wait 0.1");
+            Assert.False(credits.gameObject.activeSelf);
+            credits.StartEndCredits();
             game.Run("wait 3");
             Assert.True(credits.gameObject.activeSelf);
-            Assert.InRange(credits.TextToScroll.GetComponent<RectTransform>().anchoredPosition.y, 550f, 650f);
+            Assert.InRange(credits.TextToScroll.GetComponent<RectTransform>().anchoredPosition.y, 10f, 110f);
             Assert.Equal(1f, credits.AlienLeft.color.a);
-            game.Run("wait 4");
+            game.Run("wait 9");
             Assert.True(credits.Finished);
             Assert.False(credits.gameObject.activeSelf);
         }
     }
 
-    // J27: music and effects play at the set volumes (master times the kind's own).
+    // J27: music (the menu's and each planet's), voices and effects play at the set volumes (master times the kind's own).
     [Fact]
     public void SoundsPlayAtTheSetVolumes()
     {
@@ -138,10 +142,13 @@ public class MiscTests
             Assert.True(sound.IsPlaying(SoundController.SND.MUSIC_LEVEL_05_SHIP));
             Globals.DataStoreGeneral.Settings.AudioVolMaster = 0.5f;
             Globals.DataStoreGeneral.Settings.AudioVolMusic = 0.4f;
+            Globals.DataStoreGeneral.Settings.AudioVolVoices = 0.6f;
             Globals.DataStoreGeneral.Settings.AudioVolEffects = 0.8f;
             Globals.DataStoreGeneral.Settings.AudioVolButtonClick = 1f;
             sound.AdjustVolAll();
             Assert.Equal(0.2f, sound.GetCurrentVol(SoundController.SND.MUSIC_LEVEL_05_SHIP), 3);
+            Assert.Equal(0.2f, sound.GetCurrentVol(Consts.SOUNDS.MUSIC_GAME_METIS), 3);
+            Assert.Equal(0.3f, sound.GetCurrentVol(Consts.SOUNDS.CHATTER_AI), 3);
             game.Run("key End");
             Assert.True(sound.IsPlaying(9));
             Assert.Equal(0.4f, sound.GetCurrentVol(9), 3);

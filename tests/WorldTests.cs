@@ -6,7 +6,7 @@ using Xunit;
 public class WorldTests
 {
     // J5: the teleporter takes a new game's Alien down to Aura; the level builds its grid from the world's data (the floor at
-    // rows 38-39, columns 70-79), the player's camera and the HUD's minimap list of the planet's items; no script logs an exception.
+    // rows 38-39, columns 70-79, row 39 reaching from column 30 to 120), the player's camera and the HUD's minimap list of the planet's items; no script logs an exception.
     [Fact]
     public void TeleporterLoadsTheWorldFromItsData()
     {
@@ -22,14 +22,15 @@ public class WorldTests
             Assert.DoesNotContain("TeleportText1", game.Screen());
             Assert.False(Globals.Blocks.IsEmpty(75, 39));
             Assert.True(Globals.Blocks.IsEmpty(75, 45));
-            Assert.True(Globals.Blocks.IsEmpty(65, 39));
+            Assert.True(Globals.Blocks.IsEmpty(65, 38));
+            Assert.False(Globals.Blocks.IsEmpty(65, 39));
             Assert.Same(Globals.LevelController._playerCamera, Globals.LevelController._playerCameraFollow.gameObject);
             Assert.NotNull(Globals.LevelController.TheScreenEffects);
             Assert.True(Globals.GUI_Hud.MiniMap.MiniMapItemsContainer.transform.childCount > 0);
         }
     }
 
-    // J5: once loaded, the first visit's two hints are closed with OK; the HUD shows the player's block, holding the
+    // J5, J9: once loaded, the first visit's two hints are closed with OK; the HUD shows the player's block and the log its message, holding the
     // right key bound in the key bindings (D) walks the Alien right, the camera follows and the HUD's position follows.
     [Fact]
     public void PlayerWalksByTheBoundKeyWithCameraAndHud()
@@ -41,6 +42,7 @@ public class WorldTests
             game.Run("click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5", "click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5");
             Assert.DoesNotContain("_InfoBox", game.Screen());
             Assert.Contains("PosTextX: 76", game.Screen());
+            Assert.Contains("MessageContainer\n        HUDMsgItemPrefab(Clone)\n          Text: ", game.Screen());
             Assert.True(Globals.GUI_Hud.MiniMap.gameObject.activeInHierarchy);
             game.Run("hold D 0.5");
             Vector3 player = Globals.PlayerController.transform.position;
