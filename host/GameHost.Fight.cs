@@ -149,13 +149,25 @@ public static partial class GameHost
 		// Each enemy projectile's trigger sits on its flying part (type 8 has none: its trigger on the impact).
 		for (int i = 0; i <= 10; i++)
 			if (GameType("EnemyProjectileType" + i + "Trigger") is Type trigger)
+			{
 				FightParts["EnemyProjectileType" + i + "Nav." + (i == 8 ? "TheImpact" : "TheProjectile")] = new[] { i == 8 ? typeof(EnemyProjectileImpact) : typeof(EnemyProjectileData), typeof(ParticleSystem), typeof(CircleCollider2D), trigger };
+				SceneLayers["EnemyProjectileType" + i + "Nav." + (i == 8 ? "TheImpact" : "TheProjectile")] = PlayerTriggers;
+			}
 		foreach (var (path, scripts, active) in FightPrefabs())
 		{
 			GameObject top = GameObject.CreatePrefab(path.Split('/').Last());
 			foreach (Type t in scripts) top.AddComponent(t);
 			foreach (Component c in top.GetComponents<Component>()) FillPrefab(top, c, top, 0);
 			if (FightTags.TryGetValue(top.name + ":", out string tag)) top.tag = tag;
+			Triggers(top);
+			// A player shot's body is light (the fire force of 7 sends it off at some 14 units/s) and flies straight, the bomb
+			// (type 4) falling; its collider maker's edges (on the top object) are the level's.
+			if (top.GetComponentInChildren<ProjectileAI>(true) is ProjectileAI shot)
+			{
+				shot.TheRB.mass = 0.01f;
+				shot.TheRB.gravityScale = path.EndsWith("4") ? 1f : 0f;
+				top.layer = Consts.LAYERS.INDEX.GEOM;
+			}
 			top.SetActive(active);
 			Resources.Register(path, top);
 			Prefabs.Remove(path);
@@ -209,6 +221,7 @@ public static partial class GameHost
 		GameObject go = at != null ? at.gameObject : ChildOf(host.transform, name).gameObject;
 		string tagKey = top.name + ":" + key;
 		if (FightTags.TryGetValue(FightTags.ContainsKey(tagKey) ? tagKey : key, out string tag)) go.tag = tag;
+		if (SceneLayers.TryGetValue(key, out int layer)) go.layer = layer;
 		List<Type> parts = new List<Type>(FightParts.TryGetValue(FightParts.ContainsKey(tagKey) ? tagKey : FightParts.ContainsKey(key) ? key : key.Split('.').Last(), out Type[] more) ? more : new Type[0]);
 		if (type != typeof(GameObject) && !typeof(Transform).IsAssignableFrom(type)) parts.Insert(0, type);
 		foreach (Type p in parts)

@@ -1,19 +1,58 @@
-// The engine's part for the 2D physics queries: the layers the scene's objects stand on (the game's queries filter by them).
+// The engine's part for the 2D physics: the layers the scene's objects stand on (the game's queries filter by them), the
+// project's layer collision matrix, and which colliders are triggers.
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
 public static partial class GameHost
 {
+	// The engine's built-in layer the triggers only the player sets off stand on.
+	const int PlayerTriggers = 2;
+
 	static readonly Dictionary<string, int> SceneLayers = new Dictionary<string, int>
 	{
 		{ "PlayerController.TheBodyCollider", Consts.LAYERS.INDEX.THE_PLAYER },
 		{ "PhysObject.TheBody", Consts.LAYERS.INDEX.PHYS_OBJECTS },
+		{ "PhysObject.PickupTrigger", PlayerTriggers },
+		{ "ColliderGen._TheColliders", Consts.LAYERS.INDEX.GEOM },
+		{ "FixtureDoor.theCollider", Consts.LAYERS.INDEX.DOORS },
+		{ "EnemyAI.EnemyTouchTrigger", Consts.LAYERS.INDEX.ENEMIES_TOUCH_TRIGGER },
+		{ "EnemyAI.PlayerAttractionZone", PlayerTriggers },
+		{ "EnemyAI.PlayerAttackZone", PlayerTriggers },
+		{ "TerratorSegment.TheTouchTrigger", Consts.LAYERS.INDEX.ENEMIES_TOUCH_TRIGGER },
+		{ "TerratorHead.mouthOpenZone", PlayerTriggers },
+		{ "TerratorHead.eatZone", PlayerTriggers },
 	};
+
+	// The project's layer collision matrix: each layer and the layers it meets (every other pair is ignored). Player shots fly on Default.
+	static readonly (int layer, int[] meets)[] LayerMatrix =
+	{
+		(Consts.LAYERS.INDEX.THE_PLAYER, new[] { Consts.LAYERS.INDEX.GEOM, Consts.LAYERS.INDEX.DOORS, Consts.LAYERS.INDEX.PHYS_BLOCKS, PlayerTriggers, Consts.LAYERS.INDEX.ENEMIES_TOUCH_TRIGGER, Consts.LAYERS.INDEX.WEBS }),
+		(0, new[] { Consts.LAYERS.INDEX.GEOM, Consts.LAYERS.INDEX.DOORS, Consts.LAYERS.INDEX.PHYS_BLOCKS, Consts.LAYERS.INDEX.ENEMIES_TOUCH_TRIGGER, Consts.LAYERS.INDEX.WEBS }),
+		(Consts.LAYERS.INDEX.PHYS_OBJECTS, new[] { Consts.LAYERS.INDEX.GEOM, Consts.LAYERS.INDEX.DOORS, Consts.LAYERS.INDEX.PHYS_BLOCKS }),
+		(Consts.LAYERS.INDEX.ENEMIES, new[] { Consts.LAYERS.INDEX.ENEMIES_GEOM, Consts.LAYERS.INDEX.DOORS, Consts.LAYERS.INDEX.PHYS_BLOCKS }),
+		(Consts.LAYERS.INDEX.ENEMIES_JAIL, new[] { Consts.LAYERS.INDEX.ENEMIES_GEOM_JAIL, Consts.LAYERS.INDEX.DOORS, Consts.LAYERS.INDEX.PHYS_BLOCKS }),
+		(Consts.LAYERS.INDEX.PHYS_BLOCKS, new[] { Consts.LAYERS.INDEX.PHYS_BLOCKS }),
+	};
+
+	static void LayerCollisions()
+	{
+		for (int a = 0; a < 32; a++)
+			for (int b = 0; b < 32; b++) Physics2D.IgnoreLayerCollision(a, b, !LayerMatrix.Any(m => m.layer == a && m.meets.Contains(b) || m.layer == b && m.meets.Contains(a)));
+	}
 
 	static Object Layered(Object made, string key)
 	{
 		if (SceneLayers.TryGetValue(key, out int layer)) (made as GameObject ?? ((Component)made).gameObject).layer = layer;
 		return made;
+	}
+
+	// A collider on an object whose script takes trigger messages is a trigger, as the prefabs have it.
+	static void Triggers(GameObject go)
+	{
+		foreach (Collider2D c in go.GetComponentsInChildren<Collider2D>(true))
+			if (c.GetComponents<MonoBehaviour>().Any(s => new[] { "OnTriggerEnter2D", "OnTriggerStay2D", "OnTriggerExit2D" }.Any(m => s.GetType().GetMethod(m, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null))) c.isTrigger = true;
 	}
 }

@@ -71,6 +71,9 @@ public static partial class GameHost
 			foreach (Type t in p.Value) built.Add(go.AddComponent(t));
 			if (go.GetComponent<ColliderGen>() != null && go.GetComponent<PhysObject>() != null) go.GetComponent<ColliderGen>().TheObject = go;
 			foreach (Type t in p.Value) Fill(go.GetComponent(t), go, 0);
+			// A drop's collider maker lays its edge under the body, which falls.
+			if (go.GetComponent<PhysObject>() is PhysObject drop) go.GetComponent<ColliderGen>().TheObject = drop.TheBody;
+			Triggers(go);
 			foreach (string child in PrefabChildren.TryGetValue(p.Key, out string[] children) ? children : new string[0])
 				new GameObject(child, typeof(ParticleSystem)).transform.SetParent(go.transform, false);
 			Resources.Register(p.Key, go);
@@ -128,8 +131,16 @@ public static partial class GameHost
 		// The player's body carries its rigidbody (the player info moves the object the controller is on).
 		world[1].GetComponent<PlayerController>().PlayerRB = world[1].GetComponent<Rigidbody2D>();
 		scripts.Add(level._playerCameraFollow);
+		// The player's collider maker stands at the level's origin (it lays its edges in world coordinates) and follows the player.
+		GameObject maker = new GameObject("PlayerCollider") { layer = Consts.LAYERS.INDEX.GEOM };
+		maker.transform.SetParent(world[0].transform, false);
+		ColliderGen gen = maker.AddComponent<ColliderGen>();
+		gen.TheObject = world[1];
+		world[1].GetComponent<PlayerController>().TheCollider = gen;
+		scripts.Add(gen);
 		built.AddRange(scripts);
 		foreach (Component c in scripts) Fill(c, c.gameObject, 0);
+		foreach (GameObject r in world) Triggers(r);
 		DollyTrack(level._playerCameraFollow);
 		foreach (GameObject r in world) r.SetActive(true);
 	}

@@ -217,6 +217,7 @@ public static partial class GameHost
 		{ "MainMenu.MainMenuButtons", "ButtonContainer" },
 		{ "EndCredits.EndMarker", "TextToScroll" },
 		{ "InfoBox.TheButtons", "ButtonContainer" },
+		{ "PhysObject.PickupTrigger", "TheBody" },
 	};
 	static readonly HashSet<string> ActiveAtLoad = new HashSet<string> { "GUIController._TheHud", "MainMenu.MainMenuButtons", "EscMenu.EscMenuButtons", "AchievementsWindow.AchievementListContainer", "GUIController.ClickToCloseError", "AchievementsWindow.CloseButton", "GUI_Hud.TheMessagesRef", "GUI_Hud.TheBackpackRef", "GUI_Hud.MiniMap", "GameDifficulty.GameDifficultyButtons", "MainMenuGameSelect.GameSelectList", "MainMenuGameSelect.LoadButton", "MainMenuGameSelect.RemoveButton", "MainMenuGameSelect.RenameButton", "MainMenuGameSelect.CancelButton", "KeyBindings.KeyBindingsButtons", "KeyBindings.KeyItemsContainer", "KeyBindSet.TheCancelButton", "GUIController.ScreenScalerUI" };
 
@@ -247,6 +248,7 @@ public static partial class GameHost
 		// The user's data folder, as a desktop has it (the game's data folder goes under it).
 		Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create);
 		EngineLoop.Reset();
+		LayerCollisions();
 		roots.Clear();
 		built.Clear();
 		BuildFightPrefabs();

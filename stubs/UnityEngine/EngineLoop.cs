@@ -23,7 +23,7 @@ namespace UnityEngine
 			while (Time.NextFixedStep())
 			{
 				foreach (MonoBehaviour b in Running()) if (IsRunning(b)) Send(b, "FixedUpdate");
-				Rigidbody2D.Simulate(Time.fixedDeltaTime);
+				Physics2D.Simulate(Time.fixedDeltaTime);
 				RunStarts();
 			}
 			Time.EndFixedSteps();

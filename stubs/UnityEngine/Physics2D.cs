@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine's 2D physics (engine not available here): colliders and bodies hold their values; bodies move by their velocity (no gravity or contacts) and queries test the colliders' bounds.
+// Stand-in for UnityEngine's 2D physics (engine not available here): each fixed step bodies fall by gravity and move by their velocity, stopped box against box
+// by the solid colliders of other objects (no rotation, friction or bounce); trigger and collision messages go to the scripts; queries test the colliders' bounds.
 namespace UnityEngine
 {
 	public enum RigidbodyType2D
@@ -25,8 +26,27 @@ namespace UnityEngine
 
 	public class Collider2D : Behaviour
 	{
+		internal static readonly System.Collections.Generic.List<Collider2D> all = new System.Collections.Generic.List<Collider2D>();
+
+		public Collider2D() { all.Add(this); }
+
 		public Vector2 offset { get; set; }
 		public PhysicsMaterial2D sharedMaterial { get; set; }
+		public bool isTrigger { get; set; }
+
+		// The body the collider moves with: the nearest Rigidbody2D on its object or above it.
+		internal Rigidbody2D Body
+		{
+			get
+			{
+				for (Transform t = transform; t != null; t = t.parent)
+					if (t.GetComponent<Rigidbody2D>() is Rigidbody2D rb) return rb;
+				return null;
+			}
+		}
+
+		// The boxes the solver and the triggers test: the bounds (an edge's segments one by one).
+		internal virtual System.Collections.Generic.IEnumerable<Bounds> Boxes() { yield return bounds; }
 
 		// The shape's local box (centre and size) before the offset.
 		internal virtual Rect LocalBox { get { return new Rect(0f, 0f, 0f, 0f); } }
@@ -92,6 +112,16 @@ namespace UnityEngine
 	{
 		public Vector2[] points { get; set; } = new Vector2[] { new Vector2(-0.5f, 0f), new Vector2(0.5f, 0f) };
 		internal override Rect LocalBox { get { return BoxOf(points); } }
+
+		internal override System.Collections.Generic.IEnumerable<Bounds> Boxes()
+		{
+			Vector3 p = transform.position;
+			for (int i = 1; i < points.Length; i++)
+			{
+				Vector2 a = points[i - 1] + offset, b = points[i] + offset;
+				yield return new Bounds(new Vector3(p.x + (a.x + b.x) / 2f, p.y + (a.y + b.y) / 2f, p.z), new Vector3(System.Math.Abs(b.x - a.x), System.Math.Abs(b.y - a.y), 0f));
+			}
+		}
 	}
 
 	public class Rigidbody2D : Component
@@ -102,18 +132,60 @@ namespace UnityEngine
 
 		public Rigidbody2D() { bodies.Add(this); }
 
-		// The solver's step after FixedUpdate: a body in the scene moves by its velocity (no gravity, no contacts).
-		internal static void Simulate(float dt)
+		// The solver's step after FixedUpdate: a dynamic body gains gravity and moves axis by axis, each move cut where one of its
+		// solid colliders would run into another's (that velocity then 0); a kinematic body just moves. Returns the contacts met.
+		internal static System.Collections.Generic.List<(Collider2D, Collider2D, Vector2)> Simulate(float dt, System.Collections.Generic.List<Collider2D> colliders, System.Collections.Generic.Dictionary<Collider2D, Rigidbody2D> bodyOf, System.Collections.Generic.Dictionary<Collider2D, Bounds[]> boxes)
 		{
+			var contacts = new System.Collections.Generic.List<(Collider2D, Collider2D, Vector2)>();
 			bodies.RemoveAll(b => b.destroyed);
 			foreach (Rigidbody2D b in bodies.ToArray())
 			{
-				if (b.bodyType == RigidbodyType2D.Static || !b.gameObject.activeInHierarchy) continue;
+				if (b.destroyed || b.bodyType == RigidbodyType2D.Static || !b.gameObject.activeInHierarchy) continue;
 				Vector2 v = b.velocity;
+				if (b.bodyType == RigidbodyType2D.Dynamic) v = (v + Physics2D.gravity * b.gravityScale * dt) * (1f / (1f + dt * b.drag));
 				if ((b.constraints & RigidbodyConstraints2D.FreezePositionX) != 0) v.x = 0f;
 				if ((b.constraints & RigidbodyConstraints2D.FreezePositionY) != 0) v.y = 0f;
-				if (v != Vector2.zero) b.position = b.position + v * dt;
+				Collider2D[] own = b.bodyType == RigidbodyType2D.Dynamic ? colliders.FindAll(c => !c.isTrigger && bodyOf[c] == b).ToArray() : new Collider2D[0];
+				Collider2D[] solids = own.Length == 0 ? own : colliders.FindAll(o => !o.isTrigger && bodyOf[o] != b && System.Array.Exists(own, c => Physics2D.Meet(c, o))).ToArray();
+				for (int axis = 0; axis < 2; axis++)
+				{
+					float d = (axis == 0 ? v.x : v.y) * dt;
+					if (d == 0f) continue;
+					Collider2D hitOwn = null, hit = null;
+					Bounds hitBox = default(Bounds);
+					foreach (Collider2D c in own)
+						foreach (Collider2D o in solids)
+						{
+							if (!Physics2D.Meet(c, o)) continue;
+							foreach (Bounds ob in boxes[o])
+								foreach (Bounds cb in boxes[c])
+								{
+									float cut = Cut(cb, ob, axis, d);
+									if (cut != d) { d = cut; hitOwn = c; hit = o; hitBox = ob; }
+								}
+						}
+					b.position = b.position + (axis == 0 ? new Vector2(d, 0f) : new Vector2(0f, d));
+					foreach (Collider2D c in own) boxes[c] = System.Linq.Enumerable.ToArray(c.Boxes());
+					if (hit == null) continue;
+					if (axis == 0) v.x = 0f;
+					else v.y = 0f;
+					Vector3 point = hitBox.ClosestPoint(hitOwn.bounds.center);
+					contacts.Add((hitOwn, hit, new Vector2(point.x, point.y)));
+				}
+				b.velocity = v;
 			}
+			return contacts;
+		}
+
+		// The move d along the axis of box a, cut where it would run into box b (they must overlap across the axis, and a not be into b already).
+		static float Cut(Bounds a, Bounds b, int axis, float d)
+		{
+			if (!Physics2D.Overlap(a, b, 1 - axis)) return d;
+			float aLo = Physics2D.Lo(a, axis), aHi = Physics2D.Hi(a, axis), bLo = Physics2D.Lo(b, axis), bHi = Physics2D.Hi(b, axis);
+			const float touch = 0.0001f;
+			if (d > 0f && aHi <= bLo + touch && aHi + d > bLo) return Mathf.Max(0f, bLo - aHi);
+			if (d < 0f && aLo >= bHi - touch && aLo + d < bHi) return Mathf.Min(0f, bHi - aLo);
+			return d;
 		}
 
 		public Vector2 velocity { get; set; }
@@ -170,9 +242,99 @@ namespace UnityEngine
 	{
 		const int DefaultRaycastLayers = -5;
 
-		public static bool autoSyncTransforms { get; set; }
+		static readonly bool[,] ignoredLayers = new bool[32, 32];
+		static readonly System.Collections.Generic.HashSet<(Collider2D, Collider2D)> ignored = new System.Collections.Generic.HashSet<(Collider2D, Collider2D)>();
+		static System.Collections.Generic.HashSet<(Collider2D, Collider2D)> touching = new System.Collections.Generic.HashSet<(Collider2D, Collider2D)>();
+		static System.Collections.Generic.HashSet<(Collider2D, Collider2D)> triggered = new System.Collections.Generic.HashSet<(Collider2D, Collider2D)>();
 
-		public static void IgnoreCollision(Collider2D collider1, Collider2D collider2, bool ignore = true) { }
+		public static bool autoSyncTransforms { get; set; }
+		public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
+
+		public static void IgnoreCollision(Collider2D collider1, Collider2D collider2, bool ignore = true)
+		{
+			if (ignore) { ignored.Add((collider1, collider2)); ignored.Add((collider2, collider1)); }
+			else { ignored.Remove((collider1, collider2)); ignored.Remove((collider2, collider1)); }
+		}
+
+		// The project's layer collision matrix (set by the host as the project's settings hold it).
+		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) { ignoredLayers[layer1, layer2] = ignoredLayers[layer2, layer1] = ignore; }
+
+		internal static bool Meet(Collider2D a, Collider2D b) { return !ignoredLayers[a.gameObject.layer, b.gameObject.layer] && !ignored.Contains((a, b)); }
+		internal static float Lo(Bounds b, int axis) { return axis == 0 ? b.center.x - b.extents.x : b.center.y - b.extents.y; }
+		internal static float Hi(Bounds b, int axis) { return axis == 0 ? b.center.x + b.extents.x : b.center.y + b.extents.y; }
+		internal static bool Overlap(Bounds a, Bounds b, int axis) { return Lo(a, axis) < Hi(b, axis) && Lo(b, axis) < Hi(a, axis); }
+
+		// One fixed step of the engine's physics: the bodies move, new contacts send OnCollisionEnter2D, and each pair of
+		// overlapping colliders (one a trigger, one moving with a body) sends OnTriggerEnter2D, OnTriggerStay2D, then OnTriggerExit2D.
+		internal static void Simulate(float dt)
+		{
+			Collider2D.all.RemoveAll(c => c.destroyed);
+			System.Collections.Generic.List<Collider2D> live = Collider2D.all.FindAll(c => c.enabled && c.gameObject.activeInHierarchy);
+			var bodyOf = new System.Collections.Generic.Dictionary<Collider2D, Rigidbody2D>();
+			var boxes = new System.Collections.Generic.Dictionary<Collider2D, Bounds[]>();
+			foreach (Collider2D c in live)
+			{
+				bodyOf[c] = c.Body;
+				boxes[c] = System.Linq.Enumerable.ToArray(c.Boxes());
+			}
+			var contacts = Rigidbody2D.Simulate(dt, live, bodyOf, boxes);
+			var nowTouching = new System.Collections.Generic.HashSet<(Collider2D, Collider2D)>();
+			foreach (var (a, b, point) in contacts)
+				if (nowTouching.Add((a, b)) && !touching.Contains((a, b)))
+				{
+					Message(a.gameObject, "OnCollisionEnter2D", new Collision2D(b.gameObject, new ContactPoint2D(point)));
+					Message(b.gameObject, "OnCollisionEnter2D", new Collision2D(a.gameObject, new ContactPoint2D(point)));
+				}
+			touching = nowTouching;
+
+			live = live.FindAll(c => c.enabled && c.gameObject.activeInHierarchy);
+			foreach (Collider2D c in live) if (bodyOf[c] != null) boxes[c] = System.Linq.Enumerable.ToArray(c.Boxes());
+			var nowTriggered = new System.Collections.Generic.HashSet<(Collider2D, Collider2D)>();
+			for (int i = 0; i < live.Count; i++)
+			{
+				Collider2D a = live[i];
+				if (bodyOf[a] == null) continue;
+				for (int j = 0; j < live.Count; j++)
+				{
+					Collider2D b = live[j];
+					if (!(a.isTrigger || b.isTrigger) || bodyOf[b] == bodyOf[a] || bodyOf[b] != null && j < i || !Meet(a, b)) continue;
+					bool overlap = false;
+					foreach (Bounds ab in boxes[a])
+						foreach (Bounds bb in boxes[b]) overlap |= Overlap(ab, bb, 0) && Overlap(ab, bb, 1);
+					if (overlap) nowTriggered.Add((a, b));
+				}
+			}
+			foreach (var (a, b) in nowTriggered)
+			{
+				string message = triggered.Contains((a, b)) || triggered.Contains((b, a)) ? "OnTriggerStay2D" : "OnTriggerEnter2D";
+				Message(a.gameObject, message, b);
+				Message(b.gameObject, message, a);
+			}
+			foreach (var (a, b) in triggered)
+				if (!nowTriggered.Contains((a, b)) && !nowTriggered.Contains((b, a)) && !a.destroyed && !b.destroyed && a.gameObject.activeInHierarchy && b.gameObject.activeInHierarchy)
+				{
+					Message(a.gameObject, "OnTriggerExit2D", b);
+					Message(b.gameObject, "OnTriggerExit2D", a);
+				}
+			triggered = nowTriggered;
+		}
+
+		// The engine's message to every script on the object (enabled or not), with its argument if the method takes one.
+		internal static void Message(GameObject go, string message, object arg)
+		{
+			foreach (Component c in go.components.ToArray())
+			{
+				if (!(c is MonoBehaviour script) || c.destroyed) continue;
+				for (System.Type t = script.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+				{
+					System.Reflection.MethodInfo m = t.GetMethod(message, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+					if (m == null) continue;
+					try { m.Invoke(script, m.GetParameters().Length == 0 ? null : new[] { arg }); }
+					catch (System.Reflection.TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
+					break;
+				}
+			}
+		}
 
 		// The active, enabled colliders on the mask's layers (triggers included, as the engine's default settings query them).
 		static System.Collections.Generic.IEnumerable<Collider2D> Colliders(int layerMask)
