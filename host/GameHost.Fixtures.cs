@@ -82,10 +82,8 @@ public static partial class GameHost
 				io.InteractableType = interact;
 				io.AnimationSpeed = 0.1f;
 				io.enabled = false;
-				// The trigger covers the fixture (from its bottom left corner), set off by the player only.
-				BoxCollider2D area = trigger.AddComponent<BoxCollider2D>();
-				area.size = new Vector2(size, size);
-				area.offset = area.size / 2f;
+				// The trigger covers the fixture (which stands at its centre), set off by the player only.
+				trigger.AddComponent<BoxCollider2D>().size = new Vector2(size, size);
 				trigger.layer = PlayerTriggers;
 			}
 			if (script == typeof(FixtureDoor))
@@ -93,11 +91,8 @@ public static partial class GameHost
 				FixtureDoor door = go.GetComponent<FixtureDoor>();
 				FixtureDoor_Collider hit = door.theCollider.gameObject.AddComponent<FixtureDoor_Collider>();
 				hit.theDoor = door;
-				// The door's solid block, and its trigger reaching half a block out either side for the player coming to it.
-				door.theCollider.offset = new Vector2(0.5f, 0.5f);
-				BoxCollider2D reach = go.AddComponent<BoxCollider2D>();
-				reach.size = new Vector2(2f, 1f);
-				reach.offset = new Vector2(0.5f, 0.5f);
+				// The door's trigger reaches half a block out either side of its solid block, for the player coming to it.
+				go.AddComponent<BoxCollider2D>().size = new Vector2(2f, 1f);
 				go.layer = PlayerTriggers;
 			}
 			if (script == typeof(FixtureMagBlock))
@@ -107,7 +102,6 @@ public static partial class GameHost
 				Object.DestroyImmediate(mag.theTrigger.gameObject);
 				mag.theTrigger = go.AddComponent<CircleCollider2D>();
 				mag.theTrigger.radius = 4f;
-				mag.theTrigger.offset = new Vector2(0.5f, 0.5f);
 				go.layer = PlayerTriggers;
 			}
 			Triggers(go);
@@ -129,7 +123,7 @@ public static partial class GameHost
 		{
 			GameObject go = GameObject.CreatePrefab(path.Split('/').Last(), parts);
 			foreach (Component c in go.GetComponents<Component>().Where(c => !(c is Transform))) Fill(c, go, 0);
-			if (go.GetComponent<Collider2D>() != null) go.layer = Consts.LAYERS.INDEX.PHYS_BLOCKS;
+			if (go.GetComponent<PhysBlock>() != null) go.layer = Consts.LAYERS.INDEX.PHYS_BLOCKS;
 			Resources.Register(path, go);
 		}
 		for (int bt = 0; bt < 10; bt++) Resources.Register("Meshes/PhysBlock_Type_" + bt.ToString("D2"), Quad(1, 1));

@@ -1,6 +1,6 @@
 // J17, J18: the fixtures of world 0 (doors and their buttons, an oxygen station, an unknown grave, a magnetic block, a
-// falling block, a puzzle and its chest, lights, a portal), driven as the engine reports the player in their triggers; the
-// packet panel that gives out a grave's or a chest's loot.
+// falling block, a puzzle and its chest, lights, a portal), reached by the player (the dev console's "player position") and
+// reported by the engine's triggers; the packet panel that gives out a grave's or a chest's loot.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -19,11 +19,17 @@ public class FixtureTests
 
     static T Fixture<T>() where T : Component { return Object.FindObjectsOfType<T>().First(); }
 
-    // The player stands in a fixture's trigger and presses the interact key (E).
-    static void Interact(TestGame game, GameObject trigger)
+    // The player goes into the block of a fixture (its trigger stands at the fixture's centre), x blocks beside it, and presses the interact key (E).
+    static void Interact(TestGame game, GameObject trigger, int x = 0)
     {
-        GameHost.Send(trigger, "OnTriggerStay2D");
+        GoTo(game, trigger.transform.position, x);
         game.Run("key E");
+    }
+
+    static void GoTo(TestGame game, Vector3 at, int x)
+    {
+        DevConsole(game, "player position " + ((int)(at.x - 0.5f) + x) + "," + (int)(at.y - 0.5f));
+        game.Run("key Escape", "wait 0.5");
     }
 
     // J17: the door button lays its path to the door, which unlocks; the player at the door opens it and may pass.
@@ -38,7 +44,7 @@ public class FixtureTests
             Interact(game, button.Trigger);
             game.Run("wait 5");
             Assert.Equal(0, door.doorState);
-            GameHost.Send(door.gameObject, "OnTriggerStay2D", Globals.PlayerController.TheBodyCollider);
+            GoTo(game, door.transform.position, -1);
             game.Run("wait 2");
             Assert.Equal(1, door.doorState);
             Assert.False(door.theCollider.enabled);
@@ -82,26 +88,21 @@ public class FixtureTests
     {
         using (TestGame game = Enter())
         {
-            GameHost.Send(Fixture<FixtureMagBlock>().gameObject, "OnTriggerStay2D");
+            GoTo(game, Fixture<FixtureMagBlock>().transform.position, -2);
             Assert.True(Globals.SoundController.IsPlaying((int)Consts.SOUND_FILES.GAMEPLAY.MAG_ATTRACT));
         }
     }
 
-    // J17: the block under a falling block is mined away; the falling block drops (the engine's solver carries it down a
-    // block) onto its stop collider and settles into the grid there.
+    // J17: the block under a falling block is mined away; the falling block drops a block onto its stop collider and
+    // settles into the grid there.
     [Fact]
     public void FallingBlockSettlesWhereItLands()
     {
         using (TestGame game = Enter())
         {
             Assert.True(Globals.Blocks.Mine(75, 40, false));
-            game.Run("wait 0.5");
-            PhysBlock block = Fixture<PhysBlock>();
             Assert.Equal(1, Globals.PhysBlockController.PhysBlocksActive);
-            block.GetComponent<Rigidbody2D>().position = new Vector2(75, 40);
-            block.transform.position = new Vector2(75, 40);
-            GameHost.Send(Fixture<PhysBlockStop>().gameObject, "OnCollisionEnter2D", new Collision2D(block.gameObject));
-            game.Run("wait 0.5");
+            game.Run("wait 2");
             Assert.False(Globals.Blocks.IsEmpty(75, 40));
             Assert.True(Globals.Blocks.IsEmpty(75, 41));
             Assert.Equal(0, Globals.PhysBlockController.PhysBlocksActive);
@@ -119,12 +120,7 @@ public class FixtureTests
             FixturePuzzleChest chest = Globals.LevelController.fixturesGroup.GetComponentInChildren<FixturePuzzleChest>(true);
             Assert.False(chest.gameObject.activeSelf);
             Assert.True(Globals.Blocks.Mine(77, 41, false));
-            game.Run("wait 0.5");
-            // The engine's solver carries the block down onto the marker, where it meets its stop collider.
-            PhysBlock block = Object.FindObjectsOfType<PhysBlock>().First(b => b.transform.position.x == 77);
-            block.GetComponent<Rigidbody2D>().position = new Vector2(77, 40);
-            block.transform.position = new Vector2(77, 40);
-            GameHost.Send(Object.FindObjectsOfType<PhysBlockStop>().First(s => s.gameObject.activeSelf).gameObject, "OnCollisionEnter2D", new Collision2D(block.gameObject));
+            game.Run("wait 2");
             Assert.True(Globals.PhysBlockController.IsPuzzleComplete(0));
             Assert.True(chest.gameObject.activeSelf);
             for (int i = 0; i < 10 && GameHost.FindPath(Ok) != null; i++) game.Run("click " + Ok, "wait 1");

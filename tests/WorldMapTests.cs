@@ -1,5 +1,4 @@
 // J13: the world map, opened by the ship teleporter's button once the game has stored a planet's minimap on the Alien's return.
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -7,8 +6,8 @@ public class WorldMapTests
 {
     const string Teleporter = "GUI/ScreenScalerUI/Computer(Clone)/ShipTeleporter/";
 
-    // A new game (tutorial skipped) sends the Alien to Tartarus, where it lands on the teleporter "Oris' Arena"; the engine
-    // reports it in the teleporter's trigger, E asks to return with an empty backpack, and the game saves the world on the way up (and unloads it: no script logs an exception).
+    // A new game (tutorial skipped) sends the Alien to Tartarus, where it lands on the teleporter "Oris' Arena", inside its
+    // trigger; E asks to return with an empty backpack, and the game saves the world on the way up (and unloads it: no script logs an exception).
     static TestGame VisitTartarus()
     {
         TestGame game = new TestGame();
@@ -18,8 +17,6 @@ public class WorldMapTests
         Globals.DataStoreGeneral.DevConsoleAvialable = true;
         Globals.GUIController.DisplayPanel("DEV_CONSOLE");
         game.Run("type unlock planets", "key Return", "key Escape", "click " + Teleporter + "PlanetContainer/" + Tartarus().name, "wait 1", "click " + Teleporter + "TeleportButton", "wait 8");
-        GameObject trigger = Globals.LevelController.GetComponentInChildren<FixtureTeleporter>().Trigger;
-        trigger.GetComponent<InteractableObject>().GetType().GetMethod("OnTriggerStay2D", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(trigger.GetComponent<InteractableObject>(), null);
         game.Run("key E", "wait 1", "click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 6");
         Assert.Empty(errors);
         return game;

@@ -264,6 +264,15 @@ namespace UnityEngine
 		internal static float Hi(Bounds b, int axis) { return axis == 0 ? b.center.x + b.extents.x : b.center.y + b.extents.y; }
 		internal static bool Overlap(Bounds a, Bounds b, int axis) { return Lo(a, axis) < Hi(b, axis) && Lo(b, axis) < Hi(a, axis); }
 
+		static bool Touch(Collider2D a, Collider2D b)
+		{
+			const float touch = 0.001f;
+			foreach (Bounds ab in a.Boxes())
+				foreach (Bounds bb in b.Boxes())
+					if (Lo(ab, 0) <= Hi(bb, 0) + touch && Lo(bb, 0) <= Hi(ab, 0) + touch && Lo(ab, 1) <= Hi(bb, 1) + touch && Lo(bb, 1) <= Hi(ab, 1) + touch) return true;
+			return false;
+		}
+
 		// One fixed step of the engine's physics: the bodies move, new contacts send OnCollisionEnter2D, and each pair of
 		// overlapping colliders (one a trigger, one moving with a body) sends OnTriggerEnter2D, OnTriggerStay2D, then OnTriggerExit2D.
 		internal static void Simulate(float dt)
@@ -285,6 +294,9 @@ namespace UnityEngine
 					Message(a.gameObject, "OnCollisionEnter2D", new Collision2D(b.gameObject, new ContactPoint2D(point)));
 					Message(b.gameObject, "OnCollisionEnter2D", new Collision2D(a.gameObject, new ContactPoint2D(point)));
 				}
+			// (a pair stays in contact, sending no new OnCollisionEnter2D, while their boxes still touch)
+			foreach (var (a, b) in touching)
+				if (!a.destroyed && !b.destroyed && a.enabled && b.enabled && a.gameObject.activeInHierarchy && b.gameObject.activeInHierarchy && Touch(a, b)) nowTouching.Add((a, b));
 			touching = nowTouching;
 
 			live = live.FindAll(c => c.enabled && c.gameObject.activeInHierarchy);
