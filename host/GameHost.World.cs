@@ -71,8 +71,12 @@ public static partial class GameHost
 			foreach (Type t in p.Value) built.Add(go.AddComponent(t));
 			if (go.GetComponent<ColliderGen>() != null && go.GetComponent<PhysObject>() != null) go.GetComponent<ColliderGen>().TheObject = go;
 			foreach (Type t in p.Value) Fill(go.GetComponent(t), go, 0);
-			// A drop's collider maker lays its edge under the body, which falls.
-			if (go.GetComponent<PhysObject>() is PhysObject drop) go.GetComponent<ColliderGen>().TheObject = drop.TheBody;
+			// A drop's collider maker lays its edge under the body, which falls; the body and its pickup trigger are half a block.
+			if (go.GetComponent<PhysObject>() is PhysObject drop)
+			{
+				go.GetComponent<ColliderGen>().TheObject = drop.TheBody;
+				drop.TheBody.GetComponent<BoxCollider2D>().size = drop.PickupTrigger.GetComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
+			}
 			Triggers(go);
 			foreach (string child in PrefabChildren.TryGetValue(p.Key, out string[] children) ? children : new string[0])
 				new GameObject(child, typeof(ParticleSystem)).transform.SetParent(go.transform, false);

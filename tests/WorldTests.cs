@@ -1,5 +1,4 @@
 // J5-J7: a world entered by the ship's teleporter loads from its world data.
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -20,7 +19,7 @@ public class WorldTests
             Assert.Contains("Teleporting Alien to Aura.", game.Screen());
             Assert.False(Globals.Blocks.IsEmpty(75, 39));
             Assert.True(Globals.Blocks.IsEmpty(75, 45));
-            Assert.True(Globals.Blocks.IsEmpty(65, 39));
+            Assert.True(Globals.Blocks.IsEmpty(65, 38));
             Assert.Same(Globals.LevelController._playerCamera, Globals.LevelController._playerCameraFollow.gameObject);
             Assert.NotNull(Globals.LevelController.TheScreenEffects);
             Assert.True(Globals.GUI_Hud.MiniMap.MiniMapItemsContainer.transform.childCount > 0);
@@ -28,7 +27,8 @@ public class WorldTests
     }
 
     // J5: once loaded, the first visit's two hints are closed with OK; the HUD shows the player's block, holding the
-    // right key bound in the key bindings (D) walks the Alien right, the camera follows and the HUD's position follows.
+    // right key bound in the key bindings (D) walks the Alien right up to the blocks beside him (77,41-42); with the jetpack
+    // (W) he rises onto it; the camera follows and the HUD's position follows.
     [Fact]
     public void PlayerWalksByTheBoundKeyWithCameraAndHud()
     {
@@ -41,17 +41,19 @@ public class WorldTests
             Assert.Contains("PosTextX: 76", game.Screen());
             Assert.True(Globals.GUI_Hud.MiniMap.gameObject.activeInHierarchy);
             game.Run("hold D 0.5");
+            Assert.Equal(76.75f, Globals.PlayerController.transform.position.x, 3);
+            game.Run("down D", "hold W 0.6", "up D", "wait 3");
             Vector3 player = Globals.PlayerController.transform.position;
-            Assert.InRange(player.x, 77.3f, 77.7f);
-            Assert.Equal(41.5f, player.y);
+            Assert.InRange(player.x, 77f, 78.25f);
+            Assert.Equal(43.5f, player.y, 3);
             Assert.Equal(player.x, Globals.LevelController._playerCamera.transform.position.x);
-            Assert.Contains("PosTextX: 77", game.Screen());
+            Assert.Contains("PosTextX: " + (int)player.x, game.Screen());
         }
     }
 
     // J6: the left mouse button (the bound fire/mine key) held on the Deranium block under the Alien (76,40 in world 0's
-    // data) cracks it for a while, then mines it: the block is gone and the mineral is in the backpack. A Robinium drop
-    // (spawned by the dev console beside the Alien) is picked up when its trigger is entered, as the engine would call it.
+    // data) cracks it for a while, then mines it: the block is gone, the Alien falls into its place and the mineral is in
+    // the backpack. A Robinium drop (spawned by the dev console over the Alien) falls onto him and is picked up.
     [Fact]
     public void MiningAndPickupFillTheBackpack()
     {
@@ -68,12 +70,13 @@ public class WorldTests
             Assert.Contains("Backpack Weight: 2/100  Selected: Deranium", game.Screen());
 
             game.Run("click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5");
+            Assert.Equal(40, (int)Globals.PlayerController.transform.position.y);
             Input.SetKey(KeyCode.LeftControl, true);
             game.Run("key D");
             Input.SetKey(KeyCode.LeftControl, false);
-            game.Run("type spawn physobject eff 77,41", "key Return", "key Escape");
+            game.Run("type spawn physobject eff 76,43", "key Return", "key Escape");
             PhysObject drop = Assert.Single(Globals.PhysObjectController.GetComponentsInChildren<PhysObject>());
-            typeof(PhysObjectPickupTrigger).GetMethod("OnTriggerEnter2D", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(drop.PickupTrigger.GetComponent<PhysObjectPickupTrigger>(), null);
+            game.Run("wait 1");
             Assert.False(drop.gameObject.activeSelf);
             Assert.Equal(1, Globals.DataStoreInventory.GetItem(17, 0).ItemBackPackCount);
             Assert.Contains("Backpack Weight: 7/100  Selected: Robinium", game.Screen());
@@ -109,12 +112,12 @@ public class WorldTests
         }
     }
 
-    // World 0 entered, its first two hints closed, and the left mouse button (the bound mining key) held on the
-    // Deranium block under the Alien (76,40).
+    // World 0 entered, its first two hints closed, the Alien stepped right onto the Deranium block (76,40) and the left
+    // mouse button (the bound mining key) held on it.
     static void HoldMineOnTheDeranium(TestGame game)
     {
         game.EnterWorld(0);
-        game.Run("click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5", "click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5");
+        game.Run("click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5", "click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5", "hold D 0.5");
         Input.SetMousePosition(Globals.LevelController._playerCameraCamera.WorldToScreenPoint(new Vector3(76.5f, 40.5f, 0f)));
         Input.SetMouseButton(0, true);
     }

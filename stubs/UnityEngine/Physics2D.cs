@@ -110,15 +110,18 @@ namespace UnityEngine
 
 	public class EdgeCollider2D : Collider2D
 	{
-		public Vector2[] points { get; set; } = new Vector2[] { new Vector2(-0.5f, 0f), new Vector2(0.5f, 0f) };
-		internal override Rect LocalBox { get { return BoxOf(points); } }
+		Vector2[] line = new Vector2[] { new Vector2(-0.5f, 0f), new Vector2(0.5f, 0f) };
+
+		// The engine copies the points in and out.
+		public Vector2[] points { get { return (Vector2[])line.Clone(); } set { line = (Vector2[])value.Clone(); } }
+		internal override Rect LocalBox { get { return BoxOf(line); } }
 
 		internal override System.Collections.Generic.IEnumerable<Bounds> Boxes()
 		{
 			Vector3 p = transform.position;
-			for (int i = 1; i < points.Length; i++)
+			for (int i = 1; i < line.Length; i++)
 			{
-				Vector2 a = points[i - 1] + offset, b = points[i] + offset;
+				Vector2 a = line[i - 1] + offset, b = line[i] + offset;
 				yield return new Bounds(new Vector3(p.x + (a.x + b.x) / 2f, p.y + (a.y + b.y) / 2f, p.z), new Vector3(System.Math.Abs(b.x - a.x), System.Math.Abs(b.y - a.y), 0f));
 			}
 		}
