@@ -104,6 +104,8 @@ public static partial class GameHost
 		{ "TheProjectileType4", null }, { "TheProjectileType5", null }, { "TheProjectileType6", null }, { "TheProjectileType7", null },
 		{ "TheProjectileType8", null }, { "TheProjectileType9", null }, { "TheProjectileType10", null },
 		{ "TerratorHead.eatZone", "eatZone" },
+		{ "FlameThrowerController.thePS", "." },
+		{ "TerratorFlameController.thePS", "." },
 		{ "TerratorHead.mouthOpenZone", "mouthOpenZone" },
 	};
 
@@ -162,6 +164,8 @@ public static partial class GameHost
 			Triggers(top);
 			// A player shot's body is light (the fire force of 7 sends it off at some 14 units/s) and flies straight, the bomb
 			// (type 4) falling; its collider maker's edges (on the top object) are the level's.
+			// A Terrator's flames blow ahead of its head.
+			if (top.GetComponent<TerratorHead>() is TerratorHead head) head.Flames.transform.localRotation = Quaternion.Euler(0f, 90f, 0f);
 			if (top.GetComponentInChildren<ProjectileAI>(true) is ProjectileAI shot)
 			{
 				shot.TheRB.mass = 0.01f;

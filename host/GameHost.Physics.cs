@@ -49,10 +49,25 @@ public static partial class GameHost
 		return made;
 	}
 
-	// A collider on an object whose script takes trigger messages is a trigger, as the prefabs have it.
+	// A collider on an object whose script takes trigger messages is a trigger, and a particle system whose script takes
+	// particle collisions or triggers has that module on (its flames reaching some 4 blocks), as the prefabs have them.
 	static void Triggers(GameObject go)
 	{
 		foreach (Collider2D c in go.GetComponentsInChildren<Collider2D>(true))
-			if (c.GetComponents<MonoBehaviour>().Any(s => new[] { "OnTriggerEnter2D", "OnTriggerStay2D", "OnTriggerExit2D" }.Any(m => s.GetType().GetMethod(m, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null))) c.isTrigger = true;
+			if (Takes(c, "OnTriggerEnter2D", "OnTriggerStay2D", "OnTriggerExit2D")) c.isTrigger = true;
+		foreach (ParticleSystem ps in go.GetComponentsInChildren<ParticleSystem>(true))
+		{
+			ParticleSystem.CollisionModule collision = ps.collision;
+			ParticleSystem.TriggerModule trigger = ps.trigger;
+			collision.enabled = Takes(ps, "OnParticleCollision");
+			trigger.enabled = Takes(ps, "OnParticleTrigger");
+			ParticleSystem.MainModule main = ps.main;
+			if (collision.enabled || trigger.enabled) main.startLifetime = 0.8f;
+		}
+	}
+
+	static bool Takes(Component c, params string[] messages)
+	{
+		return c.GetComponents<MonoBehaviour>().Any(s => messages.Any(m => s.GetType().GetMethod(m, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null));
 	}
 }

@@ -1,7 +1,6 @@
-// J14-J16: enemies, the player's weapons and the Terrator, in a world entered by the ship's teleporter; the trigger messages
-// the engine's physics would send are sent by the test.
+// J14-J16: enemies, the player's weapons and the Terrator, in a world entered by the ship's teleporter; what meets what is
+// reported by the engine's triggers and particles.
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -16,20 +15,28 @@ public class FightTests
         return game;
     }
 
-    // The engine's message to every script on the object, as a trigger or collision sends it.
-    static void Send(Component target, string message, params object[] args)
+    // The game runs (at most the seconds given) until the condition holds.
+    static bool Until(TestGame game, System.Func<bool> condition, float seconds = 30f)
     {
-        foreach (MonoBehaviour b in target.GetComponents<MonoBehaviour>())
-            b.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(b, args);
+        for (float t = 0f; t < seconds && !condition(); t += 0.1f) game.Run("wait 0.1");
+        return condition();
     }
+
+    // The player points the mouse at a spot and presses the fire button.
+    static void FireAt(TestGame game, Vector3 at)
+    {
+        game.Run(string.Format(System.Globalization.CultureInfo.InvariantCulture, "point {0} {1}", at.x, at.y), "key Mouse0");
+    }
+
+    static float Health() { return Globals.PlayerController.PlayerInfo.GetCurrHealth(); }
 
     static EnemyAI ActiveEnemy()
     {
         return Globals.EnemyController.GetComponentsInChildren<EnemyAI>(true).FirstOrDefault(e => e.EnemyIsActive);
     }
 
-    // J14: the level's spawn template (template 0, a Strank) puts one enemy in the world (off screen, though it may walk in since); the player entering its attraction
-    // zone turns it towards him, its touch hurts him, and the player's shots kill it.
+    // J14: the level's spawn template (template 0, a Strank) puts one enemy in the world (off screen); the player walking
+    // towards it comes into its attraction zone, which turns it towards him, its touch hurts him, and it dies of the damage it takes.
     [Fact]
     public void EnemySpawnsFromItsTemplateChasesHurtsAndDies()
     {
@@ -41,16 +48,11 @@ public class FightTests
             Assert.Equal(1, Globals.EnemyController.EnemiesActiveGet());
             Assert.Equal(0, enemy.GetEnemySpawnTemplateID());
 
-            Send(enemy.PlayerAttractionZone.transform, "OnTriggerEnter2D");
-            Send(enemy.PlayerAttackZone.transform, "OnTriggerEnter2D");
-            Assert.True(enemy._inPlayerAttractionZone);
-            System.Func<bool> chasing = () => enemy._lockedOntoPlayer && enemy._currMoveDir == (int)Mathf.Sign(Globals.PlayerController.transform.position.x - enemy.TheBody.transform.position.x);
-            for (int step = 0; step < 150 && !chasing(); step++) game.Run("wait 0.1");
-            Assert.True(chasing());
+            game.Run("hold A 1.5");
+            Assert.True(Until(game, () => enemy._inPlayerAttractionZone && enemy._lockedOntoPlayer && enemy._currMoveDir == (int)Mathf.Sign(Globals.PlayerController.transform.position.x - enemy.TheBody.transform.position.x)));
 
-            float health = Globals.PlayerController.PlayerInfo.GetCurrHealth();
-            Send(enemy.EnemyTouchTrigger, "OnTriggerStay2D", Globals.PlayerController.TheBodyCollider);
-            Assert.True(Globals.PlayerController.PlayerInfo.GetCurrHealth() < health);
+            float health = Health();
+            Assert.True(Until(game, () => Health() < health));
 
             // (an enemy killed mid attack stays counted until its attack ends)
             int shots = 0;
@@ -61,8 +63,8 @@ public class FightTests
     }
 
     // J14: each enemy of Metis that shoots, spawned and made to fire by the dev console, fires its own projectile type
-    // (0, 1 and 2 here; the 4 hits by its particles, which the stand-in does not simulate); the projectile's trigger meeting the player hurts him
-    // and ends its flight, the 3 hits him by its ray.
+    // (0, 1 and 2 here; the 4 hits by its particles); the projectile's trigger meeting the player hurts him and ends its
+    // flight, the 3 hits him by its ray.
     [Fact]
     public void EnemiesFireTheirProjectilesWhichHurtThePlayer()
     {
@@ -79,9 +81,8 @@ public class FightTests
                 string nav = "EnemyProjectileType" + Globals.DataStoreEnemy.GetEnemyData(type).ProjectileType + "Nav";
                 MonoBehaviour shot = Globals.EnemyController.transform.Find("Enemy_1_ProjectilesController").GetComponentsInChildren<MonoBehaviour>().First(b => b.GetType().Name == nav);
                 GameObject flying = (GameObject)shot.GetType().GetField("TheProjectile").GetValue(shot);
-                float health = Globals.PlayerController.PlayerInfo.GetCurrHealth();
-                Send(flying.transform, "OnTriggerEnter2D", Globals.PlayerController.TheBodyCollider);
-                Assert.True(Globals.PlayerController.PlayerInfo.GetCurrHealth() < health, nav);
+                float health = Health();
+                Assert.True(Until(game, () => Health() < health, 2f), nav);
                 Assert.False(flying.activeSelf);
                 game.Run("wait 2");
             }
@@ -101,8 +102,8 @@ public class FightTests
         }
     }
 
-    // J15: the gun key takes out the primary gun and the fire button shoots one of its pooled shots; the shot striking the
-    // enemy's touch trigger hurts it and shows its impact.
+    // J15: the gun key takes out the primary gun; once the enemy has walked within its reach, the fire button aimed at it
+    // shoots one of its pooled shots, which flies to the enemy's touch trigger, hurts it and shows its impact; more kill it.
     [Fact]
     public void PlayersShotHitsTheEnemy()
     {
@@ -112,18 +113,23 @@ public class FightTests
             game.Run("key Alpha1");
             Assert.Equal(Globals.PlayerController.PlayerInfo.DevicePrimary, Globals.PlayerController.PlayerInfo.CurrDevice);
             Assert.Empty(Globals.ProjectileController.GetComponentsInChildren<ProjectileAI>());
-            game.Run("key Mouse0");
+            Assert.True(Until(game, () => Mathf.Abs(enemy.TheBody.transform.position.x - Globals.PlayerController.transform.position.x) < 4f));
+            FireAt(game, enemy.TheBody.transform.position);
             ProjectileAI shot = Globals.ProjectileController.GetComponentsInChildren<ProjectileAI>().Single();
-
-            Send(shot, "OnTriggerEnter2D", enemy.EnemyTouchTrigger);
-            Assert.True(shot.TheImpact.activeInHierarchy);
+            Assert.True(Until(game, () => shot.TheImpact.activeInHierarchy, 1f));
             Assert.False(shot.gameObject.activeSelf);
-            Assert.True(enemy.HealthBar.activeSelf || !enemy.EnemyIsActive);
+            Assert.True(enemy.HealthBar.activeSelf);
+            for (int shots = 0; shots < 20 && enemy.EnemyIsActive; shots++)
+            {
+                FireAt(game, enemy.TheBody.transform.position);
+                game.Run("wait 0.5");
+            }
+            Assert.False(enemy.EnemyIsActive);
         }
     }
 
-    // J16: the dev console's "spawn something fore" summons a Terrator: its head and segments come alive, a shot on a
-    // segment's touch trigger damages that segment.
+    // J16: the dev console's "spawn something fore" summons a Terrator: its head and segments come alive, shots aimed at a
+    // segment reach its touch trigger and damage that segment.
     [Fact]
     public void TerratorComesWithItsSegmentsAndTakesShots()
     {
@@ -141,19 +147,21 @@ public class FightTests
             TerratorSegment segment = terrator.theSegmentsScript[3];
             Assert.Equal("TerratorSegmentTag", segment.TheTouchTrigger.tag);
 
-            game.Run("key Alpha1", "key Mouse0");
-            ProjectileAI shot = Globals.ProjectileController.GetComponentsInChildren<ProjectileAI>().Single();
+            game.Run("key Alpha1");
             float health = segment.GetCurrHealth();
             Assert.True(health > 0);
-            Send(shot, "OnTriggerEnter2D", segment.TheTouchTrigger);
+            for (int shots = 0; shots < 30 && segment.GetCurrHealth() == health; shots++)
+            {
+                FireAt(game, segment.transform.position);
+                game.Run("wait 0.3");
+            }
             Assert.True(segment.GetCurrHealth() < health);
             Assert.True(segment.HealthBar.activeSelf);
-            Assert.True(shot.TheImpact.activeInHierarchy);
         }
     }
 
-    // J16: the player inside the Terrator's mouth zone makes it open its mouth (breathing flames, world 2, which burn him); its
-    // eat zone catching him swallows him: frozen and pulled into the mouth, he is counted eaten and the death message says so.
+    // J16: the Terrator comes for the player; his coming into its mouth zone makes it open its mouth (breathing flames, world 2,
+    // which burn him); its eat zone catching him swallows him: frozen and pulled into the mouth, he is counted eaten and the death message says so.
     [Fact]
     public void TerratorEatsThePlayer()
     {
@@ -164,32 +172,20 @@ public class FightTests
             TerratorSpawner spawner = Globals.LevelController.TerratorSpawner;
             TerratorController terrator = spawner.GetComponentsInChildren<TerratorController>(true).First();
             TerratorHead head = terrator.TheHead.GetComponent<TerratorHead>();
-            Collider2D body = Globals.PlayerController.TheBodyCollider;
-            // (the mouth opens only when shut; a seed its one-in-three "not this time" does not fall on)
-            for (int step = 0; spawner.TerratorEating == -1; step++)
-            {
-                Assert.True(step < 100);
-                Random.InitState(1);
-                Send(head.mouthOpenZone.transform, "OnTriggerEnter2D", body);
-                if (spawner.TerratorEating == -1) game.Run("wait 0.1");
-            }
+            // (the mouth opens only when shut, unless its one-in-three "not this time" falls)
+            Assert.True(Until(game, () => spawner.TerratorEating != -1, 30f));
             Assert.True(head.Flames.IsFlaming());
-            float health = Globals.PlayerController.PlayerInfo.GetCurrHealth();
-            Send(head.Flames, "OnParticleCollision", body.gameObject);
-            game.Run("wait 0.2");
-            Assert.True(Globals.PlayerController.PlayerInfo.GetCurrHealth() < health);
-
-            Globals.PlayerController.PlayerInfo.CachePlayerTransform.position = head.eatZone.transform.position;
-            Send(head.eatZone.transform, "OnTriggerStay2D", body);
-            for (int step = 0; step < 100 && !Globals.GUIController.IsModalOpen(); step++) game.Run("wait 0.2");
+            float health = Health();
+            Assert.True(Until(game, () => Health() < health, 2f));
+            Assert.True(Until(game, () => Globals.GUIController.IsModalOpen(), 20f));
             Assert.Equal(1, Globals.DataStoreStats.NumTimesEaten[2]);
             Assert.Contains("Something ate my Alien!", game.Screen());
         }
     }
 
     // J15: the flame thrower built at the ship (dev console) and set as the second gun (as the weapons set button stores it);
-    // its key takes it out, a pull of the fire button lets out a burst of flame whose light fades out; its particles meeting an
-    // enemy's body burn it.
+    // its key takes it out, a pull of the fire button lets out a burst of flame whose light fades out; aimed at the enemy once
+    // it has walked near, its particles meeting the enemy's body burn it.
     [Fact]
     public void FlameThrowerBurnsTheEnemy()
     {
@@ -212,8 +208,9 @@ public class FightTests
 
             EnemyAI enemy = ActiveEnemy();
             Assert.False(enemy.HealthBar.activeSelf);
-            flames.GetType().GetMethod("OnParticleCollision", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(flames, new object[] { enemy.TheBody });
-            Assert.True(enemy.HealthBar.activeSelf);
+            Assert.True(Until(game, () => Mathf.Abs(enemy.TheBody.transform.position.x - Globals.PlayerController.transform.position.x) < 3f));
+            FireAt(game, enemy.TheBody.transform.position);
+            Assert.True(Until(game, () => enemy.HealthBar.activeSelf, 1f));
         }
     }
 }

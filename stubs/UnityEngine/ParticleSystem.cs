@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine's ParticleSystem and its modules (engine not available here): no particles are simulated; the values set read back.
+// Stand-in for UnityEngine's ParticleSystem and its modules (engine not available here): no particles are simulated; the values set read back, and a playing
+// system with its collision or trigger module on reaches the colliders along its direction (startSpeed x startLifetime) as its particles would.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -27,7 +28,15 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
+		static readonly List<ParticleSystem> all = new List<ParticleSystem>();
+
+		public ParticleSystem() { all.Add(this); }
+
 		bool playing, paused;
+		bool collisionOn, triggerOn;
+		internal bool triggerInside, triggerEntered;
+		internal Vector2 triggerAt;
+		MinMaxCurve mainStartSpeed = 5f;
 		bool mainLoop = true;
 		float mainSimulationSpeed = 1f;
 		MinMaxGradient mainStartColor = new MinMaxGradient(Color.white);
@@ -41,6 +50,7 @@ namespace UnityEngine
 		public ColorOverLifetimeModule colorOverLifetime { get { return new ColorOverLifetimeModule(this); } }
 		public InheritVelocityModule inheritVelocity { get { return new InheritVelocityModule(this); } }
 		public TriggerModule trigger { get { return new TriggerModule(this); } }
+		public CollisionModule collision { get { return new CollisionModule(this); } }
 
 		public bool isPlaying { get { return playing; } }
 
@@ -59,6 +69,45 @@ namespace UnityEngine
 		}
 
 		public int GetParticles(Particle[] particles) { return 0; }
+
+		static bool Under(Transform t, Transform root)
+		{
+			for (; t != null; t = t.parent) if (t == root) return true;
+			return false;
+		}
+
+		// Each fixed step: the colliders the particles reach, along the system's direction within startSpeed x startLifetime. The
+		// collision module sends OnParticleCollision to both (solid colliders), the trigger module OnParticleTrigger while its colliders are reached.
+		internal static void Reach(List<Collider2D> colliders)
+		{
+			all.RemoveAll(ps => ps.destroyed);
+			foreach (ParticleSystem ps in all.ToArray())
+			{
+				bool wasInside = ps.triggerInside;
+				ps.triggerInside = ps.triggerEntered = false;
+				if (!ps.playing || !(ps.collisionOn || ps.triggerOn) || !ps.gameObject.activeInHierarchy) continue;
+				Vector3 forward = ps.transform.rotation * new Vector3(0f, 0f, 1f);
+				Vector2 from = ps.transform.position, dir = new Vector2(forward.x, forward.y);
+				if (dir.magnitude < 0.01f) continue;
+				Vector2 to = from + dir.normalized * ps.mainStartSpeed.constant * ps.mainStartLifetime.constant;
+				foreach (Collider2D c in colliders)
+				{
+					if (c.destroyed || !c.enabled || !c.gameObject.activeInHierarchy || Under(c.transform, ps.transform) || !Physics2D.Along(c, from, to, out Vector2 at)) continue;
+					if (ps.collisionOn && !c.isTrigger)
+					{
+						Physics2D.Message(ps.gameObject, "OnParticleCollision", c.gameObject);
+						Physics2D.Message(c.gameObject, "OnParticleCollision", ps.gameObject);
+					}
+					if (ps.triggerOn && ps.triggerColliders.Contains(c))
+					{
+						ps.triggerInside = true;
+						ps.triggerEntered |= !wasInside;
+						ps.triggerAt = at;
+					}
+				}
+				if (ps.triggerInside) Physics2D.Message(ps.gameObject, "OnParticleTrigger", null);
+			}
+		}
 
 		void Each(bool withChildren, System.Action<ParticleSystem> action)
 		{
@@ -86,6 +135,7 @@ namespace UnityEngine
 			public float simulationSpeed { get { return ps.mainSimulationSpeed; } set { ps.mainSimulationSpeed = value; } }
 			public MinMaxGradient startColor { get { return ps.mainStartColor; } set { ps.mainStartColor = value; } }
 			public MinMaxCurve startLifetime { get { return ps.mainStartLifetime; } set { ps.mainStartLifetime = value; } }
+			public MinMaxCurve startSpeed { get { return ps.mainStartSpeed; } set { ps.mainStartSpeed = value; } }
 			public MinMaxCurve startRotation { get { return ps.mainStartRotation; } set { ps.mainStartRotation = value; } }
 		}
 
@@ -118,11 +168,21 @@ namespace UnityEngine
 			readonly ParticleSystem ps;
 			internal TriggerModule(ParticleSystem ps) { this.ps = ps; }
 
+			public bool enabled { get { return ps.triggerOn; } set { ps.triggerOn = value; } }
+
 			public void SetCollider(int index, Component collider)
 			{
 				while (ps.triggerColliders.Count <= index) ps.triggerColliders.Add(null);
 				ps.triggerColliders[index] = collider;
 			}
+		}
+
+		public struct CollisionModule
+		{
+			readonly ParticleSystem ps;
+			internal CollisionModule(ParticleSystem ps) { this.ps = ps; }
+
+			public bool enabled { get { return ps.collisionOn; } set { ps.collisionOn = value; } }
 		}
 
 		public struct MinMaxCurve
@@ -166,11 +226,13 @@ namespace UnityEngine
 
 	public static class ParticlePhysicsExtensions
 	{
-		// No particles live here, so none are inside or entering a trigger.
+		// The one particle standing for those that reach the trigger module's colliders: inside while they do, entering on the first step.
 		public static int GetTriggerParticles(this ParticleSystem ps, ParticleSystemTriggerEventType type, List<ParticleSystem.Particle> particles)
 		{
 			particles.Clear();
-			return 0;
+			if (type == ParticleSystemTriggerEventType.Inside ? ps.triggerInside : type == ParticleSystemTriggerEventType.Enter && ps.triggerEntered)
+				particles.Add(new ParticleSystem.Particle { position = ps.triggerAt });
+			return particles.Count;
 		}
 	}
 }

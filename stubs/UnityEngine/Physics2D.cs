@@ -332,6 +332,35 @@ namespace UnityEngine
 					Message(b.gameObject, "OnTriggerExit2D", a);
 				}
 			triggered = nowTriggered;
+			ParticleSystem.Reach(live);
+		}
+
+		// Whether the segment from a to b meets one of the collider's boxes, and where it first does.
+		internal static bool Along(Collider2D c, Vector2 a, Vector2 b, out Vector2 at)
+		{
+			at = a;
+			foreach (Bounds box in c.Boxes())
+			{
+				float enter = 0f, exit = 1f;
+				for (int axis = 0; axis < 2 && enter <= exit; axis++)
+				{
+					float o = axis == 0 ? a.x : a.y, d = axis == 0 ? b.x - a.x : b.y - a.y;
+					if (d == 0f)
+					{
+						if (o < Lo(box, axis) || o > Hi(box, axis)) exit = -1f;
+						continue;
+					}
+					float t1 = (Lo(box, axis) - o) / d, t2 = (Hi(box, axis) - o) / d;
+					enter = Mathf.Max(enter, Mathf.Min(t1, t2));
+					exit = Mathf.Min(exit, Mathf.Max(t1, t2));
+				}
+				if (enter <= exit)
+				{
+					at = a + (b - a) * enter;
+					return true;
+				}
+			}
+			return false;
 		}
 
 		// The engine's message to every script on the object (enabled or not), with its argument if the method takes one.
