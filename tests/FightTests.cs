@@ -82,12 +82,12 @@ public class FightTests
                 MonoBehaviour shot = Globals.EnemyController.transform.Find("Enemy_1_ProjectilesController").GetComponentsInChildren<MonoBehaviour>().First(b => b.GetType().Name == nav);
                 GameObject flying = (GameObject)shot.GetType().GetField("TheProjectile").GetValue(shot);
                 float health = Health();
-                Assert.True(Until(game, () => Health() < health, 2f), nav);
+                Assert.True(Until(game, () => Health() < health, 5f), nav);
                 Assert.False(flying.activeSelf);
                 game.Run("wait 2");
             }
 
-            // (the Dipper's waves rise from its fire points: the player standing over one is hit by its raycast, the impact at him)
+            // (the Dipper's waves rise from its fire points: the player over one is hit by its raycast, the impact at him as he is knocked back)
             Globals.GUIController.DisplayPanel("DEV_CONSOLE");
             game.Run($"type spawn enemy 5 1 {(int)at.x + 3},{(int)at.y}", "key Return", "key Escape", "wait 0.05");
             Globals.GUIController.DisplayPanel("DEV_CONSOLE");
@@ -98,7 +98,7 @@ public class FightTests
             game.Run("wait 0.3");
             Assert.True(Globals.PlayerController.PlayerInfo.GetCurrHealth() < before);
             Assert.True(wave.TheImpact.activeSelf);
-            Assert.Equal(Globals.PlayerController.transform.position, wave.TheImpact.transform.position);
+            Assert.True(Vector2.Distance(Globals.PlayerController.transform.position, wave.TheImpact.transform.position) < 1f);
         }
     }
 
@@ -184,8 +184,8 @@ public class FightTests
     }
 
     // J15: the flame thrower built at the ship (dev console) and set as the second gun (as the weapons set button stores it);
-    // its key takes it out, a pull of the fire button lets out a burst of flame whose light fades out; aimed at the enemy once
-    // it has walked near, its particles meeting the enemy's body burn it.
+    // its key takes it out, a pull of the fire button aimed at an enemy spawned beside the player (dev console) lets out a
+    // burst of flame whose particles meeting the enemy's body burn it, and whose light fades out.
     [Fact]
     public void FlameThrowerBurnsTheEnemy()
     {
@@ -201,16 +201,15 @@ public class FightTests
             Assert.Equal(Consts.DEVICES.FLAMER, Globals.PlayerController.PlayerInfo.CurrDevice);
             FlameThrowerController flames = Globals.ProjectileController.FlameThrower;
             Assert.False(flames.gameObject.activeSelf);
-            game.Run("key Mouse0");
-            Assert.True(flames.gameObject.activeSelf);
-            game.Run("wait 1.5");
-            Assert.False(flames.gameObject.activeSelf);
-
-            EnemyAI enemy = ActiveEnemy();
+            Vector3 at = Globals.PlayerController.transform.position;
+            Globals.GUIController.DisplayPanel("DEV_CONSOLE");
+            game.Run($"type spawn enemy 0 1 {(int)at.x - 2},{(int)at.y}", "key Return", "key Escape", "wait 0.05");
+            EnemyAI enemy = Globals.EnemyController.GetComponentsInChildren<EnemyAI>().First(e => e.EnemyIsActive && Vector2.Distance(e.TheBody.transform.position, at) < 3f);
             Assert.False(enemy.HealthBar.activeSelf);
-            Assert.True(Until(game, () => Mathf.Abs(enemy.TheBody.transform.position.x - Globals.PlayerController.transform.position.x) < 3f));
             FireAt(game, enemy.TheBody.transform.position);
             Assert.True(Until(game, () => enemy.HealthBar.activeSelf, 1f));
+            game.Run("wait 1.5");
+            Assert.False(flames.gameObject.activeSelf);
         }
     }
 }

@@ -34,6 +34,8 @@ namespace UnityEngine
 
 		bool playing, paused;
 		bool collisionOn, triggerOn;
+		// The particles let out before a stop live on until then.
+		float fadingUntil;
 		internal bool triggerInside, triggerEntered;
 		internal Vector2 triggerAt;
 		MinMaxCurve mainStartSpeed = 5f;
@@ -57,7 +59,7 @@ namespace UnityEngine
 		public void Play() { Play(true); }
 		public void Play(bool withChildren) { Each(withChildren, ps => { ps.playing = true; ps.paused = false; }); }
 		public void Stop() { Stop(true, ParticleSystemStopBehavior.StopEmitting); }
-		public void Stop(bool withChildren, ParticleSystemStopBehavior stopBehavior = ParticleSystemStopBehavior.StopEmitting) { Each(withChildren, ps => { ps.playing = false; ps.paused = false; }); }
+		public void Stop(bool withChildren, ParticleSystemStopBehavior stopBehavior = ParticleSystemStopBehavior.StopEmitting) { Each(withChildren, ps => { ps.playing = false; ps.paused = false; ps.fadingUntil = stopBehavior == ParticleSystemStopBehavior.StopEmitting ? Time.time + ps.mainStartLifetime.constant : 0f; }); }
 		public void Pause(bool withChildren = true) { Each(withChildren, ps => { if (ps.playing) { ps.playing = false; ps.paused = true; } }); }
 
 		// No particles live here, so a system is alive only while it plays or is paused.
@@ -85,14 +87,18 @@ namespace UnityEngine
 			{
 				bool wasInside = ps.triggerInside;
 				ps.triggerInside = ps.triggerEntered = false;
-				if (!ps.playing || !(ps.collisionOn || ps.triggerOn) || !ps.gameObject.activeInHierarchy) continue;
+				if (!(ps.playing || Time.time < ps.fadingUntil) || !(ps.collisionOn || ps.triggerOn) || !ps.gameObject.activeInHierarchy) continue;
 				Vector3 forward = ps.transform.rotation * new Vector3(0f, 0f, 1f);
 				Vector2 from = ps.transform.position, dir = new Vector2(forward.x, forward.y);
 				if (dir.magnitude < 0.01f) continue;
 				Vector2 to = from + dir.normalized * ps.mainStartSpeed.constant * ps.mainStartLifetime.constant;
+				// (the particles spread a quarter block either side of the line)
+				Vector2 spread = new Vector2(-dir.normalized.y, dir.normalized.x) * 0.25f;
 				foreach (Collider2D c in colliders)
 				{
-					if (c.destroyed || !c.enabled || !c.gameObject.activeInHierarchy || Under(c.transform, ps.transform) || !Physics2D.Along(c, from, to, out Vector2 at)) continue;
+					Vector2 at = from;
+					if (c.destroyed || !c.enabled || !c.gameObject.activeInHierarchy || Under(c.transform, ps.transform)) continue;
+					if (!Physics2D.Along(c, from, to, out at) && !Physics2D.Along(c, from + spread, to + spread, out at) && !Physics2D.Along(c, from - spread, to - spread, out at)) continue;
 					if (ps.collisionOn && !c.isTrigger)
 					{
 						Physics2D.Message(ps.gameObject, "OnParticleCollision", c.gameObject);
