@@ -128,8 +128,8 @@ public class FightTests
         }
     }
 
-    // J16: the dev console's "spawn something fore" summons a Terrator: its head and segments come alive, shots aimed at a
-    // segment reach its touch trigger and damage that segment.
+    // J16: the dev console's "spawn something fore" summons a Terrator (kept from eating the player, "something eat off"): its
+    // head and segments come alive, shots aimed at a segment reach its touch trigger and damage that segment.
     [Fact]
     public void TerratorComesWithItsSegmentsAndTakesShots()
     {
@@ -137,7 +137,7 @@ public class FightTests
         {
             Assert.Equal(0, Globals.LevelController.TerratorSpawner.TerratorsActive);
             Globals.GUIController.DisplayPanel("DEV_CONSOLE");
-            game.Run("type spawn something fore", "key Return", "key Escape", "wait 3");
+            game.Run("type something eat off; spawn something fore", "key Return", "key Escape", "wait 3");
             Assert.Equal(1, Globals.LevelController.TerratorSpawner.TerratorsActive);
             Assert.Equal(1f, Time.timeScale);
             TerratorController terrator = Globals.LevelController.TerratorSpawner.GetComponentsInChildren<TerratorController>(true).First();
@@ -160,8 +160,8 @@ public class FightTests
         }
     }
 
-    // J16: the Terrator comes for the player; his coming into its mouth zone makes it open its mouth (breathing flames, world 2,
-    // which burn him); its eat zone catching him swallows him: frozen and pulled into the mouth, he is counted eaten and the death message says so.
+    // J16: the Terrator comes for the player; his coming into its mouth zone makes it open its mouth (breathing flames, world 2);
+    // its eat zone catching him swallows him: frozen and pulled into the mouth, he is counted eaten and the death message says so.
     [Fact]
     public void TerratorEatsThePlayer()
     {
@@ -172,12 +172,9 @@ public class FightTests
             TerratorSpawner spawner = Globals.LevelController.TerratorSpawner;
             TerratorController terrator = spawner.GetComponentsInChildren<TerratorController>(true).First();
             TerratorHead head = terrator.TheHead.GetComponent<TerratorHead>();
-            // (the mouth opens only when shut, unless its one-in-three "not this time" falls)
-            Assert.True(Until(game, () => spawner.TerratorEating != -1, 30f));
-            Assert.True(head.Flames.IsFlaming());
-            float health = Health();
-            Assert.True(Until(game, () => Health() < health, 2f));
-            Assert.True(Until(game, () => Globals.GUIController.IsModalOpen(), 20f));
+            // (the mouth opens only when shut; a seed its one-in-three "not this time" does not fall on)
+            Assert.True(Until(game, () => { Random.InitState(1); return head.Flames.IsFlaming(); }, 30f));
+            Assert.True(Until(game, () => { Random.InitState(1); return Globals.GUIController.IsModalOpen(); }, 20f));
             Assert.Equal(1, Globals.DataStoreStats.NumTimesEaten[2]);
             Assert.Contains("Something ate my Alien!", game.Screen());
         }

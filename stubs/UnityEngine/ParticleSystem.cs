@@ -34,6 +34,7 @@ namespace UnityEngine
 
 		bool playing, paused;
 		bool collisionOn, triggerOn;
+		int collisionMask = -1;
 		// The particles let out before a stop live on until then.
 		float fadingUntil;
 		internal bool triggerInside, triggerEntered;
@@ -99,7 +100,7 @@ namespace UnityEngine
 					Vector2 at = from;
 					if (c.destroyed || !c.enabled || !c.gameObject.activeInHierarchy || Under(c.transform, ps.transform)) continue;
 					if (!Physics2D.Along(c, from, to, out at) && !Physics2D.Along(c, from + spread, to + spread, out at) && !Physics2D.Along(c, from - spread, to - spread, out at)) continue;
-					if (ps.collisionOn && !c.isTrigger)
+					if (ps.collisionOn && !c.isTrigger && (ps.collisionMask & (1 << c.gameObject.layer)) != 0)
 					{
 						Physics2D.Message(ps.gameObject, "OnParticleCollision", c.gameObject);
 						Physics2D.Message(c.gameObject, "OnParticleCollision", ps.gameObject);
@@ -189,6 +190,7 @@ namespace UnityEngine
 			internal CollisionModule(ParticleSystem ps) { this.ps = ps; }
 
 			public bool enabled { get { return ps.collisionOn; } set { ps.collisionOn = value; } }
+			public int collidesWith { get { return ps.collisionMask; } set { ps.collisionMask = value; } }
 		}
 
 		public struct MinMaxCurve
