@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
@@ -155,16 +154,6 @@ public static partial class GameHost
 	{
 		follow.TheDollyTrackAuraFinal.m_Waypoints = Enumerable.Range(0, 7).Select(i => new Cinemachine.CinemachineSmoothPath.Waypoint { position = new Vector3(4 * i, 0, 0) }).ToArray();
 		follow.TheDollyCart.m_Path = follow.TheDollyTrackAuraFinal;
-	}
-
-	// Where the engine calls the game (a trigger stayed in, a collision): the message to every script on the object that has it.
-	public static void Send(GameObject go, string message, params object[] args)
-	{
-		foreach (MonoBehaviour script in go.GetComponents<MonoBehaviour>())
-		{
-			MethodInfo m = script.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			if (m != null) m.Invoke(script, m.GetParameters().Length == 0 ? null : args);
-		}
 	}
 
 	// A mesh of w x h blocks from its bottom left corner, as the fixtures' and the falling blocks' meshes are.
