@@ -162,9 +162,8 @@ public static partial class GameHost
 			foreach (Component c in top.GetComponents<Component>()) FillPrefab(top, c, top, 0);
 			if (FightTags.TryGetValue(top.name + ":", out string tag)) top.tag = tag;
 			Triggers(top);
-			// A player shot's body is light (the fire force of 7 sends it off at some 14 units/s) and flies straight, the bomb
-			// (type 4) falling; its collider maker's edges (on the top object) are the level's.
-			// A Terrator's flames blow ahead of its head and burn the player and enemies; it opens its mouth for the player some 3 blocks off, its mouth a block wide and two high.
+			// A Terrator's flames blow ahead of its head and burn the player and enemies; it opens its mouth for the player some
+			// 3 blocks off, its mouth a block wide and two high.
 			if (top.GetComponent<TerratorHead>() is TerratorHead head)
 			{
 				head.Flames.transform.localRotation = Quaternion.Euler(0f, 90f, 0f);
@@ -173,6 +172,8 @@ public static partial class GameHost
 				head.mouthOpenZone.GetComponent<CircleCollider2D>().radius = 3f;
 				head.eatZone.GetComponent<CapsuleCollider2D>().size = new Vector2(1f, 2f);
 			}
+			// A player shot's body is light (the fire force of 7 sends it off at some 14 units/s) and flies straight, the bomb
+			// (type 4) falling; its collider maker's edges (on the top object) are the level's.
 			if (top.GetComponentInChildren<ProjectileAI>(true) is ProjectileAI shot)
 			{
 				shot.TheRB.mass = 0.01f;
