@@ -63,8 +63,8 @@ public class FightTests
     }
 
     // J14: each enemy of Metis that shoots, spawned and made to fire by the dev console, fires its own projectile type
-    // (0, 1 and 2 here; the 4 hits by its particles); the projectile's trigger meeting the player hurts him and ends its
-    // flight, the 3 hits him by its ray.
+    // (0, 1 and 2 here; the 4 hits by its particles, which play on awake, as the stand-in's do not); the projectile's
+    // trigger meeting the player hurts him and ends its flight, the 3 hits him by its ray.
     [Fact]
     public void EnemiesFireTheirProjectilesWhichHurtThePlayer()
     {
