@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
@@ -82,13 +81,29 @@ public static partial class GameHost
 				io.InteractableType = interact;
 				io.AnimationSpeed = 0.1f;
 				io.enabled = false;
+				// The trigger covers the fixture (which stands at its centre), set off by the player only.
+				trigger.AddComponent<BoxCollider2D>().size = new Vector2(size, size);
+				trigger.layer = PlayerTriggers;
 			}
 			if (script == typeof(FixtureDoor))
 			{
 				FixtureDoor door = go.GetComponent<FixtureDoor>();
 				FixtureDoor_Collider hit = door.theCollider.gameObject.AddComponent<FixtureDoor_Collider>();
 				hit.theDoor = door;
+				// The door's trigger reaches half a block out either side of its solid block, for the player coming to it.
+				go.AddComponent<BoxCollider2D>().size = new Vector2(2f, 1f);
+				go.layer = PlayerTriggers;
 			}
+			if (script == typeof(FixtureMagBlock))
+			{
+				// The magnetic block's pull reaches some blocks round it: its trigger is on its own object, set off by the player.
+				FixtureMagBlock mag = go.GetComponent<FixtureMagBlock>();
+				Object.DestroyImmediate(mag.theTrigger.gameObject);
+				mag.theTrigger = go.AddComponent<CircleCollider2D>();
+				mag.theTrigger.radius = 4f;
+				go.layer = PlayerTriggers;
+			}
+			Triggers(go);
 			Resources.Register("Prefabs/Fixtures/" + name, go);
 		}
 		// The Terrator level's main freezer and its three beams (each beam's particles play together).
@@ -107,6 +122,7 @@ public static partial class GameHost
 		{
 			GameObject go = GameObject.CreatePrefab(path.Split('/').Last(), parts);
 			foreach (Component c in go.GetComponents<Component>().Where(c => !(c is Transform))) Fill(c, go, 0);
+			if (go.GetComponent<PhysBlock>() != null) go.layer = Consts.LAYERS.INDEX.PHYS_BLOCKS;
 			Resources.Register(path, go);
 		}
 		for (int bt = 0; bt < 10; bt++) Resources.Register("Meshes/PhysBlock_Type_" + bt.ToString("D2"), Quad(1, 1));
@@ -138,16 +154,6 @@ public static partial class GameHost
 	{
 		follow.TheDollyTrackAuraFinal.m_Waypoints = Enumerable.Range(0, 7).Select(i => new Cinemachine.CinemachineSmoothPath.Waypoint { position = new Vector3(4 * i, 0, 0) }).ToArray();
 		follow.TheDollyCart.m_Path = follow.TheDollyTrackAuraFinal;
-	}
-
-	// Where the engine calls the game (a trigger stayed in, a collision): the message to every script on the object that has it.
-	public static void Send(GameObject go, string message, params object[] args)
-	{
-		foreach (MonoBehaviour script in go.GetComponents<MonoBehaviour>())
-		{
-			MethodInfo m = script.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			if (m != null) m.Invoke(script, m.GetParameters().Length == 0 ? null : args);
-		}
 	}
 
 	// A mesh of w x h blocks from its bottom left corner, as the fixtures' and the falling blocks' meshes are.

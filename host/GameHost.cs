@@ -222,6 +222,7 @@ public static partial class GameHost
 		{ "GUIController.TeleportText2", "TeleportTextContainer" },
 		{ "GUIController.TeleportTextDots", "TeleportTextContainer" },
 		{ "GUIController.TeleportTextAnimate", "TeleportTextContainer" },
+		{ "PhysObject.PickupTrigger", "TheBody" },
 	};
 	static readonly HashSet<string> ActiveAtLoad = new HashSet<string> { "GUIController._TheHud", "MainMenu.MainMenuButtons", "EscMenu.EscMenuButtons", "AchievementsWindow.AchievementListContainer", "GUIController.ClickToCloseError", "AchievementsWindow.CloseButton", "GUI_Hud.TheMessagesRef", "GUI_Messages.MessageContainer", "GUI_Hud.TheBackpackRef", "GUI_Hud.MiniMap", "GameDifficulty.GameDifficultyButtons", "MainMenuGameSelect.GameSelectList", "MainMenuGameSelect.LoadButton", "MainMenuGameSelect.RemoveButton", "MainMenuGameSelect.RenameButton", "MainMenuGameSelect.CancelButton", "KeyBindings.KeyBindingsButtons", "KeyBindings.KeyItemsContainer", "KeyBindSet.TheCancelButton", "GUIController.ScreenScalerUI" };
 
@@ -252,6 +253,7 @@ public static partial class GameHost
 		// The user's data folder, as a desktop has it (the game's data folder goes under it).
 		Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create);
 		EngineLoop.Reset();
+		LayerCollisions();
 		roots.Clear();
 		built.Clear();
 		BuildFightPrefabs();

@@ -16,9 +16,7 @@ public class MiscTests
         using (TestGame game = UiTests.AtTheShip())
         {
             Globals.DataStoreGeneral.DevConsoleAvialable = true;
-            Input.SetKey(KeyCode.LeftControl, true);
-            game.Run("key D");
-            Input.SetKey(KeyCode.LeftControl, false);
+            game.Run("down LeftControl", "key D", "up LeftControl");
             Assert.True(Globals.GUIController._DevConsole.activeSelf);
             int energy = Globals.DataStoreGeneral.CurrEnergy;
             game.Run("type add energy 50", "key Return");

@@ -1,5 +1,4 @@
 // J5-J7: a world entered by the ship's teleporter loads from its world data.
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -30,8 +29,9 @@ public class WorldTests
         }
     }
 
-    // J5, J9: once loaded, the first visit's two hints are closed with OK; the HUD shows the player's block and the log its message, holding the
-    // right key bound in the key bindings (D) walks the Alien right, the camera follows and the HUD's position follows.
+    // J5, J9: once loaded, the first visit's two hints are closed with OK; the HUD shows the player's block and the log its message,
+    // holding the right key bound in the key bindings (D) walks the Alien right up to the blocks beside him (77,41-42); with the
+    // jetpack (W) he rises onto it; the camera follows and the HUD's position follows.
     [Fact]
     public void PlayerWalksByTheBoundKeyWithCameraAndHud()
     {
@@ -45,17 +45,19 @@ public class WorldTests
             Assert.Contains("MessageContainer\n        HUDMsgItemPrefab(Clone)\n          Text: ", game.Screen());
             Assert.True(Globals.GUI_Hud.MiniMap.gameObject.activeInHierarchy);
             game.Run("hold D 0.5");
+            Assert.Equal(76.75f, Globals.PlayerController.transform.position.x, 3);
+            game.Run("down D", "hold W 0.6", "up D", "wait 3");
             Vector3 player = Globals.PlayerController.transform.position;
-            Assert.InRange(player.x, 77.3f, 77.7f);
-            Assert.Equal(41.5f, player.y);
+            Assert.InRange(player.x, 77f, 78.25f);
+            Assert.Equal(43.5f, player.y, 3);
             Assert.Equal(player.x, Globals.LevelController._playerCamera.transform.position.x);
-            Assert.Contains("PosTextX: 77", game.Screen());
+            Assert.Contains("PosTextX: " + (int)player.x, game.Screen());
         }
     }
 
     // J6: the left mouse button (the bound fire/mine key) held on the Deranium block under the Alien (76,40 in world 0's
-    // data) cracks it for a while, then mines it: the block is gone and the mineral is in the backpack. A Robinium drop
-    // (spawned by the dev console beside the Alien) is picked up when its trigger is entered, as the engine would call it.
+    // data) cracks it for a while, then mines it: the block is gone, the Alien falls into its place and the mineral is in
+    // the backpack. A Robinium drop (spawned by the dev console over the Alien) falls onto him and is picked up.
     [Fact]
     public void MiningAndPickupFillTheBackpack()
     {
@@ -65,27 +67,24 @@ public class WorldTests
             game.Run("wait 0.5");
             Assert.False(Globals.Blocks.IsEmpty(76, 40));
             game.Run("wait 1.5");
-            Input.SetMouseButton(0, false);
-            game.Run("wait 0.1");
+            game.Run("up Mouse0", "wait 0.1");
             Assert.True(Globals.Blocks.IsEmpty(76, 40));
             Assert.Equal(1, Globals.DataStoreInventory.GetItem(2, 0).ItemBackPackCount);
             Assert.Contains("Backpack Weight: 2/100  Selected: Deranium", game.Screen());
 
             game.Run("click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5");
-            Input.SetKey(KeyCode.LeftControl, true);
-            game.Run("key D");
-            Input.SetKey(KeyCode.LeftControl, false);
-            game.Run("type spawn physobject eff 77,41", "key Return", "key Escape");
+            Assert.Equal(40, (int)Globals.PlayerController.transform.position.y);
+            game.Run("down LeftControl", "key D", "up LeftControl", "type spawn physobject eff 76,43", "key Return", "key Escape");
             PhysObject drop = Assert.Single(Globals.PhysObjectController.GetComponentsInChildren<PhysObject>());
-            typeof(PhysObjectPickupTrigger).GetMethod("OnTriggerEnter2D", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(drop.PickupTrigger.GetComponent<PhysObjectPickupTrigger>(), null);
+            game.Run("wait 1");
             Assert.False(drop.gameObject.activeSelf);
             Assert.Equal(1, Globals.DataStoreInventory.GetItem(17, 0).ItemBackPackCount);
             Assert.Contains("Backpack Weight: 7/100  Selected: Robinium", game.Screen());
         }
     }
 
-    // J6: an oxygen drop spawned by the dev console lies where it was spawned (world 0's sprite rows hold the pickups);
-    // entering its trigger, as the engine would call it, tops up the player's oxygen.
+    // J6: an oxygen drop spawned by the dev console over the Alien is there at once (world 0's sprite rows hold the pickups);
+    // it falls onto him and, picked up, tops up his oxygen.
     [Fact]
     public void OxygenDropLiesWhereSpawnedAndRefillsOxygen()
     {
@@ -93,15 +92,17 @@ public class WorldTests
         {
             game.EnterWorld(0);
             game.Run("click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5", "click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 3");
-            game.Run("down LeftControl", "key D", "up LeftControl", "type spawn physobject oxygen 77,41", "key Return", "key Escape", "wait 1");
+            game.Run("down LeftControl", "key D", "up LeftControl", "type spawn physobject oxygen 76,44", "key Return");
             PhysObject drop = Assert.Single(Globals.PhysObjectController.GetComponentsInChildren<PhysObject>());
+            Assert.True(drop.gameObject.activeSelf);
             Assert.Equal(Consts.PHYS_OBJECT_TYPES.MINI_OXYGEN, drop.ObjectType);
-            Assert.Equal(77, (int)drop.TheBody.transform.position.x);
-            Assert.Equal(41, (int)drop.TheBody.transform.position.y);
-            Assert.True(Globals.PlayerController.PlayerInfo.Oxygen < Globals.PlayerController.PlayerInfo.MaxOxygen);
-            typeof(PhysObjectPickupTrigger).GetMethod("OnTriggerEnter2D", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(drop.PickupTrigger.GetComponent<PhysObjectPickupTrigger>(), null);
+            Assert.Equal(76, (int)drop.TheBody.transform.position.x);
+            Assert.Equal(44, (int)drop.TheBody.transform.position.y);
+            float oxygen = Globals.PlayerController.PlayerInfo.Oxygen;
+            Assert.True(oxygen < Globals.PlayerController.PlayerInfo.MaxOxygen);
+            game.Run("key Escape", "wait 1");
             Assert.False(drop.gameObject.activeSelf);
-            Assert.Equal(Globals.PlayerController.PlayerInfo.MaxOxygen, Globals.PlayerController.PlayerInfo.Oxygen);
+            Assert.True(Globals.PlayerController.PlayerInfo.Oxygen > oxygen);
         }
     }
 
@@ -145,12 +146,12 @@ public class WorldTests
         }
     }
 
-    // World 0 entered, its first two hints closed, and the left mouse button (the bound mining key) held with the pointer on the
-    // Deranium block under the Alien (76,40).
+    // World 0 entered, its first two hints closed, the Alien stepped right onto the Deranium block (76,40) and the left
+    // mouse button (the bound mining key) held with the pointer on it.
     static void HoldMineOnTheDeranium(TestGame game)
     {
         game.EnterWorld(0);
-        game.Run("click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5", "click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5");
+        game.Run("click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5", "click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5", "hold D 0.5");
         game.Run("point 76.5 40.5", "down Mouse0");
     }
 }
