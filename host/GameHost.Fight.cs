@@ -123,6 +123,10 @@ public static partial class GameHost
 		// the most fire points an enemy type has (DataStoreEnemy: 8), and the projectile sub types used (0-3)
 		{ "TheProjectiles", (8, true) },
 		{ "ProjectileSubTypes", (4, true) },
+		// the Terrator's rocks: a trail, a collider maker and an impact for each
+		{ "TheProjectilesTrail", (8, true) },
+		{ "TheProjectilesColliders", (8, true) },
+		{ "TheImpacts", (8, true) },
 		// the edge the collider maker lays under a body standing on a block (types 1 and 2 use the first; type 0 adds more)
 		{ "ColliderGen._TheColliders", (1, true) },
 		{ "TerratorController.theSegmentsTransform", (Consts.TERRATOR.SEG_SIZE.Max() + 1, false) },
@@ -155,6 +159,15 @@ public static partial class GameHost
 				FightParts["EnemyProjectileType" + i + "Nav." + (i == 8 ? "TheImpact" : "TheProjectile")] = new[] { i == 8 ? typeof(EnemyProjectileImpact) : typeof(EnemyProjectileData), typeof(ParticleSystem), typeof(CircleCollider2D), trigger };
 				SceneLayers["EnemyProjectileType" + i + "Nav." + (i == 8 ? "TheImpact" : "TheProjectile")] = PlayerTriggers;
 			}
+		// Each Terrator rock hits by its collider script; its impact, a particle system, carries the impact script.
+		for (int w = 0; w < Consts.LEVELS.MAX_GAME_WORLDS; w++)
+			if (GameType("TerratorProjectileType" + w + "Collider") is Type rock)
+			{
+				string controller = "TerratorProjectileType" + w + "Controller.";
+				FightParts[controller + "TheProjectiles"] = new[] { typeof(CircleCollider2D), rock };
+				FightParts[controller + "TheImpacts"] = GameType("TerratorProjectileType" + w + "Impact") is Type impact ? new[] { impact } : new Type[0];
+				FightLinks["TerratorProjectiles_" + w + ":ColliderGen.TheObject"] = null;
+			}
 		foreach (var (path, scripts, active) in FightPrefabs())
 		{
 			GameObject top = GameObject.CreatePrefab(path.Split('/').Last());
@@ -180,6 +193,19 @@ public static partial class GameHost
 				shot.TheRB.gravityScale = path.EndsWith("4") ? 1f : 0f;
 				top.layer = Consts.LAYERS.INDEX.GEOM;
 			}
+			// The Terrator's rocks and their impacts know their controller and their numbers (as their names give them); a rock's
+			// collider maker lays the level's edges under it.
+			if (path.StartsWith("Prefabs/Terrator/TerratorProjectiles_"))
+				foreach (MonoBehaviour part in top.GetComponentsInChildren<MonoBehaviour>(true))
+				{
+					string no = part.name.Split('(', ')').ElementAtOrDefault(1);
+					if (part.GetType().GetField("ProjectileNo") is FieldInfo number)
+					{
+						number.SetValue(part, int.Parse(no));
+						part.GetType().GetField("TheController").SetValue(part, top.GetComponent(scripts[0]));
+					}
+					if (part is ColliderGen gen) gen.TheObject = top.transform.Find("TheProjectiles (" + no + ")").gameObject;
+				}
 			top.SetActive(active);
 			Resources.Register(path, top);
 			Prefabs.Remove(path);

@@ -189,12 +189,14 @@ public class FixtureTests
     // J17: Aura's secret teleporter (the console's "jump to final") takes the player to the Terrator level, whose freezers
     // stand iced over; the boss fight ("spawn boss") pans the camera along the track, breaking their ice, and summons the
     // two Terrators. The player at a freezer presses E: its beam starts and the main freezer counts down from 10 (no countdown
-    // shows before).
+    // shows before); the Terrators and their falling rocks raise no exception.
     [Fact]
     public void FreezerOnTheTerratorLevelStartsItsBeam()
     {
         using (TestGame game = Enter())
         {
+            System.Collections.Generic.List<string> errors = new System.Collections.Generic.List<string>();
+            Application.logMessageReceived += (condition, stackTrace, type) => { if (type == LogType.Exception) errors.Add(condition + stackTrace); };
             DevConsole(game, "jump to final");
             game.Run("wait 10");
             Assert.True(Globals.DataStoreGeneral.IsTerratorLevel);
@@ -216,6 +218,8 @@ public class FixtureTests
             Assert.True(main.TheFreezerBeams[1].TheFixtureFreezerBeamParticles[0].isPlaying);
             Assert.False(main.TheFreezerBeams[0].TheFixtureFreezerBeamParticles[0].isPlaying);
             Assert.False(main.IsFreezing());
+            game.Run("wait 15");
+            Assert.Empty(errors);
         }
     }
 }
