@@ -43,7 +43,7 @@ public class ShipTests2
     }
 
     [Fact]
-    public void TeleporterRefusesALockedPlanetAndTeleportsToMetis()
+    public void TeleporterRefusesALockedPlanetAndTeleportsToMetisAndBack()
     {
         using (TestGame game = SavedGame())
         {
@@ -59,6 +59,11 @@ public class ShipTests2
             Assert.Equal(Consts.INVENT.ITEM_PLANET_ID.GAZA, Globals.DataStoreGeneral.CurrWorldID);
             Assert.True(Globals.DataStoreDB.GameGridDataExists(1, Consts.INVENT.ITEM_PLANET_ID.GAZA));
             Assert.Contains("Teleporting Alien to Metis.", game.Screen());
+
+            // the Alien lands on Metis's teleporter: E (its trigger reached through the engine) and Teleport take it back up
+            game.Run("wait 8", "key E", "wait 1", "click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 6");
+            Assert.True(Globals.GUIController._Computer.activeInHierarchy);
+            Assert.Contains("So, your Alien came back to the ship without any ransom?", game.Screen());
         }
     }
 
