@@ -223,6 +223,13 @@ public static partial class GameHost
 		{ "GUIController.TeleportTextDots", "TeleportTextContainer" },
 		{ "GUIController.TeleportTextAnimate", "TeleportTextContainer" },
 		{ "PhysObject.PickupTrigger", "TheBody" },
+		{ "GUI_Hud.PosTextX", "MainPanel" },
+		{ "GUI_Hud.PosTextY", "MainPanel" },
+		{ "GUI_Hud.TheBackpackRef", "MainPanel" },
+		{ "GUI_Hud.TheMessagesRef", "MainPanel" },
+		{ "GUI_Hud.CurrentPlanetText", "MainPanel" },
+		{ "GUI_Hud.ActiveDeviceName", "MainPanel" },
+		{ "GUI_Hud.TheZoomLevelText", "MainPanel" },
 	};
 	static readonly HashSet<string> ActiveAtLoad = new HashSet<string> { "GUIController._TheHud", "MainMenu.MainMenuButtons", "EscMenu.EscMenuButtons", "AchievementsWindow.AchievementListContainer", "GUIController.ClickToCloseError", "AchievementsWindow.CloseButton", "GUI_Hud.TheMessagesRef", "GUI_Messages.MessageContainer", "GUI_Hud.TheBackpackRef", "GUI_Hud.MiniMap", "GameDifficulty.GameDifficultyButtons", "MainMenuGameSelect.GameSelectList", "MainMenuGameSelect.LoadButton", "MainMenuGameSelect.RemoveButton", "MainMenuGameSelect.RenameButton", "MainMenuGameSelect.CancelButton", "KeyBindings.KeyBindingsButtons", "KeyBindings.KeyItemsContainer", "KeyBindSet.TheCancelButton", "GUIController.ScreenScalerUI" };
 

@@ -29,7 +29,8 @@ public class WorldTests
         }
     }
 
-    // J5, J9: once loaded, the first visit's two hints are closed with OK; the HUD shows the player's block and the log its message,
+    // J5, J9: once loaded, the first visit's two hints are closed with OK; the HUD shows the player's block and the log its message
+    // (H hides the HUD's panel and shows it again),
     // holding the right key bound in the key bindings (D) walks the Alien right up to the blocks beside him (77,41-42); with the
     // jetpack (W) he rises onto it; the camera follows and the HUD's position follows.
     [Fact]
@@ -42,9 +43,11 @@ public class WorldTests
             game.Run("click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5", "click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5");
             Assert.DoesNotContain("_InfoBox", game.Screen());
             Assert.Contains("PosTextX: 76", game.Screen());
-            Assert.Contains("MessageContainer\n        HUDMsgItemPrefab(Clone)\n          Text: ", game.Screen());
+            Assert.Contains("MessageContainer\n          HUDMsgItemPrefab(Clone)\n            Text: ", game.Screen());
             Assert.True(Globals.GUI_Hud.MiniMap.gameObject.activeInHierarchy);
-            game.Run("hold D 0.5");
+            game.Run("key H");
+            Assert.DoesNotContain("PosTextX", game.Screen());
+            game.Run("key H", "hold D 0.5");
             Assert.Equal(76.75f, Globals.PlayerController.transform.position.x, 3);
             game.Run("down D", "hold W 0.6", "up D", "wait 3");
             Vector3 player = Globals.PlayerController.transform.position;
@@ -114,7 +117,7 @@ public class WorldTests
     {
         using (TestGame game = new TestGame())
         {
-            const string Backpack = "GUI/_TheHud/TheBackpackRef/";
+            const string Backpack = "GUI/_TheHud/MainPanel/TheBackpackRef/";
             HoldMineOnTheDeranium(game);
             game.Run("wait 2", "up Mouse0", "wait 0.1", "click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5");
             game.Run("down LeftControl", "key D", "up LeftControl", "type backpack add 17,0 2", "key Return", "key Escape");
@@ -132,10 +135,10 @@ public class WorldTests
             game.Run("click " + Backpack + "BackpackItemInfo/CloseButton", "wait 0.1");
             Assert.False(info.gameObject.activeInHierarchy);
 
-            game.Run("click GUI/_TheHud/BackpackButton", "wait 0.1");
+            game.Run("click GUI/_TheHud/MainPanel/BackpackButton", "wait 0.1");
             Assert.False(Globals.GUI_Backpack.IsOpen());
             Assert.DoesNotContain("Backpack Weight", game.Screen());
-            game.Run("click GUI/_TheHud/BackpackButton", "wait 0.1");
+            game.Run("click GUI/_TheHud/MainPanel/BackpackButton", "wait 0.1");
             Assert.True(Globals.GUI_Backpack.IsOpen());
 
             bool devInfoShown = Globals.GUI_Hud.TheDevInfo.activeInHierarchy;
