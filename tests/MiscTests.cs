@@ -116,11 +116,11 @@ public class MiscTests
         using (TestGame game = new TestGame())
         {
             EndCredits credits = Globals.GUIController._EndCredits;
-            credits.StartEndCredits();
-            game.Run("wait 1", "key Escape", "wait 0.1");
+            game.Run("click GUI/_MainMenu/ButtonContainer/Settings", "wait 1", "click GUI/_Settings/Credits", "wait 2");
+            Assert.True(credits.gameObject.activeSelf);
+            game.Run("key Escape", "wait 0.1");
             Assert.False(credits.gameObject.activeSelf);
-            credits.StartEndCredits();
-            game.Run("wait 3");
+            game.Run("wait 2", "click GUI/_Settings/Credits", "wait 4");
             Assert.True(credits.gameObject.activeSelf);
             Assert.InRange(credits.TextToScroll.GetComponent<RectTransform>().anchoredPosition.y, 10f, 110f);
             Assert.Equal(1f, credits.AlienLeft.color.a);
