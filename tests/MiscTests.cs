@@ -130,7 +130,7 @@ public class MiscTests
         }
     }
 
-    // J27: music (the menu's and each planet's), voices and effects play at the set volumes (master times the kind's own).
+    // J27: music (the menu's and each planet's), voices and effects play at the volumes set by the settings' sliders (master times the kind's own).
     [Fact]
     public void SoundsPlayAtTheSetVolumes()
     {
@@ -138,12 +138,8 @@ public class MiscTests
         {
             SoundController sound = Globals.SoundController;
             Assert.True(sound.IsPlaying(SoundController.SND.MUSIC_LEVEL_05_SHIP));
-            Globals.DataStoreGeneral.Settings.AudioVolMaster = 0.5f;
-            Globals.DataStoreGeneral.Settings.AudioVolMusic = 0.4f;
-            Globals.DataStoreGeneral.Settings.AudioVolVoices = 0.6f;
-            Globals.DataStoreGeneral.Settings.AudioVolEffects = 0.8f;
-            Globals.DataStoreGeneral.Settings.AudioVolButtonClick = 1f;
-            sound.AdjustVolAll();
+            game.Run("click GUI/_MainMenu/ButtonContainer/Settings", "wait 1", "slide GUI/_Settings/AudioVolMaster 0.5", "slide GUI/_Settings/AudioVolMusic 0.4",
+                "slide GUI/_Settings/AudioVolVoices 0.6", "slide GUI/_Settings/AudioVolEffects 0.8", "click GUI/_Settings/OK", "wait 1");
             Assert.Equal(0.2f, sound.GetCurrentVol(SoundController.SND.MUSIC_LEVEL_05_SHIP), 3);
             Assert.Equal(0.2f, sound.GetCurrentVol(Consts.SOUNDS.MUSIC_GAME_METIS), 3);
             Assert.Equal(0.3f, sound.GetCurrentVol(Consts.SOUNDS.CHATTER_AI), 3);
