@@ -29,9 +29,10 @@ public class WorldTests
         }
     }
 
-    // J5, J9: once loaded, the first visit's two hints are closed with OK; the HUD shows the player's block and the log its message,
-    // holding the right key bound in the key bindings (D) walks the Alien right up to the blocks beside him (77,41-42); with the
-    // jetpack (W) he rises onto it; the camera follows and the HUD's position follows.
+    // J5, J9: once loaded, the first visit's two hints are closed with OK; the HUD shows the player's block and the log its message;
+    // the jetpack (W) lifts the Alien from his start (pushed out of the falling block beside him) and he falls back;
+    // holding the right key bound in the key bindings (D) walks him right up to the blocks beside him (77,41-42); with the
+    // jetpack he rises onto them; the camera follows and the HUD's position follows.
     [Fact]
     public void PlayerWalksByTheBoundKeyWithCameraAndHud()
     {
@@ -44,6 +45,11 @@ public class WorldTests
             Assert.Contains("PosTextX: 76", game.Screen());
             Assert.Contains("MessageContainer\n        HUDMsgItemPrefab(Clone)\n          Text: ", game.Screen());
             Assert.True(Globals.GUI_Hud.MiniMap.gameObject.activeInHierarchy);
+            float start = Globals.PlayerController.transform.position.y;
+            game.Run("hold W 0.5");
+            Assert.True(Globals.PlayerController.transform.position.y > start + 1f);
+            game.Run("wait 4");
+            Assert.Equal(start, Globals.PlayerController.transform.position.y, 3);
             game.Run("hold D 0.5");
             Assert.Equal(76.75f, Globals.PlayerController.transform.position.x, 3);
             game.Run("down D", "hold W 0.6", "up D", "wait 3");

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's 2D physics (engine not available here): each fixed step bodies fall by gravity and move by their velocity, stopped box against box
+// Stand-in for UnityEngine's 2D physics (engine not available here): each fixed step bodies fall by gravity and move by their velocity, stopped box against box (pushed out first if already into one)
 // by the solid colliders of other objects (no rotation, friction or bounce); trigger and collision messages go to the scripts; queries test the colliders' bounds.
 namespace UnityEngine
 {
@@ -150,6 +150,12 @@ namespace UnityEngine
 				if ((b.constraints & RigidbodyConstraints2D.FreezePositionY) != 0) v.y = 0f;
 				Collider2D[] own = b.bodyType == RigidbodyType2D.Dynamic ? colliders.FindAll(c => !c.isTrigger && bodyOf[c] == b).ToArray() : new Collider2D[0];
 				Collider2D[] solids = own.Length == 0 ? own : colliders.FindAll(o => !o.isTrigger && bodyOf[o] != b && System.Array.Exists(own, c => Physics2D.Meet(c, o))).ToArray();
+				// (a body already into a solid collider is first pushed out of it, as the engine separates them)
+				foreach (Collider2D c in own)
+					foreach (Collider2D o in solids)
+						foreach (Bounds ob in boxes[o])
+							if (Physics2D.Meet(c, o)) b.position = b.position + Out(c.bounds, ob);
+				foreach (Collider2D c in own) boxes[c] = System.Linq.Enumerable.ToArray(c.Boxes());
 				for (int axis = 0; axis < 2; axis++)
 				{
 					float d = (axis == 0 ? v.x : v.y) * dt;
@@ -189,6 +195,20 @@ namespace UnityEngine
 			if (d > 0f && aHi <= bLo + touch && aHi + d > bLo) return Mathf.Max(0f, bLo - aHi);
 			if (d < 0f && aLo >= bHi - touch && aLo + d < bHi) return Mathf.Min(0f, bHi - aLo);
 			return d;
+		}
+
+		// The shortest move that takes box a out of box b (none if they only touch): along the axis they overlap least, away from b's centre (right or up when level).
+		static Vector2 Out(Bounds a, Bounds b)
+		{
+			const float touch = 0.0001f;
+			float[] push = new float[2];
+			for (int axis = 0; axis < 2; axis++)
+			{
+				float up = Physics2D.Hi(b, axis) - Physics2D.Lo(a, axis), down = Physics2D.Hi(a, axis) - Physics2D.Lo(b, axis);
+				if (up <= touch || down <= touch) return Vector2.zero;
+				push[axis] = (axis == 0 ? a.center.x < b.center.x : a.center.y < b.center.y) ? -down : up;
+			}
+			return System.Math.Abs(push[0]) <= System.Math.Abs(push[1]) ? new Vector2(push[0], 0f) : new Vector2(0f, push[1]);
 		}
 
 		public Vector2 velocity { get; set; }
