@@ -155,6 +155,9 @@ public static partial class GameHost
 				FightParts["EnemyProjectileType" + i + "Nav." + (i == 8 ? "TheImpact" : "TheProjectile")] = new[] { i == 8 ? typeof(EnemyProjectileImpact) : typeof(EnemyProjectileData), typeof(ParticleSystem), typeof(CircleCollider2D), trigger };
 				SceneLayers["EnemyProjectileType" + i + "Nav." + (i == 8 ? "TheImpact" : "TheProjectile")] = PlayerTriggers;
 			}
+		// Type 4 hits by its particles: its trigger sits on the particle system whose trigger module the code points at the player.
+		FightParts.Remove("EnemyProjectileType4Nav.TheProjectile");
+		FightParts["EnemyProjectileType4Nav.ProjectileParticleMain"] = new[] { typeof(EnemyProjectileType4Trigger) };
 		foreach (var (path, scripts, active) in FightPrefabs())
 		{
 			GameObject top = GameObject.CreatePrefab(path.Split('/').Last());
@@ -162,15 +165,23 @@ public static partial class GameHost
 			foreach (Component c in top.GetComponents<Component>()) FillPrefab(top, c, top, 0);
 			if (FightTags.TryGetValue(top.name + ":", out string tag)) top.tag = tag;
 			Triggers(top);
-			// A Terrator's flames blow ahead of its head and burn the player and enemies; it opens its mouth for the player some
+			// A Terrator's flames blow ahead of its head and burn the player and enemies (once it breathes them); it opens its mouth for the player some
 			// 3 blocks off, its mouth a block wide and two high.
 			if (top.GetComponent<TerratorHead>() is TerratorHead head)
 			{
 				head.Flames.transform.localRotation = Quaternion.Euler(0f, 90f, 0f);
 				ParticleSystem.CollisionModule burns = head.Flames.thePS.collision;
 				burns.collidesWith = Consts.LAYERS.MASKS.THE_PLAYER | Consts.LAYERS.MASKS.ENEMY_COLLIDERS;
+				ParticleSystem.MainModule flames = head.Flames.thePS.main;
+				flames.playOnAwake = false;
 				head.mouthOpenZone.GetComponent<CircleCollider2D>().radius = 3f;
 				head.eatZone.GetComponent<CapsuleCollider2D>().size = new Vector2(1f, 2f);
+			}
+			// A Dipper's wave plays on awake and ends by its duration, which the stand-in's particles do not: kept still, it ends when its Nav's time is up.
+			foreach (EnemyProjectileType3Nav wave in top.GetComponentsInChildren<EnemyProjectileType3Nav>(true))
+			{
+				ParticleSystem.MainModule main = wave.ProjectileParticleMain.main;
+				main.playOnAwake = false;
 			}
 			// A player shot's body is light (the fire force of 7 sends it off at some 14 units/s) and flies straight, the bomb
 			// (type 4) falling; its collider maker's edges (on the top object) are the level's.

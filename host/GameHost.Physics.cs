@@ -43,9 +43,17 @@ public static partial class GameHost
 			for (int b = 0; b < 32; b++) Physics2D.IgnoreLayerCollision(a, b, !LayerMatrix.Any(m => m.layer == a && m.meets.Contains(b) || m.layer == b && m.meets.Contains(a)));
 	}
 
+	// The particle systems the game starts itself whose prefabs keep them from playing on awake: the freezers' beams and glow.
+	static readonly HashSet<string> StillAtAwake = new HashSet<string> { "FixtureFreezerBeam.TheFixtureFreezerBeamParticles", "FixtureFreezerMain.TheFixtureFreezerParticles" };
+
 	static Object Layered(Object made, string key)
 	{
 		if (SceneLayers.TryGetValue(key, out int layer)) (made as GameObject ?? ((Component)made).gameObject).layer = layer;
+		if (StillAtAwake.Contains(key) && made is ParticleSystem ps)
+		{
+			ParticleSystem.MainModule main = ps.main;
+			main.playOnAwake = false;
+		}
 		return made;
 	}
 

@@ -82,8 +82,8 @@ public class FightTests
     }
 
     // J14: each enemy of Metis that shoots, spawned and made to fire by the dev console, fires its own projectile type
-    // (0, 1 and 2 here; the 4 hits by its particles, which play on awake, as the stand-in's do not); the projectile's
-    // trigger meeting the player hurts him and ends its flight, the 3 hits him by its ray.
+    // (0, 1, 2 and 4 here); the projectile's trigger meeting the player hurts him and ends its flight, the 4's particles
+    // (playing on awake) reaching him hurt him, the 3 hits him by its ray.
     [Fact]
     public void EnemiesFireTheirProjectilesWhichHurtThePlayer()
     {
@@ -91,8 +91,10 @@ public class FightTests
         {
             Vector3 at = Globals.PlayerController.PlayerInfo.TheBody.transform.position;
             Globals.DataStoreGeneral.DevConsoleAvialable = true;
-            foreach (int type in new[] { 1, 2, 4 })
+            foreach (int type in new[] { 1, 2, 4, 6 })
             {
+                float health = Health();
+                at = Globals.PlayerController.PlayerInfo.TheBody.transform.position;
                 Globals.GUIController.DisplayPanel("DEV_CONSOLE");
                 game.Run($"type spawn enemy {type} 1 {(int)at.x + 3},{(int)at.y}", "key Return", "key Escape", "wait 0.05");
                 Globals.GUIController.DisplayPanel("DEV_CONSOLE");
@@ -100,9 +102,8 @@ public class FightTests
                 string nav = "EnemyProjectileType" + Globals.DataStoreEnemy.GetEnemyData(type).ProjectileType + "Nav";
                 MonoBehaviour shot = Globals.EnemyController.transform.Find("Enemy_1_ProjectilesController").GetComponentsInChildren<MonoBehaviour>().First(b => b.GetType().Name == nav);
                 GameObject flying = (GameObject)shot.GetType().GetField("TheProjectile").GetValue(shot);
-                float health = Health();
                 Assert.True(Until(game, () => Health() < health, 5f), nav);
-                Assert.False(flying.activeSelf);
+                if (type != 6) Assert.False(flying.activeSelf);
                 game.Run("wait 2");
             }
 

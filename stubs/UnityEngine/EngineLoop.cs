@@ -123,6 +123,8 @@ namespace UnityEngine
 				}
 			}
 			if (c is Behaviour b && b.enabled && !b.enabledState && !b.destroyed && b.gameObject.activeInHierarchy) Enable(b);
+			// (a particle system set to play on awake starts as its object comes active)
+			if (c is ParticleSystem ps && ps.main.playOnAwake && ps.gameObject.activeInHierarchy) ps.Play(false);
 		}
 
 		internal static void ActivateTree(GameObject go)

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's ParticleSystem and its modules (engine not available here): no particles are simulated; the values set read back, and a playing
+// Stand-in for UnityEngine's ParticleSystem and its modules (engine not available here): no particles are simulated; the values set read back, a system set to play on awake plays as its object comes active, and a playing
 // system with its collision or trigger module on reaches the colliders along its direction (startSpeed x startLifetime) as its particles would.
 using System.Collections.Generic;
 
@@ -40,7 +40,7 @@ namespace UnityEngine
 		internal bool triggerInside, triggerEntered;
 		internal Vector2 triggerAt;
 		MinMaxCurve mainStartSpeed = 5f;
-		bool mainLoop = true;
+		bool mainLoop = true, mainPlayOnAwake = true;
 		float mainSimulationSpeed = 1f;
 		MinMaxGradient mainStartColor = new MinMaxGradient(Color.white);
 		MinMaxCurve mainStartLifetime = 5f, mainStartRotation = 0f, emissionRateOverDistance = 0f;
@@ -139,6 +139,7 @@ namespace UnityEngine
 			internal MainModule(ParticleSystem ps) { this.ps = ps; }
 
 			public bool loop { get { return ps.mainLoop; } set { ps.mainLoop = value; } }
+			public bool playOnAwake { get { return ps.mainPlayOnAwake; } set { ps.mainPlayOnAwake = value; } }
 			public float simulationSpeed { get { return ps.mainSimulationSpeed; } set { ps.mainSimulationSpeed = value; } }
 			public MinMaxGradient startColor { get { return ps.mainStartColor; } set { ps.mainStartColor = value; } }
 			public MinMaxCurve startLifetime { get { return ps.mainStartLifetime; } set { ps.mainStartLifetime = value; } }
