@@ -32,13 +32,23 @@ public class ShipTests2
     }
 
     [Fact]
-    public void TeleporterShowsThePlanetsOfANewGame()
+    public void TeleporterShowsThePlanetsOfANewGameAndTheTutorialTripReturnsWithItsLoot()
     {
         using (TestGame game = NewGame())
         {
             // a new game's computer shows Metis selected and only Metis unlocked
             Assert.Equal(Consts.INVENT.ITEM_PLANET_ID.GAZA, Globals.ShipTeleporter.SelectedPlanetID);
             Assert.True(Planet(Consts.INVENT.ITEM_PLANET_ID.BARON).TheLock.activeSelf);
+
+            // the tutorial's trip: Metis's teleporter refuses the Alien until he has mined the seven items beside his start
+            const string Ok = "click GUI/_InfoBox/ButtonContainer/TheButtons (0)";
+            for (int i = 0; i < 9; i++) game.Run("key Return", "wait 3");
+            game.Run("click " + Teleporter + "TeleportButton", "wait 10", Ok, "wait 1", Ok, "wait 1", "key E", "wait 1");
+            Assert.Contains("No point in returning to the ship yet", game.Screen());
+            game.Run(Ok, "wait 1", "point 76.5 39.5", "hold Mouse0 3", "wait 1", Ok, "wait 1");
+            for (int x = 77; x <= 82; x++) game.Run("point " + x + ".5 39.5", "hold Mouse0 3", "wait 1", "hold D 0.5", "wait 1");
+            game.Run("hold A 3", "wait 1", "down A", "hold W 0.6", "up A", "wait 2", "key E", "wait 1");
+            Assert.Contains("Teleporting Alien to the ship.", game.Screen());
         }
     }
 
