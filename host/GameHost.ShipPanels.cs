@@ -79,6 +79,9 @@ public static partial class GameHost
 			relic.transform.SetParent(inv.RelicItems.transform, false);
 			Fill(relic.AddComponent<ShipRelicItem>(), relic, 1);
 		}
+		// The rows of the weapons and upgrades an item goes into: a build item for each of the customize panel's weapons and upgrades.
+		foreach (BuildItem weapon in FirstChildren<BuildItem>(inv.BuildingWeaponsContainer, 0, CustWeapons)) weapon.gameObject.AddComponent<Image>();
+		foreach (BuildItem upgrade in FirstChildren<BuildItem>(inv.BuildingUpgradesContainer, 0, CustGridBoxes.Sum(b => b.count))) upgrade.gameObject.AddComponent<RawImage>();
 		// The relic row is shown in the prefab; the frame over the relic selected is tinted.
 		inv.RelicItems.SetActive(true);
 		inv.RelicSelectedItemOverlay.AddComponent<Image>();

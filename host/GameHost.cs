@@ -333,9 +333,11 @@ public static partial class GameHost
 				break;
 			case "hold":
 				string[] kv = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-				Input.SetKey(ParseKey(kv[0]), true);
-				Frames(float.Parse(kv[1], System.Globalization.CultureInfo.InvariantCulture));
-				Input.SetKey(ParseKey(kv[0]), false);
+				KeyCode held = ParseKey(kv[0]);
+				float seconds = float.Parse(kv[1], System.Globalization.CultureInfo.InvariantCulture);
+				Input.SetKey(held, true);
+				Frames(seconds);
+				Input.SetKey(held, false);
 				Frames(FrameTime);
 				break;
 			case "click":
@@ -376,7 +378,12 @@ public static partial class GameHost
 	public static void RunAll(TextReader input, TextWriter output)
 	{
 		string line;
-		while ((line = input.ReadLine()) != null && Run(line, output)) { }
+		while ((line = input.ReadLine()) != null)
+		{
+			// A line that can't be read (an unknown key, a missing or bad number) is told and passed over.
+			try { if (!Run(line, output)) break; }
+			catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException) { output.WriteLine("cannot read '" + line + "': " + e.Message); }
+		}
 	}
 
 	// The screen: every visible object under the UI root that carries text, under the active objects that lead to it.

@@ -40,7 +40,7 @@ public class ShipTests2
             Assert.Equal(Consts.INVENT.ITEM_PLANET_ID.GAZA, Globals.ShipTeleporter.SelectedPlanetID);
             Assert.True(Planet(Consts.INVENT.ITEM_PLANET_ID.BARON).TheLock.activeSelf);
 
-            // the tutorial's trip: Metis's teleporter refuses the Alien until he has mined the seven items beside his start
+            // the tutorial's trip: Metis's teleporter refuses the Alien until he has mined the seven items beside his start, then takes him up
             const string Ok = "click GUI/_InfoBox/ButtonContainer/TheButtons (0)";
             for (int i = 0; i < 9; i++) game.Run("key Return", "wait 3");
             game.Run("click " + Teleporter + "TeleportButton", "wait 10", Ok, "wait 1", Ok, "wait 1", "key E", "wait 1");
@@ -49,6 +49,9 @@ public class ShipTests2
             for (int x = 77; x <= 82; x++) game.Run("point " + x + ".5 39.5", "hold Mouse0 3", "wait 1", "hold D 0.5", "wait 1");
             game.Run("hold A 3", "wait 1", "down A", "hold W 0.6", "up A", "wait 2", "key E", "wait 1");
             Assert.Contains("Teleporting Alien to the ship.", game.Screen());
+            // at the ship, the tutorial's dialogue takes up the loot brought (the ship inventory shows what it builds)
+            game.Run("wait 8");
+            Assert.Contains("Good, your Alien has found some of the items I need.", game.Screen());
         }
     }
 
