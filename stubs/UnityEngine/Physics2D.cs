@@ -361,26 +361,31 @@ namespace UnityEngine
 			at = a;
 			foreach (Bounds box in c.Boxes())
 			{
-				float enter = 0f, exit = 1f;
-				for (int axis = 0; axis < 2 && enter <= exit; axis++)
-				{
-					float o = axis == 0 ? a.x : a.y, d = axis == 0 ? b.x - a.x : b.y - a.y;
-					if (d == 0f)
-					{
-						if (o < Lo(box, axis) || o > Hi(box, axis)) exit = -1f;
-						continue;
-					}
-					float t1 = (Lo(box, axis) - o) / d, t2 = (Hi(box, axis) - o) / d;
-					enter = Mathf.Max(enter, Mathf.Min(t1, t2));
-					exit = Mathf.Min(exit, Mathf.Max(t1, t2));
-				}
-				if (enter <= exit)
-				{
-					at = a + (b - a) * enter;
-					return true;
-				}
+				float enter = Enter(box, a, b - a, 1f);
+				if (enter < 0f) continue;
+				at = a + (b - a) * enter;
+				return true;
 			}
 			return false;
+		}
+
+		// How far along d (in lengths of d, up to length) a ray from o first meets the box (0 if it starts inside); -1 if it misses.
+		static float Enter(Bounds box, Vector2 o, Vector2 d, float length)
+		{
+			float enter = 0f, exit = length;
+			for (int axis = 0; axis < 2 && enter <= exit; axis++)
+			{
+				float oa = axis == 0 ? o.x : o.y, da = axis == 0 ? d.x : d.y;
+				if (da == 0f)
+				{
+					if (oa < Lo(box, axis) || oa > Hi(box, axis)) exit = -1f;
+					continue;
+				}
+				float t1 = (Lo(box, axis) - oa) / da, t2 = (Hi(box, axis) - oa) / da;
+				enter = Mathf.Max(enter, Mathf.Min(t1, t2));
+				exit = Mathf.Min(exit, Mathf.Max(t1, t2));
+			}
+			return enter <= exit ? enter : -1f;
 		}
 
 		// The engine's message to every script on the object (enabled or not), with its argument if the method takes one.
@@ -457,21 +462,8 @@ namespace UnityEngine
 			System.Collections.Generic.List<float> hits = new System.Collections.Generic.List<float>();
 			foreach (Collider2D col in Colliders(layerMask))
 			{
-				Bounds b = col.bounds;
-				float enter = 0f, exit = distance;
-				for (int i = 0; i < 2 && enter <= exit; i++)
-				{
-					float o = i == 0 ? origin.x : origin.y, d = i == 0 ? dir.x : dir.y, c = i == 0 ? b.center.x : b.center.y, e = i == 0 ? b.extents.x : b.extents.y;
-					if (d == 0f)
-					{
-						if (System.Math.Abs(o - c) > e) exit = -1f;
-						continue;
-					}
-					float t1 = (c - e - o) / d, t2 = (c + e - o) / d;
-					enter = Mathf.Max(enter, Mathf.Min(t1, t2));
-					exit = Mathf.Min(exit, Mathf.Max(t1, t2));
-				}
-				if (enter <= exit) hits.Add(enter);
+				float enter = Enter(col.bounds, origin, dir, distance);
+				if (enter >= 0f) hits.Add(enter);
 			}
 			hits.Sort();
 			int n = System.Math.Min(hits.Count, results.Length);
