@@ -659,9 +659,3 @@ public class MeshFG
         public bool vectUpd, triUpd;
     }
 }
-
-public enum TILE_LAYERS
-{
-    TILE_DECOR2 = Blocks.SPRITE_Z_TYPE.ITEM,
-    NUM_LAYERS = Blocks.SPRITE_Z_TYPE.Z_LEVELS,
-}

@@ -212,22 +212,3 @@ public class CameraFollow : MonoBehaviour
         doGlitch = true;
     }
 }
-
-public enum FREEZER_TYPE
-{
-    MiddleBig = 0,
-    MiddleSmall = 1,
-    LastMiddle = 2,
-}
-
-public enum PUZZLE_AREA_GROUP
-{
-    TERRATOR_USE_24_CART = 24,
-}
-
-public static class SOUND_INDEX
-{
-    public const int SkullGlitch = Consts.SOUNDS.AURA_GLITCH;
-    public const int EventLiquidFreezing = Consts.SOUNDS.FREEZER_TIC_TOK;
-    public const int EventLiquidFreezing2 = Consts.SOUNDS.FREEZER_TERRATOR_ELECTRIC;
-}
