@@ -175,4 +175,20 @@ public class MenuTests
             Assert.Equal(KeyCode.W, Globals.GUIController.SettingsKeyBindings[(int)KeyBindings.Control.SECONDARY_CONFIRM].KeyCode);
         }
     }
+
+    // J2: the Skip Tutorial box ticked at New Game is kept in the settings; after a restart the next New Game has it ticked and skips the tutorial.
+    [Fact]
+    public void SkipTutorialTickedAtNewGameIsKeptAfterARestart()
+    {
+        TestGame first = new TestGame();
+        first.Run("click " + Menu + "New Game", "wait 1", "click GUI/_GameDifficulty/Normal", "click GUI/_GameDifficulty/SkipTutorial", "wait 1", "click GUI/_GameDifficulty/Start", "wait 1");
+        using (TestGame game = new TestGame(first.Home))
+        {
+            game.Run("click " + Menu + "New Game", "wait 1");
+            Assert.True(Globals.GUIController._GameDifficulty.GetComponent<GameDifficulty>().SkipTutorial.isOn);
+            game.Run("click GUI/_GameDifficulty/Start", "wait 6");
+            Assert.Equal(99, Globals.DataStoreGeneral.TutorialStage);
+        }
+    }
+
 }

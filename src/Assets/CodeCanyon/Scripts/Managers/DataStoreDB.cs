@@ -294,7 +294,7 @@ public class DataStoreDB : MonoBehaviour {
             public int ColorBlindFlag = 0;
             public int? ZoomLevel { get; set; }
             public int RunInBackground = 0;
-            public int SkipTutorial = 0;
+            public int? SkipTutorial { get; set; }
             public int HUDCursorSize = 0;
             public float ShakeEffectMul = 1f;
             public int FogFlag = 1;
