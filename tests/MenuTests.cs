@@ -191,4 +191,20 @@ public class MenuTests
         }
     }
 
+    // J4: a key's (or controller button's) image clicked opens the bind window over the waiting panel; Escape closes the bind window alone, the pending rebind kept.
+    [Fact]
+    public void EscapeInTheBindWindowOpenedByAnImageKeepsTheKeyBindingsAndThePendingChange()
+    {
+        using (TestGame game = new TestGame())
+        {
+            game.Run("key Joystick1Button8", "wait 1.5", "click " + Menu + "Settings", "wait 1", "click GUI/_Settings/Key Bindings", "wait 1",
+                "click " + Keys + "KeyItemsContainer/Jetpack/KeyAssignedImage", "wait 1", "key Space", "wait 1",
+                "click " + Keys + "KeyItemsContainer/Fire Device/KeyAssignedImage", "wait 1", "key Escape", "wait 1");
+            Assert.False(Globals.GUIController._KeyBindSet.activeSelf);
+            Assert.True(Globals.GUIController._KeyBindings.activeSelf);
+            game.Run("click " + Keys + "KeyItemsContainer/Jetpack/KeyAssignedButtonImage", "wait 1", "key Escape", "wait 1");
+            Assert.True(Globals.GUIController._KeyBindings.activeSelf);
+            Assert.Contains("KeyAssignedDesc: Space", game.Screen());
+        }
+    }
 }

@@ -9,6 +9,7 @@ public class KeyBindingsButtonAssigned: MonoBehaviour, IPointerClickHandler {
     if (!TheKey.GetComponent<KeyBindingsKeyButton>().KeyDisabledController) {
       if (eventData.button == PointerEventData.InputButton.Left) {
         TheKey.GetComponent<KeyBindingsKeyButton>().SelectButton();
+        ThePanel.DisablePanel();
         ThePanel.GetBindKey(TheKey.transform.GetSiblingIndex());
       }
     }
