@@ -175,4 +175,36 @@ public class MenuTests
             Assert.Equal(KeyCode.W, Globals.GUIController.SettingsKeyBindings[(int)KeyBindings.Control.SECONDARY_CONFIRM].KeyCode);
         }
     }
+
+    // J2: the Skip Tutorial box ticked at New Game is kept in the settings; after a restart the next New Game has it ticked and skips the tutorial.
+    [Fact]
+    public void SkipTutorialTickedAtNewGameIsKeptAfterARestart()
+    {
+        TestGame first = new TestGame();
+        first.Run("click " + Menu + "New Game", "wait 1", "click GUI/_GameDifficulty/Normal", "click GUI/_GameDifficulty/SkipTutorial", "wait 1", "click GUI/_GameDifficulty/Start", "wait 1");
+        using (TestGame game = new TestGame(first.Home))
+        {
+            game.Run("click " + Menu + "New Game", "wait 1");
+            Assert.True(Globals.GUIController._GameDifficulty.GetComponent<GameDifficulty>().SkipTutorial.isOn);
+            game.Run("click GUI/_GameDifficulty/Start", "wait 6");
+            Assert.Equal(99, Globals.DataStoreGeneral.TutorialStage);
+        }
+    }
+
+    // J4: a key's (or controller button's) image clicked opens the bind window over the waiting panel; Escape closes the bind window alone, the pending rebind kept.
+    [Fact]
+    public void EscapeInTheBindWindowOpenedByAnImageKeepsTheKeyBindingsAndThePendingChange()
+    {
+        using (TestGame game = new TestGame())
+        {
+            game.Run("key Joystick1Button8", "wait 1.5", "click " + Menu + "Settings", "wait 1", "click GUI/_Settings/Key Bindings", "wait 1",
+                "click " + Keys + "KeyItemsContainer/Jetpack/KeyAssignedImage", "wait 1", "key Space", "wait 1",
+                "click " + Keys + "KeyItemsContainer/Fire Device/KeyAssignedImage", "wait 1", "key Escape", "wait 1");
+            Assert.False(Globals.GUIController._KeyBindSet.activeSelf);
+            Assert.True(Globals.GUIController._KeyBindings.activeSelf);
+            game.Run("click " + Keys + "KeyItemsContainer/Jetpack/KeyAssignedButtonImage", "wait 1", "key Escape", "wait 1");
+            Assert.True(Globals.GUIController._KeyBindings.activeSelf);
+            Assert.Contains("KeyAssignedDesc: Space", game.Screen());
+        }
+    }
 }
