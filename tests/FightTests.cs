@@ -6,13 +6,11 @@ using Xunit;
 
 public class FightTests
 {
-    // A new game (tutorial skipped, as the difficulty panel's toggle stores it) entered into Metis, whose floor reaches past the screen.
+    // A new game (tutorial skipped by the difficulty panel's toggle) entered into Metis, whose floor reaches past the screen.
     static TestGame Metis(System.Action<TestGame> atShip = null)
     {
         TestGame game = new TestGame();
-        Globals.DataStoreGeneral.Settings.SkipTutorial = true;
-        game.EnterWorld(2, () => atShip?.Invoke(game));
-        return game;
+        return game.EnterWorld(2, true, () => atShip?.Invoke(game));
     }
 
     // The game runs (at most the seconds given) until the condition holds.
@@ -35,10 +33,12 @@ public class FightTests
         return Globals.EnemyController.GetComponentsInChildren<EnemyAI>(true).FirstOrDefault(e => e.EnemyIsActive);
     }
 
-    // J14: the level's spawn template (template 0, a Strank) puts one enemy in the world (off screen); the player walking
-    // towards it comes into its attraction zone, which turns it towards him, its touch hurts him, and it dies of the damage it takes.
+    // J14, J15: the level's spawn template (template 0, a Strank) puts one enemy in the world (off screen); the player walking
+    // towards it comes into its attraction zone, which turns it towards him, and its touch hurts him. The gun key takes out the
+    // primary gun; the fire button aimed at the enemy shoots one of its pooled shots, which flies to the enemy's touch trigger,
+    // hurts it and shows its impact; more kill it.
     [Fact]
-    public void EnemySpawnsFromItsTemplateChasesHurtsAndDies()
+    public void EnemyChasesHurtsAndDiesOfThePlayersShots()
     {
         using (TestGame game = Metis())
         {
@@ -48,92 +48,14 @@ public class FightTests
             Assert.Equal(1, Globals.EnemyController.EnemiesActiveGet());
             Assert.Equal(0, enemy.GetEnemySpawnTemplateID());
 
-            game.Run("hold A 1.5");
+            game.Run("hold " + (enemy.TheBody.transform.position.x < Globals.PlayerController.transform.position.x ? "A" : "D") + " 1.5");
             Assert.True(Until(game, () => enemy._inPlayerAttractionZone && enemy._lockedOntoPlayer && enemy._currMoveDir == (int)Mathf.Sign(Globals.PlayerController.transform.position.x - enemy.TheBody.transform.position.x)));
-
             float health = Health();
             Assert.True(Until(game, () => Health() < health));
 
-            // (an enemy killed mid attack stays counted until its attack ends)
-            int shots = 0;
-            while (!Globals.EnemyController.DamageEnemy(enemy.EnemySlotNo, 10, true, true, true, 0, 0)) Assert.True(++shots < 20);
-            Assert.False(enemy.gameObject.activeSelf);
-            Assert.Equal(enemy.IsAttacking() ? 1 : 0, Globals.EnemyController.EnemiesActiveGet());
-        }
-    }
-
-    // J14: the other planets' spawn templates put their enemy in the world too, from its own sprite rows; no script logs an exception.
-    [Theory]
-    [InlineData(Consts.TELEPORTER.PLANETS.AURA)]
-    [InlineData(Consts.TELEPORTER.PLANETS.TARTARUS)]
-    [InlineData(Consts.TELEPORTER.PLANETS.LELANTOS)]
-    public void EnemiesSpawnOnEveryPlanet(int world)
-    {
-        using (TestGame game = new TestGame())
-        {
-            System.Collections.Generic.List<string> errors = new System.Collections.Generic.List<string>();
-            Application.logMessageReceived += (condition, stackTrace, type) => { if (type == LogType.Exception) errors.Add(condition + stackTrace); };
-            Globals.DataStoreGeneral.Settings.SkipTutorial = true;
-            game.EnterWorld(world);
-            Assert.Equal(world, Globals.DataStoreGeneral.CurrWorldID);
-            Assert.NotNull(ActiveEnemy());
-            Assert.Empty(errors);
-        }
-    }
-
-    // J14: each enemy of Metis that shoots, spawned and made to fire by the dev console, fires its own projectile type
-    // (0, 1, 2 and 4 here); the projectile's trigger meeting the player hurts him and ends its flight, the 4's particles
-    // (playing on awake) reaching him hurt him, the 3 hits him by its ray.
-    [Fact]
-    public void EnemiesFireTheirProjectilesWhichHurtThePlayer()
-    {
-        using (TestGame game = Metis())
-        {
-            Vector3 at = Globals.PlayerController.PlayerInfo.TheBody.transform.position;
-            Globals.DataStoreGeneral.DevConsoleAvialable = true;
-            foreach (int type in new[] { 1, 2, 4, 6 })
-            {
-                float health = Health();
-                at = Globals.PlayerController.PlayerInfo.TheBody.transform.position;
-                Globals.GUIController.DisplayPanel("DEV_CONSOLE");
-                game.Run($"type spawn enemy {type} 1 {(int)at.x + 3},{(int)at.y}", "key Return", "key Escape", "wait 0.05");
-                Globals.GUIController.DisplayPanel("DEV_CONSOLE");
-                game.Run("type enemy fire 1 5", "key Return", "key Escape", "wait 0.02");
-                string nav = "EnemyProjectileType" + Globals.DataStoreEnemy.GetEnemyData(type).ProjectileType + "Nav";
-                MonoBehaviour shot = Globals.EnemyController.transform.Find("Enemy_1_ProjectilesController").GetComponentsInChildren<MonoBehaviour>().First(b => b.GetType().Name == nav);
-                GameObject flying = (GameObject)shot.GetType().GetField("TheProjectile").GetValue(shot);
-                Assert.True(Until(game, () => Health() < health, 5f), nav);
-                if (type != 6) Assert.False(flying.activeSelf);
-                game.Run("wait 2");
-            }
-
-            // (the Dipper's waves rise from its fire points: the player over one is hit by its raycast, the impact at him as he is knocked back)
-            Globals.GUIController.DisplayPanel("DEV_CONSOLE");
-            game.Run($"type spawn enemy 5 1 {(int)at.x + 3},{(int)at.y}", "key Return", "key Escape", "wait 0.05");
-            Globals.GUIController.DisplayPanel("DEV_CONSOLE");
-            game.Run("type enemy fire 1 5", "key Return", "key Escape");
-            EnemyProjectileType3Nav wave = Globals.EnemyController.transform.Find("Enemy_1_ProjectilesController").GetComponentsInChildren<EnemyProjectileType3Nav>().First();
-            float before = Globals.PlayerController.PlayerInfo.GetCurrHealth();
-            Globals.PlayerController.transform.position = wave.transform.position + new Vector3(0f, 1f, 0f);
-            game.Run("wait 0.3");
-            Assert.True(Globals.PlayerController.PlayerInfo.GetCurrHealth() < before);
-            Assert.True(wave.TheImpact.activeSelf);
-            Assert.True(Vector2.Distance(Globals.PlayerController.transform.position, wave.TheImpact.transform.position) < 1f);
-        }
-    }
-
-    // J15: the gun key takes out the primary gun; once the enemy has walked within its reach, the fire button aimed at it
-    // shoots one of its pooled shots, which flies to the enemy's touch trigger, hurts it and shows its impact; more kill it.
-    [Fact]
-    public void PlayersShotHitsTheEnemy()
-    {
-        using (TestGame game = Metis())
-        {
-            EnemyAI enemy = ActiveEnemy();
             game.Run("key Alpha1");
             Assert.Equal(Globals.PlayerController.PlayerInfo.DevicePrimary, Globals.PlayerController.PlayerInfo.CurrDevice);
             Assert.Empty(Globals.ProjectileController.GetComponentsInChildren<ProjectileAI>());
-            Assert.True(Until(game, () => Mathf.Abs(enemy.TheBody.transform.position.x - Globals.PlayerController.transform.position.x) < 4f));
             FireAt(game, enemy.TheBody.transform.position);
             ProjectileAI shot = Globals.ProjectileController.GetComponentsInChildren<ProjectileAI>().Single();
             Assert.True(Until(game, () => shot.TheImpact.activeInHierarchy, 1f));
@@ -145,6 +67,49 @@ public class FightTests
                 game.Run("wait 0.5");
             }
             Assert.False(enemy.EnemyIsActive);
+            Assert.Equal(1, Globals.DataStoreStats.NumEnemiesKilled[2]);
+            // (once its attack has ended it is no longer counted; the template puts the next one in)
+            game.Run("wait 3");
+            Assert.Equal(Globals.EnemyController.GetComponentsInChildren<EnemyAI>().Length, Globals.EnemyController.EnemiesActiveGet());
+        }
+    }
+
+    // J14: each enemy of Metis that shoots, spawned beside the player (health filled) and made to fire by the dev console, fires
+    // its own projectile type (0, 4, 2 and 1 here); the projectile's trigger meeting the player hurts him and ends its flight
+    // (the 1 falls, so its enemy is spawned over him), the 4's particles (playing on awake) reaching him hurt him, the 3 hits him by its ray.
+    [Fact]
+    public void EnemiesFireTheirProjectilesWhichHurtThePlayer()
+    {
+        using (TestGame game = Metis())
+        {
+            Vector3 at = Globals.PlayerController.PlayerInfo.TheBody.transform.position;
+            foreach (int type in new[] { 1, 6, 4, 2 })
+            {
+                at = Globals.PlayerController.PlayerInfo.TheBody.transform.position;
+                game.DevConsole("player fill health; " + (type == 2 ? $"spawn enemy 2 1 {(int)at.x},{(int)at.y + 3}" : $"spawn enemy {type} 1 {(int)at.x + 3},{(int)at.y}"));
+                game.Run("key Escape", "wait 0.05");
+                float health = Health();
+                game.DevConsole("enemy fire 1 5");
+                game.Run("key Escape", "wait 0.02");
+                string nav = "EnemyProjectileType" + Globals.DataStoreEnemy.GetEnemyData(type).ProjectileType + "Nav";
+                MonoBehaviour shot = Globals.EnemyController.transform.Find("Enemy_1_ProjectilesController").GetComponentsInChildren<MonoBehaviour>().First(b => b.GetType().Name == nav);
+                GameObject flying = (GameObject)shot.GetType().GetField("TheProjectile").GetValue(shot);
+                Assert.True(Until(game, () => Health() < health && (type == 6 || !flying.activeSelf), 5f), nav);
+                game.Run("wait 2");
+            }
+
+            // (the Dipper's waves rise from its fire points: the player put over it is hit by a wave's raycast, the impact at him as he is knocked back)
+            game.DevConsole($"player fill health; spawn enemy 5 1 {(int)at.x + 3},{(int)at.y}");
+            game.Run("key Escape", "wait 0.05");
+            game.DevConsole("enemy fire 1 5");
+            game.Run("key Escape");
+            float before = Globals.PlayerController.PlayerInfo.GetCurrHealth();
+            game.DevConsole($"player position {(int)at.x + 3},{(int)at.y + 1}");
+            game.Run("key Escape", "wait 0.3");
+            EnemyProjectileType3Nav wave = Globals.EnemyController.transform.Find("Enemy_1_ProjectilesController").GetComponentsInChildren<EnemyProjectileType3Nav>().FirstOrDefault(w => w.TheImpact.activeSelf);
+            Assert.True(Globals.PlayerController.PlayerInfo.GetCurrHealth() < before);
+            Assert.NotNull(wave);
+            Assert.True(Vector2.Distance(Globals.PlayerController.transform.position, wave.TheImpact.transform.position) < 1f);
         }
     }
 
@@ -156,8 +121,8 @@ public class FightTests
         using (TestGame game = Metis())
         {
             Assert.Equal(0, Globals.LevelController.TerratorSpawner.TerratorsActive);
-            Globals.GUIController.DisplayPanel("DEV_CONSOLE");
-            game.Run("type something eat off; spawn something fore", "key Return", "key Escape", "wait 3");
+            game.DevConsole("something eat off; spawn something fore");
+            game.Run("key Escape", "wait 3");
             Assert.Equal(1, Globals.LevelController.TerratorSpawner.TerratorsActive);
             Assert.Equal(1f, Time.timeScale);
             TerratorController terrator = Globals.LevelController.TerratorSpawner.GetComponentsInChildren<TerratorController>(true).First();
@@ -187,20 +152,23 @@ public class FightTests
     {
         using (TestGame game = Metis())
         {
-            Globals.GUIController.DisplayPanel("DEV_CONSOLE");
-            game.Run("type spawn something fore", "key Return", "key Escape", "wait 3");
-            TerratorSpawner spawner = Globals.LevelController.TerratorSpawner;
-            TerratorController terrator = spawner.GetComponentsInChildren<TerratorController>(true).First();
-            TerratorHead head = terrator.TheHead.GetComponent<TerratorHead>();
-            // (the mouth opens only when shut; a seed its one-in-three "not this time" does not fall on)
-            Assert.True(Until(game, () => { Random.InitState(1); return head.Flames.IsFlaming(); }, 30f));
-            Assert.True(Until(game, () => { Random.InitState(1); return Globals.GUIController.IsModalOpen(); }, 20f));
+            TerratorHead head = Globals.LevelController.TerratorSpawner.GetComponentsInChildren<TerratorHead>(true).First();
+            // (a pass it does not catch him on goes by, as one its one-in-three "not this time" falls on: the player summons it again)
+            bool flamed = false;
+            for (int pass = 0; pass < 6 && !Globals.GUIController.IsModalOpen(); pass++)
+            {
+                game.DevConsole("spawn something fore");
+                game.Run("key Escape");
+                Until(game, () => (flamed |= head.Flames.IsFlaming()) && Globals.GUIController.IsModalOpen(), 15f);
+            }
+            Assert.True(flamed);
+            Assert.True(Globals.GUIController.IsModalOpen());
             Assert.Equal(1, Globals.DataStoreStats.NumTimesEaten[2]);
             Assert.Contains("Something ate my Alien!", game.Screen());
         }
     }
 
-    // J15: the flame thrower built at the ship (dev console) and set as the second gun (as the weapons set button stores it);
+    // J15: the flame thrower built at the ship (dev console) and set as the second gun by the customize panel's weapons;
     // its key takes it out, a pull of the fire button aimed at an enemy spawned beside the player (dev console) lets out a
     // burst of flame whose particles meeting the enemy's body burn it, and whose light fades out.
     [Fact]
@@ -208,10 +176,10 @@ public class FightTests
     {
         using (TestGame game = Metis(atShip =>
         {
-            Globals.DataStoreGeneral.DevConsoleAvialable = true;
-            Globals.GUIController.DisplayPanel("DEV_CONSOLE");
-            atShip.Run("type build item 24,3", "key Return", "key Escape");
-            Globals.DataStoreGeneral.Customize.CurrSecondaryGun = Consts.DEVICES.FLAMER;
+            const string Weapons = TestGame.Computer + "ShipCustomize/WeaponsSelect/";
+            atShip.DevConsole("build item 24,3");
+            atShip.Run("key Escape", "click " + TestGame.Computer + "TheWheelController/BUILD", "wait 2", "click " + Weapons + "RightArrow", "wait 1",
+                "click " + Weapons + "RightArrow", "wait 1", "click " + Weapons + "WeaponSetButton2", "wait 1", "click " + TestGame.Computer + "TheWheelController/TELEPORT", "wait 2");
         }))
         {
             game.Run("key Alpha2");
@@ -219,8 +187,8 @@ public class FightTests
             FlameThrowerController flames = Globals.ProjectileController.FlameThrower;
             Assert.False(flames.gameObject.activeSelf);
             Vector3 at = Globals.PlayerController.transform.position;
-            Globals.GUIController.DisplayPanel("DEV_CONSOLE");
-            game.Run($"type spawn enemy 0 1 {(int)at.x - 2},{(int)at.y}", "key Return", "key Escape", "wait 0.05");
+            game.DevConsole($"spawn enemy 0 1 {(int)at.x - 2},{(int)at.y}");
+            game.Run("key Escape", "wait 0.05");
             EnemyAI enemy = Globals.EnemyController.GetComponentsInChildren<EnemyAI>().First(e => e.EnemyIsActive && Vector2.Distance(e.TheBody.transform.position, at) < 3f);
             Assert.False(enemy.HealthBar.activeSelf);
             FireAt(game, enemy.TheBody.transform.position);

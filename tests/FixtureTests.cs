@@ -4,18 +4,17 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class FixtureTests
 {
     // World 0 entered; the AI's first messages are read and closed by their OK button, which lets the game run.
     static TestGame Enter()
     {
-        TestGame game = new TestGame();
-        game.EnterWorld(0);
+        TestGame game = new TestGame().EnterWorld(0);
         for (int i = 0; i < 10 && GameHost.FindPath(Ok) != null; i++) game.Run("click " + Ok, "wait 1");
         return game;
     }
-    const string Ok = "GUI/_InfoBox/ButtonContainer/TheButtons (0)";
 
     static T Fixture<T>() where T : Component { return Object.FindObjectsOfType<T>().First(); }
 
@@ -28,7 +27,7 @@ public class FixtureTests
 
     static void GoTo(TestGame game, Vector3 at, int x)
     {
-        DevConsole(game, "player position " + ((int)(at.x - 0.5f) + x) + "," + (int)(at.y - 0.5f));
+        game.DevConsole("player position " + ((int)(at.x - 0.5f) + x) + "," + (int)(at.y - 0.5f));
         game.Run("key Escape", "wait 0.5");
     }
 
@@ -104,34 +103,32 @@ public class FixtureTests
         }
     }
 
-    // J17: the block under a falling block is mined away; the falling block drops a block onto its stop collider and
-    // settles into the grid there.
+    // J17: the player digs down into the Deranium under him, then mines the block beside him that holds up a falling block
+    // (75,41), which drops onto its stop collider and settles into the grid there.
     [Fact]
     public void FallingBlockSettlesWhereItLands()
     {
         using (TestGame game = Enter())
         {
-            Assert.True(Globals.Blocks.Mine(75, 40, false));
-            Assert.Equal(1, Globals.PhysBlockController.PhysBlocksActive);
-            game.Run("wait 2");
+            game.Run("point 76.5 40.5", "hold Mouse0 2", "wait 0.5", "click " + Ok, "wait 1", "point 75.5 40.5", "down Mouse0");
+            for (int i = 0; i < 40 && Globals.PhysBlockController.PhysBlocksActive == 0; i++) game.Run("wait 0.1");
+            game.Run("up Mouse0", "wait 2");
             Assert.False(Globals.Blocks.IsEmpty(75, 40));
             Assert.True(Globals.Blocks.IsEmpty(75, 41));
             Assert.Equal(0, Globals.PhysBlockController.PhysBlocksActive);
         }
     }
-    // J17, J18: the puzzle's falling block is let down onto its end marker of its colour, which solves puzzle 0; its chest
-    // appears and the player at it is shown its loot, which Take All puts in the backpack (its token with the token effect).
+    // J17, J18: the player mines the block beside him (77,41), which lets the puzzle's falling block down onto its end marker
+    // of its colour and solves puzzle 0; its chest appears and the player at it is shown its loot, which Take All puts in the
+    // backpack (its token with the token effect).
     [Fact]
     public void SolvedPuzzleSpawnsItsChestWithLoot()
     {
         using (TestGame game = Enter())
         {
-            System.Collections.Generic.List<string> errors = new System.Collections.Generic.List<string>();
-            Application.logMessageReceived += (condition, stackTrace, type) => { if (type == LogType.Exception) errors.Add(condition + stackTrace); };
             FixturePuzzleChest chest = Globals.LevelController.fixturesGroup.GetComponentInChildren<FixturePuzzleChest>(true);
             Assert.False(chest.gameObject.activeSelf);
-            Assert.True(Globals.Blocks.Mine(77, 41, false));
-            game.Run("wait 2");
+            game.Run("point 77.5 41.5", "hold Mouse0 3", "wait 2");
             Assert.True(Globals.PhysBlockController.IsPuzzleComplete(0));
             Assert.True(chest.gameObject.activeSelf);
             for (int i = 0; i < 10 && GameHost.FindPath(Ok) != null; i++) game.Run("click " + Ok, "wait 1");
@@ -139,7 +136,7 @@ public class FixtureTests
             Assert.Contains("ItemQtyText: 12", game.Screen());
             game.Run("click GUI/_Packet/Take All", "wait 2");
             Assert.Equal(12, Globals.DataStoreInventory.GetItem(Consts.LOOT_TYPE.ITEM, 5).ItemBackPackCount);
-            Assert.Empty(errors);
+            Assert.Empty(game.Errors);
         }
     }
 
@@ -179,13 +176,6 @@ public class FixtureTests
         }
     }
 
-    // The dev console opened in the world by its keys (Ctrl+D), a command typed and entered.
-    static void DevConsole(TestGame game, string command)
-    {
-        game.Run("down LeftControl", "key D", "up LeftControl");
-        game.Run("type " + command, "key Return");
-    }
-
     // J17: Aura's secret teleporter (the console's "jump to final") takes the player to the Terrator level, whose freezers
     // stand iced over; the boss fight ("spawn boss") pans the camera along the track, breaking their ice, and summons the
     // two Terrators. The player at a freezer presses E: its beam starts and the main freezer counts down from 10 (no countdown
@@ -195,9 +185,7 @@ public class FixtureTests
     {
         using (TestGame game = Enter())
         {
-            System.Collections.Generic.List<string> errors = new System.Collections.Generic.List<string>();
-            Application.logMessageReceived += (condition, stackTrace, type) => { if (type == LogType.Exception) errors.Add(condition + stackTrace); };
-            DevConsole(game, "jump to final");
+            game.DevConsole("jump to final");
             game.Run("wait 10");
             Assert.True(Globals.DataStoreGeneral.IsTerratorLevel);
             FixtureFreezer freezer = Globals.LevelController.TheFreezers[1];
@@ -206,7 +194,7 @@ public class FixtureTests
             Interact(game, freezer.Trigger);
             Assert.False(freezer.Trigger.activeSelf);
             Assert.False(Globals.PlayerController.FreezerCountdownText.gameObject.activeSelf);
-            DevConsole(game, "spawn boss");
+            game.DevConsole("spawn boss");
             game.Run("wait 10");
             Assert.False(freezer.IsFrozen());
             Assert.Equal(2, Globals.LevelController.TerratorSpawner.TerratorsActive);
@@ -219,7 +207,7 @@ public class FixtureTests
             Assert.False(main.TheFreezerBeams[0].TheFixtureFreezerBeamParticles[0].isPlaying);
             Assert.False(main.IsFreezing());
             game.Run("wait 15");
-            Assert.Empty(errors);
+            Assert.Empty(game.Errors);
         }
     }
 }

@@ -9,12 +9,6 @@ public class MenuTests
     const string Menu = "GUI/_MainMenu/ButtonContainer/";
     const string Select = "GUI/_MainMenu/PanelGameSelect/";
 
-    static string NewGame(TestGame game, string difficulty)
-    {
-        game.Run("click " + Menu + "New Game", "wait 1", "click GUI/_GameDifficulty/" + difficulty, "wait 1", "click GUI/_GameDifficulty/Start", "wait 1");
-        return game.Home;
-    }
-
     static DataStoreDB.DataFields.GameData StoredGame(int gameID)
     {
         return Globals.DataStoreDB.ReadDataFile(Consts.DB_INFO.Tables.GameData, null, gameID, -1).Cast<DataStoreDB.DataFields.GameData>().Single();
@@ -25,9 +19,8 @@ public class MenuTests
     [Fact]
     public void NewGameStoresTheChosenDifficulty()
     {
-        using (TestGame game = new TestGame())
+        using (TestGame game = new TestGame().NewGame(difficulty: "Hard"))
         {
-            NewGame(game, "Hard");
             Assert.True(File.Exists(Globals.DataStoreDB.GameFullPath + Globals.DataStoreDB.GameSaveRelPath + "GameSave_00001/GameData.dat"));
             Assert.Equal(GameDifficulty.BUTTONS.HARD, StoredDifficulty(1));
         }
@@ -36,7 +29,7 @@ public class MenuTests
     [Fact]
     public void GameSelectListsLoadsAndRemovesSavedGames()
     {
-        string home = NewGame(new TestGame(), "Insane");
+        string home = new TestGame().NewGame(difficulty: "Insane").Home;
         using (TestGame game = new TestGame(home))
         {
             game.Run("click " + Menu + "Load Game", "wait 1");

@@ -13,9 +13,8 @@ public class MiscTests
     [Fact]
     public void DevConsoleAddsEnergy()
     {
-        using (TestGame game = UiTests.AtTheShip())
+        using (TestGame game = TestGame.Restarted().LoadGame())
         {
-            Globals.DataStoreGeneral.DevConsoleAvialable = true;
             game.Run("down LeftControl", "key D", "up LeftControl");
             Assert.True(Globals.GUIController._DevConsole.activeSelf);
             int energy = Globals.DataStoreGeneral.CurrEnergy;
@@ -59,9 +58,10 @@ public class MiscTests
                 Globals.DataStoreGeneral.LoadSettings();
                 Assert.Equal(key, Globals.DataStoreGeneral.Settings.SerialKey);
 
-                // An exception the game meets (here the console's test one) is sent at once, with the player's key.
-                Globals.GUIController.DisplayPanel("DEV_CONSOLE");
-                game.Run("type create exception", "key Return");
+                // An exception the game meets (here the console's test one, at the new game's ship) is sent at once, with the player's key.
+                game.Run("click GUI/_GameDifficulty/Start", "wait 6");
+                game.PressThroughIntro();
+                game.DevConsole("create exception");
                 Assert.Contains(UnityWebRequest.Sent, s => s.Contains("TYPE98|" + key + "|ArgumentException: Devconsole test exception"));
             }
         }

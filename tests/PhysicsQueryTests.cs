@@ -10,10 +10,8 @@ public class PhysicsQueryTests
     [Fact]
     public void GraveDroppedOnAnotherMergesTheirLoot()
     {
-        using (TestGame game = new TestGame())
+        using (TestGame game = new TestGame().EnterWorld(2, true))
         {
-            Globals.DataStoreGeneral.Settings.SkipTutorial = true;
-            game.EnterWorld(2);
             Vector2 spot = Globals.PlayerController.transform.position;
             int grave = Consts.PHYS_OBJECT_TYPES.GRAVE;
             Globals.PhysObjectController.SpawnObject(spot, grave, new List<Packet.PacketData> { new Packet.PacketData { ItemType = 1, ItemID = 2, Qty = 3 } }, 0, false);

@@ -1,112 +1,14 @@
-// J8, J9, J12: a new game lands at the ship computer; the intro, the dialogue, the wheel's panels, the messages and the return trip's sale and ransom.
-using System.Linq;
-using System.Reflection;
+// J8-J12: a new game lands at the ship computer; the intro, the dialogue, the wheel's panels and the messages; the
+// teleporter and the tutorial trip's return with its loot; the customize panel.
 using Xunit;
+using static TestGame;
 
 public class ShipTests
 {
-    const string Computer = "GUI/ScreenScalerUI/Computer(Clone)/";
-
-    // The difficulty panel's choice starts a new game, which lands at the ship computer.
-    static TestGame NewGame()
-    {
-        TestGame game = new TestGame();
-        Globals.GUIController._MainMenu.GetComponent<MainMenu>().NewGameReally(1);
-        game.Run("wait 6");
-        return game;
-    }
-
-    // Return through the intro's seven slides and the AI's two tutorial lines.
-    static void PressThroughIntro(TestGame game)
-    {
-        for (int i = 0; i < 9; i++) game.Run("key Return", "wait 3");
-    }
-
-    [Fact]
-    public void WheelOpensTheInventoryAndTheReturnTripSellsAndRansoms()
-    {
-        using (TestGame game = NewGame())
-        {
-            Assert.True(Globals.GUIController._Computer.activeInHierarchy);
-            int wanted = Globals.DataStorePirateList.GetRansomTotalItems();
-            // The inventory's panel is faded out behind the teleporter's until the wheel turns to it.
-            Assert.Equal("Ransom Status: 0<size=20> </size>/<size=20> </size>" + wanted + " (0%)", Globals.ShipInventory.RansomStatus.text);
-            Assert.DoesNotContain("RansomStatus", game.Screen());
-            PressThroughIntro(game);
-            // The tutorial keeps the inventory locked until the first trip.
-            game.Run("click " + Computer + "TheWheelController/INVENTORY", "wait 1");
-            Assert.Contains("TheMsg: Let's teleport down to the planet first.", game.Screen());
-            Assert.Equal(0, Globals.ShipComputer.TheWheelController.CurrSelected);
-            game.Run("click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 1");
-
-            // On the planet (no world here): the pickups fill the backpack, the teleporter empties it (FixtureTeleporter.ActivateObject).
-            DataStoreInventory inv = Globals.DataStoreInventory;
-            var crab = inv.GetItem(20, 1);
-            var parts = Enumerable.Range(0, inv.GetItemsCount(3)).Select(i => inv.GetItem(3, i)).Where(p => p.FossilAnimal == 1).ToArray();
-            var deranium = inv.GetItem(2, 0);
-            int deraniumSold = deranium.ItemInvSell;
-            Globals.DataStoreGeneral.CurrWorldID = Globals.ShipTeleporter.SelectedPlanetID;
-            foreach (var p in parts) p.ItemBackPackCount = 1;
-            deranium.ItemBackPackCount = 10;
-            inv.EmptyBackPack();
-
-            // Back at the ship (GUIController.TeleportToShipCO): the tutorial trip unlocks the inventory, the player opens it by the wheel, the backpack animates in.
-            Globals.DataStoreGeneral.CurrWorldID = -1;
-            Globals.DataStoreGeneral.PanelInventoryLocked = false;
-            Globals.ShipComputer.SetWheelAccess();
-            game.Run("click " + Computer + "TheWheelController/INVENTORY", "wait 3");
-            Assert.Equal(1, Globals.ShipComputer.TheWheelController.CurrSelected);
-            Assert.True(Globals.ShipInventory.enabled);
-            Globals.GUIController.StartCoroutine((System.Collections.IEnumerator)typeof(GUIController).GetMethod("AnimateBackpack", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Globals.GUIController, new object[] { -1 }));
-            game.Run("wait 0.5");
-            Assert.Equal(parts.Length + 1, ShipInvBackpack.running);
-            game.Run("wait 3");
-            Assert.Equal(0, ShipInvBackpack.running);
-
-            // The skeleton went to the pirate (ransom), its parts' counts dropped off the list (sold); the deranium counts toward the list.
-            Assert.Equal(2, crab.ItemInvRansom);
-            Assert.Equal(-1, crab.ItemInvCount);
-            Assert.All(parts, p => { Assert.Equal(1, p.ItemInvSell); Assert.Equal(0, p.ItemInvCount); });
-            Assert.Equal(-160, deranium.ItemInvCount);
-            Assert.Equal(deraniumSold, deranium.ItemInvSell);
-            Assert.Contains("RansomStatus: Ransom Status: 11<size=20> </size>/<size=20> </size>" + wanted + " (1.2%)", game.Screen());
-        }
-    }
-
-    [Fact]
-    public void WheelOpensTheNetworkWhereTheMessagesAreRead()
-    {
-        using (TestGame game = NewGame())
-        {
-            PressThroughIntro(game);
-            Assert.False(Globals.ShipComputer.ScreenDisable.activeSelf);
-            game.Run("click " + Computer + "TheWheelController/NETWORK", "wait 3");
-            Assert.Equal(2, Globals.ShipComputer.TheWheelController.CurrSelected);
-            Assert.True(Globals.ShipNetwork.enabled);
-            Assert.Contains("TheMsg: I'll <color=#ff7823><size=+2>log</size></color> everything myself and the pirate says here.", game.Screen());
-            game.Run("click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 1");
-
-            // The intro's six messages and the AI's tutorial note; the latest is selected, the arrow keys walk the list, a click picks one.
-            ShipNetTabScrollView messages = Globals.ShipNetwork.TabScrollViews[0];
-            Assert.Equal(7, messages.NetworkItemCount);
-            Assert.Equal(6, messages.SelectedItem);
-            game.Run("key LeftArrow", "key LeftArrow");
-            Assert.Equal(4, messages.SelectedItem);
-            var first = Globals.DataStorePirateMessages.GetMsg(0);
-            game.Run("click " + Computer + "ShipNetwork/TabScrollViews (0)/ScrollViewContent/" + first.ComputerMsgBox.name);
-            Assert.Equal(first.ComputerMsgBox.transform.GetSiblingIndex(), messages.SelectedItem);
-            string text = first.ComputerMsgBox.GetComponent<ShipMsgItem>().Text.text;
-            Assert.StartsWith("You are the AI Antalasia", text);
-            Assert.Contains(text, game.Screen());
-            // The HUD's message log holds the same message.
-            Assert.Equal(text, first.GameMsgBox.GetComponent<HUDMsgItem>().Text.text);
-        }
-    }
-
     [Fact]
     public void IntroSlideShowAndShipDialoguePressThrough()
     {
-        using (TestGame game = NewGame())
+        using (TestGame game = new TestGame().NewGame())
         {
             DialogSlideShow slides = Globals.ShipComputer.DialogSlideShow;
             string[] intro = Consts.UI_INFO.GAME_MSGS.DIALOG_SLIDE.TEXT[0];
@@ -131,6 +33,116 @@ public class ShipTests
             game.Run("key Return", "wait 3");
             Assert.False(dialogue.gameObject.activeSelf);
             Assert.False(Globals.ShipComputer.ScreenDisable.activeSelf);
+        }
+    }
+
+    [Fact]
+    public void WheelOpensTheNetworkWhereTheMessagesAreRead()
+    {
+        using (TestGame game = new TestGame().NewGame())
+        {
+            game.PressThroughIntro();
+            Assert.False(Globals.ShipComputer.ScreenDisable.activeSelf);
+            game.Run("click " + Computer + "TheWheelController/NETWORK", "wait 3");
+            Assert.Equal(2, Globals.ShipComputer.TheWheelController.CurrSelected);
+            Assert.True(Globals.ShipNetwork.enabled);
+            Assert.Contains("TheMsg: I'll <color=#ff7823><size=+2>log</size></color> everything myself and the pirate says here.", game.Screen());
+            game.Run(ClickOk, "wait 1");
+
+            // The intro's six messages and the AI's tutorial note; the latest is selected, the arrow keys walk the list, a click picks one.
+            ShipNetTabScrollView messages = Globals.ShipNetwork.TabScrollViews[0];
+            Assert.Equal(7, messages.NetworkItemCount);
+            Assert.Equal(6, messages.SelectedItem);
+            game.Run("key LeftArrow", "key LeftArrow");
+            Assert.Equal(4, messages.SelectedItem);
+            var first = Globals.DataStorePirateMessages.GetMsg(0);
+            game.Run("click " + Computer + "ShipNetwork/TabScrollViews (0)/ScrollViewContent/" + first.ComputerMsgBox.name);
+            Assert.Equal(first.ComputerMsgBox.transform.GetSiblingIndex(), messages.SelectedItem);
+            string text = first.ComputerMsgBox.GetComponent<ShipMsgItem>().Text.text;
+            Assert.StartsWith("You are the AI Antalasia", text);
+            Assert.Contains(text, game.Screen());
+            // The HUD's message log holds the same message.
+            Assert.Equal(text, first.GameMsgBox.GetComponent<HUDMsgItem>().Text.text);
+        }
+    }
+
+    // A new game's computer shows Metis selected and only Metis unlocked, and keeps the inventory locked until the first
+    // trip. Metis's teleporter refuses the Alien until he has mined the seven items beside his start, then takes him up: at
+    // the ship his Grittium goes to the ransom and his Gumom into the hold, shown on the inventory the wheel turns to, and
+    // the tutorial's dialogue takes up the loot.
+    [Fact]
+    public void TutorialTripBringsItsLootToTheRansomAndTheHold()
+    {
+        using (TestGame game = new TestGame().NewGame())
+        {
+            Assert.Equal(Consts.INVENT.ITEM_PLANET_ID.GAZA, Globals.ShipTeleporter.SelectedPlanetID);
+            Assert.True(Planet(Consts.INVENT.ITEM_PLANET_ID.BARON).TheLock.activeSelf);
+            int wanted = Globals.DataStorePirateList.GetRansomTotalItems();
+            // The inventory's panel is faded out behind the teleporter's until the wheel turns to it.
+            Assert.DoesNotContain("RansomStatus", game.Screen());
+            game.PressThroughIntro();
+            game.Run("click " + Computer + "TheWheelController/INVENTORY", "wait 1");
+            Assert.Contains("TheMsg: Let's teleport down to the planet first.", game.Screen());
+            Assert.Equal(0, Globals.ShipComputer.TheWheelController.CurrSelected);
+
+            game.Run(ClickOk, "wait 1", "click " + Teleporter + "TeleportButton", "wait 10", ClickOk, "wait 1", ClickOk, "wait 1", "key E", "wait 1");
+            Assert.Contains("No point in returning to the ship yet", game.Screen());
+            game.Run(ClickOk, "wait 1", "point 76.5 39.5", "hold Mouse0 3", "wait 1", ClickOk, "wait 1");
+            for (int x = 77; x <= 82; x++) game.Run("point " + x + ".5 39.5", "hold Mouse0 3", "wait 1", "hold D 0.5", "wait 1");
+            game.Run("hold A 3", "wait 1", "down A", "hold W 0.6", "up A", "wait 2", "key E", "wait 1");
+            Assert.Contains("Teleporting Alien to the ship.", game.Screen());
+            game.Run("wait 8");
+            string screen = game.Screen();
+            Assert.Contains("Good, your Alien has found some of the items I need.", screen);
+            Assert.Equal(1, Globals.ShipComputer.TheWheelController.CurrSelected);
+            Assert.Contains("RansomStatus: Ransom Status: 5<size=20> </size>/<size=20> </size>" + wanted + " (0.6%)", screen);
+            Assert.Contains("InfoQty: Quantity In Hold: 2<br>Ransom Remaining: 0", screen);
+            Assert.Equal(0, ShipInvBackpack.running);
+        }
+    }
+
+    [Fact]
+    public void TeleporterRefusesALockedPlanetAndTeleportsToMetisAndBack()
+    {
+        using (TestGame game = Restarted().LoadGame())
+        {
+            // a token clicked shows what it unlocks
+            game.Run("click " + Teleporter + "PlanetTokens/ShipPlanetTokenItem (0)", "wait 1");
+            Assert.Contains("InfoBoxDesc: Teleporter Token<br>Contains part of the code to unlock the teleporter to Tartarus", game.Screen());
+            game.Run(ClickPlanet(Consts.INVENT.ITEM_PLANET_ID.BARON), "wait 1", "click " + Teleporter + "TeleportButton", "wait 1");
+            Assert.Contains("We need to collect all the Teleporter tokens on Metis before this planet is unlocked.", game.Screen());
+            Assert.False(Globals.DataStoreGeneral.LoadingWorld);
+
+            game.Run(ClickOk, "wait 1", ClickPlanet(Consts.INVENT.ITEM_PLANET_ID.GAZA), "wait 1", "click " + Teleporter + "TeleportButton", "wait 1");
+            Assert.True(Globals.DataStoreGeneral.LoadingWorld);
+            Assert.Equal(Consts.INVENT.ITEM_PLANET_ID.GAZA, Globals.DataStoreGeneral.CurrWorldID);
+            Assert.True(Globals.DataStoreDB.GameGridDataExists(1, Consts.INVENT.ITEM_PLANET_ID.GAZA));
+            Assert.Contains("Teleporting Alien to Metis.", game.Screen());
+
+            // the Alien lands on Metis's teleporter: E (its trigger reached through the engine) and Teleport take it back up
+            game.Run("wait 8", "key E", "wait 1", ClickOk, "wait 6");
+            Assert.True(Globals.GUIController._Computer.activeInHierarchy);
+            Assert.Contains("So, your Alien came back to the ship without any ransom?", game.Screen());
+        }
+    }
+
+    [Fact]
+    public void CustomizeShowsWhatAnUpgradeNeedsAndSetsBuiltWeaponsOnly()
+    {
+        const string Customize = Computer + "ShipCustomize/";
+        using (TestGame game = Restarted().LoadGame())
+        {
+            game.Run("click " + Computer + "TheWheelController/BUILD", "wait 2", "click " + Customize + "RADAR/GridBoxContainer/ShipCustGridBoxItem (0)", "wait 1");
+            Assert.Contains("InfoTitle: Backpack Storage +10", game.Screen());
+            Assert.False(Globals.ShipCustomize.InfoBuildButton.GetComponent<ShipCustInfoBuildButton>().Background.raycastTarget); // no materials yet
+
+            // the weapon right of the Magnacer is not built: it cannot be set
+            game.Run("click " + Customize + "WeaponsSelect/RightArrow", "wait 1", "click " + Customize + "WeaponsSelect/WeaponSetButton2", "wait 1");
+            Assert.Contains("You need to build the weapon before you can use it.", game.Screen());
+            Assert.Equal(Consts.WEAPONS.SAY_NO_GUN_INDEX, Globals.DataStoreGeneral.Customize.CurrSecondaryGun);
+
+            game.Run(ClickOk, "wait 1", "click " + Customize + "WeaponsSelect/LeftArrow", "wait 1", "click " + Customize + "WeaponsSelect/WeaponSetButton2", "wait 1");
+            Assert.Equal(Consts.WEAPONS.DEFAULT_INDEX, Globals.DataStoreGeneral.Customize.CurrSecondaryGun);
         }
     }
 }

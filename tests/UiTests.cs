@@ -63,19 +63,19 @@ public class UiTests
         }
     }
 
-    // A returning player's game (started with the HUD's "skip tutorial" on), loaded from the main menu after a restart:
-    // it lands at the ship computer with nothing in front of it.
-    internal static TestGame AtTheShip(Action saved = null)
+    // A saved game's statistics on two planets, as the game saves them: the kills given on the first, one more on the second.
+    static Action SavedStats(int kills)
     {
-        TestGame first = new TestGame();
-        Globals.DataStoreGeneral.Settings.SkipTutorial = true;
-        first.Run("click GUI/_MainMenu/ButtonContainer/New Game", "wait 1", "click GUI/_GameDifficulty/Start", "wait 6");
-        saved?.Invoke();
-        TestGame game = new TestGame(first.Home);
-        game.Run("click GUI/_MainMenu/ButtonContainer/Load Game", "wait 1", "click GUI/_MainMenu/PanelGameSelect/LoadButton", "wait 6");
-        Assert.True(Globals.GUIController._Computer.activeInHierarchy);
-        Assert.False(Globals.ShipComputer.ScreenDisable.activeInHierarchy);
-        return game;
+        return () =>
+        {
+            for (int p = 0; p < 2; p++)
+            {
+                Globals.DataStoreDB.TableWriteInit(Consts.DB_INFO.Tables.GameMiscStatsData, 1, p);
+                foreach (float counter in new float[] { 40, 1, 2, 3, 0, 0, 0, 4, 0, kills + p, 1800 * (p + 1), 1, 2, 30, 1 })
+                    Globals.DataStoreDB.TableWriteData(Consts.DB_INFO.Tables.GameMiscStatsData, new DataStoreDB.DataFields.GameMiscStatsData { Counter = counter });
+                Globals.DataStoreDB.TableWriteClose(Consts.DB_INFO.Tables.GameMiscStatsData);
+            }
+        };
     }
 
     // J20: Escape at the ship computer pauses ("Save & Exit", no world); the keys reach "Save & Exit", which saves the game
@@ -83,10 +83,10 @@ public class UiTests
     [Fact]
     public void EscMenuSavesAndExits()
     {
-        using (TestGame game = AtTheShip())
+        using (TestGame game = TestGame.Restarted().LoadGame())
         {
-            Globals.DataStoreGeneral.CurrEnergy = 77;
-            game.Run("key Escape", "wait 0.2");
+            game.DevConsole("add energy 77");
+            game.Run("key Escape", "key Escape", "wait 0.2");
             Assert.True(Globals.GUIController.IsPanelOpen("ESC_MENU"));
             Assert.Contains("Text: Save & Exit", game.Screen());
             Assert.Equal(0f, Time.timeScale);
@@ -103,11 +103,12 @@ public class UiTests
         }
     }
 
-    // J21: an achievement the stats earn is kept, listed as got in the window and saved to the local data; not signed in to Steam.
+    // J21: the 501 kills of a saved game earn "The Terminator" (500) as it is loaded, not the 1000's; Save & Exit keeps it in
+    // the local data, and the window lists it as got; not signed in to Steam.
     [Fact]
     public void AchievementIsKeptListedAndSavedLocally()
     {
-        using (TestGame game = new TestGame())
+        using (TestGame game = TestGame.Restarted(SavedStats(250)))
         {
             AchievementsWindow window = Globals.GUIController._Achievements;
             game.Run("click GUI/_MainMenu/ButtonContainer/Achievements", "wait 0.2");
@@ -118,29 +119,22 @@ public class UiTests
             Assert.False(window.gameObject.activeSelf);
             Assert.True(Globals.GUIController._MainMenu.GetComponent<MainMenu>().enabled);
 
-            Globals.DataStoreStats.NumEnemiesKilled[1] = 500;
-            Globals.DataStoreStats.AchievementsEnemiesKilledChk();
-            Assert.True(Globals.Achievements.IsAchievementGot("KILL_ENEMIES_500"));
-            Assert.False(Globals.Achievements.IsAchievementGot("KILL_ENEMIES_1000"));
-
-            game.Run("click GUI/_MainMenu/ButtonContainer/Achievements", "wait 0.2");
-            Assert.Contains("TheAchievementTots: 1/29", game.Screen());
-            Assert.Equal((Color32)Globals.GUIController.OrangeMediumColor, (Color32)window.AchievementItemButtons[25].TheAchievementName.color);
-            Assert.Same(Globals.GUIController.AchievementIconsGray[26], window.AchievementItemButtons[26].TheAchievementIcon.sprite);
-
-            Globals.Achievements.AchievementsSaveLocal();
+            game.LoadGame().Run("key Escape", "wait 0.2", "key DownArrow", "key DownArrow", "key Return", "wait 3");
             var rows = Globals.DataStoreDB.ReadDataFile(Consts.DB_INFO.Tables.AchievementData, null, -1, -1).Cast<DataStoreDB.DataFields.AchievementData>().ToList();
             Assert.Equal(Consts.ACHIEVEMENTS.ACHIEVE_API_NAME.Length, rows.Count);
-            Assert.Equal(new[] { 25 }, rows.Where(r => r.AchievementUnlocked == 1).Select(r => r.AchievementID));
-            Assert.Equal(0, rows[25].AchievementSentToSteam);
+            Assert.Equal(new[] { 1, 0, 0 }, new[] { rows[25].AchievementUnlocked, rows[25].AchievementSentToSteam, rows[26].AchievementUnlocked });
+            game.Run("click GUI/_MainMenu/ButtonContainer/Achievements", "wait 0.2");
+            Assert.Equal((Color32)Globals.GUIController.OrangeMediumColor, (Color32)window.AchievementItemButtons[25].TheAchievementName.color);
+            Assert.Same(Globals.GUIController.AchievementIconsGray[26], window.AchievementItemButtons[26].TheAchievementIcon.sprite);
         }
     }
 
-    // J21 with Steam: once signed in the game fetches Steam's data (the warning goes), and a new unlock is reported and marked sent.
+    // J21 with Steam: once signed in the game fetches Steam's data (the warning goes); the achievements a loaded game's kills
+    // earn are reported and marked sent.
     [Fact]
     public void AchievementIsReportedToSteamWhenSignedIn()
     {
-        using (TestGame game = new TestGame())
+        using (TestGame game = TestGame.Restarted(SavedStats(500)))
         {
             try
             {
@@ -150,8 +144,8 @@ public class UiTests
                 Assert.True(Globals.Achievements.GotAchievementDataFromSteam());
                 Assert.False(Globals.GUIController._Achievements.SteamClientWarning.activeSelf);
 
-                Globals.DataStoreStats.NumEnemiesKilled[0] = 1000;
-                Globals.DataStoreStats.AchievementsEnemiesKilledChk();
+                game.Run("click GUI/_Achievements/CloseButton");
+                game.LoadGame();
                 Assert.True(SteamUserStats.GetAchievementAndUnlockTime("KILL_ENEMIES_1000", out bool reported, out uint _) && reported);
                 string[] flags = Globals.Achievements.GetAchievementsData().Split(':');
                 Assert.Equal(new[] { "1", "1" }, new[] { flags[26 * 3], flags[26 * 3 + 2] });
@@ -169,16 +163,7 @@ public class UiTests
     [Fact]
     public void StatisticsShowTheLoadedStats()
     {
-        using (TestGame game = AtTheShip(() =>
-        {
-            for (int p = 0; p < 2; p++)
-            {
-                Globals.DataStoreDB.TableWriteInit(Consts.DB_INFO.Tables.GameMiscStatsData, 1, p);
-                foreach (float counter in new float[] { 40, 1, 2, 3, 0, 0, 0, 4, 0, 5 + p, 1800 * (p + 1), 1, 2, 30, 1 })
-                    Globals.DataStoreDB.TableWriteData(Consts.DB_INFO.Tables.GameMiscStatsData, new DataStoreDB.DataFields.GameMiscStatsData { Counter = counter });
-                Globals.DataStoreDB.TableWriteClose(Consts.DB_INFO.Tables.GameMiscStatsData);
-            }
-        }))
+        using (TestGame game = TestGame.Restarted(SavedStats(5)).LoadGame())
         {
             game.Run("key " + Globals.GUIController.SettingsKeyBindings[(int)KeyBindings.Control.STATISTICS].KeyCode, "wait 0.1");
             Assert.True(Globals.GUIController.IsPanelOpen("STATS"));

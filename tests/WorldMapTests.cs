@@ -1,32 +1,18 @@
 // J13: the world map, opened by the ship teleporter's button once the game has stored a planet's minimap on the Alien's return.
-using UnityEngine;
+using System.Linq;
 using Xunit;
+using static TestGame;
 
 public class WorldMapTests
 {
-    const string Teleporter = "GUI/ScreenScalerUI/Computer(Clone)/ShipTeleporter/";
-
     // A new game (tutorial skipped) sends the Alien to Tartarus, where it lands on the teleporter "Oris' Arena", inside its
     // trigger; E asks to return with an empty backpack, and the game saves the world on the way up (and unloads it: no script logs an exception).
     static TestGame VisitTartarus()
     {
-        TestGame game = new TestGame();
-        System.Collections.Generic.List<string> errors = new System.Collections.Generic.List<string>();
-        Application.logMessageReceived += (condition, stackTrace, type) => { if (type == LogType.Exception) errors.Add(condition + stackTrace); };
-        game.Run("click GUI/_MainMenu/ButtonContainer/New Game", "wait 1", "click GUI/_GameDifficulty/Normal", "click GUI/_GameDifficulty/SkipTutorial", "wait 1", "click GUI/_GameDifficulty/Start", "wait 6");
-        Globals.DataStoreGeneral.DevConsoleAvialable = true;
-        Globals.GUIController.DisplayPanel("DEV_CONSOLE");
-        game.Run("type unlock planets", "key Return", "key Escape", "click " + Teleporter + "PlanetContainer/" + Tartarus().name, "wait 1", "click " + Teleporter + "TeleportButton", "wait 8");
-        game.Run("key E", "wait 1", "click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 6");
-        Assert.Empty(errors);
+        TestGame game = new TestGame().EnterWorld(Consts.INVENT.ITEM_PLANET_ID.BARON, true);
+        game.Run("key E", "wait 1", ClickOk, "wait 6");
+        Assert.Empty(game.Errors);
         return game;
-    }
-
-    static ShipPlanet Tartarus()
-    {
-        foreach (ShipPlanet p in Globals.ShipTeleporter.PlanetContainer.GetComponentsInChildren<ShipPlanet>(true))
-            if (p.PlanetID == Consts.INVENT.ITEM_PLANET_ID.BARON) return p;
-        return null;
     }
 
     // The map shows the planet, the teleporter used, the scanner locked until built, and its help; Teleport sends the Alien
@@ -38,7 +24,7 @@ public class WorldMapTests
         {
             Assert.False(Globals.ShipComputer.ScreenDisable.activeInHierarchy);
             Assert.True(Globals.DataStoreDB.ExistsMiniMapPNG(1, 1, false));
-            game.Run("click " + Teleporter + "PlanetContainer/" + Tartarus().name, "wait 1", "click " + Teleporter + "TeleportButton", "wait 1");
+            game.Run(ClickPlanet(Consts.INVENT.ITEM_PLANET_ID.BARON), "wait 1", "click " + Teleporter + "TeleportButton", "wait 1");
             string screen = game.Screen();
             Assert.Contains("TheTitle: Planet Map - Tartarus", screen);
             Assert.Contains("TheTeleporterListBoxItemText: Oris' Arena", screen);
@@ -46,7 +32,7 @@ public class WorldMapTests
 
             game.Run("click GUI/_WorldMap/ItemScannerDisable", "wait 1");
             Assert.Contains("The Item Scanner Upgrade needs to be built in the Customization panel before this can be used.", game.Screen());
-            game.Run("click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 1", "click GUI/_WorldMap/Help", "wait 1");
+            game.Run(ClickOk, "wait 1", "click GUI/_WorldMap/Help", "wait 1");
             Assert.True(Globals.GUIController._WorldMapHelp.gameObject.activeInHierarchy);
             game.Run("key Escape", "wait 1");
             Assert.False(Globals.GUIController._WorldMapHelp.gameObject.activeInHierarchy);
@@ -56,8 +42,7 @@ public class WorldMapTests
             Assert.False(Globals.GUIController._WorldMap.gameObject.activeInHierarchy);
             Assert.True(Globals.DataStoreGeneral.LoadingWorld);
             Assert.Equal(1, Globals.DataStoreGeneral.CurrWorldID);
-            foreach (DataStoreDB.DataFields.GameWorldData data in Globals.DataStoreDB.ReadDataFile(Consts.DB_INFO.Tables.GameWorldData, null, 1, 1))
-                Assert.Equal(75f, data.SpawnPosX);
+            Assert.Equal(75f, Globals.DataStoreDB.ReadDataFile(Consts.DB_INFO.Tables.GameWorldData, null, 1, 1).Cast<DataStoreDB.DataFields.GameWorldData>().Single().SpawnPosX);
         }
     }
 }

@@ -9,12 +9,9 @@ public class WorldTests
     [Fact]
     public void TeleporterLoadsTheWorldFromItsData()
     {
-        using (TestGame game = new TestGame())
+        using (TestGame game = new TestGame().EnterWorld(0))
         {
-            System.Collections.Generic.List<string> errors = new System.Collections.Generic.List<string>();
-            Application.logMessageReceived += (condition, stackTrace, type) => { if (type == LogType.Exception) errors.Add(condition + stackTrace); };
-            game.EnterWorld(0);
-            Assert.Empty(errors);
+            Assert.Empty(game.Errors);
             Assert.Equal(0, Globals.DataStoreGeneral.CurrWorldID);
             // The teleport's text has faded out once the Alien has landed.
             Assert.Equal("Teleporting Alien to Aura.", Globals.GUIController.TeleportText1.text);
