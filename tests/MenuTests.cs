@@ -173,9 +173,7 @@ public class MenuTests
     [Fact]
     public void SkipTutorialTickedAtNewGameIsKeptAfterARestart()
     {
-        TestGame first = new TestGame();
-        first.Run("click " + Menu + "New Game", "wait 1", "click GUI/_GameDifficulty/Normal", "click GUI/_GameDifficulty/SkipTutorial", "wait 1", "click GUI/_GameDifficulty/Start", "wait 1");
-        using (TestGame game = new TestGame(first.Home))
+        using (TestGame game = new TestGame(new TestGame().NewGame(true).Home))
         {
             game.Run("click " + Menu + "New Game", "wait 1");
             Assert.True(Globals.GUIController._GameDifficulty.GetComponent<GameDifficulty>().SkipTutorial.isOn);
