@@ -285,6 +285,11 @@ public static partial class GameHost
 			else if (f.Name.StartsWith("CHATTER")) sound.AudioType[(int)f.GetValue(null)] = SoundController.AUDIO_TYPES.VOICES;
 		AddMiscParts();
 		BuildComputer();
+		// The UI's drawing order the panels rely on (ModalShow puts its fade just behind the panel it opens): the ship computer's
+		// screen behind the panels that open over it, the info box (a question over any panel) in front of them.
+		GUIController gui = UIRoot.GetComponent<GUIController>();
+		gui.ScreenScalerUI.transform.SetAsFirstSibling();
+		gui._InfoBox.transform.SetSiblingIndex(gui._WorldMapHelp.transform.GetSiblingIndex());
 		BuildShip2();
 		WireShipPanels();
 		WireWorldMap();
@@ -328,7 +333,11 @@ public static partial class GameHost
 				Camera camera = Globals.LevelController != null ? Globals.LevelController._playerCameraCamera : null;
 				Vector3 world = new Vector3(float.Parse(xy[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(xy[1], System.Globalization.CultureInfo.InvariantCulture), 0f);
 				if (camera == null) output.WriteLine("no camera shows the world");
-				else Input.SetMousePosition(camera.WorldToScreenPoint(world));
+				else
+				{
+					Input.SetMousePosition(camera.WorldToScreenPoint(world));
+					EventSystem.PointerMove(null);
+				}
 				Frames(FrameTime);
 				break;
 			case "hold":
@@ -341,9 +350,16 @@ public static partial class GameHost
 				Frames(FrameTime);
 				break;
 			case "click":
-				GameObject target = FindPath(arg);
+			case "hover":
+				// The pointer moves onto the object first, unless an open panel's fade is over it.
+				GameObject target = FindPath(arg), cover = Cover(target);
 				if (target == null) output.WriteLine("no active object " + arg);
-				else EventSystem.Click(target);
+				else
+				{
+					if (cover != null) output.WriteLine(arg + " is behind the open panel's " + cover.name + ": the pointer doesn't reach it");
+					EventSystem.PointerMove(cover ?? target);
+					if (cover == null && words[0] == "click") EventSystem.Click(target);
+				}
 				Frames(FrameTime);
 				break;
 			case "slide":
@@ -369,7 +385,7 @@ public static partial class GameHost
 			case "quit":
 				return false;
 			default:
-				output.WriteLine("commands: key <KeyCode>, down <KeyCode>, up <KeyCode>, hold <KeyCode> <seconds>, point <x> <y>, click <path>, slide <path> <value>, type <text>, wait <seconds>, show, quit");
+				output.WriteLine("commands: key <KeyCode>, down <KeyCode>, up <KeyCode>, hold <KeyCode> <seconds>, point <x> <y>, click <path>, hover <path>, slide <path> <value>, type <text>, wait <seconds>, show, quit");
 				break;
 		}
 		return !Application.QuitRequested;
@@ -412,6 +428,27 @@ public static partial class GameHost
 			if (group != null && group.alpha <= 0f || canvas != null && !canvas.enabled || camera != null && !camera.enabled) return false;
 		}
 		return true;
+	}
+
+	// The engine's raycaster: an open panel's fade (GUIController.ModalShow puts it just behind the panel) takes the pointer from
+	// every UI object drawn before it.
+	static GameObject Cover(GameObject target)
+	{
+		GameObject fade = Globals.GUIController != null ? Globals.GUIController._ModalFade : null;
+		if (target == null || fade == null || !fade.activeInHierarchy) return null;
+		List<int> a = DrawOrder(target.transform), b = DrawOrder(fade.transform);
+		if (a == null || b == null) return null;
+		int i = 0;
+		while (i < a.Count && i < b.Count && a[i] == b[i]) i++;
+		return (i < a.Count && i < b.Count ? a[i] < b[i] : a.Count < b.Count) ? fade : null;
+	}
+
+	// An object's place in the order the UI is drawn (a parent before its children, a child before its later siblings); null off the UI.
+	static List<int> DrawOrder(Transform t)
+	{
+		List<int> order = new List<int>();
+		for (; t.parent != null; t = t.parent) order.Insert(0, t.GetSiblingIndex());
+		return t == UIRoot.transform ? order : null;
 	}
 
 	// "GUI/_MainMenu/ButtonContainer/New Game": a root's name, then the path under it; "Name[n]" is the n-th child of that name.

@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.EventSystems' EventSystem; the host dispatches pointer and selection events through it (engine not available here).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine.EventSystems
 {
@@ -10,8 +11,8 @@ namespace UnityEngine.EventSystems
 
 		public GameObject currentSelectedGameObject { get; private set; }
 
-		// Host side: the object under the pointer (set by PointerEnter, cleared by PointerExit).
-		public GameObject pointerOver { get; set; }
+		// The object under the pointer (moved by the host through PointerMove).
+		public GameObject pointerOver { get; private set; }
 
 		void OnEnable() { if (current == null) current = this; }
 		void OnDisable() { if (current == this) current = null; }
@@ -33,19 +34,21 @@ namespace UnityEngine.EventSystems
 			if (IsPointerOverGameObject()) raycastResults.Add(new RaycastResult { gameObject = pointerOver });
 		}
 
-		// Host side: what the engine sends when the pointer enters, leaves or clicks an object.
-		public static void PointerEnter(GameObject go)
+		// Host side: the pointer moves onto go (null: off the UI). The objects it leaves get their exit and those it comes
+		// onto their enter, up to the nearest object holding both.
+		public static void PointerMove(GameObject go)
 		{
-			if (current != null) current.pointerOver = go;
-			for (Transform t = go.transform; t != null; t = t.parent)
-				Execute<IPointerEnterHandler>(t.gameObject, h => h.OnPointerEnter(NewPointerData()));
-		}
-
-		public static void PointerExit(GameObject go)
-		{
-			if (current != null && current.pointerOver == go) current.pointerOver = null;
-			for (Transform t = go.transform; t != null; t = t.parent)
+			if (current == null) return;
+			List<Transform> left = new List<Transform>();
+			for (Transform t = current.pointerOver != null ? current.pointerOver.transform : null; t != null; t = t.parent) left.Add(t);
+			current.pointerOver = go;
+			Transform common = go == null ? null : go.transform;
+			while (common != null && !left.Contains(common)) common = common.parent;
+			foreach (Transform t in left.TakeWhile(u => u != common))
 				Execute<IPointerExitHandler>(t.gameObject, h => h.OnPointerExit(NewPointerData()));
+			if (go != null)
+				for (Transform t = go.transform; t != common; t = t.parent)
+					Execute<IPointerEnterHandler>(t.gameObject, h => h.OnPointerEnter(NewPointerData()));
 		}
 
 		// The click goes to the nearest object, up from go, that handles clicks.
