@@ -99,4 +99,19 @@ public class ShipTests2
             Assert.Equal(Consts.WEAPONS.DEFAULT_INDEX, Globals.DataStoreGeneral.Customize.CurrSecondaryGun);
         }
     }
+
+    // A planet the pointer is moved onto (hover) lights its outline; moved on to the next, the first goes back.
+    [Fact]
+    public void HoverLightsAPlanetUntilThePointerMovesOn()
+    {
+        using (TestGame game = NewGame())
+        {
+            ShipPlanet tartarus = Planet(Consts.INVENT.ITEM_PLANET_ID.BARON), next = Planet(Consts.INVENT.ITEM_PLANET_ID.TORMENT9);
+            game.Run("hover " + Teleporter + "PlanetContainer/" + tartarus.name);
+            Assert.Same(Globals.GUIController.Outline5px, tartarus.Outline.sprite);
+            game.Run("hover " + Teleporter + "PlanetContainer/" + next.name);
+            Assert.Same(Globals.GUIController.Outline2px, tartarus.Outline.sprite);
+            Assert.Same(Globals.GUIController.Outline5px, next.Outline.sprite);
+        }
+    }
 }

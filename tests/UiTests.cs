@@ -194,4 +194,27 @@ public class UiTests
             Assert.False(Globals.GUIController.IsPanelOpen("STATS"));
         }
     }
+
+    // J20, J7: the Esc menu's fade takes the pointer from the computer behind it: a click on the teleport button is refused and
+    // the menu still answers (Cancel closes it); the button then takes the Alien to Metis, where the laser held with the pointer
+    // left on the HUD's backpack button does not mine the block behind it, and does once the pointer is moved onto the block.
+    [Fact]
+    public void OpenPanelAndHudTakeThePointerFromWhatIsBehind()
+    {
+        using (TestGame game = AtTheShip())
+        {
+            const string Teleport = "click GUI/ScreenScalerUI/Computer(Clone)/ShipTeleporter/TeleportButton";
+            game.Run("key Escape", "wait 0.2", Teleport, "wait 1");
+            Assert.Contains("TeleportButton is behind the open panel's _ModalFade", game.Output.ToString());
+            Assert.False(Globals.DataStoreGeneral.LoadingWorld);
+            game.Run("click GUI/_EscMenu/Cancel", "wait 0.5", Teleport, "wait 10");
+            Assert.False(Globals.GUIController.IsPanelOpen("ESC_MENU"));
+            Assert.Equal(Consts.INVENT.ITEM_PLANET_ID.GAZA, Globals.DataStoreGeneral.CurrWorldID);
+
+            game.Run("point 76.5 39.5", "click GUI/_TheHud/MainPanel/BackpackButton", "hold Mouse0 3", "wait 1");
+            Assert.False(Globals.Blocks.IsEmpty(76, 39));
+            game.Run("point 76.5 39.5", "hold Mouse0 3", "wait 1");
+            Assert.True(Globals.Blocks.IsEmpty(76, 39));
+        }
+    }
 }
