@@ -42,7 +42,7 @@ public static partial class GameHost
 		{ "EnemyAI.PlayerAttackZone", new[] { typeof(EnemyAttackZone), typeof(CircleCollider2D) } },
 		{ "EnemyAI.MonodonParticleEffect", new[] { typeof(ParticleSystem) } },
 		{ "ColliderGen.TheObject", new[] { typeof(ProjectileAI), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(SpriteRenderer) } },
-		{ "ProjectileAI.TheImpact", new[] { typeof(ProjectileImpact) } },
+		{ "ProjectileAI.TheImpact", new[] { typeof(ProjectileImpact), typeof(ParticleSystem), typeof(ProjectileImpactStop) } },
 		{ "TheImpact", new[] { typeof(EnemyProjectileImpact), typeof(ParticleSystem) } },
 		{ "TheProjectile", new[] { typeof(EnemyProjectileData), typeof(ParticleSystem) } },
 		{ "ProjectileImpact.TheLight", new[] { typeof(Light), typeof(ProjectileImpactLight) } },
@@ -190,12 +190,8 @@ public static partial class GameHost
 				head.mouthOpenZone.GetComponent<CircleCollider2D>().radius = 3f;
 				head.eatZone.GetComponent<CapsuleCollider2D>().size = new Vector2(1f, 2f);
 			}
-			// A Dipper's wave plays on awake and ends by its duration, which the stand-in's particles do not: kept still, it ends when its Nav's time is up.
-			foreach (EnemyProjectileType3Nav wave in top.GetComponentsInChildren<EnemyProjectileType3Nav>(true))
-			{
-				ParticleSystem.MainModule main = wave.ProjectileParticleMain.main;
-				main.playOnAwake = false;
-			}
+			// A Dipper's wave plays once as it comes active; its Nav ends it once it has ended.
+			foreach (EnemyProjectileType3Nav wave in top.GetComponentsInChildren<EnemyProjectileType3Nav>(true)) Once(wave.ProjectileParticleMain, ParticleSystemStopAction.None);
 			// A player shot's body is light (the fire force of 7 sends it off at some 14 units/s) and flies straight, the bomb
 			// (type 4) falling; its collider maker's edges (on the top object) are the level's.
 			if (top.GetComponentInChildren<ProjectileAI>(true) is ProjectileAI shot)

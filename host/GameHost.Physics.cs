@@ -46,19 +46,38 @@ public static partial class GameHost
 	// The particle systems the game starts itself whose prefabs keep them from playing on awake: the freezers' beams and glow.
 	static readonly HashSet<string> StillAtAwake = new HashSet<string> { "FixtureFreezerBeam.TheFixtureFreezerBeamParticles", "FixtureFreezerMain.TheFixtureFreezerParticles" };
 
+	// The particle systems that play once and then do their stop action: the portal's switches itself off.
+	static readonly Dictionary<string, ParticleSystemStopAction> PlayedOnce = new Dictionary<string, ParticleSystemStopAction> { { "PlayerController.PortalParticle", ParticleSystemStopAction.Disable } };
+
+	// The cameras that draw only the UI's layer (the HUD's, the GUI's, the teleport effect's) or their own models (the 3D one), not the world's.
+	static readonly HashSet<string> UiCameras = new HashSet<string> { "GUIController._TheHud", "GUIController.guiCamera", "GUIController.TeleportParticleRenderCamera", "GUI_Hud.CameraResizeForHUD", "LevelController.Camera3D" };
+
 	static Object Layered(Object made, string key)
 	{
+		if (UiCameras.Contains(key)) (made as GameObject ?? ((Component)made).gameObject).GetComponent<Camera>().cullingMask = 1 << 5;
 		if (SceneLayers.TryGetValue(key, out int layer)) (made as GameObject ?? ((Component)made).gameObject).layer = layer;
 		if (StillAtAwake.Contains(key) && made is ParticleSystem ps)
 		{
 			ParticleSystem.MainModule main = ps.main;
 			main.playOnAwake = false;
 		}
+		if (PlayedOnce.TryGetValue(key, out ParticleSystemStopAction stop)) Once(((GameObject)made).GetComponent<ParticleSystem>(), stop);
 		return made;
 	}
 
+	// A burst: half a second of particles living half a second each, then the stop action.
+	static void Once(ParticleSystem ps, ParticleSystemStopAction stop)
+	{
+		ParticleSystem.MainModule main = ps.main;
+		main.loop = false;
+		main.duration = 0.5f;
+		main.startLifetime = 0.5f;
+		main.stopAction = stop;
+	}
+
 	// A collider on an object whose script takes trigger messages is a trigger, and a particle system whose script takes
-	// particle collisions or triggers has that module on (its flames reaching some 4 blocks), as the prefabs have them.
+	// particle collisions or triggers has that module on (its flames reaching some 4 blocks), as the prefabs have them; one
+	// whose script hears of its end (an impact) plays once and calls back.
 	static void Triggers(GameObject go)
 	{
 		foreach (Collider2D c in go.GetComponentsInChildren<Collider2D>(true))
@@ -69,6 +88,7 @@ public static partial class GameHost
 			ParticleSystem.TriggerModule trigger = ps.trigger;
 			collision.enabled = Takes(ps, "OnParticleCollision");
 			trigger.enabled = Takes(ps, "OnParticleTrigger");
+			if (Takes(ps, "OnParticleSystemStopped")) Once(ps, ParticleSystemStopAction.Callback);
 			ParticleSystem.MainModule main = ps.main;
 			if (collision.enabled || trigger.enabled) main.startLifetime = 0.8f;
 		}

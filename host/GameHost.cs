@@ -40,6 +40,7 @@ public static partial class GameHost
 		{ "PanelBackground.BackgroundImage", new[] { typeof(RawImage) } },
 		{ "PanelBackground.BackgroundImage2", new[] { typeof(RawImage) } },
 		{ "GUIController.TeleportParticleTerrator", new[] { typeof(ParticleSystem) } },
+		{ "PlayerController.PortalParticle", new[] { typeof(ParticleSystem) } },
 		{ "ControllerButton.TheButton", new[] { typeof(Image) } },
 		{ "MainMenu.MainMenuButtons", new[] { typeof(ControllerButtonController) } },
 		{ "MainMenuGameSelect.GameSelectList", new[] { typeof(VerticalLayoutGroup) } },

@@ -82,8 +82,8 @@ public class FightTests
     }
 
     // J14: each enemy of Metis that shoots, spawned and made to fire by the dev console, fires its own projectile type
-    // (0, 1, 2 and 4 here); the projectile's trigger meeting the player hurts him and ends its flight, the 4's particles
-    // (playing on awake) reaching him hurt him, the 3 hits him by its ray.
+    // (0, 1, 2 and 4 here; the 1 falls straight down, so its enemy stands over the player); the projectile's trigger meeting
+    // the player hurts him and ends its flight, the 4's particles (playing on awake) reaching him hurt him, the 3 hits him by its ray.
     [Fact]
     public void EnemiesFireTheirProjectilesWhichHurtThePlayer()
     {
@@ -96,7 +96,7 @@ public class FightTests
                 float health = Health();
                 at = Globals.PlayerController.PlayerInfo.TheBody.transform.position;
                 Globals.GUIController.DisplayPanel("DEV_CONSOLE");
-                game.Run($"type spawn enemy {type} 1 {(int)at.x + 3},{(int)at.y}", "key Return", "key Escape", "wait 0.05");
+                game.Run($"type spawn enemy {type} 1 {(int)at.x + (type == 2 ? 0 : 3)},{(int)at.y}", "key Return", "key Escape", "wait 0.05");
                 Globals.GUIController.DisplayPanel("DEV_CONSOLE");
                 game.Run("type enemy fire 1 5", "key Return", "key Escape", "wait 0.02");
                 string nav = "EnemyProjectileType" + Globals.DataStoreEnemy.GetEnemyData(type).ProjectileType + "Nav";
@@ -107,9 +107,9 @@ public class FightTests
                 game.Run("wait 2");
             }
 
-            // (the Dipper's waves rise from its fire points: the player over one is hit by its raycast, the impact at him as he is knocked back)
+            // (the Dipper's waves rise from its fire points: the player, healed, over one is hit by its raycast, the impact at him as he is knocked back)
             Globals.GUIController.DisplayPanel("DEV_CONSOLE");
-            game.Run($"type spawn enemy 5 1 {(int)at.x + 3},{(int)at.y}", "key Return", "key Escape", "wait 0.05");
+            game.Run($"type player fill health; spawn enemy 5 1 {(int)at.x + 3},{(int)at.y}", "key Return", "key Escape", "wait 0.05");
             Globals.GUIController.DisplayPanel("DEV_CONSOLE");
             game.Run("type enemy fire 1 5", "key Return", "key Escape");
             EnemyProjectileType3Nav wave = Globals.EnemyController.transform.Find("Enemy_1_ProjectilesController").GetComponentsInChildren<EnemyProjectileType3Nav>().First();

@@ -159,23 +159,20 @@ public class FixtureTests
         }
     }
 
-    // J17: the player steps into portal 0 and comes out at its end point once its particles have played.
+    // J17: the player steps into portal 0 and comes out at its end point once its particles have played (each time
+    // switching themselves off), and walks on from there.
     [Fact]
     public void PortalTakesThePlayerToItsEndPoint()
     {
         using (TestGame game = Enter())
         {
             Interact(game, Fixture<FixturePortal>().Trigger);
-            // The portal's particles, played out, switch themselves off (the engine's stop action), going in and coming out.
-            for (int i = 0; i < 2; i++)
-            {
-                game.Run("wait 1");
-                Globals.PlayerController.PortalParticle.SetActive(false);
-            }
-            game.Run("wait 1");
+            game.Run("wait 5");
             Vector2 at = Globals.PlayerController.PlayerInfo.TheBody.transform.position;
             Assert.Equal(138f, at.x, 1);
             Assert.Equal(47, (int)at.y);
+            game.Run("hold A 0.5");
+            Assert.True(Globals.PlayerController.PlayerInfo.TheBody.transform.position.x < at.x - 0.5f);
         }
     }
 

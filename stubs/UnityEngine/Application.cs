@@ -17,8 +17,6 @@ namespace UnityEngine
 
 		// Host side: set once the game asked to quit.
 		public static bool QuitRequested { get; set; }
-		// Host side: the last URL the game opened.
-		public static string OpenedURL { get; private set; }
 
 		public static string dataPath { get; set; } = AppContext.BaseDirectory.TrimEnd('/', '\\') + "/Game_Data";
 		public static string streamingAssetsPath { get; set; } = dataPath + "/StreamingAssets";
@@ -30,7 +28,7 @@ namespace UnityEngine
 		public static string[] BuildTags { get; private set; } = new string[0];
 
 		public static void SetBuildTags(string[] buildTags) { BuildTags = buildTags; }
-		public static void OpenURL(string url) { OpenedURL = url; Console.WriteLine("[OpenURL] " + url); }
+		public static void OpenURL(string url) { Console.WriteLine("[OpenURL] " + url); }
 		public static void Quit() { QuitRequested = true; }
 
 		// A new run of the game starts with no one listening.

@@ -31,7 +31,9 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in behaviours.ToArray())
 				foreach (Coroutine c in b.coroutines.ToArray()) if (c.Ready) c.Step();
 			RunInvokes();
+			ParticleSystem.Simulate(Time.deltaTime);
 			foreach (MonoBehaviour b in Running()) if (IsRunning(b)) Send(b, "LateUpdate");
+			Renderer.Render();
 			// Each key or mouse button pressed this frame comes to every OnGUI as Event.current (joystick buttons are no GUI events).
 			foreach (KeyCode key in Input.PressedThisFrame())
 			{
@@ -142,6 +144,7 @@ namespace UnityEngine
 			{
 				if (c is Behaviour b && b.enabledState) Disable(b);
 				if (c is MonoBehaviour mb) foreach (Coroutine co in mb.coroutines.ToArray()) co.Stop();
+				if (c is ParticleSystem ps) ps.Clear();
 			}
 		}
 

@@ -50,9 +50,10 @@ namespace UnityEngine
 		{
 			if (activeSelfRaw == value) return;
 			bool was = activeInHierarchy;
-			if (was) EngineLoop.DeactivateTree(this);
 			activeSelfRaw = value;
-			if (!was && activeInHierarchy) EngineLoop.ActivateTree(this);
+			// (OnDisable already sees the object off, as the engine has it)
+			if (was) EngineLoop.DeactivateTree(this);
+			else if (activeInHierarchy) EngineLoop.ActivateTree(this);
 		}
 
 		// Host side: a prefab, kept out of the scene (no messages, not found) with its children; Instantiate makes live copies.

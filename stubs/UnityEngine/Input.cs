@@ -8,7 +8,6 @@ namespace UnityEngine
 		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> pressedSince = new HashSet<KeyCode>(), releasedSince = new HashSet<KeyCode>();
 		static HashSet<KeyCode> down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
-		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		static string[] joystickNames = new string[0];
 		static int resetFrame = -1;
 
@@ -18,9 +17,7 @@ namespace UnityEngine
 			if (pressed && held.Add(key)) pressedSince.Add(key);
 			else if (!pressed && held.Remove(key)) releasedSince.Add(key);
 		}
-		public static void SetMouseButton(int button, bool pressed) { SetKey(KeyCode.Mouse0 + button, pressed); }
 		public static void SetMousePosition(Vector3 position) { mousePosition = position; }
-		public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
 		public static void SetJoystickNames(string[] names) { joystickNames = names ?? new string[0]; }
 
 		internal static void BeginFrame()
@@ -40,7 +37,6 @@ namespace UnityEngine
 			releasedSince.Clear();
 			down.Clear();
 			up.Clear();
-			axes.Clear();
 			joystickNames = new string[0];
 			mousePosition = new Vector3(0f, 0f, 0f);
 			resetFrame = -1;
@@ -58,7 +54,8 @@ namespace UnityEngine
 		public static bool anyKeyDown { get { return Live && down.Count > 0; } }
 		public static Vector3 mousePosition { get; private set; }
 
-		public static float GetAxis(string axisName) { return Live && axes.TryGetValue(axisName, out float v) ? v : 0f; }
+		// No axis is fed here (the host types keys and points the mouse): each reads 0.
+		public static float GetAxis(string axisName) { return 0f; }
 		public static string[] GetJoystickNames() { return (string[])joystickNames.Clone(); }
 
 		// Everything reads as released (and axes as 0) for the rest of this frame.

@@ -1,5 +1,7 @@
-// Stand-in for UnityEngine's ParticleSystem and its modules (engine not available here): no particles are simulated; the values set read back, a system set to play on awake plays as its object comes active, and a playing
-// system with its collision or trigger module on reaches the colliders along its direction (startSpeed x startLifetime) as its particles would.
+// Stand-in for UnityEngine's ParticleSystem and its modules (engine not available here): each frame a playing system lets out particles (10 a second, the
+// emission's default rate) that fly from it along its direction at startSpeed and live startLifetime; one not looping stops letting them out after its
+// duration, and once its last particle is gone it ends and does its stop action. A system set to play on awake plays as its object comes active, and one
+// playing with its collision or trigger module on reaches the colliders along its direction (startSpeed x startLifetime) as its particles would.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -18,6 +20,14 @@ namespace UnityEngine
 		StopEmitting = 1,
 	}
 
+	public enum ParticleSystemStopAction
+	{
+		None = 0,
+		Disable = 1,
+		Destroy = 2,
+		Callback = 3,
+	}
+
 	public enum ParticleSystemTriggerEventType
 	{
 		Inside = 0,
@@ -32,16 +42,18 @@ namespace UnityEngine
 
 		public ParticleSystem() { all.Add(this); }
 
-		bool playing, paused;
+		// Playing: from Play until the system ends (its emission over and its last particle gone); emitting: letting particles out.
+		bool playing, paused, emitting;
+		float playedFor, toEmit;
+		readonly List<Particle> live = new List<Particle>();
 		bool collisionOn, triggerOn;
 		int collisionMask = -1;
-		// The particles let out before a stop live on until then.
-		float fadingUntil;
 		internal bool triggerInside, triggerEntered;
 		internal Vector2 triggerAt;
 		MinMaxCurve mainStartSpeed = 5f;
 		bool mainLoop = true, mainPlayOnAwake = true;
-		float mainSimulationSpeed = 1f;
+		float mainDuration = 5f, mainSimulationSpeed = 1f;
+		ParticleSystemStopAction mainStopAction;
 		MinMaxGradient mainStartColor = new MinMaxGradient(Color.white);
 		MinMaxCurve mainStartLifetime = 5f, mainStartRotation = 0f, emissionRateOverDistance = 0f;
 		MinMaxGradient colorOverLifetimeColor = new MinMaxGradient(Color.white);
@@ -55,23 +67,91 @@ namespace UnityEngine
 		public TriggerModule trigger { get { return new TriggerModule(this); } }
 		public CollisionModule collision { get { return new CollisionModule(this); } }
 
-		public bool isPlaying { get { return playing; } }
+		public bool isPlaying { get { return playing && !paused; } }
 
 		public void Play() { Play(true); }
-		public void Play(bool withChildren) { Each(withChildren, ps => { ps.playing = true; ps.paused = false; }); }
+		public void Play(bool withChildren)
+		{
+			Each(withChildren, ps =>
+			{
+				// (starting, it lets out its first particle at once)
+				if (!ps.emitting && !ps.paused) { ps.emitting = true; ps.playedFor = ps.toEmit = 0f; ps.Emit(); }
+				ps.playing = true;
+				ps.paused = false;
+			});
+		}
 		public void Stop() { Stop(true, ParticleSystemStopBehavior.StopEmitting); }
-		public void Stop(bool withChildren, ParticleSystemStopBehavior stopBehavior = ParticleSystemStopBehavior.StopEmitting) { Each(withChildren, ps => { ps.playing = false; ps.paused = false; ps.fadingUntil = stopBehavior == ParticleSystemStopBehavior.StopEmitting ? Time.time + ps.mainStartLifetime.constant : 0f; }); }
-		public void Pause(bool withChildren = true) { Each(withChildren, ps => { if (ps.playing) { ps.playing = false; ps.paused = true; } }); }
+		public void Stop(bool withChildren, ParticleSystemStopBehavior stopBehavior = ParticleSystemStopBehavior.StopEmitting)
+		{
+			Each(withChildren, ps =>
+			{
+				ps.emitting = ps.paused = false;
+				if (stopBehavior == ParticleSystemStopBehavior.StopEmittingAndClear) ps.live.Clear();
+				if (ps.playing && ps.live.Count == 0) ps.End();
+			});
+		}
+		public void Pause(bool withChildren = true) { Each(withChildren, ps => ps.paused |= ps.playing); }
 
-		// No particles live here, so a system is alive only while it plays or is paused.
 		public bool IsAlive(bool withChildren = true)
 		{
 			bool alive = false;
-			Each(withChildren, ps => alive |= ps.playing || ps.paused);
+			Each(withChildren, ps => alive |= ps.playing);
 			return alive;
 		}
 
-		public int GetParticles(Particle[] particles) { return 0; }
+		public int GetParticles(Particle[] particles)
+		{
+			int n = System.Math.Min(live.Count, particles.Length);
+			live.CopyTo(0, particles, 0, n);
+			return n;
+		}
+
+		// Each frame: the particles of every playing system on an active object age, move and die, and new ones are let out.
+		internal static void Simulate(float deltaTime)
+		{
+			all.RemoveAll(ps => ps.destroyed);
+			foreach (ParticleSystem ps in all.ToArray())
+				if (ps.playing && !ps.paused && !ps.destroyed && ps.gameObject.activeInHierarchy) ps.Step(deltaTime * ps.mainSimulationSpeed);
+		}
+
+		void Step(float dt)
+		{
+			for (int i = live.Count - 1; i >= 0; i--)
+			{
+				Particle p = live[i];
+				p.age += dt;
+				p.position += p.velocity * dt;
+				if (p.age >= p.lifetime) live.RemoveAt(i);
+				else live[i] = p;
+			}
+			if (emitting)
+			{
+				float until = mainLoop ? playedFor + dt : System.Math.Min(playedFor + dt, mainDuration);
+				toEmit += (until - playedFor) * 10f;
+				playedFor += dt;
+				for (; toEmit >= 1f; toEmit -= 1f) Emit();
+				emitting = mainLoop || playedFor < mainDuration;
+			}
+			if (!emitting && live.Count == 0) End();
+		}
+
+		void Emit()
+		{
+			Vector3 forward = transform.rotation * new Vector3(0f, 0f, 1f);
+			live.Add(new Particle { position = transform.position, velocity = forward * mainStartSpeed.constant, lifetime = mainStartLifetime.constant });
+		}
+
+		// The system has ended: its stop action (Callback: OnParticleSystemStopped to the scripts on its object).
+		void End()
+		{
+			playing = paused = false;
+			if (mainStopAction == ParticleSystemStopAction.Disable) gameObject.SetActive(false);
+			else if (mainStopAction == ParticleSystemStopAction.Destroy) Destroy(gameObject);
+			else if (mainStopAction == ParticleSystemStopAction.Callback) Physics2D.Message(gameObject, "OnParticleSystemStopped", null);
+		}
+
+		// Its object switched off: the system stops and its particles are gone.
+		internal void Clear() { playing = paused = emitting = false; live.Clear(); }
 
 		static bool Under(Transform t, Transform root)
 		{
@@ -88,7 +168,7 @@ namespace UnityEngine
 			{
 				bool wasInside = ps.triggerInside;
 				ps.triggerInside = ps.triggerEntered = false;
-				if (!(ps.playing || Time.time < ps.fadingUntil) || !(ps.collisionOn || ps.triggerOn) || !ps.gameObject.activeInHierarchy) continue;
+				if (!ps.isPlaying || !(ps.collisionOn || ps.triggerOn) || !ps.gameObject.activeInHierarchy) continue;
 				Vector3 forward = ps.transform.rotation * new Vector3(0f, 0f, 1f);
 				Vector2 from = ps.transform.position, dir = new Vector2(forward.x, forward.y);
 				if (dir.magnitude < 0.01f) continue;
@@ -138,6 +218,7 @@ namespace UnityEngine
 			readonly ParticleSystem ps;
 			internal MainModule(ParticleSystem ps) { this.ps = ps; }
 
+			public float duration { get { return ps.mainDuration; } set { ps.mainDuration = value; } }
 			public bool loop { get { return ps.mainLoop; } set { ps.mainLoop = value; } }
 			public bool playOnAwake { get { return ps.mainPlayOnAwake; } set { ps.mainPlayOnAwake = value; } }
 			public float simulationSpeed { get { return ps.mainSimulationSpeed; } set { ps.mainSimulationSpeed = value; } }
@@ -145,6 +226,7 @@ namespace UnityEngine
 			public MinMaxCurve startLifetime { get { return ps.mainStartLifetime; } set { ps.mainStartLifetime = value; } }
 			public MinMaxCurve startSpeed { get { return ps.mainStartSpeed; } set { ps.mainStartSpeed = value; } }
 			public MinMaxCurve startRotation { get { return ps.mainStartRotation; } set { ps.mainStartRotation = value; } }
+			public ParticleSystemStopAction stopAction { get { return ps.mainStopAction; } set { ps.mainStopAction = value; } }
 		}
 
 		public struct EmissionModule
@@ -222,6 +304,9 @@ namespace UnityEngine
 
 		public struct Particle
 		{
+			internal Vector3 velocity;
+			internal float age, lifetime;
+
 			public Vector3 position { get; set; }
 			public Color32 startColor { get; set; }
 

@@ -245,7 +245,7 @@ namespace UnityEngine
 		public Vector2 point { get; set; }
 	}
 
-	// What the engine hands to OnCollision*2D: the other object and the contact points (made by the host or a test).
+	// What the engine hands to OnCollision*2D: the other object and the contact points (made by the physics step).
 	public class Collision2D
 	{
 		readonly ContactPoint2D[] contacts;

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.SceneManagement's SceneManager: records the scenes asked for and destroys a scene's objects when it unloads (engine not available here).
+// Stand-in for UnityEngine.SceneManagement's SceneManager: runs a scene's builder when it loads and destroys a scene's objects when it unloads (engine not available here).
 using System.Collections.Generic;
 using System.Linq;
 
@@ -8,8 +8,6 @@ namespace UnityEngine.SceneManagement
 
 	public static class SceneManager
 	{
-		// Host side: the scenes loaded by name, in order.
-		public static readonly List<string> Loaded = new List<string>();
 		// Host side: what builds a scene's objects when it loads, by name.
 		public static readonly Dictionary<string, System.Action> Builders = new Dictionary<string, System.Action>();
 		// The top objects each loaded scene built, destroyed when it unloads.
@@ -17,8 +15,6 @@ namespace UnityEngine.SceneManagement
 
 		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
 		{
-			if (mode == LoadSceneMode.Single) Loaded.Clear();
-			Loaded.Add(sceneName);
 			HashSet<GameObject> before = new HashSet<GameObject>(EngineLoop.AllGameObjects());
 			if (Builders.TryGetValue(sceneName, out System.Action build)) build();
 			sceneRoots[sceneName] = EngineLoop.AllGameObjects().Where(g => !before.Contains(g) && g.transform.parent == null).ToList();
@@ -27,7 +23,6 @@ namespace UnityEngine.SceneManagement
 
 		public static AsyncOperation UnloadSceneAsync(string sceneName)
 		{
-			Loaded.Remove(sceneName);
 			// The operation is done at once, so the scene's objects are gone before the caller goes on (as the engine's unload ends).
 			if (sceneRoots.Remove(sceneName, out List<GameObject> gone)) foreach (GameObject g in gone) if (g) EngineLoop.DestroyNow(g);
 			return new AsyncOperation();
