@@ -229,4 +229,29 @@ public class FightTests
             Assert.False(flames.gameObject.activeSelf);
         }
     }
+
+    // J15: a shot's pool slot comes back once its impact has played out (the impact's particles end and call back): after
+    // more shots into the floor than the pool holds (ten), shots still reach the enemy.
+    [Fact]
+    public void GunStillFiresAfterTenImpacts()
+    {
+        using (TestGame game = Metis())
+        {
+            EnemyAI enemy = ActiveEnemy();
+            game.Run("key Alpha1");
+            for (int shots = 0; shots < 12; shots++)
+            {
+                FireAt(game, Globals.PlayerController.transform.position + new Vector3(-2f, -1f, 0f));
+                game.Run("wait 0.5");
+            }
+            Assert.True(Until(game, () => Mathf.Abs(enemy.TheBody.transform.position.x - Globals.PlayerController.transform.position.x) < 4f));
+            Assert.False(enemy.HealthBar.activeSelf);
+            for (int shots = 0; shots < 5 && !enemy.HealthBar.activeSelf; shots++)
+            {
+                FireAt(game, enemy.TheBody.transform.position);
+                game.Run("wait 0.3");
+            }
+            Assert.True(enemy.HealthBar.activeSelf);
+        }
+    }
 }

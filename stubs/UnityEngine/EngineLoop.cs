@@ -144,7 +144,9 @@ namespace UnityEngine
 			{
 				if (c is Behaviour b && b.enabledState) Disable(b);
 				if (c is MonoBehaviour mb) foreach (Coroutine co in mb.coroutines.ToArray()) co.Stop();
+				// (a particle system switched off loses its particles; a body leaves the simulation and comes back still)
 				if (c is ParticleSystem ps) ps.Clear();
+				if (c is Rigidbody2D body) body.velocity = Vector2.zero;
 			}
 		}
 

@@ -150,7 +150,6 @@ namespace UnityEngine
 			else if (mainStopAction == ParticleSystemStopAction.Callback) Physics2D.Message(gameObject, "OnParticleSystemStopped", null);
 		}
 
-		// Its object switched off: the system stops and its particles are gone.
 		internal void Clear() { playing = paused = emitting = false; live.Clear(); }
 
 		static bool Under(Transform t, Transform root)
