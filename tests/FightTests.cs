@@ -254,4 +254,24 @@ public class FightTests
             Assert.True(enemy.HealthBar.activeSelf);
         }
     }
+
+    // J16: the Terrator (dev console) swallows the player and goes on its way; he is lost as soon as its tail has left the
+    // camera's view, while it is still out, and the game says he was eaten.
+    [Fact]
+    public void SwallowedAlienIsLostOnceTheTerratorIsOutOfView()
+    {
+        using (TestGame game = Metis())
+        {
+            Globals.GUIController.DisplayPanel("DEV_CONSOLE");
+            game.Run("type spawn something fore", "key Return", "key Escape");
+            TerratorController terrator = Globals.LevelController.TerratorSpawner.GetComponentsInChildren<TerratorController>(true).First();
+            GameObject tail = terrator.theSegmentsTransform[Consts.TERRATOR.SEG_SIZE[2]].gameObject;
+            Assert.True(Until(game, () => Globals.DataStoreStats.NumTimesDied[2] > 0, 20f));
+            Assert.True(tail.activeInHierarchy);
+            Assert.Equal(1, Globals.DataStoreStats.NumTimesEaten[2]);
+            Assert.True(Until(game, () => Globals.GUIController.IsModalOpen(), 10f));
+            Assert.Contains("Something ate my Alien!", game.Screen());
+        }
+    }
 }
+
