@@ -49,7 +49,7 @@ public static partial class GameHost
 	// The particle systems that play once and then do their stop action: the portal's switches itself off.
 	static readonly Dictionary<string, ParticleSystemStopAction> PlayedOnce = new Dictionary<string, ParticleSystemStopAction> { { "PlayerController.PortalParticle", ParticleSystemStopAction.Disable } };
 
-	// The cameras that draw only the UI's layer (the HUD's, the GUI's, the teleport effect's) or their own models (the 3D one), not the world's.
+	// The cameras that draw only the UI's layer (5, the engine's built-in one): the HUD's, the GUI's, the teleport effect's and the 3D one; the world is the player camera's.
 	static readonly HashSet<string> UiCameras = new HashSet<string> { "GUIController._TheHud", "GUIController.guiCamera", "GUIController.TeleportParticleRenderCamera", "GUI_Hud.CameraResizeForHUD", "LevelController.Camera3D" };
 
 	static Object Layered(Object made, string key)

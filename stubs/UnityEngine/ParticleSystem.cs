@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine's ParticleSystem and its modules (engine not available here): each frame a playing system lets out particles (10 a second, the
-// emission's default rate) that fly from it along its direction at startSpeed and live startLifetime; one not looping stops letting them out after its
+// Stand-in for UnityEngine's ParticleSystem and its modules (engine not available here): a playing system lets out particles (its first as it starts, then
+// 10 a second, the emission's default rate) that fly from it along its direction at startSpeed and live startLifetime; one not looping stops letting them out after its
 // duration, and once its last particle is gone it ends and does its stop action. A system set to play on awake plays as its object comes active, and one
 // playing with its collision or trigger module on reaches the colliders along its direction (startSpeed x startLifetime) as its particles would.
 using System.Collections.Generic;
