@@ -146,24 +146,28 @@ public class FightTests
     }
 
     // J16: the Terrator comes for the player; his coming into its mouth zone makes it open its mouth (breathing flames, world 2);
-    // its eat zone catching him swallows him: frozen and pulled into the mouth, he is counted eaten and the death message says so.
+    // its eat zone catching him swallows him: frozen and pulled into the mouth, he is counted eaten, lost as soon as its tail has
+    // left the camera's view (while it is still out), and the death message says so.
     [Fact]
     public void TerratorEatsThePlayer()
     {
         using (TestGame game = Metis())
         {
-            TerratorHead head = Globals.LevelController.TerratorSpawner.GetComponentsInChildren<TerratorHead>(true).First();
+            TerratorController terrator = Globals.LevelController.TerratorSpawner.GetComponentsInChildren<TerratorController>(true).First();
+            TerratorHead head = terrator.TheHead.GetComponent<TerratorHead>();
+            GameObject tail = terrator.theSegmentsTransform[Consts.TERRATOR.SEG_SIZE[2]].gameObject;
             // (a pass it does not catch him on goes by, as one its one-in-three "not this time" falls on: the player summons it again)
             bool flamed = false;
-            for (int pass = 0; pass < 6 && !Globals.GUIController.IsModalOpen(); pass++)
+            for (int pass = 0; pass < 6 && Globals.DataStoreStats.NumTimesDied[2] == 0; pass++)
             {
                 game.DevConsole("spawn something fore");
                 game.Run("key Escape");
-                Until(game, () => (flamed |= head.Flames.IsFlaming()) && Globals.GUIController.IsModalOpen(), 15f);
+                Until(game, () => (flamed |= head.Flames.IsFlaming()) && Globals.DataStoreStats.NumTimesDied[2] > 0, 15f);
             }
             Assert.True(flamed);
-            Assert.True(Globals.GUIController.IsModalOpen());
+            Assert.True(tail.activeInHierarchy);
             Assert.Equal(1, Globals.DataStoreStats.NumTimesEaten[2]);
+            Assert.True(Until(game, () => Globals.GUIController.IsModalOpen(), 10f));
             Assert.Contains("Something ate my Alien!", game.Screen());
         }
     }
@@ -195,6 +199,31 @@ public class FightTests
             Assert.True(Until(game, () => enemy.HealthBar.activeSelf, 1f));
             game.Run("wait 1.5");
             Assert.False(flames.gameObject.activeSelf);
+        }
+    }
+
+    // J15: a shot's pool slot comes back once its impact has played out (the impact's particles end and call back): after
+    // more shots into the floor than the pool holds (ten), shots still reach the enemy.
+    [Fact]
+    public void GunStillFiresAfterTenImpacts()
+    {
+        using (TestGame game = Metis())
+        {
+            EnemyAI enemy = ActiveEnemy();
+            game.Run("key Alpha1");
+            for (int shots = 0; shots < 12; shots++)
+            {
+                FireAt(game, Globals.PlayerController.transform.position + new Vector3(-2f, -1f, 0f));
+                game.Run("wait 0.5");
+            }
+            Assert.True(Until(game, () => Mathf.Abs(enemy.TheBody.transform.position.x - Globals.PlayerController.transform.position.x) < 4f));
+            Assert.False(enemy.HealthBar.activeSelf);
+            for (int shots = 0; shots < 5 && !enemy.HealthBar.activeSelf; shots++)
+            {
+                FireAt(game, enemy.TheBody.transform.position);
+                game.Run("wait 0.3");
+            }
+            Assert.True(enemy.HealthBar.activeSelf);
         }
     }
 }

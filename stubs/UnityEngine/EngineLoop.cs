@@ -31,7 +31,9 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in behaviours.ToArray())
 				foreach (Coroutine c in b.coroutines.ToArray()) if (c.Ready) c.Step();
 			RunInvokes();
+			ParticleSystem.Simulate(Time.deltaTime);
 			foreach (MonoBehaviour b in Running()) if (IsRunning(b)) Send(b, "LateUpdate");
+			Renderer.Render();
 			// Each key or mouse button pressed this frame comes to every OnGUI as Event.current (joystick buttons are no GUI events).
 			foreach (KeyCode key in Input.PressedThisFrame())
 			{
@@ -142,6 +144,9 @@ namespace UnityEngine
 			{
 				if (c is Behaviour b && b.enabledState) Disable(b);
 				if (c is MonoBehaviour mb) foreach (Coroutine co in mb.coroutines.ToArray()) co.Stop();
+				// (a particle system switched off loses its particles; a body leaves the simulation and comes back still)
+				if (c is ParticleSystem ps) ps.Clear();
+				if (c is Rigidbody2D body) body.velocity = Vector2.zero;
 			}
 		}
 
