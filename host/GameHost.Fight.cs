@@ -148,10 +148,6 @@ public static partial class GameHost
 		// The gun's muzzle flashes, one per device (the shot's type).
 		Counts["PlayerController.TheWeaponMuzzleParticles"] = () => Consts.DEVICES.NUM_OF;
 		Parts["PlayerController.TheWeaponMuzzleParticles"] = new[] { typeof(ParticleSystem) };
-		// The player's close spot light fades out as he dies or is eaten.
-		Parts["LevelController.LightsPlayerSpotClose"] = new[] { typeof(LightFader2) };
-		// The floating damage texts over the player and the enemies (a pool the texts go round).
-		Counts["GUI_FloatingTextController.ftObjects"] = () => 10;
 		// Each enemy projectile's trigger sits on its flying part (type 8 has none: its trigger on the impact).
 		for (int i = 0; i <= 10; i++)
 			if (GameType("EnemyProjectileType" + i + "Trigger") is Type trigger)
@@ -191,10 +187,12 @@ public static partial class GameHost
 				head.eatZone.GetComponent<CapsuleCollider2D>().size = new Vector2(1f, 2f);
 			}
 			// A Dipper's wave plays on awake and ends by its duration, which the stand-in's particles do not: kept still, it ends when its Nav's time is up.
+			// The waves run up, across and along both diagonals (EnemyProjectileType3Nav.dir 0-3), in turn over the fire points.
 			foreach (EnemyProjectileType3Nav wave in top.GetComponentsInChildren<EnemyProjectileType3Nav>(true))
 			{
 				ParticleSystem.MainModule main = wave.ProjectileParticleMain.main;
 				main.playOnAwake = false;
+				wave.dir = Array.IndexOf(wave.TheType.TheProjectiles, wave) % 4;
 			}
 			// A player shot's body is light (the fire force of 7 sends it off at some 14 units/s) and flies straight, the bomb
 			// (type 4) falling; its collider maker's edges (on the top object) are the level's.

@@ -54,16 +54,15 @@ public static partial class GameHost
 	static void Fixtures()
 	{
 		LeftEmpty.UnionWith(FixtureFieldsLeftEmpty);
-		// The level's floating texts (a station's "+oxygen"): a pool of objects standing ready, each switched on while it shows.
-		Counts["GUI_FloatingTextController.ftObjects"] = () => 10;
-		ActiveAtLoad.Add("GUI_FloatingTextController.ftObjects");
-		DisabledAtLoad.Add(typeof(GUI_FloatingText));
 		// Aura's portals show their numbers, one sprite per portal.
 		Counts["LevelController.FixturePortalNum_W000"] = () => Consts.PORTALS.AURA_END_POINTS.Length;
 		// A door's animation fades its light as it unlocks.
 		Parts["SpriteAnimator.AminLights"] = new[] { typeof(Light) };
-		// The player's close spot light dims while the camera pans to the Terrator level's final chest.
+		// The player's close spot light fades out as he dies or is eaten, and dims while the camera pans to the Terrator level's final chest.
 		Parts["LevelController.LightsPlayerSpotClose"] = new[] { typeof(Light), typeof(LightFader2) };
+		// The Terrator level's final chest breaks its ice by a sprite animation, switched off until played.
+		Counts["SpriteAnimatorSimple.TheFrames"] = () => 6;
+		DisabledAtLoad.Add(typeof(SpriteAnimatorSimple));
 		int scene = built.Count;
 		for (int type = 0; type < FixturePrefabs.Length; type++)
 		{
@@ -72,6 +71,7 @@ public static partial class GameHost
 			go.GetComponent<FixtureController>().FixtureType = type;
 			go.GetComponent<MeshFilter>().sharedMesh = Quad(size, size);
 			foreach (Component c in go.GetComponents<Component>().Where(c => !(c is Transform))) Fill(c, go, 0);
+			if (go.GetComponent<FixturePuzzleChest>() is FixturePuzzleChest chest) chest._frozenAnim.GetComponent<SpriteAnimatorSimple>().AnimationSpeed = 0.1f;
 			if (interact >= 0)
 			{
 				GameObject trigger = (GameObject)script.GetField("Trigger").GetValue(go.GetComponent(script));

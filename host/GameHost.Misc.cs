@@ -40,10 +40,10 @@ public static partial class GameHost
 		}
 		DevConsoleButton[] consoleButtons = gui._DevConsole.GetComponent<DevConsole>().DevConsoleButtons;
 		for (int i = 0; i < consoleButtons.Length; i++) consoleButtons[i].ButtonType = i;
-		// Music and the teleport's hum (stopped by the code when the teleport lands) play on looping sources.
+		// Music, the teleport's hum and the mining laser's hum (stopped by the code when the teleport lands or the laser lets go) play on looping sources.
 		SoundController sound = roots.Select(r => r.GetComponent<SoundController>()).First(c => c != null);
 		for (int i = 0; i < sound.Audio.Length; i++)
-			sound.Audio[i].loop = sound.AudioType[i] == SoundController.AUDIO_TYPES.MUSIC || i == SoundController.SND.LOOP_TELEPORT_UP;
+			sound.Audio[i].loop = sound.AudioType[i] == SoundController.AUDIO_TYPES.MUSIC || i == SoundController.SND.LOOP_TELEPORT_UP || i == Consts.SOUND.ID.MINING_LASER_LOOP;
 		// The credits' text starts below the screen, its end marker at the text's end.
 		gui._EndCredits.TextToScroll.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, -Screen.height / 2f);
 		gui._EndCredits.EndMarker.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, -Screen.height / 2f);

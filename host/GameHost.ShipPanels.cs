@@ -34,12 +34,15 @@ public static partial class GameHost
 		// The inventory panel lays its tabs out in a row; the return trip's flying icons dissolve by their material.
 		inv.gameObject.AddComponent<HorizontalLayoutGroup>();
 		foreach (Transform icon in ((ShipInvBackpack)built.Find(c => c is ShipInvBackpack)).TheIcons) icon.GetComponent<RawImage>().material = (Material)Blank(typeof(Material), "Dissolve");
+		// Its tab buttons and the first tab's list stand shown (a tab's items select their first as they first show).
 		for (int i = 0; i < inv.TabScrollViews.Length; i++)
 		{
 			inv.TabScrollViewsContent[i] = inv.TabScrollViews[i].ScrollViewContent;
 			inv.TabScrollViewsContent[i].SetActive(true);
+			inv.TabScrollViews[i].gameObject.SetActive(i == 0);
 			inv.TabButtons[i].TabID = i;
 			inv.TabButtons[i].Tabs = inv.TabScrollViews.Select(t => t.gameObject).ToArray();
+			inv.TabButtons[i].gameObject.SetActive(true);
 		}
 		// Each tab's main item type (ShipInventory's tab groups: minerals, fertilisers, gases, artefacts, animals).
 		int[] tabTypes = { 2, 8, 9, 4, 20 };

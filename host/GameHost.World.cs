@@ -85,17 +85,11 @@ public static partial class GameHost
 		foreach (string m in Materials) Resources.Register(m, new Material { name = m.Split('/').Last() });
 		SceneManager.Builders["sceneWorld"] = BuildWorld;
 		Wire();
-		// The teleporter's planets and button stand shown in the computer (the code only recolours and relabels them).
-		ShipTeleporter teleporter = ((GameObject)Resources.Load("Prefabs/Computer")).GetComponentInChildren<ShipTeleporter>(true);
-		teleporter.PlanetContainer.SetActive(true);
-		teleporter.TeleportButton.gameObject.SetActive(true);
 	}
 
-	// Values the scene sets by hand: the difficulty buttons' kinds and the panel's tab order.
+	// Values the scene sets by hand in the HUD: its tab stops, device panel and backpack.
 	static void Wire()
 	{
-		GameDifficulty difficulty = UIRoot.GetComponentInChildren<GameDifficulty>(true);
-		for (int i = 0; i < difficulty.GameDifficultyButtons.Length; i++) difficulty.GameDifficultyButtons[i].ButtonType = i;
 		// The HUD's tab stop 12 is the minimap's item list, scrolled over the minimap's items container.
 		GUI_Hud hud = UIRoot.GetComponentInChildren<GUI_Hud>(true);
 		ScrollRect items = hud.TabOrder[12].AddComponent<ScrollRect>();
@@ -110,7 +104,6 @@ public static partial class GameHost
 		BackpackItemInfo info = hud.TheBackpackRef.BackpackItemInfo;
 		foreach (Component icon in FirstChildren<Image>(info.BuildingWeaponsContainer, 0, CustWeapons).Concat<Component>(FirstChildren<RawImage>(info.BuildingUpgradesContainer, 0, CustGridBoxes.Sum(b => b.count))))
 			new GameObject("AllMaterialsGot", typeof(RectTransform)).transform.SetParent(icon.transform, false);
-		difficulty.TabOrder = difficulty.GameDifficultyButtons.Take(4).Select(b => b.gameObject).Append(difficulty.SkipTutorial.gameObject).Concat(difficulty.GameDifficultyButtons.Skip(4).Take(2).Select(b => b.gameObject)).ToArray();
 	}
 
 	// The world scene as the engine loads it: every object first, then Awake/OnEnable root by root.

@@ -55,6 +55,7 @@ public static partial class GameHost
 		{ "AchievementsWindow.CloseButton", new[] { typeof(AchievementsWindowGSButton), typeof(Image) } },
 		{ "GUIController._GameDifficulty", new[] { typeof(GameDifficulty), typeof(PanelBackground) } },
 		{ "GameDifficulty.GameDifficultyButtons", new[] { typeof(ControllerButtonController), typeof(Image) } },
+		{ "DevConsole.DevConsoleButtons", new[] { typeof(Image) } },
 		{ "DataStorePirateList.GroupPrefab", new[] { typeof(ShipListGroup) } },
 		{ "ShipListGroup.ShipListItemsContainer", new[] { typeof(HorizontalLayoutGroup) } },
 		{ "ShipInventory.ShipInvItem", new[] { typeof(ShipInvItem) } },
@@ -88,6 +89,9 @@ public static partial class GameHost
 		{ "ShipPlanet.SelectedSelectedPlanetOverlay", new[] { typeof(Image) } },
 		{ "ShipTeleporter.PanelsBackgroundImgs", new[] { typeof(PanelBackgroundAI) } },
 		{ "ShipPlanetTokenItem.ItemIcon", new[] { typeof(ImageRawPulse) } },
+		{ "ShipPlanetToken.TokenAnimation", new[] { typeof(RawImage) } },
+		{ "ShipPlanet.TheLockBreak", new[] { typeof(Image) } },
+		{ "ShipPlanetTabScrollView.SelectedItemOverlay", new[] { typeof(Image) } },
 		{ "PanelBackgroundAI.BackgroundImage", new[] { typeof(RawImage) } },
 		{ "GUIController._Packet", new[] { typeof(Packet), typeof(PanelBackground) } },
 		{ "Packet.PacketItemPrefab", new[] { typeof(PacketItem) } },
@@ -145,6 +149,7 @@ public static partial class GameHost
 		{ "GUI_Hud.TabOrder", new[] { typeof(FocusControlHUD) } },
 		{ "LevelController.MiningLaserParticle", new[] { typeof(ParticleSystem) } },
 		{ "GUI_Backpack.BackPackItemPrefab", new[] { typeof(BackPackItem) } },
+		{ "GUI_Backpack.BackPackContainer", new[] { typeof(GridLayoutGroup) } },
 		{ "GUI_Hud.TheDevice", new[] { typeof(DeviceInfo) } },
 		{ "PickupTokenEffect.TheToken", new[] { typeof(MeshFilter), typeof(MeshRenderer) } },
 	};
@@ -231,7 +236,7 @@ public static partial class GameHost
 		{ "GUI_Hud.ActiveDeviceName", "MainPanel" },
 		{ "GUI_Hud.TheZoomLevelText", "MainPanel" },
 	};
-	static readonly HashSet<string> ActiveAtLoad = new HashSet<string> { "GUIController._TheHud", "MainMenu.MainMenuButtons", "EscMenu.EscMenuButtons", "AchievementsWindow.AchievementListContainer", "GUIController.ClickToCloseError", "AchievementsWindow.CloseButton", "GUI_Hud.TheMessagesRef", "GUI_Messages.MessageContainer", "GUI_Hud.TheBackpackRef", "GUI_Hud.MiniMap", "GameDifficulty.GameDifficultyButtons", "MainMenuGameSelect.GameSelectList", "MainMenuGameSelect.LoadButton", "MainMenuGameSelect.RemoveButton", "MainMenuGameSelect.RenameButton", "MainMenuGameSelect.CancelButton", "KeyBindings.KeyBindingsButtons", "KeyBindings.KeyItemsContainer", "KeyBindSet.TheCancelButton", "GUIController.ScreenScalerUI" };
+	static readonly HashSet<string> ActiveAtLoad = new HashSet<string> { "GUIController._TheHud", "MainMenu.MainMenuButtons", "EscMenu.EscMenuButtons", "AchievementsWindow.AchievementListContainer", "GUIController.ClickToCloseError", "AchievementsWindow.CloseButton", "GUI_Hud.TheMessagesRef", "GUI_Messages.MessageContainer", "GUI_Hud.TheBackpackRef", "GUI_Hud.MiniMap", "GameDifficulty.GameDifficultyButtons", "MainMenuGameSelect.GameSelectList", "MainMenuGameSelect.LoadButton", "MainMenuGameSelect.RemoveButton", "MainMenuGameSelect.RenameButton", "MainMenuGameSelect.CancelButton", "KeyBindings.KeyBindingsButtons", "KeyBindings.KeyItemsContainer", "KeyBindSet.TheCancelButton", "GUIController.ScreenScalerUI", "DevConsole.DevConsoleButtons" };
 
 	// Fields the code fills itself on demand (the ship computer comes from Resources when first opened).
 	static readonly HashSet<string> LeftEmpty = new HashSet<string> { "GUIController._Computer", "EscMenu.QuitGameButton", "Achievements.TheAchievementistContainer" };
@@ -275,6 +280,7 @@ public static partial class GameHost
 		foreach (Component c in built.OrderBy(c => c.gameObject == UIRoot ? 0 : 1).ToArray()) Fill(c, c.gameObject, 0);
 		Number();
 		AddButtons();
+		SetColours();
 		WireMenus();
 		Fixtures();
 		SoundController sound = roots.Select(r => r.GetComponent<SoundController>()).First(s => s != null);
@@ -285,7 +291,7 @@ public static partial class GameHost
 			else if (f.Name.StartsWith("CHATTER")) sound.AudioType[(int)f.GetValue(null)] = SoundController.AUDIO_TYPES.VOICES;
 		AddMiscParts();
 		BuildComputer();
-		BuildShip2();
+		BuildTeleporter();
 		WireShipPanels();
 		WireWorldMap();
 		foreach (GameObject r in roots) r.SetActive(true);

@@ -22,7 +22,7 @@ public static partial class GameHost
 	// Weapons in the scroll row, and places for the materials an item needs (the most any item needs).
 	const int CustWeapons = 7, CustMaterials = 8;
 
-	static void BuildShip2()
+	static void BuildTeleporter()
 	{
 		GameObject computer = (GameObject)UnityEngine.Resources.Load("Prefabs/Computer");
 		ShipTeleporter teleporter = computer.GetComponentInChildren<ShipTeleporter>(true);
@@ -39,6 +39,8 @@ public static partial class GameHost
 		tokens.TabGroup = Consts.TELEPORTER.TAB_GROUPS.TOKENS;
 		tokens.SelectedItemOverlay.AddComponent<Image>();
 		tokens.SelectedItemOverlay2.AddComponent<Image>();
+		// The token that flies to the planet it unlocks dissolves in by its material.
+		tokens.TokenAnimation.GetComponent<RawImage>().material = (Material)Blank(typeof(Material), "Dissolve");
 		foreach (ShipPlanetTokenItem item in FirstChildren<ShipPlanetTokenItem>(tokens.gameObject, 0, ShipTokenSlots))
 		{
 			item.ShipPlanetToken = tokens;
@@ -85,11 +87,6 @@ public static partial class GameHost
 		FirstChildren<UpgradeMaterialItem>(customize.MaterialsNeededContainer, 0, CustMaterials);
 		foreach (Component shown in new Component[] { weapons, weapons.ScrollContainer.transform, weapons.LeftArrow, weapons.RightArrow, weapons.WeaponSetButton1, weapons.WeaponSetButton2, customize.MaterialsNeededContainer.transform, customize.InfoBuildButton.transform }) shown.gameObject.SetActive(true);
 		Fill(customize.InfoBuildButton.AddComponent<ShipCustInfoBuildButton>(), customize.InfoBuildButton, 2);
-		// The wheel's fader dissolves by its material.
-		GameObject fader = customize.transform.parent.GetComponentInChildren<WheelController>(true).fader;
-		Image faderImage = fader.GetComponent<Image>();
-		if (faderImage == null) faderImage = fader.AddComponent<Image>();
-		if (faderImage.material == null) faderImage.material = (Material)Blank(typeof(Material), "Dissolve");
 		Fill(customize.InfoBuildButton.AddComponent<ControllerButtonController>(), customize.InfoBuildButton, 2);
 	}
 
