@@ -133,4 +133,25 @@ public class ShipTests
             Assert.False(Globals.ShipComputer.ScreenDisable.activeSelf);
         }
     }
+
+    // J8: the Alien killed on Aura (dev console) is mourned; the next one is convinced and the ship takes in what the first carried
+    // with no exception, and then answers Escape.
+    [Fact]
+    public void DeathReturnsToTheShip()
+    {
+        using (TestGame game = new TestGame())
+        {
+            System.Collections.Generic.List<string> errors = new System.Collections.Generic.List<string>();
+            UnityEngine.Application.logMessageReceived += (condition, stackTrace, type) => { if (type == UnityEngine.LogType.Exception) errors.Add(condition + stackTrace); };
+            game.EnterWorld(Consts.TELEPORTER.PLANETS.AURA);
+            const string Ok = "GUI/_InfoBox/ButtonContainer/TheButtons (0)";
+            for (int i = 0; i < 10 && GameHost.FindPath(Ok) != null; i++) game.Run("click " + Ok, "wait 1");
+            game.Run("down LeftControl", "key D", "up LeftControl", "type kill player", "key Return", "key Escape", "wait 5");
+            Assert.Contains("Oh no, I lost my Alien.", game.Screen());
+            game.Run("click " + Ok, "wait 12", "key Escape", "wait 1");
+            Assert.True(Globals.GUIController._Computer.activeInHierarchy);
+            Assert.True(Globals.GUIController.IsPanelOpen("ESC_MENU"));
+            Assert.Empty(errors);
+        }
+    }
 }

@@ -99,4 +99,18 @@ public class ShipTests2
             Assert.Equal(Consts.WEAPONS.DEFAULT_INDEX, Globals.DataStoreGeneral.Customize.CurrSecondaryGun);
         }
     }
+
+    // J10: every token of Metis (dev console) taken up by its teleporter (E) flies to the teleporter's tokens row and unlocks Tartarus.
+    [Fact]
+    public void TokensTakenUpUnlockTheNextPlanet()
+    {
+        using (TestGame game = SavedGame())
+        {
+            Assert.True(Planet(Consts.INVENT.ITEM_PLANET_ID.BARON).TheLock.activeSelf);
+            Globals.DataStoreGeneral.DevConsoleAvialable = true; // a developer's scene (-console)
+            game.Run("click " + Teleporter + "TeleportButton", "wait 10", "down LeftControl", "key D", "up LeftControl", "type backpack get all tokens", "key Return", "key Escape", "wait 1", "key E", "wait 12");
+            Assert.False(Planet(Consts.INVENT.ITEM_PLANET_ID.BARON).TheLock.activeSelf);
+            Assert.Contains("with the final token found from Metis we now have access to the next planet", game.Screen());
+        }
+    }
 }
