@@ -160,4 +160,37 @@ public class ShipTests
             Assert.Same(Globals.GUIController.Outline5px, next.Outline.sprite);
         }
     }
+
+    // J8: the Alien killed on Aura (dev console) is mourned; the next one is convinced and the ship takes in what the first carried
+    // with no exception, and then answers Escape.
+    [Fact]
+    public void DeathReturnsToTheShip()
+    {
+        using (TestGame game = new TestGame().EnterWorld(Consts.TELEPORTER.PLANETS.AURA))
+        {
+            for (int i = 0; i < 10 && GameHost.FindPath(Ok) != null; i++) game.Run(ClickOk, "wait 1");
+            game.DevConsole("kill player");
+            game.Run("key Escape", "wait 5");
+            Assert.Contains("Oh no, I lost my Alien.", game.Screen());
+            game.Run(ClickOk, "wait 12", "key Escape", "wait 1");
+            Assert.True(Globals.GUIController._Computer.activeInHierarchy);
+            Assert.True(Globals.GUIController.IsPanelOpen("ESC_MENU"));
+            Assert.Empty(game.Errors);
+        }
+    }
+
+    // J10: every token of Metis (dev console) taken up by its teleporter (E) flies to the teleporter's tokens row and unlocks Tartarus.
+    [Fact]
+    public void TokensTakenUpUnlockTheNextPlanet()
+    {
+        using (TestGame game = Restarted().LoadGame())
+        {
+            Assert.True(Planet(Consts.INVENT.ITEM_PLANET_ID.BARON).TheLock.activeSelf);
+            game.Run("click " + Teleporter + "TeleportButton", "wait 10");
+            game.DevConsole("backpack get all tokens");
+            game.Run("key Escape", "wait 1", "key E", "wait 12");
+            Assert.False(Planet(Consts.INVENT.ITEM_PLANET_ID.BARON).TheLock.activeSelf);
+            Assert.Contains("with the final token found from Metis we now have access to the next planet", game.Screen());
+        }
+    }
 }
