@@ -355,7 +355,7 @@ public static partial class Consts
     {
         public static class TYPE
         {
-            public const int TYPE_ROLLING_SPIKES = ID.ID_0;
+            public const int TYPE_ROLLING_SPIKES = ID.ID_8;
             public const int TYPE_BOMBER_BALLS = ID.ID_1;
             public const int TYPE_FLINGERS = ID.ID_2;
             public const int TYPE_DIPPERS = ID.ID_3;
@@ -363,7 +363,7 @@ public static partial class Consts
             public const int TYPE_FIRE_CRAWLERS = ID.ID_5;
             public const int TYPE_NIBADOOS = ID.ID_6;
             public const int TYPE_PHANTUS = ID.ID_7;
-            public const int TYPE_SPORE_PODS_BLUE = ID.ID_8;
+            public const int TYPE_SPORE_PODS_BLUE = ID.ID_0;
             public const int TYPE_SLINGERS = ID.ID_9;
             public const int TYPE_FINGERS = ID.ID_10;
 
