@@ -81,9 +81,9 @@ public class FightTests
         }
     }
 
-    // J14: each enemy of Metis that shoots, spawned and made to fire by the dev console, fires its own projectile type
-    // (0, 1, 2 and 4 here); the projectile's trigger meeting the player hurts him and ends its flight, the 4's particles
-    // (playing on awake) reaching him hurt him, the 3 hits him by its ray.
+    // J14: each enemy of Metis that shoots, spawned and made to fire by the dev console (the Damidon over the player, the
+    // others beside him), fires its own projectile type (1, 2 and 4 here); the projectile's trigger meeting the player hurts
+    // him and ends its flight, the 4's particles (playing on awake) reaching him hurt him, the 3 hits him by its ray.
     [Fact]
     public void EnemiesFireTheirProjectilesWhichHurtThePlayer()
     {
@@ -91,12 +91,12 @@ public class FightTests
         {
             Vector3 at = Globals.PlayerController.PlayerInfo.TheBody.transform.position;
             Globals.DataStoreGeneral.DevConsoleAvialable = true;
-            foreach (int type in new[] { 1, 2, 4, 6 })
+            foreach (var (type, dx, dy) in new[] { (2, 0, 3), (4, 3, 0), (6, 3, 0) })
             {
                 float health = Health();
                 at = Globals.PlayerController.PlayerInfo.TheBody.transform.position;
                 Globals.GUIController.DisplayPanel("DEV_CONSOLE");
-                game.Run($"type spawn enemy {type} 1 {(int)at.x + 3},{(int)at.y}", "key Return", "key Escape", "wait 0.05");
+                game.Run($"type spawn enemy {type} 1 {(int)at.x + dx},{(int)at.y + dy}", "key Return", "key Escape", "wait 0.05");
                 Globals.GUIController.DisplayPanel("DEV_CONSOLE");
                 game.Run("type enemy fire 1 5", "key Return", "key Escape", "wait 0.02");
                 string nav = "EnemyProjectileType" + Globals.DataStoreEnemy.GetEnemyData(type).ProjectileType + "Nav";
@@ -119,6 +119,24 @@ public class FightTests
             Assert.True(Globals.PlayerController.PlayerInfo.GetCurrHealth() < before);
             Assert.True(wave.TheImpact.activeSelf);
             Assert.True(Vector2.Distance(Globals.PlayerController.transform.position, wave.TheImpact.transform.position) < 1f);
+        }
+    }
+
+    // J14: an Oyse hit (the dev console's "kill enemies") curls up for its rolling spikes (projectile type 8, which Metis
+    // loads, the Oyse living there) and dies of the hit without an exception.
+    [Fact]
+    public void OyseDiesMidAttack()
+    {
+        using (TestGame game = Metis())
+        {
+            System.Collections.Generic.List<string> errors = new System.Collections.Generic.List<string>();
+            Application.logMessageReceived += (condition, stackTrace, type) => { if (type == LogType.Exception) errors.Add(condition + stackTrace); };
+            Vector3 at = Globals.PlayerController.PlayerInfo.TheBody.transform.position;
+            Globals.DataStoreGeneral.DevConsoleAvialable = true;
+            Globals.GUIController.DisplayPanel("DEV_CONSOLE");
+            game.Run($"type spawn enemy 1 1 {(int)at.x + 3},{(int)at.y}; kill enemies", "key Return", "key Escape", "wait 1");
+            Assert.DoesNotContain(Globals.EnemyController.GetComponentsInChildren<EnemyAI>(), e => e.GetEnemyType() == 1);
+            Assert.Empty(errors);
         }
     }
 
