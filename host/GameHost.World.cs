@@ -47,6 +47,8 @@ public static partial class GameHost
 		{ "Prefabs/LiquidAbove_2", new[] { typeof(LiquidSmoke) } },
 		{ "Prefabs/LiquidAbove_3", new[] { typeof(LiquidSmoke) } },
 		{ "Prefabs/LiquidSplash", new[] { typeof(ParticleSystem) } },
+		{ "Prefabs/JaxerSpawner", new[] { typeof(JaxerSpawner), typeof(BoxCollider2D) } },
+		{ "Prefabs/JaxerSpike", new[] { typeof(JaxerSpikeCollider), typeof(BoxCollider2D) } },
 	};
 
 	// Children a prefab's code reaches by index (a screen effect's child 1 is its fog).
@@ -65,6 +67,17 @@ public static partial class GameHost
 	static void BuildAssets()
 	{
 		ActiveAtLoad.UnionWith(WorldActiveAtLoad);
+		// Aura's Jaxer spawners hang under the level's Jaxer controller; each shows its two ends, whose coming into view calls the Jaxer out.
+		Parts["LevelController.JaxerSpawners"] = new[] { typeof(JaxerController) };
+		foreach (string end in new[] { "JaxerSpawner.VisiblePointStart", "JaxerSpawner.VisiblePointEnd" })
+		{
+			Parts[end] = new[] { typeof(SpriteRenderer), typeof(JaxerSpawnerVisible) };
+			ActiveAtLoad.Add(end);
+		}
+		// Tartarus's fire streams (its planet effect), each with its own light, which fades on and off with the stream.
+		Counts["LevelController.TartarusEnvEffect"] = () => 6;
+		Parts["LevelController.TartarusEnvEffect"] = new[] { typeof(FireStream), typeof(ParticleSystem), typeof(Light) };
+		OwnParts["FireStream.TheLight"] = "Untagged";
 		foreach (KeyValuePair<string, Type[]> p in Prefabs)
 		{
 			GameObject go = GameObject.CreatePrefab(p.Key.Split('/').Last(), typeof(RectTransform));
@@ -78,10 +91,15 @@ public static partial class GameHost
 				drop.TheBody.GetComponent<BoxCollider2D>().size = drop.PickupTrigger.GetComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
 			}
 			Triggers(go);
+			// (with their renderers, whose tint Aura's planet effect fades)
 			foreach (string child in PrefabChildren.TryGetValue(p.Key, out string[] children) ? children : new string[0])
-				new GameObject(child, typeof(ParticleSystem)).transform.SetParent(go.transform, false);
+				new GameObject(child, typeof(ParticleSystem), typeof(ParticleSystemRenderer)).transform.SetParent(go.transform, false);
 			Resources.Register(p.Key, go);
 		}
+		// A spawner's column and the spikes at a Jaxer's ends are set off by the player (shots know the spikes by their tag).
+		GameObject spike = (GameObject)Resources.Load("Prefabs/JaxerSpike");
+		spike.layer = ((GameObject)Resources.Load("Prefabs/JaxerSpawner")).layer = PlayerTriggers;
+		spike.tag = "JaxerSpikeTag";
 		foreach (string m in Materials) Resources.Register(m, new Material { name = m.Split('/').Last() });
 		SceneManager.Builders["sceneWorld"] = BuildWorld;
 		Wire();
