@@ -77,6 +77,15 @@ public class FightTests
             game.EnterWorld(world);
             Assert.Equal(world, Globals.DataStoreGeneral.CurrWorldID);
             Assert.NotNull(ActiveEnemy());
+            Assert.True(Utils.IsBitSet(Globals.DataStoreEnemy.GetEnemyData(ActiveEnemy().GetEnemyType()).Distribution, world));
+            // (each of the planet's enemies but the Jaxer, which only its spawner brings, spawned by the dev console beside the player)
+            Vector3 at = Globals.PlayerController.PlayerInfo.TheBody.transform.position;
+            Globals.DataStoreGeneral.DevConsoleAvialable = true;
+            foreach (int type in Enumerable.Range(0, Consts.ENEMY.TERRATOR.ID).Where(t => t != Consts.ENEMY.ENEMY_TYPES.JAXER && Utils.IsBitSet(Globals.DataStoreEnemy.GetEnemyData(t).Distribution, world)))
+            {
+                Globals.GUIController.DisplayPanel("DEV_CONSOLE");
+                game.Run($"type spawn enemy {type} 1 {(int)at.x + 3},{(int)at.y}", "key Return", "key Escape", "wait 0.1");
+            }
             Assert.Empty(errors);
         }
     }

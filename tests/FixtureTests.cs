@@ -8,10 +8,10 @@ using Xunit;
 public class FixtureTests
 {
     // World 0 entered; the AI's first messages are read and closed by their OK button, which lets the game run.
-    static TestGame Enter()
+    static TestGame Enter(int world = 0)
     {
         TestGame game = new TestGame();
-        game.EnterWorld(0);
+        game.EnterWorld(world);
         for (int i = 0; i < 10 && GameHost.FindPath(Ok) != null; i++) game.Run("click " + Ok, "wait 1");
         return game;
     }
@@ -48,6 +48,27 @@ public class FixtureTests
             game.Run("wait 2");
             Assert.Equal(1, door.doorState);
             Assert.False(door.theCollider.enabled);
+        }
+    }
+
+    // J17: on Aura and on Metis (its button high up, where Consts' path runs) a locked door stands in a passage with rock over
+    // it: the Alien walking into it is knocked back, not over it; E at its button lays the path to it, and he walks through.
+    [Theory]
+    [InlineData(0, 131, 47)]
+    [InlineData(2, 57, 77)]
+    public void LockedDoorHoldsTheAlienUntilItsButtonOpensIt(int world, int x, int y)
+    {
+        using (TestGame game = Enter(world))
+        {
+            FixtureDoorButton button = Fixture<FixtureDoorButton>();
+            float door = button.TheDoor.transform.position.x;
+            DevConsole(game, "player position " + x + "," + y);
+            game.Run("key Escape", "hold A 2");
+            Assert.True(Globals.PlayerController.transform.position.x > door);
+            DevConsole(game, "player position " + (int)button.transform.position.x + "," + (int)button.transform.position.y);
+            game.Run("key Escape", "key E", "wait 6", "hold A 6");
+            Assert.True(Globals.PlayerController.transform.position.x < door - 1f);
+            Assert.Equal(1, Globals.DataStoreStats.NumDoorsOpened[world]);
         }
     }
 

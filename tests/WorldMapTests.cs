@@ -7,8 +7,9 @@ public class WorldMapTests
     const string Teleporter = "GUI/ScreenScalerUI/Computer(Clone)/ShipTeleporter/";
 
     // A new game (tutorial skipped) sends the Alien to Tartarus, where it lands on the teleporter "Oris' Arena", inside its
-    // trigger; E asks to return with an empty backpack, and the game saves the world on the way up (and unloads it: no script logs an exception).
-    static TestGame VisitTartarus()
+    // trigger (or the dev console takes it to the place given); E asks to return with an empty backpack, and the game saves
+    // the world on the way up (and unloads it: no script logs an exception).
+    static TestGame VisitTartarus(string goTo = null)
     {
         TestGame game = new TestGame();
         System.Collections.Generic.List<string> errors = new System.Collections.Generic.List<string>();
@@ -17,6 +18,11 @@ public class WorldMapTests
         Globals.DataStoreGeneral.DevConsoleAvialable = true;
         Globals.GUIController.DisplayPanel("DEV_CONSOLE");
         game.Run("type unlock planets", "key Return", "key Escape", "click " + Teleporter + "PlanetContainer/" + Tartarus().name, "wait 1", "click " + Teleporter + "TeleportButton", "wait 8");
+        if (goTo != null)
+        {
+            Globals.GUIController.DisplayPanel("DEV_CONSOLE");
+            game.Run("type player position " + goTo, "key Return", "key Escape", "wait 0.5");
+        }
         game.Run("key E", "wait 1", "click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 6");
         Assert.Empty(errors);
         return game;
@@ -58,6 +64,24 @@ public class WorldMapTests
             Assert.Equal(1, Globals.DataStoreGeneral.CurrWorldID);
             foreach (DataStoreDB.DataFields.GameWorldData data in Globals.DataStoreDB.ReadDataFile(Consts.DB_INFO.Tables.GameWorldData, null, 1, 1))
                 Assert.Equal(75f, data.SpawnPosX);
+        }
+    }
+
+    // Tartarus's second teleporter, "The Underbelly", left from: the map lists it beside the one landed on, and Teleport at the
+    // first, picked in the list, lands the Alien there.
+    [Fact]
+    public void MapListsBothTeleportersUsedAndTeleportsToThePickedOne()
+    {
+        using (TestGame game = VisitTartarus("101,40"))
+        {
+            game.Run("click " + Teleporter + "PlanetContainer/" + Tartarus().name, "wait 1", "click " + Teleporter + "TeleportButton", "wait 1");
+            string screen = game.Screen();
+            Assert.Contains("TheTeleporterListBoxItemText: Oris' Arena", screen);
+            Assert.Contains("TheTeleporterListBoxItemText: The Underbelly", screen);
+            Assert.Equal(1, Globals.GUIController._WorldMap.selectedTeleporter);
+            game.Run("click GUI/_WorldMap/theTeleportersListBox/content/Teleporter (0)", "wait 1", "click GUI/_WorldMap/Teleport", "wait 10");
+            Assert.Equal(1, Globals.DataStoreGeneral.CurrWorldID);
+            Assert.Equal(76, (int)Globals.PlayerController.transform.position.x);
         }
     }
 }

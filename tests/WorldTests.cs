@@ -4,8 +4,8 @@ using Xunit;
 
 public class WorldTests
 {
-    // J5: the teleporter takes a new game's Alien down to Aura; the level builds its grid from the world's data (the floor at
-    // rows 38-39, columns 70-79, row 39 reaching from column 30 to 120), the player's camera and the HUD's minimap list of the planet's items; no script logs an exception.
+    // J5: the teleporter takes a new game's Alien down to Aura; the level builds its grid from the world's data (the cave's
+    // floor at row 39, columns 30 to 120, the ground under it), the player's camera and the HUD's minimap list of the planet's items; no script logs an exception.
     [Fact]
     public void TeleporterLoadsTheWorldFromItsData()
     {
@@ -21,7 +21,7 @@ public class WorldTests
             Assert.DoesNotContain("TeleportText1", game.Screen());
             Assert.False(Globals.Blocks.IsEmpty(75, 39));
             Assert.True(Globals.Blocks.IsEmpty(75, 45));
-            Assert.True(Globals.Blocks.IsEmpty(65, 38));
+            Assert.True(Globals.Blocks.IsEmpty(65, 40));
             Assert.False(Globals.Blocks.IsEmpty(65, 39));
             Assert.Same(Globals.LevelController._playerCamera, Globals.LevelController._playerCameraFollow.gameObject);
             Assert.NotNull(Globals.LevelController.TheScreenEffects);
@@ -112,6 +112,28 @@ public class WorldTests
             game.Run("key Escape", "wait 1");
             Assert.False(drop.gameObject.activeSelf);
             Assert.True(Globals.PlayerController.PlayerInfo.Oxygen > oxygen);
+        }
+    }
+
+    // J6: the laser held on the crystal and on the bomb block beside the start on Tartarus is refused (the game's hint says
+    // so) and leaves them standing; the ground reaches the level's bottom row: the Alien digs the block under him and the one
+    // under that, and stands in the hole.
+    [Fact]
+    public void LaserRefusesCrystalAndBombAndDigsDownIntoRock()
+    {
+        using (TestGame game = new TestGame())
+        {
+            System.Collections.Generic.List<string> errors = new System.Collections.Generic.List<string>();
+            Application.logMessageReceived += (condition, stackTrace, type) => { if (type == LogType.Exception) errors.Add(condition + stackTrace); };
+            Globals.DataStoreGeneral.Settings.SkipTutorial = true;
+            game.EnterWorld(1);
+            game.Run("point 75.5 39.5", "hold Mouse0 3", "point 77.5 39.5", "hold Mouse0 3");
+            Assert.False(Globals.Blocks.IsEmpty(75, 39));
+            Assert.False(Globals.Blocks.IsEmpty(77, 39));
+            Assert.Contains("Some blocks are too hard to dig.", game.Screen());
+            game.Run("point 76.5 39.5", "hold Mouse0 3", "hold D 0.1", "wait 1", "point 76.5 38.5", "hold Mouse0 3", "wait 1");
+            Assert.Equal(38, (int)Globals.PlayerController.transform.position.y);
+            Assert.Empty(errors);
         }
     }
 
