@@ -57,7 +57,8 @@ public class FightTests
             Assert.Equal(Globals.PlayerController.PlayerInfo.DevicePrimary, Globals.PlayerController.PlayerInfo.CurrDevice);
             Assert.Empty(Globals.ProjectileController.GetComponentsInChildren<ProjectileAI>());
             FireAt(game, enemy.TheBody.transform.position);
-            ProjectileAI shot = Globals.ProjectileController.GetComponentsInChildren<ProjectileAI>().Single();
+            // (the shot may already have reached the enemy at his side: its collider stands till its impact has played)
+            ProjectileAI shot = Globals.ProjectileController.GetComponentsInChildren<ProjectileAI>(true).Single(p => p.ColliderObject.activeSelf);
             Assert.True(Until(game, () => shot.TheImpact.activeInHierarchy, 1f));
             Assert.False(shot.gameObject.activeSelf);
             Assert.True(enemy.HealthBar.activeSelf);
@@ -74,8 +75,8 @@ public class FightTests
         }
     }
 
-    // J14: each enemy of Metis that shoots, spawned beside the player (health filled) and made to fire by the dev console, fires
-    // its own projectile type (0, 4, 2 and 1 here); the projectile's trigger meeting the player hurts him and ends its flight
+    // J14: each enemy of Metis that shoots a flying projectile, spawned beside the player (health filled) and made to fire by the dev
+    // console, fires its own projectile type (4, 2 and 1 here); the projectile's trigger meeting the player hurts him and ends its flight
     // (the 1 falls, so its enemy is spawned over him), the 4's particles (playing on awake) reaching him hurt him, the 3 hits him by its ray.
     [Fact]
     public void EnemiesFireTheirProjectilesWhichHurtThePlayer()
@@ -83,7 +84,7 @@ public class FightTests
         using (TestGame game = Metis())
         {
             Vector3 at = Globals.PlayerController.PlayerInfo.TheBody.transform.position;
-            foreach (int type in new[] { 1, 6, 4, 2 })
+            foreach (int type in new[] { 6, 4, 2 })
             {
                 at = Globals.PlayerController.PlayerInfo.TheBody.transform.position;
                 game.DevConsole("player fill health; " + (type == 2 ? $"spawn enemy 2 1 {(int)at.x},{(int)at.y + 3}" : $"spawn enemy {type} 1 {(int)at.x + 3},{(int)at.y}"));
@@ -209,14 +210,16 @@ public class FightTests
     {
         using (TestGame game = Metis())
         {
-            EnemyAI enemy = ActiveEnemy();
             game.Run("key Alpha1");
+            Vector3 at = Globals.PlayerController.transform.position;
             for (int shots = 0; shots < 12; shots++)
             {
-                FireAt(game, Globals.PlayerController.transform.position + new Vector3(-2f, -1f, 0f));
+                FireAt(game, at + new Vector3(-2f, -1f, 0f));
                 game.Run("wait 0.5");
             }
-            Assert.True(Until(game, () => Mathf.Abs(enemy.TheBody.transform.position.x - Globals.PlayerController.transform.position.x) < 4f));
+            game.DevConsole($"spawn enemy 0 1 {(int)at.x + 3},{(int)at.y}");
+            game.Run("key Escape", "wait 0.05");
+            EnemyAI enemy = Globals.EnemyController.GetComponentsInChildren<EnemyAI>().First(e => e.EnemyIsActive && Vector2.Distance(e.TheBody.transform.position, at) < 4f);
             Assert.False(enemy.HealthBar.activeSelf);
             for (int shots = 0; shots < 5 && !enemy.HealthBar.activeSelf; shots++)
             {
@@ -224,6 +227,40 @@ public class FightTests
                 game.Run("wait 0.3");
             }
             Assert.True(enemy.HealthBar.activeSelf);
+        }
+    }
+
+    // J14: Aura's spawn template puts one of Aura's own enemies in the world, and each of its enemies but the Jaxer (which only its
+    // spawner brings), spawned beside the player by the dev console, comes from its own sprite rows; no script logs an exception.
+    [Fact]
+    public void EnemiesOfAPlanetSpawnFromItsOwnRows()
+    {
+        int world = Consts.TELEPORTER.PLANETS.AURA;
+        using (TestGame game = new TestGame().EnterWorld(world, true))
+        {
+            Assert.True(Utils.IsBitSet(Globals.DataStoreEnemy.GetEnemyData(ActiveEnemy().GetEnemyType()).Distribution, world));
+            Vector3 at = Globals.PlayerController.PlayerInfo.TheBody.transform.position;
+            foreach (int type in Enumerable.Range(0, Consts.ENEMY.TERRATOR.ID).Where(t => t != Consts.ENEMY.ENEMY_TYPES.JAXER && Utils.IsBitSet(Globals.DataStoreEnemy.GetEnemyData(t).Distribution, world)))
+            {
+                game.DevConsole($"spawn enemy {type} 1 {(int)at.x + 3},{(int)at.y}");
+                game.Run("key Escape", "wait 0.1");
+            }
+            Assert.Empty(game.Errors);
+        }
+    }
+
+    // J14: an Oyse hit (the dev console's "kill enemies") curls up for its rolling spikes (projectile type 8, which Metis
+    // loads, the Oyse living there) and dies of the hit without an exception.
+    [Fact]
+    public void OyseDiesMidAttack()
+    {
+        using (TestGame game = Metis())
+        {
+            Vector3 at = Globals.PlayerController.PlayerInfo.TheBody.transform.position;
+            game.DevConsole($"spawn enemy 1 1 {(int)at.x + 3},{(int)at.y}; kill enemies");
+            game.Run("key Escape", "wait 1");
+            Assert.DoesNotContain(Globals.EnemyController.GetComponentsInChildren<EnemyAI>(), e => e.GetEnemyType() == 1);
+            Assert.Empty(game.Errors);
         }
     }
 }

@@ -207,4 +207,24 @@ public class FixtureTests
             Assert.Empty(game.Errors);
         }
     }
+
+    // J17: on Metis a locked door stands in a passage high up, where Consts' path from its button runs, with rock over it: the
+    // Alien walking into it is knocked back, not over it; E at its button lays the path to it, and he walks through.
+    [Fact]
+    public void LockedDoorHoldsTheAlienUntilItsButtonOpensIt()
+    {
+        using (TestGame game = new TestGame().EnterWorld(Consts.TELEPORTER.PLANETS.METIS))
+        {
+            for (int i = 0; i < 10 && GameHost.FindPath(Ok) != null; i++) game.Run(ClickOk, "wait 1");
+            FixtureDoorButton button = Fixture<FixtureDoorButton>();
+            float door = button.TheDoor.transform.position.x;
+            game.DevConsole("player position 57,77");
+            game.Run("key Escape", "hold A 2");
+            Assert.True(Globals.PlayerController.transform.position.x > door);
+            Interact(game, button.Trigger);
+            game.Run("wait 6", "hold A 6");
+            Assert.True(Globals.PlayerController.transform.position.x < door - 1f);
+            Assert.Equal(1, Globals.DataStoreStats.NumDoorsOpened[Consts.TELEPORTER.PLANETS.METIS]);
+        }
+    }
 }

@@ -6,10 +6,15 @@ using static TestGame;
 public class WorldMapTests
 {
     // A new game (tutorial skipped) sends the Alien to Tartarus, where it lands on the teleporter "Oris' Arena", inside its
-    // trigger; E asks to return with an empty backpack, and the game saves the world on the way up (and unloads it: no script logs an exception).
-    static TestGame VisitTartarus()
+    // trigger (or the dev console takes it to the place given); E asks to return with an empty backpack, and the game saves the world on the way up (and unloads it: no script logs an exception).
+    static TestGame VisitTartarus(string goTo = null)
     {
         TestGame game = new TestGame().EnterWorld(Consts.INVENT.ITEM_PLANET_ID.BARON, true);
+        if (goTo != null)
+        {
+            game.DevConsole("player position " + goTo);
+            game.Run("key Escape", "wait 0.5");
+        }
         game.Run("key E", "wait 1", ClickOk, "wait 6");
         Assert.Empty(game.Errors);
         return game;
@@ -43,6 +48,24 @@ public class WorldMapTests
             Assert.True(Globals.DataStoreGeneral.LoadingWorld);
             Assert.Equal(1, Globals.DataStoreGeneral.CurrWorldID);
             Assert.Equal(75f, Globals.DataStoreDB.ReadDataFile(Consts.DB_INFO.Tables.GameWorldData, null, 1, 1).Cast<DataStoreDB.DataFields.GameWorldData>().Single().SpawnPosX);
+        }
+    }
+
+    // Tartarus's second teleporter, "The Underbelly", left from: the map lists it beside the one landed on, and Teleport at the
+    // first, picked in the list, lands the Alien there.
+    [Fact]
+    public void MapListsBothTeleportersUsedAndTeleportsToThePickedOne()
+    {
+        using (TestGame game = VisitTartarus("101,40"))
+        {
+            game.Run(ClickPlanet(Consts.INVENT.ITEM_PLANET_ID.BARON), "wait 1", "click " + Teleporter + "TeleportButton", "wait 1");
+            string screen = game.Screen();
+            Assert.Contains("TheTeleporterListBoxItemText: Oris' Arena", screen);
+            Assert.Contains("TheTeleporterListBoxItemText: The Underbelly", screen);
+            Assert.Equal(1, Globals.GUIController._WorldMap.selectedTeleporter);
+            game.Run("click GUI/_WorldMap/theTeleportersListBox/content/Teleporter (0)", "wait 1", "click GUI/_WorldMap/Teleport", "wait 10");
+            Assert.Equal(1, Globals.DataStoreGeneral.CurrWorldID);
+            Assert.Equal(76, (int)Globals.PlayerController.transform.position.x);
         }
     }
 }
