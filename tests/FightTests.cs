@@ -263,4 +263,22 @@ public class FightTests
             Assert.Empty(game.Errors);
         }
     }
+
+    // J14: Aura's Jaxer spawner calls its Jaxer out once its ends come into the camera's view (the player nearing it), and the
+    // Jaxer swings up its column to the end point when the player walks into the column.
+    [Fact]
+    public void JaxerComesOutOfItsSpawner()
+    {
+        using (TestGame game = new TestGame().EnterWorld(Consts.TELEPORTER.PLANETS.AURA, true))
+        {
+            System.Func<EnemyAI> jaxer = () => Globals.EnemyController.GetComponentsInChildren<EnemyAI>().FirstOrDefault(e => e.EnemyIsActive && e.GetEnemyType() == Consts.ENEMY.ENEMY_TYPES.JAXER);
+            Assert.Null(jaxer());
+            game.DevConsole("player position 66,40");
+            game.Run("key Escape", "wait 1");
+            Assert.NotNull(jaxer());
+            Assert.True(jaxer().TheBody.transform.position.y < 41f);
+            game.Run("hold A 1");
+            Assert.True(Until(game, () => jaxer().TheBody.transform.position.y > 44f, 3f));
+        }
+    }
 }
