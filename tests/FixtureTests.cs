@@ -43,6 +43,8 @@ public class FixtureTests
             Interact(game, button.Trigger);
             game.Run("wait 5");
             Assert.Equal(0, door.doorState);
+            // (its trigger switched off, the button is no longer the player's use target)
+            Assert.Null(Globals.PlayerController.PlayerInfo.CurrInteractableObject);
             GoTo(game, door.transform.position, -1);
             game.Run("wait 2");
             Assert.Equal(1, door.doorState);
