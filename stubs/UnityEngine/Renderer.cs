@@ -15,6 +15,10 @@ namespace UnityEngine
 
 		public bool enabled { get; set; } = true;
 		public bool isVisible { get { return enabled && gameObject != null && gameObject.activeInHierarchy && Camera.Sees(Bounds(), gameObject.layer); } }
+		public bool receiveShadows { get; set; } = true;
+		public Rendering.ShadowCastingMode shadowCastingMode { get; set; } = Rendering.ShadowCastingMode.On;
+		public string sortingLayerName { get; set; } = "Default";
+		public int sortingOrder { get; set; }
 
 		Bounds Bounds()
 		{
@@ -38,10 +42,6 @@ namespace UnityEngine
 				if (r.gameObject.activeInHierarchy) Physics2D.Message(r.gameObject, visible ? "OnBecameVisible" : "OnBecameInvisible", null);
 			}
 		}
-		public bool receiveShadows { get; set; } = true;
-		public Rendering.ShadowCastingMode shadowCastingMode { get; set; } = Rendering.ShadowCastingMode.On;
-		public string sortingLayerName { get; set; } = "Default";
-		public int sortingOrder { get; set; }
 
 		public Material sharedMaterial { get { return mat; } set { mat = value; matOwnerId = 0; } }
 
