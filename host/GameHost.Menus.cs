@@ -110,6 +110,11 @@ public static partial class GameHost
 			AddPart<FocusControlKeyBind>(item.gameObject).FocusObject = item.gameObject;
 			keyOrder.Add(item.gameObject);
 		}
+		// Its controller toggles report to their handlers.
+		keys.ControllerEnabled.onValueChanged.AddListener(on => keys.OnChangeControllerEnabled());
+		keys.ControllerHideCursor.onValueChanged.AddListener(on => keys.OnChangeHideCursor());
+		keys.ControllerAutoAimEnemies.onValueChanged.AddListener(on => keys.OnChangeAutoAimEnemies());
+		keys.ControllerAutoAimSomethings.onValueChanged.AddListener(on => keys.OnChangeAutoAimSomethings());
 		keyOrder.AddRange(keys.KeyBindingsButtons.Take(4).Select(b => b.gameObject));
 		keys.TabOrder = keyOrder.ToArray();
 	}

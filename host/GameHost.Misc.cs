@@ -1,4 +1,4 @@
-// The scene's parts for the dev console, demo and GDPR screens and the demo's links: buttons that no field names (each names its panel).
+// The scene's parts for the dev console, demo and GDPR screens, the demo's links and the social media buttons: buttons that no field names (each names its panel).
 using System;
 using System.Linq;
 using System.Reflection;
@@ -16,6 +16,7 @@ public static partial class GameHost
 		("_GDPR_Testing", typeof(GDPRButton_Testing), new[] { "Close", "OK", "Cancel" }),
 		("DEMO_Links", typeof(DemoLinks), new[] { "Steam", "Discord" }),
 		("DEMO_SocialMedia", typeof(SocialMediaButton), Enum.GetNames(typeof(Consts.SOCIAL_MEDIA.TYPES))),
+		("_Settings", typeof(SocialMediaButton), Enum.GetNames(typeof(Consts.SOCIAL_MEDIA.TYPES))),
 	};
 
 	static void AddMiscParts()
@@ -23,7 +24,8 @@ public static partial class GameHost
 		GUIController gui = UIRoot.GetComponent<GUIController>();
 		foreach (var (panel, button, names) in PanelButtons)
 		{
-			GameObject owner = (GameObject)typeof(GUIController).GetField(panel).GetValue(gui);
+			object field = typeof(GUIController).GetField(panel).GetValue(gui);
+			GameObject owner = field as GameObject ?? ((Component)field).gameObject;
 			for (int i = 0; i < names.Length; i++)
 			{
 				GameObject go = new GameObject(names[i], typeof(RectTransform));
@@ -38,8 +40,12 @@ public static partial class GameHost
 				type.SetValue(c, type.FieldType.IsEnum ? Enum.ToObject(type.FieldType, i) : i);
 			}
 		}
-		DevConsoleButton[] consoleButtons = gui._DevConsole.GetComponent<DevConsole>().DevConsoleButtons;
-		for (int i = 0; i < consoleButtons.Length; i++) consoleButtons[i].ButtonType = i;
+		DevConsole console = gui._DevConsole.GetComponent<DevConsole>();
+		for (int i = 0; i < console.DevConsoleButtons.Length; i++) console.DevConsoleButtons[i].ButtonType = i;
+		// The command's colour comes back as the player types.
+		console.Command.onValueChanged.AddListener(text => console.KeyPressed());
+		// The settings panel's social media buttons come last in its tab order.
+		gui._Settings.TabOrder = gui._Settings.TabOrder.Concat(gui._Settings.GetComponentsInChildren<SocialMediaButton>(true).Select(b => b.gameObject)).ToArray();
 		// Music, the teleport's hum and the mining laser's hum (stopped by the code when the teleport lands or the laser lets go) play on looping sources.
 		SoundController sound = roots.Select(r => r.GetComponent<SoundController>()).First(c => c != null);
 		for (int i = 0; i < sound.Audio.Length; i++)

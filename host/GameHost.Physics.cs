@@ -10,6 +10,9 @@ public static partial class GameHost
 {
 	// The engine's built-in layer the triggers only the player sets off stand on.
 	const int PlayerTriggers = 2;
+	// The project's layer the drops' collider makers lay their edges on (the prefab's, unnamed in Consts), which only the drops meet: the
+	// level refreshes only the player's and the enemies' edges as blocks go.
+	const int DropGround = 22;
 
 	static readonly Dictionary<string, int> SceneLayers = new Dictionary<string, int>
 	{
@@ -31,7 +34,7 @@ public static partial class GameHost
 	{
 		(Consts.LAYERS.INDEX.THE_PLAYER, new[] { Consts.LAYERS.INDEX.GEOM, Consts.LAYERS.INDEX.DOORS, Consts.LAYERS.INDEX.PHYS_BLOCKS, PlayerTriggers, Consts.LAYERS.INDEX.ENEMIES_TOUCH_TRIGGER, Consts.LAYERS.INDEX.WEBS }),
 		(0, new[] { Consts.LAYERS.INDEX.GEOM, Consts.LAYERS.INDEX.DOORS, Consts.LAYERS.INDEX.PHYS_BLOCKS, Consts.LAYERS.INDEX.ENEMIES_TOUCH_TRIGGER, Consts.LAYERS.INDEX.WEBS }),
-		(Consts.LAYERS.INDEX.PHYS_OBJECTS, new[] { Consts.LAYERS.INDEX.GEOM, Consts.LAYERS.INDEX.DOORS, Consts.LAYERS.INDEX.PHYS_BLOCKS }),
+		(Consts.LAYERS.INDEX.PHYS_OBJECTS, new[] { DropGround, Consts.LAYERS.INDEX.DOORS, Consts.LAYERS.INDEX.PHYS_BLOCKS }),
 		(Consts.LAYERS.INDEX.ENEMIES, new[] { Consts.LAYERS.INDEX.ENEMIES_GEOM, Consts.LAYERS.INDEX.DOORS, Consts.LAYERS.INDEX.PHYS_BLOCKS }),
 		(Consts.LAYERS.INDEX.ENEMIES_JAIL, new[] { Consts.LAYERS.INDEX.ENEMIES_GEOM_JAIL, Consts.LAYERS.INDEX.DOORS, Consts.LAYERS.INDEX.PHYS_BLOCKS }),
 		(Consts.LAYERS.INDEX.PHYS_BLOCKS, new[] { Consts.LAYERS.INDEX.PHYS_BLOCKS }),

@@ -3,6 +3,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using Object = UnityEngine.Object;
 
 public static partial class GameHost
 {
@@ -32,7 +33,17 @@ public static partial class GameHost
 		{
 			ShipPlanetTabScrollView view = teleporter.TabScrollViews[v];
 			view.TabGroup = v;
-			foreach (ShipPlanetItem item in FirstChildren<ShipPlanetItem>(view.ScrollViewContent, 0, ShipPlanetSlots)) item.ShipPlanetTabScrollView = view;
+			view.ScrollViewContent.SetActive(true);
+			foreach (ShipPlanetItem item in FirstChildren<ShipPlanetItem>(view.ScrollViewContent, 0, ShipPlanetSlots))
+			{
+				item.ShipPlanetTabScrollView = view;
+				// An enemy's box has no ransom marker (no enemy is held for ransom).
+				if (v == Consts.TELEPORTER.TAB_GROUPS.ENEMIES)
+				{
+					Object.DestroyImmediate(item.RansomMarker);
+					item.RansomMarker = null;
+				}
+			}
 		}
 		ShipPlanetToken tokens = teleporter.PlanetTokens.GetComponent<ShipPlanetToken>();
 		// The tokens are their own tab group; the frames over the token selected are tinted.

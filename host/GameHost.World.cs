@@ -74,6 +74,10 @@ public static partial class GameHost
 			Parts[end] = new[] { typeof(SpriteRenderer), typeof(JaxerSpawnerVisible) };
 			ActiveAtLoad.Add(end);
 		}
+		// The drops' sprites, named "<kind>_<object type>_<sub type>_<frame>" (a grave takes the frames of its closing sub type): two frames of each
+		// of the grave's sub types.
+		Names["PhysObjectController.TheSprites"] = Enumerable.Range(0, 10).Select(i => "PhysObject_" + Consts.PHYS_OBJECT_TYPES.GRAVE + "_" + i / 2 + "_" + i % 2).ToArray();
+		Counts["PhysObjectController.TheSprites"] = () => Names["PhysObjectController.TheSprites"].Length;
 		// Tartarus's fire streams (its planet effect), each with its own light, which fades on and off with the stream.
 		Counts["LevelController.TartarusEnvEffect"] = () => 6;
 		Parts["LevelController.TartarusEnvEffect"] = new[] { typeof(FireStream), typeof(ParticleSystem), typeof(Light) };
@@ -84,11 +88,17 @@ public static partial class GameHost
 			foreach (Type t in p.Value) built.Add(go.AddComponent(t));
 			if (go.GetComponent<ColliderGen>() != null && go.GetComponent<PhysObject>() != null) go.GetComponent<ColliderGen>().TheObject = go;
 			foreach (Type t in p.Value) Fill(go.GetComponent(t), go, 0);
-			// A drop's collider maker lays its edge under the body, which falls; the body and its pickup trigger are half a block.
+			// A drop's collider maker lays its edge under the body, which falls, on the drops' own ground; the body and its pickup trigger
+			// are half a block. A grave's interactable stands on the body and covers its block, set off by the player only.
 			if (go.GetComponent<PhysObject>() is PhysObject drop)
 			{
 				go.GetComponent<ColliderGen>().TheObject = drop.TheBody;
+				foreach (EdgeCollider2D edge in go.GetComponent<ColliderGen>()._TheColliders) edge.gameObject.layer = DropGround;
 				drop.TheBody.GetComponent<BoxCollider2D>().size = drop.PickupTrigger.GetComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
+				drop.InteractObject.MainGO = go;
+				drop.InteractObject.enabled = false;
+				drop.InteractObject.gameObject.AddComponent<BoxCollider2D>();
+				drop.InteractObject.gameObject.layer = PlayerTriggers;
 			}
 			Triggers(go);
 			// (with their renderers, whose tint Aura's planet effect fades)

@@ -1,5 +1,6 @@
 // The world map's scene pieces (J13): its buttons, tab stops, teleporter list and hot spots, as the engine's scene holds them.
 using System.Linq;
+using UnityEditor.Events;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -16,6 +17,13 @@ public static partial class GameHost
 		map.TabOrder = map.WorldMapButtons.Take(3).Select(b => b.gameObject).Append(map.theTeleportersListBox.gameObject)
 			.Concat(new[] { map.PuzzleIconsCB, map.PortalIconsCB, map.ItemIconsCB, map.MiscIconsCB }.Select(t => t.gameObject)).Append(map.theItemScannerListBox.gameObject).ToArray();
 		foreach (GameObject stop in map.TabOrder.Append(map.WorldMapButtons[WorldMapButton.BUTTONS.CLOSE].gameObject)) stop.SetActive(true);
+		// Its icon toggles report to their handlers, and each scanner row's tick box to its row (a call the row's prefab keeps).
+		map.PuzzleIconsCB.onValueChanged.AddListener(on => map.OnChangeColorPuzzleIcons());
+		map.PortalIconsCB.onValueChanged.AddListener(on => map.OnChangeColorPortalIcons());
+		map.ItemIconsCB.onValueChanged.AddListener(on => map.OnChangeColorItemIcons());
+		map.MiscIconsCB.onValueChanged.AddListener(on => map.OnChangeColorMiscIcons());
+		WorldMapIconsItem scannerRow = UIRoot.GetComponent<GUIController>().prefabWorldMapIconsItem.GetComponent<WorldMapIconsItem>();
+		UnityEventTools.AddVoidPersistentListener(scannerRow.TheChkBox.onValueChanged, scannerRow.ChkBoxChanged);
 		map.theTeleportersListBox.content.gameObject.SetActive(true);
 		map.theItemScannerListBox.content.gameObject.SetActive(true);
 		map.TeleporterHSContainer.SetActive(true);

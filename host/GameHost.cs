@@ -97,6 +97,7 @@ public static partial class GameHost
 		{ "GUIController._Packet", new[] { typeof(Packet), typeof(PanelBackground) } },
 		{ "Packet.PacketItemPrefab", new[] { typeof(PacketItem) } },
 		{ "Packet.PacketItemsContainer", new[] { typeof(GridLayoutGroup) } },
+		{ "Packet.PacketButtons", new[] { typeof(Image) } },
 		{ "PacketItem.Selected", new[] { typeof(Image) } },
 		{ "FixtureOxygenStation.Trigger", new[] { typeof(InteractableObject) } },
 		{ "FixtureOxygenStation.Lights", new[] { typeof(Light) } },
@@ -152,6 +153,7 @@ public static partial class GameHost
 		{ "GUI_Backpack.BackPackItemPrefab", new[] { typeof(BackPackItem) } },
 		{ "GUI_Backpack.BackPackContainer", new[] { typeof(GridLayoutGroup) } },
 		{ "GUI_Hud.TheDevice", new[] { typeof(DeviceInfo) } },
+		{ "GUI_Hud.HelperIcons", new[] { typeof(Image), typeof(ImageFade) } },
 		{ "PickupTokenEffect.TheToken", new[] { typeof(MeshFilter), typeof(MeshRenderer) } },
 	};
 
@@ -183,6 +185,7 @@ public static partial class GameHost
 		{ "GUI_Hud.OxygenSegmentsPulse", () => 8 },
 		{ "GUI_Hud.OxygenSegmentsAmt", () => 8 },
 		{ "GUI_Hud.FuelSegmentsAmt", () => 8 },
+		{ "GUI_Hud.HelperIcons", () => typeof(Consts.SCANNER_MODULES).GetFields().Length },
 		{ "KeyBindings.KeyBindingsButtons", () => Names["KeyBindings.KeyBindingsButtons"].Length },
 		{ "KeyBindings.ControllerButtonImgs", () => Consts.CONTROLLERS.TYPE_NAMES.Length },
 		{ "GUIController.ControllerButtonImgs", () => Consts.CONTROLLERS.TYPE_NAMES.Length },
@@ -229,6 +232,7 @@ public static partial class GameHost
 		{ "GUIController.TeleportTextDots", "TeleportTextContainer" },
 		{ "GUIController.TeleportTextAnimate", "TeleportTextContainer" },
 		{ "PhysObject.PickupTrigger", "TheBody" },
+		{ "PhysObject.InteractObject", "TheBody" },
 		{ "GUI_Hud.PosTextX", "MainPanel" },
 		{ "GUI_Hud.PosTextY", "MainPanel" },
 		{ "GUI_Hud.TheBackpackRef", "MainPanel" },
@@ -236,6 +240,22 @@ public static partial class GameHost
 		{ "GUI_Hud.CurrentPlanetText", "MainPanel" },
 		{ "GUI_Hud.ActiveDeviceName", "MainPanel" },
 		{ "GUI_Hud.TheZoomLevelText", "MainPanel" },
+		{ "BackpackItemInfo.BuildingWeaponsContainer", "BuildingInfo" },
+		{ "BackpackItemInfo.BuildingUpgradesContainer", "BuildingInfo" },
+		{ "BackpackItemInfo.BuildingNothingEverything", "BuildingInfo" },
+		{ "BackpackItemInfo.RelicInfoName", "RelicInfo" },
+		{ "BackpackItemInfo.RelicInfoDesc", "RelicInfo" },
+		{ "ShipInventory.InfoIcon", "SideBarBuildingInfo" },
+		{ "ShipInventory.InfoBoxTitle", "SideBarBuildingInfo" },
+		{ "ShipInventory.InfoBoxLine1", "SideBarBuildingInfo" },
+		{ "ShipInventory.InfoQty", "SideBarBuildingInfo" },
+		{ "ShipInventory.BuildingWeaponsContainer", "SideBarBuildingInfo" },
+		{ "ShipInventory.BuildingUpgradesContainer", "SideBarBuildingInfo" },
+		{ "ShipInventory.BuildingNothing", "SideBarBuildingInfo" },
+		{ "ShipInventory.RelicsInfoIcon", "SideBarRelicInfo" },
+		{ "ShipInventory.RelicsInfoName", "SideBarRelicInfo" },
+		{ "ShipInventory.RelicsInfoText", "SideBarRelicInfo" },
+		{ "ShipInventory.RelicsEntityIcon", "SideBarRelicInfo" },
 	};
 	static readonly HashSet<string> ActiveAtLoad = new HashSet<string> { "GUIController._TheHud", "MainMenu.MainMenuButtons", "EscMenu.EscMenuButtons", "AchievementsWindow.AchievementListContainer", "GUIController.ClickToCloseError", "AchievementsWindow.CloseButton", "GUI_Hud.TheMessagesRef", "GUI_Messages.MessageContainer", "GUI_Hud.TheBackpackRef", "GUI_Hud.MiniMap", "GameDifficulty.GameDifficultyButtons", "MainMenuGameSelect.GameSelectList", "MainMenuGameSelect.LoadButton", "MainMenuGameSelect.RemoveButton", "MainMenuGameSelect.RenameButton", "MainMenuGameSelect.CancelButton", "KeyBindings.KeyBindingsButtons", "KeyBindings.KeyItemsContainer", "KeyBindSet.TheCancelButton", "GUIController.ScreenScalerUI", "DevConsole.DevConsoleButtons" };
 
@@ -286,6 +306,8 @@ public static partial class GameHost
 		Fixtures();
 		SoundController sound = roots.Select(r => r.GetComponent<SoundController>()).First(s => s != null);
 		for (int i = 0; i < sound.Audio.Length; i++) sound.Audio[i].clip = (AudioClip)Blank(typeof(AudioClip), sound.Audio[i].name);
+		// The click's source is named as the scene names it (a pause spares it by that name).
+		sound.Audio[Consts.SOUNDS.UI_CLICK].name = "UI_Click";
 		// The music slots play at the music volume, the chatter voices at the voices volume (Consts.SOUNDS names them).
 		foreach (FieldInfo f in typeof(Consts.SOUNDS).GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => f.IsLiteral && f.FieldType == typeof(int)))
 			if (f.Name.StartsWith("MUSIC")) sound.AudioType[(int)f.GetValue(null)] = SoundController.AUDIO_TYPES.MUSIC;
@@ -459,19 +481,28 @@ public static partial class GameHost
 	}
 
 	// "GUI/_MainMenu/ButtonContainer/New Game": a root's name, then the path under it; "Name[n]" is the n-th child of that name.
+	// A name may hold "/" itself ("Push / Pull Block"): the longest run of the path's parts that names a child is taken.
 	public static GameObject FindPath(string path)
 	{
 		string[] parts = path.Trim('/').Split('/');
 		GameObject root = roots.FirstOrDefault(r => r && r.name == parts[0]);
 		Transform found = root == null ? null : root.transform;
-		for (int i = 1; i < parts.Length && found != null; i++)
+		for (int i = 1; i < parts.Length && found != null;)
 		{
-			string name = parts[i];
-			int nth = 0, open = name.LastIndexOf('[');
-			if (name.EndsWith("]") && open > 0 && int.TryParse(name.Substring(open + 1, name.Length - open - 2), out nth)) name = name.Substring(0, open);
-			found = found.Cast<Transform>().Where(c => c.name == name).Skip(nth).FirstOrDefault();
+			Transform next = null;
+			int end = parts.Length;
+			for (; end > i && next == null; end--) next = ChildNamed(found, string.Join("/", parts, i, end - i));
+			found = next;
+			i = end + 1;
 		}
 		return found != null && found.gameObject.activeInHierarchy ? found.gameObject : null;
+	}
+
+	static Transform ChildNamed(Transform parent, string name)
+	{
+		int nth = 0, open = name.LastIndexOf('[');
+		if (name.EndsWith("]") && open > 0 && int.TryParse(name.Substring(open + 1, name.Length - open - 2), out nth)) name = name.Substring(0, open);
+		return parent.Cast<Transform>().Where(c => c.name == name).Skip(nth).FirstOrDefault();
 	}
 
 	static TMP_InputField FocusedInput()

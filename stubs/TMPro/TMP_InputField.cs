@@ -1,4 +1,4 @@
-// Stand-in for TextMeshPro's TMP_InputField (package not available here): it keeps its text and focus, takes typed text and raises onEndEdit.
+// Stand-in for TextMeshPro's TMP_InputField (package not available here): it keeps its text and focus, takes typed text and raises onValueChanged and onEndEdit.
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -9,6 +9,7 @@ namespace TMPro
 	public class TMP_InputField : Selectable, IPointerClickHandler
 	{
 		public class SubmitEvent : UnityEvent<string> { }
+		public class OnChangeEvent : UnityEvent<string> { }
 
 		string theText = "", original = "";
 		bool focused, activating, allSelected;
@@ -16,16 +17,19 @@ namespace TMPro
 
 		public TMP_Text textComponent;
 
+		public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
 		public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
 
-		// The shown text goes to the text component, as the engine draws it there.
+		// The shown text goes to the text component, as the engine draws it there; a new text is told to onValueChanged.
 		public string text
 		{
 			get { return theText; }
 			set
 			{
+				if (theText == (value ?? "")) return;
 				theText = value ?? "";
 				if (textComponent != null) textComponent.text = theText;
+				onValueChanged.Invoke(theText);
 			}
 		}
 

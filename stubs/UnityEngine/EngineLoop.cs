@@ -1,6 +1,7 @@
 // Stand-in for the engine's player loop: the lifecycle messages, coroutines, Invoke timers and deferred Destroy, stepped by the host (engine not available here).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -11,6 +12,8 @@ namespace UnityEngine
 		static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		static readonly List<Object> pendingDestroy = new List<Object>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+		// The project's script execution order: each script type in the order it first woke, which no later load changes.
+		static readonly Dictionary<Type, int> executionOrder = new Dictionary<Type, int>();
 		// While Reset destroys everything, the lists are cleared at its end rather than one object at a time.
 		static bool resetting;
 
@@ -61,6 +64,7 @@ namespace UnityEngine
 			resetting = false;
 			gameObjects.Clear();
 			behaviours.Clear();
+			executionOrder.Clear();
 			pendingDestroy.Clear();
 			Time.Reset();
 			Input.Reset();
@@ -72,8 +76,8 @@ namespace UnityEngine
 
 		static bool IsRunning(MonoBehaviour b) { return b.started && b.enabledState && !b.destroyed; }
 
-		// The scripts running as a pass begins: one switched on during the pass waits for the next frame.
-		static MonoBehaviour[] Running() { return behaviours.FindAll(IsRunning).ToArray(); }
+		// The scripts running as a pass begins, in the execution order of their types: one switched on during the pass waits for the next frame.
+		static MonoBehaviour[] Running() { return behaviours.FindAll(IsRunning).OrderBy(b => executionOrder[b.GetType()]).ToArray(); }
 
 		static void RunStarts()
 		{
@@ -121,6 +125,7 @@ namespace UnityEngine
 				if (c is MonoBehaviour mb)
 				{
 					behaviours.Add(mb);
+					if (!executionOrder.ContainsKey(mb.GetType())) executionOrder[mb.GetType()] = executionOrder.Count;
 					Send(mb, "Awake");
 				}
 			}

@@ -136,7 +136,7 @@ namespace UnityEngine
 		static readonly object Keep = new object();
 
 		// As the engine serializes: engine objects remapped into the copy (or shared), arrays, lists and serializable
-		// classes copied, plain values as they are; other references (dictionaries, events ...) keep the new instance's own.
+		// classes copied, an event's scene calls kept, plain values as they are; other references (dictionaries ...) keep the new instance's own.
 		static object CopyValue(object v, Dictionary<object, object> map)
 		{
 			if (v == null) return null;
@@ -156,6 +156,12 @@ namespace UnityEngine
 				return n;
 			}
 			Type vt = v.GetType();
+			if (v is Events.UnityEventBase unityEvent)
+			{
+				Events.UnityEventBase n = (Events.UnityEventBase)Activator.CreateInstance(vt);
+				foreach (var (target, method) in unityEvent.persistentCalls) n.persistentCalls.Add(((Object)CopyElement(target, map), method));
+				return n;
+			}
 			if (IsSerializableClass(vt))
 			{
 				object n = vt.IsValueType ? v : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(vt);
