@@ -1,4 +1,4 @@
-// J17, J18: the fixtures of world 0 (doors and their buttons, an oxygen station, an unknown grave, a magnetic block, a
+// J17, J18: the fixtures of world 0 (a door and its button, an oxygen station, an unknown grave, a magnetic block, a
 // falling block, a puzzle and its chest, lights, a portal), reached by the player (the dev console's "player position") and
 // reported by the engine's triggers; the packet panel that gives out a grave's or a chest's loot.
 using System.Linq;
@@ -11,9 +11,7 @@ public class FixtureTests
     // World 0 entered; the AI's first messages are read and closed by their OK button, which lets the game run.
     static TestGame Enter()
     {
-        TestGame game = new TestGame().EnterWorld(0);
-        for (int i = 0; i < 10 && GameHost.FindPath(Ok) != null; i++) game.Run("click " + Ok, "wait 1");
-        return game;
+        return new TestGame().EnterWorld(0).CloseInfoBoxes();
     }
 
     static T Fixture<T>() where T : Component { return Object.FindObjectsOfType<T>().First(); }
@@ -31,24 +29,31 @@ public class FixtureTests
         game.Run("key Escape", "wait 0.5");
     }
 
-    // J17: the door button lays its path to the door, which unlocks; the player at the door opens it and may pass.
+    // J17: Aura's locked door stands in a passage, with rock over it: the Alien walking into it is knocked back, not over it;
+    // E at its button lays the path to the door, which unlocks, and the button (its trigger switched off) is no longer his use
+    // target; walking up to the door he opens it and passes through.
     [Fact]
-    public void DoorButtonUnlocksTheDoorWhichOpensForThePlayer()
+    public void LockedDoorHoldsTheAlienUntilItsButtonOpensIt()
     {
         using (TestGame game = Enter())
         {
             FixtureDoorButton button = Fixture<FixtureDoorButton>();
             FixtureDoor door = button.TheDoor.GetComponent<FixtureDoor>();
+            float x = door.transform.position.x;
             Assert.Equal(4, door.doorState);
+            GoTo(game, door.transform.position, 3);
+            game.Run("hold A 2");
+            Assert.True(Globals.PlayerController.transform.position.x > x);
             Interact(game, button.Trigger);
             game.Run("wait 5");
             Assert.Equal(0, door.doorState);
-            // (its trigger switched off, the button is no longer the player's use target)
             Assert.Null(Globals.PlayerController.PlayerInfo.CurrInteractableObject);
-            GoTo(game, door.transform.position, -1);
-            game.Run("wait 2");
+            game.Run("hold A 3");
             Assert.Equal(1, door.doorState);
             Assert.False(door.theCollider.enabled);
+            game.Run("hold A 1");
+            Assert.True(Globals.PlayerController.transform.position.x < x - 1f);
+            Assert.Equal(1, Globals.DataStoreStats.NumDoorsOpened[0]);
         }
     }
 
@@ -73,7 +78,7 @@ public class FixtureTests
     {
         using (TestGame game = Enter())
         {
-            game.Run("point 76.5 40.5", "hold Mouse0 2", "wait 0.5", "click " + Ok, "wait 1");
+            game.Run("point 76.5 40.5", "hold Mouse0 2", "wait 0.5", ClickOk, "wait 1");
             FixtureUnknownGrave grave = Fixture<FixtureUnknownGrave>();
             Interact(game, grave.Trigger);
             string screen = game.Screen();
@@ -81,7 +86,7 @@ public class FixtureTests
             Assert.Contains("ItemQtyText: 40", screen);
             game.Run("down LeftControl", "click GUI/_Packet/PacketItemsContainer/PacketItemPrefab(Clone)", "up LeftControl", "click GUI/_Packet/Take Selected", "wait 2");
             Assert.Contains("Amtashet's Relic", game.Screen());
-            game.Run("click " + Ok, "wait 1");
+            game.Run(ClickOk, "wait 1");
             Assert.Equal(1f, Time.timeScale);
             Assert.False(Globals.GUIController.IsModalOpen());
             Interact(game, grave.Trigger);
@@ -112,7 +117,7 @@ public class FixtureTests
     {
         using (TestGame game = Enter())
         {
-            game.Run("point 76.5 40.5", "hold Mouse0 2", "wait 0.5", "click " + Ok, "wait 1", "point 75.5 40.5", "down Mouse0");
+            game.Run("point 76.5 40.5", "hold Mouse0 2", "wait 0.5", ClickOk, "wait 1", "point 75.5 40.5", "down Mouse0");
             for (int i = 0; i < 40 && Globals.PhysBlockController.PhysBlocksActive == 0; i++) game.Run("wait 0.1");
             game.Run("up Mouse0", "wait 2");
             Assert.False(Globals.Blocks.IsEmpty(75, 40));
@@ -133,7 +138,7 @@ public class FixtureTests
             game.Run("point 77.5 41.5", "hold Mouse0 3", "wait 2");
             Assert.True(Globals.PhysBlockController.IsPuzzleComplete(0));
             Assert.True(chest.gameObject.activeSelf);
-            for (int i = 0; i < 10 && GameHost.FindPath(Ok) != null; i++) game.Run("click " + Ok, "wait 1");
+            game.CloseInfoBoxes();
             Interact(game, chest.Trigger);
             Assert.Contains("ItemQtyText: 12", game.Screen());
             game.Run("click GUI/_Packet/Take All", "wait 2");
@@ -197,7 +202,7 @@ public class FixtureTests
             game.Run("wait 10");
             Assert.False(freezer.IsFrozen());
             Assert.Equal(2, Globals.LevelController.TerratorSpawner.TerratorsActive);
-            for (int i = 0; i < 10 && GameHost.FindPath(Ok) != null; i++) game.Run("click " + Ok, "wait 1");
+            game.CloseInfoBoxes();
             Interact(game, freezer.Trigger);
             FixtureFreezerMain main = Globals.LevelController.FixtureFreezerMain;
             Assert.True(Globals.PlayerController.FreezerCountdownText.gameObject.activeSelf);
@@ -207,26 +212,6 @@ public class FixtureTests
             Assert.False(main.IsFreezing());
             game.Run("wait 15");
             Assert.Empty(game.Errors);
-        }
-    }
-
-    // J17: on Metis a locked door stands in a passage high up, where Consts' path from its button runs, with rock over it: the
-    // Alien walking into it is knocked back, not over it; E at its button lays the path to it, and he walks through.
-    [Fact]
-    public void LockedDoorHoldsTheAlienUntilItsButtonOpensIt()
-    {
-        using (TestGame game = new TestGame().EnterWorld(Consts.TELEPORTER.PLANETS.METIS))
-        {
-            for (int i = 0; i < 10 && GameHost.FindPath(Ok) != null; i++) game.Run(ClickOk, "wait 1");
-            FixtureDoorButton button = Fixture<FixtureDoorButton>();
-            float door = button.TheDoor.transform.position.x;
-            game.DevConsole("player position 57,77");
-            game.Run("key Escape", "hold A 2");
-            Assert.True(Globals.PlayerController.transform.position.x > door);
-            Interact(game, button.Trigger);
-            game.Run("wait 6", "hold A 6");
-            Assert.True(Globals.PlayerController.transform.position.x < door - 1f);
-            Assert.Equal(1, Globals.DataStoreStats.NumDoorsOpened[Consts.TELEPORTER.PLANETS.METIS]);
         }
     }
 }

@@ -166,9 +166,8 @@ public class ShipTests
     [Fact]
     public void DeathReturnsToTheShip()
     {
-        using (TestGame game = new TestGame().EnterWorld(Consts.TELEPORTER.PLANETS.AURA))
+        using (TestGame game = new TestGame().EnterWorld(Consts.TELEPORTER.PLANETS.AURA).CloseInfoBoxes())
         {
-            for (int i = 0; i < 10 && GameHost.FindPath(Ok) != null; i++) game.Run(ClickOk, "wait 1");
             game.DevConsole("kill player");
             game.Run("key Escape", "wait 5");
             Assert.Contains("Oh no, I lost my Alien.", game.Screen());

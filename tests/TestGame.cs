@@ -10,7 +10,7 @@ using Xunit;
 
 public sealed class TestGame : IDisposable
 {
-    public const string Computer = "GUI/ScreenScalerUI/Computer(Clone)/", Teleporter = Computer + "ShipTeleporter/", Ok = "GUI/_InfoBox/ButtonContainer/TheButtons (0)", ClickOk = "click " + Ok;
+    public const string Computer = "GUI/ScreenScalerUI/Computer(Clone)/", Teleporter = Computer + "ShipTeleporter/", Ok = "GUI/_InfoBox/ButtonContainer/TheButtons (0)", ClickOk = "click " + Ok, Keys = "GUI/_KeyBindings/";
     public readonly string Home;
     public readonly StringWriter Output = new StringWriter();
     // The exceptions the game's scripts log.
@@ -65,6 +65,19 @@ public sealed class TestGame : IDisposable
     public void DevConsole(string command)
     {
         Run("down LeftControl", "key D", "up LeftControl", "type " + command, "key Return");
+    }
+
+    // The info boxes in front clicked OK, one after another, until none is left.
+    public TestGame CloseInfoBoxes()
+    {
+        for (int i = 0; i < 10 && GameHost.FindPath(Ok) != null; i++) Run(ClickOk, "wait 1");
+        return this;
+    }
+
+    // The settings as the game has saved them.
+    public static DataStoreDB.DataFields.SettingsData StoredSettings()
+    {
+        return Globals.DataStoreDB.ReadDataFile(Consts.DB_INFO.Tables.SettingsData, null).Cast<DataStoreDB.DataFields.SettingsData>().Single();
     }
 
     public static ShipPlanet Planet(int planetID)
