@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class MenuTests
 {
@@ -42,21 +43,16 @@ public class MenuTests
             Assert.Equal("Mars", StoredGame(1).GameName);
             game.Run("click " + Select + "RenameButton", "wait 0.5", "type ", "key Return", "wait 0.5");
             Assert.Contains("TheMsg: Game name cannot be blank.", game.Screen());
-            game.Run("click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5");
+            game.Run(ClickOk, "wait 0.5");
 
             game.Run("click " + Select + "RemoveButton", "wait 1", "click GUI/_InfoBox/ButtonContainer/TheButtons (1)", "wait 1");
             Assert.True(Directory.Exists(Globals.DataStoreDB.GameFullPath + Globals.DataStoreDB.GameSaveRelPath + "GameSave_00001"));
 
-            game.Run("click " + Select + "RemoveButton", "wait 1", "click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 1");
+            game.Run("click " + Select + "RemoveButton", "wait 1", ClickOk, "wait 1");
             Assert.False(Directory.Exists(Globals.DataStoreDB.GameFullPath + Globals.DataStoreDB.GameSaveRelPath + "GameSave_00001"));
             Assert.Null(GameHost.FindPath(Select));
             Assert.False(Globals.GUIController._MainMenu.GetComponent<MainMenu>().MainMenuButtons[MainMenu.BUTTONS.LOAD_GAME].Background.raycastTarget);
         }
-    }
-
-    static DataStoreDB.DataFields.SettingsData StoredSettings()
-    {
-        return Globals.DataStoreDB.ReadDataFile(Consts.DB_INFO.Tables.SettingsData, null, -1, -1).Cast<DataStoreDB.DataFields.SettingsData>().Single();
     }
 
     [Fact]
@@ -70,7 +66,7 @@ public class MenuTests
         // Turning fog off is explained first.
         game.Run("click GUI/_Settings/FogFlag", "wait 0.5");
         Assert.Contains("TheMsg: Turning off Fog will help", game.Screen());
-        game.Run("click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5", "click GUI/_Settings/GraphicsFPS", "click GUI/_Settings/GraphicsRes", "wait 0.5",
+        game.Run(ClickOk, "wait 0.5", "click GUI/_Settings/GraphicsFPS", "click GUI/_Settings/GraphicsRes", "wait 0.5",
             "click GUI/_Settings/GraphicsRes/Dropdown List/Viewport/Content/Items/Item 0: 1280 x 720", "wait 0.5");
         Assert.Equal("1280 x 720", settings.GraphicsRes.captionText.text);
         Assert.Null(GameHost.FindPath("GUI/_Settings/GraphicsRes/Dropdown List"));
@@ -92,7 +88,7 @@ public class MenuTests
             game.Run("slide GUI/_Settings/HudOpacity 0.9");
             game.Run("click GUI/_Settings/Cancel", "wait 1");
             Assert.Equal(0.3f, Globals.DataStoreGeneral.Settings.HUDAlpha);
-            game.Run("click " + Menu + "Settings", "wait 1", "click GUI/_Settings/Reset", "wait 1", "click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 1");
+            game.Run("click " + Menu + "Settings", "wait 1", "click GUI/_Settings/Reset", "wait 1", ClickOk, "wait 1");
             Assert.Equal(1f, settings.AudioVolMusic.value);
             Assert.Equal(1f, StoredSettings().AudioVolMusic);
             Assert.False(Globals.DataStoreGeneral.Settings.GraphicsFPS);
@@ -130,32 +126,45 @@ public class MenuTests
         }
     }
 
-    const string Keys = "GUI/_KeyBindings/";
-
     static DataStoreDB.DataFields.SettingsKeyBindData StoredKey(int keyID)
     {
         return Globals.DataStoreDB.ReadDataFile(Consts.DB_INFO.Tables.SettingsKeyBindData, null, -1, -1).Cast<DataStoreDB.DataFields.SettingsKeyBindData>().Single(k => k.KeyID == keyID);
     }
 
+    // J4: a key's (or controller button's) image clicked opens the bind window over the waiting panel; Escape closes the bind
+    // window alone, the pending rebind kept. A key or a mouse button on two actions is refused and nothing saved; OK saves the
+    // keys, mouse and controller buttons bound, Reset brings back the shipped ones.
     [Fact]
     public void KeysMouseAndControllerButtonsAreBoundConflictsShownSavedAndReset()
     {
         using (TestGame game = new TestGame())
         {
+            const string Fire = "click " + Keys + "KeyItemsContainer/Fire Device/KeyAssignedImage", Pad = "click " + Keys + "KeyItemsContainer/Jetpack/KeyAssignedButtonImage";
             // A controller is plugged in (its button pressed) before the panel opens.
             game.Run("key Joystick1Button8", "wait 1.5", "click " + Menu + "Settings", "wait 1", "click GUI/_Settings/Key Bindings", "wait 1");
             game.Run("click " + Keys + "KeyItemsContainer/Jetpack/KeyAssignedImage", "wait 1");
             Assert.Contains("KeyAction: 'Jetpack'", game.Screen());
-            game.Run("key Space", "wait 1", "click " + Keys + "KeyItemsContainer/Fire Device/KeyAssignedImage", "wait 1", "key Mouse2", "wait 1");
+            game.Run("key Space", "wait 1", Fire, "wait 1", "key Escape", "wait 1");
+            Assert.False(Globals.GUIController._KeyBindSet.activeSelf);
+            Assert.True(Globals.GUIController._KeyBindings.activeSelf);
+            game.Run(Pad, "wait 1", "key Escape", "wait 1");
+            Assert.True(Globals.GUIController._KeyBindings.activeSelf);
+            Assert.Contains("KeyAssignedDesc: Space", game.Screen());
+
+            // A mouse button on two actions (Fire Device moved onto the right button of Push / Pull Block) is refused, nothing saved.
+            game.Run(Fire, "wait 1", "key Mouse1", "wait 1", "click " + Keys + "OK", "wait 1");
+            Assert.Contains("Invalid. The Button 'Mouse Right' is assigned to 2 activities.", game.Screen());
+            Assert.Equal(0, StoredKey((int)KeyBindings.Control.PRI_PROJECTILE_FIRE).MouseButton);
+            game.Run(ClickOk, "wait 1", Fire, "wait 1", "key Mouse2", "wait 1");
             // The left stick's button (joystick button 8) binds beside the key, which it leaves as it is.
-            game.Run("click " + Keys + "KeyItemsContainer/Jetpack/KeyAssignedButtonImage", "wait 1", "key Joystick1Button8", "wait 1");
+            game.Run(Pad, "wait 1", "key Joystick1Button8", "wait 1");
             Assert.Contains("KeyAssignedDesc: Mouse Middle", game.Screen());
 
             // A key on two actions is refused and nothing is saved.
             game.Run("click " + Keys + "KeyItemsContainer/Move Right/KeyAssignedImage", "wait 1", "key A", "wait 1", "click " + Keys + "OK", "wait 1");
             Assert.Contains("Invalid. The key 'A' is assigned to 2 activities.", game.Screen());
             Assert.Equal((int)KeyCode.W, StoredKey((int)KeyBindings.Control.SECONDARY_CONFIRM).KeyCode);
-            game.Run("click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 1", "click " + Keys + "KeyItemsContainer/Move Right/KeyAssignedImage", "wait 1", "key D", "wait 1", "click " + Keys + "OK", "wait 1");
+            game.Run(ClickOk, "wait 1", "click " + Keys + "KeyItemsContainer/Move Right/KeyAssignedImage", "wait 1", "key D", "wait 1", "click " + Keys + "OK", "wait 1");
             Assert.Null(GameHost.FindPath(Keys));
             Assert.Equal((int)KeyCode.Space, StoredKey((int)KeyBindings.Control.SECONDARY_CONFIRM).KeyCode);
             Assert.Equal(Consts.CONTROLLERS.BUTTON.STICK_L, StoredKey((int)KeyBindings.Control.SECONDARY_CONFIRM).ControllerButton);
@@ -163,7 +172,7 @@ public class MenuTests
             Assert.Equal((int)KeyCode.H, StoredKey((int)KeyBindings.Control.EXT_HUD_NO_CLEAN).KeyCode);
             Assert.Equal(KeyCode.Space, Globals.GUIController.SettingsKeyBindings[(int)KeyBindings.Control.SECONDARY_CONFIRM].KeyCode);
 
-            game.Run("click GUI/_Settings/Key Bindings", "wait 1", "click " + Keys + "Reset", "wait 1", "click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 1");
+            game.Run("click GUI/_Settings/Key Bindings", "wait 1", "click " + Keys + "Reset", "wait 1", ClickOk, "wait 1");
             Assert.Equal((int)KeyCode.W, StoredKey((int)KeyBindings.Control.SECONDARY_CONFIRM).KeyCode);
             Assert.Equal(KeyCode.W, Globals.GUIController.SettingsKeyBindings[(int)KeyBindings.Control.SECONDARY_CONFIRM].KeyCode);
         }
@@ -179,23 +188,6 @@ public class MenuTests
             Assert.True(Globals.GUIController._GameDifficulty.GetComponent<GameDifficulty>().SkipTutorial.isOn);
             game.Run("click GUI/_GameDifficulty/Start", "wait 6");
             Assert.Equal(99, Globals.DataStoreGeneral.TutorialStage);
-        }
-    }
-
-    // J4: a key's (or controller button's) image clicked opens the bind window over the waiting panel; Escape closes the bind window alone, the pending rebind kept.
-    [Fact]
-    public void EscapeInTheBindWindowOpenedByAnImageKeepsTheKeyBindingsAndThePendingChange()
-    {
-        using (TestGame game = new TestGame())
-        {
-            game.Run("key Joystick1Button8", "wait 1.5", "click " + Menu + "Settings", "wait 1", "click GUI/_Settings/Key Bindings", "wait 1",
-                "click " + Keys + "KeyItemsContainer/Jetpack/KeyAssignedImage", "wait 1", "key Space", "wait 1",
-                "click " + Keys + "KeyItemsContainer/Fire Device/KeyAssignedImage", "wait 1", "key Escape", "wait 1");
-            Assert.False(Globals.GUIController._KeyBindSet.activeSelf);
-            Assert.True(Globals.GUIController._KeyBindings.activeSelf);
-            game.Run("click " + Keys + "KeyItemsContainer/Jetpack/KeyAssignedButtonImage", "wait 1", "key Escape", "wait 1");
-            Assert.True(Globals.GUIController._KeyBindings.activeSelf);
-            Assert.Contains("KeyAssignedDesc: Space", game.Screen());
         }
     }
 }

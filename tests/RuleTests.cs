@@ -1,12 +1,12 @@
-// The rules the jobs rest on: the start's upgrade of older data, the settings files' missing and corrupt fields, the key
-// bindings' mouse check and the world grid's record format, read back through the game's own classes.
+// The rules the jobs rest on: the start's upgrade of older data, the settings files' missing and corrupt fields and the world
+// grid's record format, read back through the game's own classes.
 using System;
-using System.Collections;
 using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Networking;
 using Xunit;
+using static TestGame;
 
 public class RuleTests
 {
@@ -31,19 +31,13 @@ public class RuleTests
         return home;
     }
 
-    static DataStoreDB.DataFields.SettingsData StoredSettings()
-    {
-        return Globals.DataStoreDB.ReadDataFile(Consts.DB_INFO.Tables.SettingsData, null).Cast<DataStoreDB.DataFields.SettingsData>().Single();
-    }
-
     // J21: a new game, nothing done yet, earns no achievement: each planet's data counts the fossils, consumables and door buttons
     // that the totals' achievements compare against.
     [Fact]
     public void NewGameUnlocksNoAchievement()
     {
-        using (TestGame game = new TestGame())
+        using (TestGame game = new TestGame().NewGame())
         {
-            game.Run("click GUI/_MainMenu/ButtonContainer/New Game", "wait 1", "click GUI/_GameDifficulty/Normal", "wait 1", "click GUI/_GameDifficulty/Start", "wait 6");
             Assert.True(Globals.GUIController._Computer.activeInHierarchy);
             Assert.DoesNotContain(Globals.DataStoreDB.ReadDataFile(Consts.DB_INFO.Tables.AchievementData, null, -1, -1).Cast<DataStoreDB.DataFields.AchievementData>(), a => a.AchievementUnlocked == 1);
         }
@@ -104,38 +98,23 @@ public class RuleTests
         }
     }
 
-    // J4: a mouse button on two actions (Fire Device moved onto the right button of Push / Pull Block) is refused, nothing saved.
-    [Fact]
-    public void MouseButtonOnTwoActionsIsRefused()
-    {
-        using (TestGame game = new TestGame())
-        {
-            const string Keys = "GUI/_KeyBindings/";
-            game.Run("click GUI/_MainMenu/ButtonContainer/Settings", "wait 1", "click GUI/_Settings/Key Bindings", "wait 1");
-            game.Run("click " + Keys + "KeyItemsContainer/Fire Device/KeyAssignedImage", "wait 1", "key Mouse1", "wait 1", "click " + Keys + "OK", "wait 1");
-            Assert.Contains("Invalid. The Button 'Mouse Right' is assigned to 2 activities.", game.Screen());
-            Assert.Equal(0, Globals.DataStoreDB.ReadDataFile(Consts.DB_INFO.Tables.SettingsKeyBindData, null).Cast<DataStoreDB.DataFields.SettingsKeyBindData>().Single(k => k.KeyID == 4).MouseButton);
-        }
-    }
-
-    // J5: the world's grid saved by the game's writer (a record per block ended by 254, a run of n empty fields written as
-    // 255 n) is read back by the level's reader: a block mined and unseen since the save is there and seen again.
+    // J5: the blocks the Alien mines with the pointer beside Metis's teleporter stay mined after a trip up (the AI's word on the
+    // loot pressed through) and back down: the world's grid, saved on the way up by the game's writer (a record per block ended
+    // by 254, a run of n empty fields written as 255 n), is read back by the level's reader as he left it, the blocks still
+    // standing and the air between them.
     [Fact]
     public void SavedWorldGridIsReadBack()
     {
-        using (TestGame game = new TestGame())
+        using (TestGame game = new TestGame().EnterWorld(Consts.TELEPORTER.PLANETS.METIS, true))
         {
-            game.EnterWorld(0);
-            Assert.True(Globals.Blocks.IsSeen(76, 40));
-            Globals.Blocks.SaveData();
-            Globals.Blocks.Mine(76, 40, false);
-            Globals.Blocks.SetSeen(76, 40, false, false);
-            Assert.True(Globals.Blocks.IsEmpty(76, 40));
-
-            for (IEnumerator load = Globals.DataStoreDB.ReadGridData(); load.MoveNext();) { }
-            Assert.False(Globals.Blocks.IsEmpty(76, 40));
-            Assert.True(Globals.Blocks.IsSeen(76, 40));
-            Assert.True(Globals.Blocks.IsEmpty(76, 41));
+            game.Run("point 77.5 39.5", "hold Mouse0 3", "key E", "wait 9", "key Return");
+            Assert.True(Globals.GUIController._Computer.activeInHierarchy);
+            game.Run("click " + Computer + "TheWheelController/TELEPORT", "wait 2", "click " + Teleporter + "TeleportButton", "wait 1", "click GUI/_WorldMap/Teleport", "wait 10");
+            Assert.Equal(Consts.TELEPORTER.PLANETS.METIS, Globals.DataStoreGeneral.CurrWorldID);
+            Assert.True(Globals.Blocks.IsEmpty(77, 39));
+            Assert.True(Globals.Blocks.IsSeen(77, 39));
+            Assert.False(Globals.Blocks.IsEmpty(78, 39));
+            Assert.True(Globals.Blocks.IsEmpty(77, 41));
         }
     }
 }
