@@ -15,10 +15,9 @@ public class MiscTests
     {
         using (TestGame game = TestGame.Restarted().LoadGame())
         {
-            game.Run("down LeftControl", "key D", "up LeftControl");
-            Assert.True(Globals.GUIController._DevConsole.activeSelf);
             int energy = Globals.DataStoreGeneral.CurrEnergy;
-            game.Run("type add energy 50", "key Return");
+            game.DevConsole("add energy 50");
+            Assert.True(Globals.GUIController._DevConsole.activeSelf);
             Assert.Equal(energy + 50, Globals.DataStoreGeneral.CurrEnergy);
             Assert.Contains("add energy 50", game.Screen());
             game.Run("type add energy 5; add energy 7", "key Return");
@@ -55,14 +54,16 @@ public class MiscTests
                 Assert.False(Globals.GUIController._GDPR_Testing.activeSelf);
                 string key = Globals.DataStoreGeneral.Settings.SerialKey;
                 Assert.NotEqual("", key);
-                Globals.DataStoreGeneral.LoadSettings();
-                Assert.Equal(key, Globals.DataStoreGeneral.Settings.SerialKey);
 
                 // An exception the game meets (here the console's test one, at the new game's ship) is sent at once, with the player's key.
                 game.Run("click GUI/_GameDifficulty/Start", "wait 6");
                 game.PressThroughIntro();
                 game.DevConsole("create exception");
                 Assert.Contains(UnityWebRequest.Sent, s => s.Contains("TYPE98|" + key + "|ArgumentException: Devconsole test exception"));
+
+                // The key is saved: the game started again has it.
+                using (TestGame again = new TestGame(game.Home))
+                    Assert.Equal(key, Globals.DataStoreGeneral.Settings.SerialKey);
             }
         }
         finally

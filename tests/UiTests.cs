@@ -63,7 +63,8 @@ public class UiTests
         }
     }
 
-    // A saved game's statistics on two planets, as the game saves them: the kills given on the first, one more on the second.
+    // The saved game the achievement and statistics tests load (written in its save as the game writes it): its statistics on
+    // two planets, the kills given on the first, one more on the second.
     static Action SavedStats(int kills)
     {
         return () =>
@@ -180,9 +181,10 @@ public class UiTests
         }
     }
 
-    // J20, J7: the Esc menu's fade takes the pointer from the computer behind it: a click on the teleport button is refused and
-    // the menu still answers (Cancel closes it); the button then takes the Alien to Metis, where the laser held with the pointer
-    // left on the HUD's backpack button does not mine the block behind it, and does once the pointer is moved onto the block.
+    // J20, J7: the Esc menu's fade takes the pointer from the computer behind it: a click on the teleport button is refused (no
+    // world loads) and the menu still answers (Cancel closes it); the button then takes the Alien to Metis, where the laser held
+    // with the pointer left on the HUD's backpack button does not mine the block behind it, and does once the pointer is moved
+    // onto the block.
     [Fact]
     public void OpenPanelAndHudTakeThePointerFromWhatIsBehind()
     {
@@ -190,10 +192,11 @@ public class UiTests
         {
             const string Teleport = "click " + TestGame.Teleporter + "TeleportButton";
             game.Run("key Escape", "wait 0.2", Teleport, "wait 1");
-            Assert.Contains("TeleportButton is behind the open panel's _ModalFade", game.Output.ToString());
             Assert.False(Globals.DataStoreGeneral.LoadingWorld);
-            game.Run("click GUI/_EscMenu/Cancel", "wait 0.5", Teleport, "wait 10");
+            Assert.True(Globals.GUIController.IsPanelOpen("ESC_MENU"));
+            game.Run("click GUI/_EscMenu/Cancel", "wait 0.5");
             Assert.False(Globals.GUIController.IsPanelOpen("ESC_MENU"));
+            game.Run(Teleport, "wait 10");
             Assert.Equal(Consts.INVENT.ITEM_PLANET_ID.GAZA, Globals.DataStoreGeneral.CurrWorldID);
 
             game.Run("point 76.5 39.5", "click GUI/_TheHud/MainPanel/BackpackButton", "hold Mouse0 3", "wait 1");
