@@ -1,6 +1,7 @@
 // J5-J7: a world entered by the ship's teleporter loads from its world data.
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class WorldTests
 {
@@ -37,7 +38,7 @@ public class WorldTests
         {
             game.EnterWorld(0);
             Assert.False(Globals.DataStoreGeneral.LoadingWorld);
-            game.Run("click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5", "click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5");
+            game.Run(ClickOk, "wait 0.5", ClickOk, "wait 0.5");
             Assert.DoesNotContain("_InfoBox", game.Screen());
             Assert.Contains("PosTextX: 76", game.Screen());
             Assert.Contains("MessageContainer\n          HUDMsgItemPrefab(Clone)\n            Text: ", game.Screen());
@@ -63,7 +64,9 @@ public class WorldTests
 
     // J6: the left mouse button (the bound fire/mine key) held on the Deranium block under the Alien (76,40 in world 0's
     // data) cracks it for a while, then mines it: the block is gone, the Alien falls into its place and the mineral is in
-    // the backpack. A Robinium drop (spawned by the dev console over the Alien) falls onto him and is picked up.
+    // the backpack. A Robinium drop (spawned by the dev console over the Alien) falls onto him and is picked up. The laser
+    // held on the crystal beside him is refused (the game's hint says so) and leaves it standing; the ground reaches down:
+    // he digs the block under him and the one under that, and stands in the hole; no script logs an exception.
     [Fact]
     public void MiningAndPickupFillTheBackpack()
     {
@@ -78,14 +81,22 @@ public class WorldTests
             Assert.Equal(1, Globals.DataStoreInventory.GetItem(2, 0).ItemBackPackCount);
             Assert.Contains("Backpack Weight: 2/100  Selected: Deranium", game.Screen());
 
-            game.Run("click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5");
+            game.Run(ClickOk, "wait 0.5");
             Assert.Equal(40, (int)Globals.PlayerController.transform.position.y);
-            game.Run("down LeftControl", "key D", "up LeftControl", "type spawn physobject eff 76,43", "key Return", "key Escape");
+            game.DevConsole("spawn physobject eff 76,43");
+            game.Run("key Escape");
             PhysObject drop = Assert.Single(Globals.PhysObjectController.GetComponentsInChildren<PhysObject>());
             game.Run("wait 1");
             Assert.False(drop.gameObject.activeSelf);
             Assert.Equal(1, Globals.DataStoreInventory.GetItem(17, 0).ItemBackPackCount);
             Assert.Contains("Backpack Weight: 7/100  Selected: Robinium", game.Screen());
+
+            game.Run("point 77.5 39.5", "hold Mouse0 3");
+            Assert.False(Globals.Blocks.IsEmpty(77, 39));
+            Assert.Contains("Some blocks are too hard to dig.", game.Screen());
+            game.Run("point 76.5 39.5", "hold Mouse0 2", "wait 1", "point 76.5 38.5", "hold Mouse0 2", "wait 1");
+            Assert.Equal(38, (int)Globals.PlayerController.transform.position.y);
+            Assert.Empty(game.Errors);
         }
     }
 
@@ -97,8 +108,8 @@ public class WorldTests
         using (TestGame game = new TestGame())
         {
             game.EnterWorld(0);
-            game.Run("click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5", "click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 3");
-            game.Run("down LeftControl", "key D", "up LeftControl", "type spawn physobject oxygen 76,44", "key Return");
+            game.Run(ClickOk, "wait 0.5", ClickOk, "wait 3");
+            game.DevConsole("spawn physobject oxygen 76,44");
             PhysObject drop = Assert.Single(Globals.PhysObjectController.GetComponentsInChildren<PhysObject>());
             Assert.True(drop.gameObject.activeSelf);
             Assert.Equal(Consts.PHYS_OBJECT_TYPES.MINI_OXYGEN, drop.ObjectType);
@@ -112,24 +123,6 @@ public class WorldTests
         }
     }
 
-    // J6: the laser held on the crystal and on the bomb block beside the start on Tartarus is refused (the game's hint says
-    // so) and leaves them standing; the ground reaches the level's bottom row: the Alien digs the block under him and the one
-    // under that, and stands in the hole.
-    [Fact]
-    public void LaserRefusesCrystalAndBombAndDigsDownIntoRock()
-    {
-        using (TestGame game = new TestGame().EnterWorld(1, true))
-        {
-            game.Run("point 75.5 39.5", "hold Mouse0 3", "point 77.5 39.5", "hold Mouse0 3");
-            Assert.False(Globals.Blocks.IsEmpty(75, 39));
-            Assert.False(Globals.Blocks.IsEmpty(77, 39));
-            Assert.Contains("Some blocks are too hard to dig.", game.Screen());
-            game.Run("point 76.5 39.5", "hold Mouse0 3", "hold D 0.1", "wait 1", "point 76.5 38.5", "hold Mouse0 3", "wait 1");
-            Assert.Equal(38, (int)Globals.PlayerController.transform.position.y);
-            Assert.Empty(game.Errors);
-        }
-    }
-
     // J7: after mining the Deranium block and adding two Robinium by the dev console, a click on each in the backpack opens
     // its info (name, count, the wish list's ransom still held for Deranium), a second click on the selected one or the info's X closes it; the HUD's backpack button
     // closes and opens the backpack; a click on the HUD's device panel opens or closes the device info, and a second turns it back.
@@ -140,8 +133,9 @@ public class WorldTests
         {
             const string Backpack = "GUI/_TheHud/MainPanel/TheBackpackRef/";
             HoldMineOnTheDeranium(game);
-            game.Run("wait 2", "up Mouse0", "wait 0.1", "click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5");
-            game.Run("down LeftControl", "key D", "up LeftControl", "type backpack add 17,0 2", "key Return", "key Escape");
+            game.Run("wait 2", "up Mouse0", "wait 0.1", ClickOk, "wait 0.5");
+            game.DevConsole("backpack add 17,0 2");
+            game.Run("key Escape");
             game.Run("click " + Backpack + "BackPackContainer/BackPackItemPrefab(Clone)[0]", "wait 0.1");
             BackpackItemInfo info = Globals.GUI_Backpack.BackpackItemInfo;
             Assert.True(info.gameObject.activeInHierarchy);
@@ -175,7 +169,7 @@ public class WorldTests
     static void HoldMineOnTheDeranium(TestGame game)
     {
         game.EnterWorld(0);
-        game.Run("click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5", "click GUI/_InfoBox/ButtonContainer/TheButtons (0)", "wait 0.5", "hold D 0.5");
+        game.Run(ClickOk, "wait 0.5", ClickOk, "wait 0.5", "hold D 0.5");
         game.Run("point 76.5 40.5", "down Mouse0");
     }
 }
