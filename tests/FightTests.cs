@@ -33,10 +33,11 @@ public class FightTests
         return Globals.EnemyController.GetComponentsInChildren<EnemyAI>(true).FirstOrDefault(e => e.EnemyIsActive);
     }
 
-    // J14, J15: the level's spawn template (template 0, a Strank) puts one enemy in the world (off screen); the player walking
-    // towards it comes into its attraction zone, which turns it towards him, and its touch hurts him. The gun key takes out the
-    // primary gun; the fire button aimed at the enemy shoots one of its pooled shots, which flies to the enemy's touch trigger,
-    // hurts it and shows its impact; more kill it.
+    // J14, J15: the level's spawn template (template 0, a Strank) puts one enemy in the world (off screen). The gun key takes out
+    // the primary gun, whose shots fired into the floor, more than its pool holds (ten), come back to the pool once their impacts
+    // have played out (the impact's particles end and call back). The player walking towards the enemy comes into its
+    // attraction zone, which turns it towards him, and its touch hurts him; the fire button aimed at the enemy shoots one of the
+    // pooled shots, which flies to the enemy's touch trigger, hurts it and shows its impact; more kill it.
     [Fact]
     public void EnemyChasesHurtsAndDiesOfThePlayersShots()
     {
@@ -48,14 +49,21 @@ public class FightTests
             Assert.Equal(1, Globals.EnemyController.EnemiesActiveGet());
             Assert.Equal(0, enemy.GetEnemySpawnTemplateID());
 
-            game.Run("hold " + (enemy.TheBody.transform.position.x < Globals.PlayerController.transform.position.x ? "A" : "D") + " 1.5");
-            Assert.True(Until(game, () => enemy._inPlayerAttractionZone && enemy._lockedOntoPlayer && enemy._currMoveDir == (int)Mathf.Sign(Globals.PlayerController.transform.position.x - enemy.TheBody.transform.position.x)));
-            float health = Health();
-            Assert.True(Until(game, () => Health() < health));
-
             game.Run("key Alpha1");
             Assert.Equal(Globals.PlayerController.PlayerInfo.DevicePrimary, Globals.PlayerController.PlayerInfo.CurrDevice);
             Assert.Empty(Globals.ProjectileController.GetComponentsInChildren<ProjectileAI>());
+            bool left = enemy.TheBody.transform.position.x < Globals.PlayerController.transform.position.x;
+            for (int shots = 0; shots < 12; shots++)
+            {
+                FireAt(game, Globals.PlayerController.transform.position + new Vector3(left ? 2f : -2f, -1f, 0f));
+                game.Run("wait 0.5");
+            }
+
+            game.Run("hold " + (left ? "A" : "D") + " 1.5");
+            Assert.True(Until(game, () => enemy._inPlayerAttractionZone && enemy._lockedOntoPlayer && enemy._currMoveDir == (int)Mathf.Sign(Globals.PlayerController.transform.position.x - enemy.TheBody.transform.position.x)));
+            float health = Health();
+            Assert.True(Until(game, () => Health() < health));
+            Assert.False(enemy.HealthBar.activeSelf);
             FireAt(game, enemy.TheBody.transform.position);
             // (the shot may already have reached the enemy at his side: its collider stands till its impact has played)
             ProjectileAI shot = Globals.ProjectileController.GetComponentsInChildren<ProjectileAI>(true).Single(p => p.ColliderObject.activeSelf);
@@ -203,35 +211,10 @@ public class FightTests
         }
     }
 
-    // J15: a shot's pool slot comes back once its impact has played out (the impact's particles end and call back): after
-    // more shots into the floor than the pool holds (ten), shots still reach the enemy.
-    [Fact]
-    public void GunStillFiresAfterTenImpacts()
-    {
-        using (TestGame game = Metis())
-        {
-            game.Run("key Alpha1");
-            Vector3 at = Globals.PlayerController.transform.position;
-            for (int shots = 0; shots < 12; shots++)
-            {
-                FireAt(game, at + new Vector3(-2f, -1f, 0f));
-                game.Run("wait 0.5");
-            }
-            game.DevConsole($"spawn enemy 0 1 {(int)at.x + 3},{(int)at.y}");
-            game.Run("key Escape", "wait 0.05");
-            EnemyAI enemy = Globals.EnemyController.GetComponentsInChildren<EnemyAI>().First(e => e.EnemyIsActive && Vector2.Distance(e.TheBody.transform.position, at) < 4f);
-            Assert.False(enemy.HealthBar.activeSelf);
-            for (int shots = 0; shots < 5 && !enemy.HealthBar.activeSelf; shots++)
-            {
-                FireAt(game, enemy.TheBody.transform.position);
-                game.Run("wait 0.3");
-            }
-            Assert.True(enemy.HealthBar.activeSelf);
-        }
-    }
-
     // J14: Aura's spawn template puts one of Aura's own enemies in the world, and each of its enemies but the Jaxer (which only its
-    // spawner brings), spawned beside the player by the dev console, comes from its own sprite rows; no script logs an exception.
+    // spawner brings), spawned by the dev console on the block beside the player (where those living on blocks can stand), comes
+    // from its own sprite rows: it is out, of its type, and drawn, the planet's rows for it holding its state; no script logs an
+    // exception.
     [Fact]
     public void EnemiesOfAPlanetSpawnFromItsOwnRows()
     {
@@ -242,8 +225,12 @@ public class FightTests
             Vector3 at = Globals.PlayerController.PlayerInfo.TheBody.transform.position;
             foreach (int type in Enumerable.Range(0, Consts.ENEMY.TERRATOR.ID).Where(t => t != Consts.ENEMY.ENEMY_TYPES.JAXER && Utils.IsBitSet(Globals.DataStoreEnemy.GetEnemyData(t).Distribution, world)))
             {
-                game.DevConsole($"spawn enemy {type} 1 {(int)at.x + 3},{(int)at.y}");
+                game.DevConsole($"spawn enemy {type} 1 {(int)at.x + 1},{(int)at.y}");
                 game.Run("key Escape", "wait 0.1");
+                EnemyAI enemy = Globals.EnemyController.GetComponentsInChildren<EnemyAI>().Single(e => e.EnemyIsActive && e.EnemySlotNo == 1);
+                Assert.Equal(type, enemy.GetEnemyType());
+                Assert.True(SpriteInfo.HasSubType(SpriteInfo.SPRITE_TYPES.ENEMY, type, enemy._currState));
+                Assert.True(enemy._EnemyAnim.Running && enemy._EnemyAnim._TheMeshR.enabled);
             }
             Assert.Empty(game.Errors);
         }
