@@ -63,8 +63,8 @@ public class UiTests
         }
     }
 
-    // The saved game the achievement and statistics tests load (written in its save as the game writes it): its statistics on
-    // two planets, the kills given on the first, one more on the second.
+    // The saved game the achievement and statistics tests load, its table written straight into the save as the game writes it:
+    // the statistics on two planets, the kills given on the first, one more on the second.
     static Action SavedStats(int kills)
     {
         return () =>
