@@ -133,7 +133,7 @@ public class MenuTests
 
     // J4: a key's (or controller button's) image clicked opens the bind window over the waiting panel; Escape closes the bind
     // window alone, the pending rebind kept. A key or a mouse button on two actions is refused and nothing saved; OK saves the
-    // keys, mouse and controller buttons bound, Reset brings back the shipped ones.
+    // keys, mouse and controller buttons bound, Reset brings back the shipped keys; Controller enabled ticked off is kept.
     [Fact]
     public void KeysMouseAndControllerButtonsAreBoundConflictsShownSavedAndReset()
     {
@@ -164,7 +164,10 @@ public class MenuTests
             game.Run("click " + Keys + "KeyItemsContainer/Move Right/KeyAssignedImage", "wait 1", "key A", "wait 1", "click " + Keys + "OK", "wait 1");
             Assert.Contains("Invalid. The key 'A' is assigned to 2 activities.", game.Screen());
             Assert.Equal((int)KeyCode.W, StoredKey((int)KeyBindings.Control.SECONDARY_CONFIRM).KeyCode);
-            game.Run(ClickOk, "wait 1", "click " + Keys + "KeyItemsContainer/Move Right/KeyAssignedImage", "wait 1", "key D", "wait 1", "click " + Keys + "OK", "wait 1");
+            // (a click picks a row whose name holds "/")
+            game.Run(ClickOk, "wait 1", "click " + Keys + "KeyItemsContainer/Push / Pull Block", "wait 1");
+            Assert.Equal((int)KeyBindings.Control.PRI_MOVE_BLOCK, Globals.GUIController._KeyBindings.GetComponent<KeyBindings>().SelectedKey);
+            game.Run("click " + Keys + "KeyItemsContainer/Move Right/KeyAssignedImage", "wait 1", "key D", "wait 1", "click " + Keys + "OK", "wait 1");
             Assert.Null(GameHost.FindPath(Keys));
             Assert.Equal((int)KeyCode.Space, StoredKey((int)KeyBindings.Control.SECONDARY_CONFIRM).KeyCode);
             Assert.Equal(Consts.CONTROLLERS.BUTTON.STICK_L, StoredKey((int)KeyBindings.Control.SECONDARY_CONFIRM).ControllerButton);
@@ -175,6 +178,10 @@ public class MenuTests
             game.Run("click GUI/_Settings/Key Bindings", "wait 1", "click " + Keys + "Reset", "wait 1", ClickOk, "wait 1");
             Assert.Equal((int)KeyCode.W, StoredKey((int)KeyBindings.Control.SECONDARY_CONFIRM).KeyCode);
             Assert.Equal(KeyCode.W, Globals.GUIController.SettingsKeyBindings[(int)KeyBindings.Control.SECONDARY_CONFIRM].KeyCode);
+
+            // Controller enabled ticked off, OK: the settings' OK saves it.
+            game.Run("click " + Keys + "ControllerEnabled", "click " + Keys + "OK", "wait 1", "click GUI/_Settings/OK", "wait 1");
+            Assert.Equal(0, StoredSettings().ControllerEnabled);
         }
     }
 

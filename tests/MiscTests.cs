@@ -9,7 +9,8 @@ using Xunit;
 
 public class MiscTests
 {
-    // J23: the console (Ctrl+D at the ship computer, on a build started with -console) takes typed commands; Escape closes it.
+    // J23: the console (Ctrl+D at the ship computer, on a build started with -console) takes typed commands; a bad one stays
+    // in red, and the next typed has its normal colour back; Escape closes it.
     [Fact]
     public void DevConsoleAddsEnergy()
     {
@@ -23,7 +24,11 @@ public class MiscTests
             game.Run("type add energy 5; add energy 7", "key Return");
             Assert.Equal(energy + 62, Globals.DataStoreGeneral.CurrEnergy);
             game.Run("type no such command", "key Return");
-            Assert.Equal("no such command", Globals.GUIController._DevConsole.GetComponent<DevConsole>().Command.text);
+            TMPro.TMP_InputField command = Globals.GUIController._DevConsole.GetComponent<DevConsole>().Command;
+            Assert.Equal("no such command", command.text);
+            Assert.Equal(Color.red, command.textComponent.color);
+            game.Run("type add energy 1");
+            Assert.Equal(Globals.GUIController.OrangeLightColor, command.textComponent.color);
             game.Run("key Escape");
             Assert.False(Globals.GUIController._DevConsole.activeSelf);
         }

@@ -1,24 +1,33 @@
-// The 2D physics queries the game reads back: a grave dropped where another lies finds it by its collider and takes its loot.
-using System.Collections.Generic;
+// The 2D physics queries the game reads back: a dead Alien's grave dropped where an earlier one lies finds it by its collider
+// and takes its loot; the player comes into a grave's trigger to open it.
 using System.Linq;
-using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class PhysicsQueryTests
 {
-    // Two graves dropped on one spot in Metis (as the backpack drops its overflow) merge: one stays, holding both packets' items.
+    // J8, J17, J18: the Alien dies on Tartarus (the dev console's "kill player") with its teleporter tokens, and again at the same
+    // spot with a Deranium: each death leaves a grave, the second merging into the first. Back down, a step towards the grave and
+    // E open it, and Take All takes both deaths' loot into the backpack.
     [Fact]
-    public void GraveDroppedOnAnotherMergesTheirLoot()
+    public void DeadAliensGravesMergeAndOpenWithTheirLoot()
     {
-        using (TestGame game = new TestGame().EnterWorld(2, true))
+        int tartarus = Consts.INVENT.ITEM_PLANET_ID.BARON;
+        using (TestGame game = new TestGame().EnterWorld(tartarus, true))
         {
-            Vector2 spot = Globals.PlayerController.transform.position;
-            int grave = Consts.PHYS_OBJECT_TYPES.GRAVE;
-            Globals.PhysObjectController.SpawnObject(spot, grave, new List<Packet.PacketData> { new Packet.PacketData { ItemType = 1, ItemID = 2, Qty = 3 } }, 0, false);
-            Globals.PhysObjectController.SpawnObject(spot, grave, new List<Packet.PacketData> { new Packet.PacketData { ItemType = 1, ItemID = 2, Qty = 4 }, new Packet.PacketData { ItemType = 1, ItemID = 5, Qty = 1 } }, 0, false);
-            PhysObject[] graves = Globals.PhysObjectController.GetComponentsInChildren<PhysObject>().Where(p => p.ObjectType == grave).ToArray();
-            Assert.Single(graves);
-            Assert.Equal(new[] { "2x7", "5x1" }, graves[0].PacketItems.Select(i => i.ItemID + "x" + i.Qty).OrderBy(s => s));
+            foreach (string loot in new[] { "backpack get all tokens", "backpack add 2,0 1" })
+            {
+                game.DevConsole(loot + "; kill player");
+                game.Run("key Escape", "wait 4", ClickOk, "wait 12", ClickPlanet(tartarus), "wait 1", "click " + Teleporter + "TeleportButton", "wait 1", "click GUI/_WorldMap/Teleport", "wait 8");
+            }
+            PhysObject grave = Assert.Single(Globals.PhysObjectController.GetComponentsInChildren<PhysObject>(), p => p.ObjectType == Consts.PHYS_OBJECT_TYPES.GRAVE);
+            Assert.Equal(12, grave.PacketItems.Count);
+            game.Run("hold D 0.3", "key E", "wait 1");
+            Assert.Contains("TheTitle: Grave", game.Screen());
+            game.Run("click GUI/_Packet/Take All", "wait 1");
+            Assert.False(grave.InteractObject.gameObject.activeSelf);
+            Assert.Equal(1, Globals.DataStoreInventory.GetItem(2, 0).ItemBackPackCount);
+            Assert.Empty(game.Errors);
         }
     }
 }

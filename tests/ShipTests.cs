@@ -109,6 +109,9 @@ public class ShipTests
             // a token clicked shows what it unlocks
             game.Run("click " + Teleporter + "PlanetTokens/ShipPlanetTokenItem (0)", "wait 1");
             Assert.Contains("InfoBoxDesc: Teleporter Token<br>Contains part of the code to unlock the teleporter to Tartarus", game.Screen());
+            // the planet's lists show what it holds: an enemy clicked shows its info
+            game.Run("click " + Teleporter + "TabScrollViews (8)/ScrollViewContent/ShipPlanetItem (1)", "wait 1");
+            Assert.Contains("InfoBoxTitle: Oyse", game.Screen());
             game.Run(ClickPlanet(Consts.INVENT.ITEM_PLANET_ID.BARON), "wait 1", "click " + Teleporter + "TeleportButton", "wait 1");
             Assert.Contains("We need to collect all the Teleporter tokens on Metis before this planet is unlocked.", game.Screen());
             Assert.False(Globals.DataStoreGeneral.LoadingWorld);

@@ -80,7 +80,7 @@ public class UiTests
     }
 
     // J20: Escape at the ship computer pauses ("Save & Exit", no world); the keys reach "Save & Exit", which saves the game
-    // and goes back to the main menu.
+    // and goes back to the main menu. The game loaded again, one Escape opens the menu and the next closes it.
     [Fact]
     public void EscMenuSavesAndExits()
     {
@@ -101,6 +101,11 @@ public class UiTests
             Assert.Equal(1f, Time.timeScale);
             var saved = Globals.DataStoreDB.ReadDataFile(Consts.DB_INFO.Tables.GameData, null, 1, -1).Cast<DataStoreDB.DataFields.GameData>().Single();
             Assert.Equal(77, (int)saved.CurrEnergy);
+
+            game.LoadGame().Run("key Escape", "wait 0.2");
+            Assert.True(Globals.GUIController.IsPanelOpen("ESC_MENU"));
+            game.Run("key Escape", "wait 0.2");
+            Assert.False(Globals.GUIController.IsPanelOpen("ESC_MENU"));
         }
     }
 

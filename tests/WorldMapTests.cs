@@ -1,5 +1,7 @@
 // J13: the world map, opened by the ship teleporter's button once the game has stored a planet's minimap on the Alien's return.
+using System.Collections.Generic;
 using System.Linq;
+using UnityEngine;
 using Xunit;
 using static TestGame;
 
@@ -8,8 +10,8 @@ public class WorldMapTests
     // A new game (tutorial skipped) sends the Alien to Tartarus, where it lands on the teleporter "Oris' Arena"; the dev console
     // takes it to the second, "The Underbelly", inside its trigger, where E asks to return with an empty backpack, and the game
     // saves the world on the way up (and unloads it: no script logs an exception). The map shows the planet, both teleporters
-    // used (the one left from selected), the scanner locked until built, and its help; Teleport at the first, picked in the
-    // list, sends the Alien down there.
+    // used (the one left from selected), the scanner locked until built (then ticking three items and refusing a fourth), and
+    // its help; Teleport at the first, picked in the list, sends the Alien down there.
     [Fact]
     public void MapOfAVisitedPlanetListsItsTeleportersAndTeleportsToThePickedOne()
     {
@@ -26,8 +28,6 @@ public class WorldMapTests
             Assert.Contains("TheTeleporterListBoxItemText: Oris' Arena", screen);
             Assert.Contains("TheTeleporterListBoxItemText: The Underbelly", screen);
             Assert.Equal(1, Globals.GUIController._WorldMap.selectedTeleporter);
-            game.Run("click GUI/_WorldMap/theTeleportersListBox/content/Teleporter (0)", "wait 1");
-            Assert.Equal(0, Globals.GUIController._WorldMap.selectedTeleporter);
 
             game.Run("click GUI/_WorldMap/ItemScannerDisable", "wait 1");
             Assert.Contains("The Item Scanner Upgrade needs to be built in the Customization panel before this can be used.", game.Screen());
@@ -37,6 +37,18 @@ public class WorldMapTests
             Assert.False(Globals.GUIController._WorldMapHelp.gameObject.activeInHierarchy);
             Assert.True(Globals.GUIController._WorldMap.gameObject.activeInHierarchy);
 
+            // (the scanner built at the ship by the dev console: three items ticked show their numbers)
+            game.Run("click GUI/_WorldMap/Cancel", "wait 1");
+            game.DevConsole("build item 26,9");
+            game.Run("key Escape", "click " + Teleporter + "TeleportButton", "wait 1");
+            List<Transform> rows = Globals.GUIController._WorldMap.theItemScannerListBox.content.Cast<Transform>().Where(t => t.GetComponent<WorldMapIconsItem>()).ToList();
+            foreach (Transform row in rows.Where(r => r.gameObject.activeSelf).Take(4))
+                game.Run("click GUI/_WorldMap/theItemScannerListBox/content/" + row.name + "[" + rows.IndexOf(row) + "]/TheChkBox", "wait 0.5");
+            Assert.True(Globals.GUIController._WorldMap.ItemScannerNums.All(n => n.activeSelf));
+            Assert.Contains("The scanner can only handle a maximum of 3 items at a time.", game.Screen());
+
+            game.Run(ClickOk, "wait 1", "click GUI/_WorldMap/theTeleportersListBox/content/Teleporter (0)", "wait 1");
+            Assert.Equal(0, Globals.GUIController._WorldMap.selectedTeleporter);
             game.Run("click GUI/_WorldMap/Teleport", "wait 1");
             Assert.False(Globals.GUIController._WorldMap.gameObject.activeInHierarchy);
             Assert.True(Globals.DataStoreGeneral.LoadingWorld);

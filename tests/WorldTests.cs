@@ -66,7 +66,8 @@ public class WorldTests
     // data) cracks it for a while, then mines it: the block is gone, the Alien falls into its place and the mineral is in
     // the backpack. A Robinium drop (spawned by the dev console over the Alien) falls onto him and is picked up. The laser
     // held on the crystal beside him is refused (the game's hint says so) and leaves it standing; the ground reaches down:
-    // he digs the block under him and the one under that, and stands in the hole; no script logs an exception.
+    // he digs the block under him and the one under that (a drop lying in the hole), and stands in the hole; no script logs
+    // an exception.
     [Fact]
     public void MiningAndPickupFillTheBackpack()
     {
@@ -94,7 +95,10 @@ public class WorldTests
             game.Run("point 77.5 39.5", "hold Mouse0 3");
             Assert.False(Globals.Blocks.IsEmpty(77, 39));
             Assert.Contains("Some blocks are too hard to dig.", game.Screen());
-            game.Run("point 76.5 39.5", "hold Mouse0 2", "wait 1", "point 76.5 38.5", "hold Mouse0 2", "wait 1");
+            game.Run("point 76.5 39.5", "hold Mouse0 2", "wait 1");
+            // (a health drop, his health full, lies in the hole with him: it stands on ground of its own, which doesn't hold him)
+            game.DevConsole("spawn physobject health 76,41");
+            game.Run("key Escape", "wait 1", "point 76.5 38.5", "hold Mouse0 2", "wait 1");
             Assert.Equal(38, (int)Globals.PlayerController.transform.position.y);
             Assert.Empty(game.Errors);
         }
