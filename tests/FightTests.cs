@@ -281,4 +281,40 @@ public class FightTests
             Assert.True(Until(game, () => jaxer().TheBody.transform.position.y > 44f, 3f));
         }
     }
+
+    // J16, J17: the final level's boss fight (the console's "jump to final", "spawn boss"): the two Terrators fly in through the
+    // level's grid; as each comes into the Alien's view the console's "kill something one" leaves it its head alone, which his
+    // shots bring down, with no exception (a hit segment may drop a pickup where it flies). The chest's ice breaks; he walks
+    // to it on the ground and E opens it.
+    [Fact]
+    public void BossTerratorsShotDownOnTheFinalLevel()
+    {
+        using (TestGame game = new TestGame().EnterWorld(Consts.TELEPORTER.PLANETS.AURA, true))
+        {
+            game.DevConsole("jump to final");
+            game.Run("wait 10");
+            game.DevConsole("something eat off; player damage off");
+            game.Run("key Escape");
+            game.DevConsole("spawn boss");
+            game.Run("wait 10", TestGame.ClickOk, "wait 1", "key Alpha1");
+            foreach (TerratorController terrator in Globals.LevelController.TerratorSpawner.GetComponentsInChildren<TerratorController>(true))
+            {
+                Assert.True(Until(game, () => terrator.IsActive() && Vector2.Distance(terrator.TheHead.transform.position, Globals.PlayerController.transform.position) < 12f));
+                game.DevConsole("kill something one");
+                game.Run("key Escape");
+                for (int shots = 0; shots < 100 && terrator.IsActive(); shots++)
+                {
+                    FireAt(game, terrator.TheHead.transform.position);
+                    game.Run("wait 0.1");
+                }
+                Assert.True(Until(game, () => !terrator.body.activeSelf, 10f));
+            }
+            Assert.Equal(2, Globals.DataStoreGeneral.TerratorsKilled);
+            Assert.Empty(game.Errors);
+            FixturePuzzleChest chest = Globals.LevelController.fixturesGroup.GetComponentInChildren<FixturePuzzleChest>();
+            Assert.True(Until(game, () => chest.Trigger.activeSelf, 5f));
+            game.Run("hold A 3.3", "key E", "wait 1");
+            Assert.Contains("ItemName: Wowium", game.Screen());
+        }
+    }
 }

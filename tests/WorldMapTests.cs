@@ -68,4 +68,24 @@ public class WorldMapTests
             Assert.Equal(76, (int)Globals.PlayerController.transform.position.x);
         }
     }
+
+    // Aura's landing teleporter, "Winter Hide", stands over the Alien's start: a hop of the jetpack (W) into it and E take him up.
+    // The map lists it, shows the one puzzle Aura's grid holds (none solved), and Teleport lands him there.
+    [Fact]
+    public void AurasLandingTeleporterTakesTheAlienUpAndIsOnTheMap()
+    {
+        using (TestGame game = new TestGame().EnterWorld(Consts.TELEPORTER.PLANETS.AURA, true))
+        {
+            game.Run("hold W 0.2", "key E", "wait 1", ClickOk, "wait 6");
+            Assert.True(Globals.GUIController._Computer.activeInHierarchy);
+            game.Run(ClickPlanet(Consts.TELEPORTER.PLANETS.AURA), "wait 1", "click " + Teleporter + "TeleportButton", "wait 1");
+            string screen = game.Screen();
+            Assert.Contains("TheTeleporterListBoxItemText: Winter Hide", screen);
+            Assert.Contains("PuzzlesSolved: Puzzles Solved 0/1", screen);
+            game.Run("click GUI/_WorldMap/Teleport", "wait 10");
+            Assert.Equal(0, Globals.DataStoreGeneral.CurrWorldID);
+            Assert.Equal(76, (int)Globals.PlayerController.transform.position.x);
+            Assert.Empty(game.Errors);
+        }
+    }
 }
