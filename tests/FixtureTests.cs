@@ -110,18 +110,18 @@ public class FixtureTests
         }
     }
 
-    // J17: the player digs down into the Deranium under him, then mines the block beside him that holds up a falling block
-    // (75,41), which drops onto its stop collider and settles into the grid there.
+    // J17: the player digs down into the Deranium under him, then mines the block beside him, steps into it and mines the next,
+    // which holds up a falling block (74,41): it drops onto its stop collider and settles into the grid there.
     [Fact]
     public void FallingBlockSettlesWhereItLands()
     {
         using (TestGame game = Enter())
         {
-            game.Run("point 76.5 40.5", "hold Mouse0 2", "wait 0.5", ClickOk, "wait 1", "point 75.5 40.5", "down Mouse0");
+            game.Run("point 76.5 40.5", "hold Mouse0 2", "wait 0.5", ClickOk, "wait 1", "point 75.5 40.5", "hold Mouse0 2", "wait 1", "hold A 0.3", "point 74.5 40.5", "down Mouse0");
             for (int i = 0; i < 40 && Globals.PhysBlockController.PhysBlocksActive == 0; i++) game.Run("wait 0.1");
             game.Run("up Mouse0", "wait 2");
-            Assert.False(Globals.Blocks.IsEmpty(75, 40));
-            Assert.True(Globals.Blocks.IsEmpty(75, 41));
+            Assert.False(Globals.Blocks.IsEmpty(74, 40));
+            Assert.True(Globals.Blocks.IsEmpty(74, 41));
             Assert.Equal(0, Globals.PhysBlockController.PhysBlocksActive);
         }
     }

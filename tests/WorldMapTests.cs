@@ -59,14 +59,14 @@ public class WorldMapTests
         }
     }
 
-    // Aura's landing teleporter, "Winter Hide", stands over the Alien's start: a hop of the jetpack (W) into it and E take him up.
+    // Aura's landing teleporter, "Winter Hide", stands where the Alien lands: E there takes him up.
     // The map lists it, shows the one puzzle Aura's grid holds (none solved), and Teleport lands him there.
     [Fact]
     public void AurasLandingTeleporterTakesTheAlienUpAndIsOnTheMap()
     {
         using (TestGame game = new TestGame().EnterWorld(Consts.TELEPORTER.PLANETS.AURA, true))
         {
-            game.Run("hold W 0.2", "key E", "wait 1", ClickOk, "wait 6");
+            game.Run("key E", "wait 1", ClickOk, "wait 6");
             Assert.True(Globals.GUIController._Computer.activeInHierarchy);
             game.Run(ClickPlanet(Consts.TELEPORTER.PLANETS.AURA), "wait 1", "click " + Teleporter + "TeleportButton", "wait 1");
             string screen = game.Screen();

@@ -28,8 +28,8 @@ public class WorldTests
     }
 
     // J5, J9: once loaded, the first visit's two hints are closed with OK; the HUD shows the player's block and the log its message
-    // (H hides the HUD's panel and shows it again); the jetpack (W) lifts the Alien from his start (pushed out of the falling block
-    // beside him) and he falls back; holding the right key bound in the key bindings (D) walks him right up to the blocks beside him
+    // (H hides the HUD's panel and shows it again); the jetpack (W) lifts the Alien from his start (in the landing teleporter) and
+    // he falls back; holding the right key bound in the key bindings (D) walks him right up to the blocks beside him
     // (77,41-42); with the jetpack he rises onto them; the camera follows and the HUD's position follows.
     [Fact]
     public void PlayerWalksByTheBoundKeyWithCameraAndHud()
