@@ -9,22 +9,26 @@ using Xunit;
 
 public class MiscTests
 {
-    // J23: the console (Ctrl+D at the ship computer, on a build started with -console) takes typed commands; Escape closes it.
+    // J23: the console (Ctrl+D at the ship computer, on a build started with -console) takes typed commands; a bad one stays
+    // in red, and the next typed has its normal colour back; Escape closes it.
     [Fact]
     public void DevConsoleAddsEnergy()
     {
         using (TestGame game = TestGame.Restarted().LoadGame())
         {
-            game.Run("down LeftControl", "key D", "up LeftControl");
-            Assert.True(Globals.GUIController._DevConsole.activeSelf);
             int energy = Globals.DataStoreGeneral.CurrEnergy;
-            game.Run("type add energy 50", "key Return");
+            game.DevConsole("add energy 50");
+            Assert.True(Globals.GUIController._DevConsole.activeSelf);
             Assert.Equal(energy + 50, Globals.DataStoreGeneral.CurrEnergy);
             Assert.Contains("add energy 50", game.Screen());
             game.Run("type add energy 5; add energy 7", "key Return");
             Assert.Equal(energy + 62, Globals.DataStoreGeneral.CurrEnergy);
             game.Run("type no such command", "key Return");
-            Assert.Equal("no such command", Globals.GUIController._DevConsole.GetComponent<DevConsole>().Command.text);
+            TMPro.TMP_InputField command = Globals.GUIController._DevConsole.GetComponent<DevConsole>().Command;
+            Assert.Equal("no such command", command.text);
+            Assert.Equal(Color.red, command.textComponent.color);
+            game.Run("type add energy 1");
+            Assert.Equal(Globals.GUIController.OrangeLightColor, command.textComponent.color);
             game.Run("key Escape");
             Assert.False(Globals.GUIController._DevConsole.activeSelf);
         }
@@ -55,14 +59,16 @@ public class MiscTests
                 Assert.False(Globals.GUIController._GDPR_Testing.activeSelf);
                 string key = Globals.DataStoreGeneral.Settings.SerialKey;
                 Assert.NotEqual("", key);
-                Globals.DataStoreGeneral.LoadSettings();
-                Assert.Equal(key, Globals.DataStoreGeneral.Settings.SerialKey);
 
                 // An exception the game meets (here the console's test one, at the new game's ship) is sent at once, with the player's key.
                 game.Run("click GUI/_GameDifficulty/Start", "wait 6");
                 game.PressThroughIntro();
                 game.DevConsole("create exception");
                 Assert.Contains(UnityWebRequest.Sent, s => s.Contains("TYPE98|" + key + "|ArgumentException: Devconsole test exception"));
+
+                // The key is saved: the game started again has it.
+                using (TestGame again = new TestGame(game.Home))
+                    Assert.Equal(key, Globals.DataStoreGeneral.Settings.SerialKey);
             }
         }
         finally

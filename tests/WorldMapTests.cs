@@ -1,39 +1,33 @@
 // J13: the world map, opened by the ship teleporter's button once the game has stored a planet's minimap on the Alien's return.
+using System.Collections.Generic;
 using System.Linq;
+using UnityEngine;
 using Xunit;
 using static TestGame;
 
 public class WorldMapTests
 {
-    // A new game (tutorial skipped) sends the Alien to Tartarus, where it lands on the teleporter "Oris' Arena", inside its
-    // trigger (or the dev console takes it to the place given); E asks to return with an empty backpack, and the game saves the world on the way up (and unloads it: no script logs an exception).
-    static TestGame VisitTartarus(string goTo = null)
-    {
-        TestGame game = new TestGame().EnterWorld(Consts.INVENT.ITEM_PLANET_ID.BARON, true);
-        if (goTo != null)
-        {
-            game.DevConsole("player position " + goTo);
-            game.Run("key Escape", "wait 0.5");
-        }
-        game.Run("key E", "wait 1", ClickOk, "wait 6");
-        Assert.Empty(game.Errors);
-        return game;
-    }
-
-    // The map shows the planet, the teleporter used, the scanner locked until built, and its help; Teleport sends the Alien
-    // down at the teleporter picked.
+    // A new game (tutorial skipped) sends the Alien to Tartarus, where it lands on the teleporter "Oris' Arena"; the dev console
+    // takes it to the second, "The Underbelly", inside its trigger, where E asks to return with an empty backpack, and the game
+    // saves the world on the way up (and unloads it: no script logs an exception). The map shows the planet, both teleporters
+    // used (the one left from selected), the scanner locked until built (then ticking three items and refusing a fourth), and
+    // its help; Teleport at the first, picked in the list, sends the Alien down there.
     [Fact]
-    public void MapOfAVisitedPlanetListsItsTeleportersAndTeleportsThere()
+    public void MapOfAVisitedPlanetListsItsTeleportersAndTeleportsToThePickedOne()
     {
-        using (TestGame game = VisitTartarus())
+        using (TestGame game = new TestGame().EnterWorld(Consts.INVENT.ITEM_PLANET_ID.BARON, true))
         {
+            game.DevConsole("player position 101,40");
+            game.Run("key Escape", "wait 0.5", "key E", "wait 1", ClickOk, "wait 6");
+            Assert.Empty(game.Errors);
             Assert.False(Globals.ShipComputer.ScreenDisable.activeInHierarchy);
             Assert.True(Globals.DataStoreDB.ExistsMiniMapPNG(1, 1, false));
             game.Run(ClickPlanet(Consts.INVENT.ITEM_PLANET_ID.BARON), "wait 1", "click " + Teleporter + "TeleportButton", "wait 1");
             string screen = game.Screen();
             Assert.Contains("TheTitle: Planet Map - Tartarus", screen);
             Assert.Contains("TheTeleporterListBoxItemText: Oris' Arena", screen);
-            Assert.Equal(0, Globals.GUIController._WorldMap.selectedTeleporter);
+            Assert.Contains("TheTeleporterListBoxItemText: The Underbelly", screen);
+            Assert.Equal(1, Globals.GUIController._WorldMap.selectedTeleporter);
 
             game.Run("click GUI/_WorldMap/ItemScannerDisable", "wait 1");
             Assert.Contains("The Item Scanner Upgrade needs to be built in the Customization panel before this can be used.", game.Screen());
@@ -43,29 +37,45 @@ public class WorldMapTests
             Assert.False(Globals.GUIController._WorldMapHelp.gameObject.activeInHierarchy);
             Assert.True(Globals.GUIController._WorldMap.gameObject.activeInHierarchy);
 
+            // (the scanner built at the ship by the dev console: three items ticked show their numbers)
+            game.Run("click GUI/_WorldMap/Cancel", "wait 1");
+            game.DevConsole("build item 26,9");
+            game.Run("key Escape", "click " + Teleporter + "TeleportButton", "wait 1");
+            List<Transform> rows = Globals.GUIController._WorldMap.theItemScannerListBox.content.Cast<Transform>().Where(t => t.GetComponent<WorldMapIconsItem>()).ToList();
+            foreach (Transform row in rows.Where(r => r.gameObject.activeSelf).Take(4))
+                game.Run("click GUI/_WorldMap/theItemScannerListBox/content/" + row.name + "[" + rows.IndexOf(row) + "]/TheChkBox", "wait 0.5");
+            Assert.True(Globals.GUIController._WorldMap.ItemScannerNums.All(n => n.activeSelf));
+            Assert.Contains("The scanner can only handle a maximum of 3 items at a time.", game.Screen());
+
+            game.Run(ClickOk, "wait 1", "click GUI/_WorldMap/theTeleportersListBox/content/Teleporter (0)", "wait 1");
+            Assert.Equal(0, Globals.GUIController._WorldMap.selectedTeleporter);
             game.Run("click GUI/_WorldMap/Teleport", "wait 1");
             Assert.False(Globals.GUIController._WorldMap.gameObject.activeInHierarchy);
             Assert.True(Globals.DataStoreGeneral.LoadingWorld);
             Assert.Equal(1, Globals.DataStoreGeneral.CurrWorldID);
             Assert.Equal(75f, Globals.DataStoreDB.ReadDataFile(Consts.DB_INFO.Tables.GameWorldData, null, 1, 1).Cast<DataStoreDB.DataFields.GameWorldData>().Single().SpawnPosX);
+            game.Run("wait 10");
+            Assert.Equal(76, (int)Globals.PlayerController.transform.position.x);
         }
     }
 
-    // Tartarus's second teleporter, "The Underbelly", left from: the map lists it beside the one landed on, and Teleport at the
-    // first, picked in the list, lands the Alien there.
+    // Aura's landing teleporter, "Winter Hide", stands where the Alien lands: E there takes him up.
+    // The map lists it, shows the one puzzle Aura's grid holds (none solved), and Teleport lands him there.
     [Fact]
-    public void MapListsBothTeleportersUsedAndTeleportsToThePickedOne()
+    public void AurasLandingTeleporterTakesTheAlienUpAndIsOnTheMap()
     {
-        using (TestGame game = VisitTartarus("101,40"))
+        using (TestGame game = new TestGame().EnterWorld(Consts.TELEPORTER.PLANETS.AURA, true))
         {
-            game.Run(ClickPlanet(Consts.INVENT.ITEM_PLANET_ID.BARON), "wait 1", "click " + Teleporter + "TeleportButton", "wait 1");
+            game.Run("key E", "wait 1", ClickOk, "wait 6");
+            Assert.True(Globals.GUIController._Computer.activeInHierarchy);
+            game.Run(ClickPlanet(Consts.TELEPORTER.PLANETS.AURA), "wait 1", "click " + Teleporter + "TeleportButton", "wait 1");
             string screen = game.Screen();
-            Assert.Contains("TheTeleporterListBoxItemText: Oris' Arena", screen);
-            Assert.Contains("TheTeleporterListBoxItemText: The Underbelly", screen);
-            Assert.Equal(1, Globals.GUIController._WorldMap.selectedTeleporter);
-            game.Run("click GUI/_WorldMap/theTeleportersListBox/content/Teleporter (0)", "wait 1", "click GUI/_WorldMap/Teleport", "wait 10");
-            Assert.Equal(1, Globals.DataStoreGeneral.CurrWorldID);
+            Assert.Contains("TheTeleporterListBoxItemText: Winter Hide", screen);
+            Assert.Contains("PuzzlesSolved: Puzzles Solved 0/1", screen);
+            game.Run("click GUI/_WorldMap/Teleport", "wait 10");
+            Assert.Equal(0, Globals.DataStoreGeneral.CurrWorldID);
             Assert.Equal(76, (int)Globals.PlayerController.transform.position.x);
+            Assert.Empty(game.Errors);
         }
     }
 }
