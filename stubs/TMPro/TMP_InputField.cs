@@ -26,10 +26,10 @@ namespace TMPro
 			get { return theText; }
 			set
 			{
-				if (theText == (value ?? "")) return;
+				string was = theText;
 				theText = value ?? "";
 				if (textComponent != null) textComponent.text = theText;
-				onValueChanged.Invoke(theText);
+				if (theText != was) onValueChanged.Invoke(theText);
 			}
 		}
 
