@@ -120,9 +120,42 @@ public static partial class GameHost
 	{
 		// The HUD's tab stop 12 is the minimap's item list, scrolled over the minimap's items container.
 		GUI_Hud hud = UIRoot.GetComponentInChildren<GUI_Hud>(true);
+		MiniMapController map = hud.MiniMap;
 		ScrollRect items = hud.TabOrder[12].AddComponent<ScrollRect>();
-		items.content = hud.MiniMap.MiniMapItemsContainer.GetComponent<RectTransform>();
+		items.content = map.MiniMapItemsContainer.GetComponent<RectTransform>();
 		items.viewport = hud.TabOrder[12].GetComponent<RectTransform>();
+		// Stop 1 is the zoom slider, which sets the HUD's zoom; 3 the minimap's view, which the cursor keys scroll; 4-7 and 13 the buttons beside
+		// the minimap (zoom in, zoom out, bigger, smaller, follow); 8-11 the icon toggles, joined to their handlers, which with the item list
+		// sit in the minimap's icons panel that the icons button beside the minimap shows. Each stop's focus control knows its index.
+		hud.TheZoomLevel.minValue = -20;
+		hud.TheZoomLevel.maxValue = 20;
+		hud.TheZoomLevel.wholeNumbers = true;
+		hud.TheZoomLevel.onValueChanged.AddListener(hud.ZoomChange);
+		AddPart<MiniMapMouseScroll>(map.MapContainer);
+		string[] buttons = { "ZoomIn", "ZoomOut", "Bigger", "Smaller", "Follow" };
+		for (int i = 0; i < buttons.Length; i++)
+		{
+			GameObject button = hud.TabOrder[i < 4 ? 4 + i : 13];
+			button.name = buttons[i];
+			button.transform.SetParent(map.transform, false);
+			AddPart<MiniMapZoomButton>(button).ButtonType = i;
+		}
+		map.IconPuzzles.onValueChanged.AddListener(on => map.IconPuzzlesChkChange());
+		map.IconMisc.onValueChanged.AddListener(on => map.IconMiscChkChange());
+		map.IconPortals.onValueChanged.AddListener(on => map.IconPortalsChkChange());
+		map.IconItems.onValueChanged.AddListener(on => map.IconItemsChkChange());
+		GameObject[] stops = { hud.TheZoomLevel.gameObject, map.MapContainer, map.IconPuzzles.gameObject, map.IconMisc.gameObject, map.IconPortals.gameObject, map.IconItems.gameObject };
+		int[] places = { 1, 3, 8, 9, 10, 11 };
+		for (int i = 0; i < stops.Length; i++)
+		{
+			UnityEngine.Object.DestroyImmediate(hud.TabOrder[places[i]]);
+			hud.TabOrder[places[i]] = stops[i];
+			if (i >= 2) stops[i].transform.SetParent(map.MiniMapIcons.transform, false);
+		}
+		hud.TabOrder[12].transform.SetParent(map.MiniMapIcons.transform, false);
+		map.IconsButton.SetActive(true);
+		map.IconsButton.AddComponent<Button>().onClick.AddListener(() => map.MiniMapIcons.SetActive(true));
+		for (int i = 0; i < hud.TabOrder.Length; i++) (hud.TabOrder[i].GetComponent<FocusControlHUD>() ?? AddPart<FocusControlHUD>(hud.TabOrder[i])).TabIdx = i;
 		// The HUD's tab stops, device panel and the backpack's grid stand shown in the HUD.
 		foreach (GameObject stop in hud.TabOrder) stop.SetActive(true);
 		hud.TheDevice.SetActive(true);

@@ -380,9 +380,16 @@ public static partial class GameHost
 				break;
 			case "click":
 			case "hover":
-				// The pointer moves onto the object first, unless an open panel's fade is over it.
+				// The pointer moves onto the object first, unless an open panel's fade is over it, or a group above it takes no clicks (the
+				// pointer then passes it by, off the UI).
 				GameObject target = FindPath(arg), cover = Cover(target);
+				CanvasGroup passed = cover == null ? PassedBy(target) : null;
 				if (target == null) output.WriteLine("no active object " + arg);
+				else if (passed != null)
+				{
+					output.WriteLine(arg + " is under " + passed.name + ", which takes no clicks: the pointer doesn't reach it");
+					EventSystem.PointerMove(null);
+				}
 				else
 				{
 					if (cover != null) output.WriteLine(arg + " is behind the open panel's " + cover.name + ": the pointer doesn't reach it");
@@ -470,6 +477,18 @@ public static partial class GameHost
 		int i = 0;
 		while (i < a.Count && i < b.Count && a[i] == b[i]) i++;
 		return (i < a.Count && i < b.Count ? a[i] < b[i] : a.Count < b.Count) ? fade : null;
+	}
+
+	// The engine's raycaster also passes by an object under a canvas group that blocks no raycasts (a panel the ship computer's wheel hides,
+	// the HUD just after a shot).
+	static CanvasGroup PassedBy(GameObject target)
+	{
+		for (Transform t = target == null ? null : target.transform; t != null; t = t.parent)
+		{
+			CanvasGroup group = t.GetComponent<CanvasGroup>();
+			if (group != null && group.enabled && !group.blocksRaycasts) return group;
+		}
+		return null;
 	}
 
 	// An object's place in the order the UI is drawn (a parent before its children, a child before its later siblings); null off the UI.

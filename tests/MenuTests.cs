@@ -179,8 +179,10 @@ public class MenuTests
             Assert.Equal((int)KeyCode.W, StoredKey((int)KeyBindings.Control.SECONDARY_CONFIRM).KeyCode);
             Assert.Equal(KeyCode.W, Globals.GUIController.SettingsKeyBindings[(int)KeyBindings.Control.SECONDARY_CONFIRM].KeyCode);
 
-            // Controller enabled ticked off, OK: the settings' OK saves it.
-            game.Run("click " + Keys + "ControllerEnabled", "click " + Keys + "OK", "wait 1", "click GUI/_Settings/OK", "wait 1");
+            // Controller enabled ticked off covers the controller's settings at once; OK, then the settings' OK saves it.
+            game.Run("click " + Keys + "ControllerEnabled");
+            Assert.True(Globals.GUIController._KeyBindings.GetComponent<KeyBindings>().ControllerDisablePanel.activeInHierarchy);
+            game.Run("click " + Keys + "OK", "wait 1", "click GUI/_Settings/OK", "wait 1");
             Assert.Equal(0, StoredSettings().ControllerEnabled);
         }
     }

@@ -107,7 +107,7 @@ public class RuleTests
     {
         using (TestGame game = new TestGame().EnterWorld(Consts.TELEPORTER.PLANETS.METIS, true))
         {
-            game.Run("point 77.5 39.5", "hold Mouse0 3", "key E", "wait 9", "key Return");
+            game.Run("point 77.5 39.5", "hold Mouse0 3", "key E", "wait 9", "key Return", "wait 1");
             Assert.True(Globals.GUIController._Computer.activeInHierarchy);
             game.Run("click " + Computer + "TheWheelController/TELEPORT", "wait 2", "click " + Teleporter + "TeleportButton", "wait 1", "click GUI/_WorldMap/Teleport", "wait 10");
             Assert.Equal(Consts.TELEPORTER.PLANETS.METIS, Globals.DataStoreGeneral.CurrWorldID);

@@ -106,6 +106,11 @@ public class ShipTests
     {
         using (TestGame game = Restarted().LoadGame())
         {
+            // with the inventory's panel shown (B), the wheel hides the teleporter's: the pointer doesn't reach its planets until T shows it again
+            game.Run("key B", "wait 2", ClickPlanet(Consts.INVENT.ITEM_PLANET_ID.BARON), "wait 1");
+            Assert.Contains(Planet(Consts.INVENT.ITEM_PLANET_ID.BARON).name + " is under ShipTeleporter, which takes no clicks", game.Output.ToString());
+            Assert.Equal(Consts.INVENT.ITEM_PLANET_ID.GAZA, Globals.ShipTeleporter.SelectedPlanetID);
+            game.Run("key T", "wait 2");
             // a token clicked shows what it unlocks
             game.Run("click " + Teleporter + "PlanetTokens/ShipPlanetTokenItem (0)", "wait 1");
             Assert.Contains("InfoBoxDesc: Teleporter Token<br>Contains part of the code to unlock the teleporter to Tartarus", game.Screen());

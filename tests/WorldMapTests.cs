@@ -22,7 +22,7 @@ public class WorldMapTests
             Assert.Empty(game.Errors);
             Assert.False(Globals.ShipComputer.ScreenDisable.activeInHierarchy);
             Assert.True(Globals.DataStoreDB.ExistsMiniMapPNG(1, 1, false));
-            game.Run(ClickPlanet(Consts.INVENT.ITEM_PLANET_ID.BARON), "wait 1", "click " + Teleporter + "TeleportButton", "wait 1");
+            game.Run("key T", "wait 2", ClickPlanet(Consts.INVENT.ITEM_PLANET_ID.BARON), "wait 1", "click " + Teleporter + "TeleportButton", "wait 1");
             string screen = game.Screen();
             Assert.Contains("TheTitle: Planet Map - Tartarus", screen);
             Assert.Contains("TheTeleporterListBoxItemText: Oris' Arena", screen);
@@ -68,7 +68,7 @@ public class WorldMapTests
         {
             game.Run("key E", "wait 1", ClickOk, "wait 6");
             Assert.True(Globals.GUIController._Computer.activeInHierarchy);
-            game.Run(ClickPlanet(Consts.TELEPORTER.PLANETS.AURA), "wait 1", "click " + Teleporter + "TeleportButton", "wait 1");
+            game.Run("key T", "wait 2", ClickPlanet(Consts.TELEPORTER.PLANETS.AURA), "wait 1", "click " + Teleporter + "TeleportButton", "wait 1");
             string screen = game.Screen();
             Assert.Contains("TheTeleporterListBoxItemText: Winter Hide", screen);
             Assert.Contains("PuzzlesSolved: Puzzles Solved 0/1", screen);

@@ -62,6 +62,28 @@ public class WorldTests
         }
     }
 
+    // J5, J9: on Metis, M closes the messages and puts the HUD's focus on the minimap's view: the cursor keys scroll the map, which
+    // stops following the Alien; a click on the zoom-in button beside the minimap doubles its scale; no script logs an exception.
+    [Fact]
+    public void MinimapScrollsByTheCursorKeysAndZoomsByItsButton()
+    {
+        using (TestGame game = new TestGame().EnterWorld(Consts.GAME_WORLDS.METIS, true))
+        {
+            MiniMapController map = Globals.GUI_Hud.MiniMap;
+            RectTransform view = map.spr.GetComponent<RectTransform>();
+            Vector2 at = view.anchoredPosition;
+            float scale = view.localScale.x;
+            Assert.True(map.IsFollowFlag());
+            game.Run("key M", "key DownArrow", "key LeftArrow");
+            Assert.False(map.IsFollowFlag());
+            Assert.Equal(at.x + 10, view.anchoredPosition.x, 3);
+            Assert.Equal(at.y + 10, view.anchoredPosition.y, 3);
+            game.Run("click GUI/_TheHud/MiniMap/ZoomIn", "wait 1");
+            Assert.Equal(2 * scale, view.localScale.x);
+            Assert.Empty(game.Errors);
+        }
+    }
+
     // J6: the left mouse button (the bound fire/mine key) held on the Deranium block under the Alien (76,40 in world 0's
     // data) cracks it for a while, then mines it: the block is gone, the Alien falls into its place and the mineral is in
     // the backpack. A Robinium drop (spawned by the dev console over the Alien) falls onto him and is picked up. The laser

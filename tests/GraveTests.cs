@@ -1,10 +1,10 @@
-// The 2D physics queries the game reads back: a dead Alien's grave dropped where an earlier one lies finds it by its collider
-// and takes its loot; the player comes into a grave's trigger to open it.
+// A dead Alien's graves: one dropped where an earlier one lies finds it by its collider and takes its loot; the player comes
+// into a grave's trigger to open it.
 using System.Linq;
 using Xunit;
 using static TestGame;
 
-public class PhysicsQueryTests
+public class GraveTests
 {
     // J8, J17, J18: the Alien dies on Tartarus (the dev console's "kill player") with its teleporter tokens, and again at the same
     // spot with a Deranium: each death leaves a grave, the second merging into the first. Back down, a step towards the grave and
