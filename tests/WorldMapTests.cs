@@ -78,4 +78,27 @@ public class WorldMapTests
             Assert.Empty(game.Errors);
         }
     }
+
+    // J13, J16, J17: after a death on the final level (the console's "jump to final", "kill player"; back on the ship the AI's
+    // line about the Aura cave pressed through), Aura's map shows the lair: it lists its landing teleporter, "Frozen Lair", and
+    // Teleport lands the Alien at it (46,30; he lands in its right column) on the lair, with no exception.
+    [Fact]
+    public void AfterADeathOnTheFinalLevelTheMapTeleportsBackToTheLair()
+    {
+        using (TestGame game = new TestGame().EnterWorld(Consts.TELEPORTER.PLANETS.AURA, true))
+        {
+            game.DevConsole("jump to final");
+            game.Run("wait 10");
+            game.DevConsole("kill player");
+            game.Run("key Escape", "wait 5", ClickOk, "wait 8", "key Return", "wait 3");
+            game.Run(ClickPlanet(Consts.TELEPORTER.PLANETS.AURA), "wait 1", "click " + Teleporter + "TeleportButton", "wait 1");
+            Assert.Contains("TheTeleporterListBoxItemText: Frozen Lair", game.Screen());
+            game.Run("click GUI/_WorldMap/Teleport", "wait 10");
+            Assert.Equal(0, Globals.DataStoreGeneral.CurrWorldID);
+            Assert.True(Globals.DataStoreGeneral.IsTerratorLevel);
+            Assert.Equal(47, (int)Globals.PlayerController.transform.position.x);
+            Assert.Equal(30, (int)Globals.PlayerController.transform.position.y);
+            Assert.Empty(game.Errors);
+        }
+    }
 }
