@@ -48,8 +48,9 @@ public static partial class GameHost
 	// Set by LevelController when it pairs doors with buttons, or by the scripts themselves.
 	static readonly string[] FixtureFieldsLeftEmpty = { "FixtureDoor.TheButton", "FixtureDoorButton.TheDoor", "FixtureFreezer.theFixtureFreezeMain", "InteractableObject.MainGO", "FixtureFreezerMain.TheFreezerActivators", "FixtureFreezerMain.TheFreezerBeams" };
 
-	// Parts the scene puts on their owner's own object, with the tag it gives that object (the fixtures know the player's body by its tag).
-	static readonly Dictionary<string, string> OwnParts = new Dictionary<string, string> { { "PlayerController.TheBodyCollider", "ThePlayerTag" } };
+	// Parts the scene puts on their owner's own object, with the tag it gives that object (the fixtures know the player's body by its tag;
+	// the HUD's canvas group holds the whole HUD).
+	static readonly Dictionary<string, string> OwnParts = new Dictionary<string, string> { { "PlayerController.TheBodyCollider", "ThePlayerTag" }, { "GUI_Hud.CanvasHUDGroup", "Untagged" } };
 
 	static void Fixtures()
 	{

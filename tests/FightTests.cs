@@ -56,8 +56,11 @@ public class FightTests
             for (int shots = 0; shots < 12; shots++)
             {
                 FireAt(game, Globals.PlayerController.transform.position + new Vector3(left ? 2f : -2f, -1f, 0f));
-                game.Run("wait 0.5");
+                // (just after a shot the HUD takes no clicks: the pointer doesn't reach its backpack button)
+                game.Run("wait 0.1", shots == 0 ? "click GUI/_TheHud/MainPanel/BackpackButton" : "", "wait 0.4");
             }
+            Assert.True(Globals.GUI_Backpack.IsOpen());
+            Assert.Contains("BackpackButton is under _TheHud, which takes no clicks", game.Output.ToString());
 
             game.Run("hold " + (left ? "A" : "D") + " 1.5");
             Assert.True(Until(game, () => enemy._inPlayerAttractionZone && enemy._lockedOntoPlayer && enemy._currMoveDir == (int)Mathf.Sign(Globals.PlayerController.transform.position.x - enemy.TheBody.transform.position.x)));
