@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using UnityEditor.Events;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -118,15 +119,27 @@ public static partial class GameHost
 	// Values the scene sets by hand in the HUD: its tab stops, device panel and backpack.
 	static void Wire()
 	{
-		// The HUD's tab stop 12 is the minimap's item list, scrolled over the minimap's items container.
+		// The HUD's tab stop 12 is the minimap's item list, scrolled over the minimap's items container, which holds the list's rows. A row's
+		// tick box reports to its row (a call the row's prefab keeps) and stands in stop 12 for its row. The item icons' group sits on the map's
+		// picture, as the icons' scale (1 / the picture's) says.
 		GUI_Hud hud = UIRoot.GetComponentInChildren<GUI_Hud>(true);
 		MiniMapController map = hud.MiniMap;
+		hud.TabOrder[12].name = "IconsItemsListBox";
 		ScrollRect items = hud.TabOrder[12].AddComponent<ScrollRect>();
 		items.content = map.MiniMapItemsContainer.GetComponent<RectTransform>();
 		items.viewport = hud.TabOrder[12].GetComponent<RectTransform>();
+		map.MiniMapItemsContainer.transform.SetParent(hud.TabOrder[12].transform, false);
+		MiniMapIconsItem itemRow = UIRoot.GetComponent<GUIController>().prefabMiniMapIconsItem.GetComponent<MiniMapIconsItem>();
+		UnityEventTools.AddVoidPersistentListener(itemRow.TheChkBox.onValueChanged, itemRow.ChkBoxChanged);
+		FocusControlHUD tick = itemRow.TheChkBox.GetComponent<FocusControlHUD>();
+		tick.TabIdx = 12;
+		tick.FocusObject = itemRow.TheChkBox.gameObject;
+		tick.FocusObjectParent = itemRow.gameObject;
+		map.ItemsNumbersGroup.transform.SetParent(map.spr.transform, false);
 		// Stop 1 is the zoom slider, which sets the HUD's zoom; 3 the minimap's view, which the cursor keys scroll; 4-7 and 13 the buttons beside
 		// the minimap (zoom in, zoom out, bigger, smaller, follow); 8-11 the icon toggles, joined to their handlers, which with the item list
-		// sit in the minimap's icons panel that the icons button beside the minimap shows. Each stop's focus control knows its index.
+		// sit in the minimap's icons panel that the icons button beside the minimap shows. Each stop's focus control knows its index and
+		// puts the focus on its stop.
 		hud.TheZoomLevel.minValue = -20;
 		hud.TheZoomLevel.maxValue = 20;
 		hud.TheZoomLevel.wholeNumbers = true;
@@ -155,7 +168,12 @@ public static partial class GameHost
 		hud.TabOrder[12].transform.SetParent(map.MiniMapIcons.transform, false);
 		map.IconsButton.SetActive(true);
 		map.IconsButton.AddComponent<Button>().onClick.AddListener(() => map.MiniMapIcons.SetActive(true));
-		for (int i = 0; i < hud.TabOrder.Length; i++) (hud.TabOrder[i].GetComponent<FocusControlHUD>() ?? AddPart<FocusControlHUD>(hud.TabOrder[i])).TabIdx = i;
+		for (int i = 0; i < hud.TabOrder.Length; i++)
+		{
+			FocusControlHUD focus = hud.TabOrder[i].GetComponent<FocusControlHUD>() ?? AddPart<FocusControlHUD>(hud.TabOrder[i]);
+			focus.TabIdx = i;
+			focus.FocusObject = hud.TabOrder[i];
+		}
 		// The HUD's tab stops, device panel and the backpack's grid stand shown in the HUD.
 		foreach (GameObject stop in hud.TabOrder) stop.SetActive(true);
 		hud.TheDevice.SetActive(true);
@@ -165,6 +183,15 @@ public static partial class GameHost
 		BackpackItemInfo info = hud.TheBackpackRef.BackpackItemInfo;
 		foreach (Component icon in FirstChildren<Image>(info.BuildingWeaponsContainer, 0, CustWeapons).Concat<Component>(FirstChildren<RawImage>(info.BuildingUpgradesContainer, 0, CustGridBoxes.Sum(b => b.count))))
 			new GameObject("AllMaterialsGot", typeof(RectTransform)).transform.SetParent(icon.transform, false);
+	}
+
+	// The minimap's item icons: as many as the scanner can show at once on a world, the most that three items' counts in one world's data
+	// (type 200 rows count the level's blocks and fixtures) add up to.
+	static int ScannerIcons()
+	{
+		return Enumerable.Range(0, Consts.LEVELS.MAX_GAME_WORLDS).Select(w => w.ToString()).Append("0t")
+			.Max(w => Resources.Load<TextAsset>("GameData/ItemWorldCountsData_" + w).text.Split('\n', StringSplitOptions.RemoveEmptyEntries)
+				.Select(row => row.Trim().Split('|')).Where(row => row[0] != "200").Select(row => int.Parse(row[2])).OrderByDescending(n => n).Take(3).Sum());
 	}
 
 	// The world scene as the engine loads it: every object first, then Awake/OnEnable root by root.

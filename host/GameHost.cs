@@ -71,6 +71,8 @@ public static partial class GameHost
 		{ "GUI_Hud.DevicePowerOutline", new[] { typeof(Image) } },
 		{ "GUI_Hud.DevicePowerFiller", new[] { typeof(Image) } },
 		{ "MiniMapController.spr", new[] { typeof(Image) } },
+		{ "MiniMapController.ItemIcons", new[] { typeof(Image) } },
+		{ "MiniMapController.MiniMapItemsContainer", new[] { typeof(VerticalLayoutGroup) } },
 		{ "MainMenu.PanelGameSelect", new[] { typeof(PanelBackground) } },
 		{ "MainMenuGameSelect.RemoveButton", new[] { typeof(MainMenuGSButton) } },
 		{ "MainMenuGameSelect.RenameButton", new[] { typeof(MainMenuGSButton) } },
@@ -141,6 +143,7 @@ public static partial class GameHost
 		{ "GUIController.prefabMiniMapIconsItem", new[] { typeof(TextMeshProUGUI), typeof(MiniMapIconsItem) } },
 		{ "GUI_Hud.TheMessagesRef", new[] { typeof(ScrollRect) } },
 		{ "MiniMapIconsItem.TheChkBox", new[] { typeof(FocusControlHUD) } },
+		{ "MiniMapIconsItem.TheIcon", new[] { typeof(Image) } },
 		{ "GUIController._WorldMap", new[] { typeof(WorldMap), typeof(PanelBackground) } },
 		{ "WorldMap.WorldMapButtons", new[] { typeof(Image) } },
 		{ "WorldMap.TeleporterMarker", new[] { typeof(MarkerController) } },
@@ -203,6 +206,9 @@ public static partial class GameHost
 		{ "SpriteAnimator.AnimIndLights", () => 3 },
 		{ "SpriteAnimatorSimpleSync.TheSRs", () => 2 },
 		{ "GUI_Hud.TabOrder", () => 14 },
+		{ "MiniMapController.ItemIcons", ScannerIcons },
+		{ "MiniMapController.ItemNumbers", () => 3 },
+		{ "MiniMapController.IconItemIcon", () => 3 },
 		{ "SpriteAnimatorSimpleSync.TheFrames", () => 2 },
 		{ "DialogSlideShow.Images", () => Consts.UI_INFO.GAME_MSGS.DIALOG_SLIDE.TEXT.Length },
 		{ "GUIController.UIHighlighters", () => 7 },
@@ -240,6 +246,7 @@ public static partial class GameHost
 		{ "GUI_Hud.CurrentPlanetText", "MainPanel" },
 		{ "GUI_Hud.ActiveDeviceName", "MainPanel" },
 		{ "GUI_Hud.TheZoomLevelText", "MainPanel" },
+		{ "MiniMapController.ItemIcons", "ItemsNumbersGroup" },
 		{ "BackpackItemInfo.BuildingWeaponsContainer", "BuildingInfo" },
 		{ "BackpackItemInfo.BuildingUpgradesContainer", "BuildingInfo" },
 		{ "BackpackItemInfo.BuildingNothingEverything", "BuildingInfo" },
@@ -257,7 +264,7 @@ public static partial class GameHost
 		{ "ShipInventory.RelicsInfoText", "SideBarRelicInfo" },
 		{ "ShipInventory.RelicsEntityIcon", "SideBarRelicInfo" },
 	};
-	static readonly HashSet<string> ActiveAtLoad = new HashSet<string> { "GUIController._TheHud", "MainMenu.MainMenuButtons", "EscMenu.EscMenuButtons", "AchievementsWindow.AchievementListContainer", "GUIController.ClickToCloseError", "AchievementsWindow.CloseButton", "GUI_Hud.TheMessagesRef", "GUI_Messages.MessageContainer", "GUI_Hud.TheBackpackRef", "GUI_Hud.MiniMap", "GameDifficulty.GameDifficultyButtons", "MainMenuGameSelect.GameSelectList", "MainMenuGameSelect.LoadButton", "MainMenuGameSelect.RemoveButton", "MainMenuGameSelect.RenameButton", "MainMenuGameSelect.CancelButton", "KeyBindings.KeyBindingsButtons", "KeyBindings.KeyItemsContainer", "KeyBindSet.TheCancelButton", "GUIController.ScreenScalerUI", "DevConsole.DevConsoleButtons" };
+	static readonly HashSet<string> ActiveAtLoad = new HashSet<string> { "GUIController._TheHud", "MainMenu.MainMenuButtons", "EscMenu.EscMenuButtons", "AchievementsWindow.AchievementListContainer", "GUIController.ClickToCloseError", "AchievementsWindow.CloseButton", "GUI_Hud.TheMessagesRef", "GUI_Messages.MessageContainer", "GUI_Hud.TheBackpackRef", "GUI_Hud.MiniMap", "MiniMapController.spr", "MiniMapController.MiniMapItemsContainer", "GameDifficulty.GameDifficultyButtons", "MainMenuGameSelect.GameSelectList", "MainMenuGameSelect.LoadButton", "MainMenuGameSelect.RemoveButton", "MainMenuGameSelect.RenameButton", "MainMenuGameSelect.CancelButton", "KeyBindings.KeyBindingsButtons", "KeyBindings.KeyItemsContainer", "KeyBindSet.TheCancelButton", "GUIController.ScreenScalerUI", "DevConsole.DevConsoleButtons" };
 
 	// Fields the code fills itself on demand (the ship computer comes from Resources when first opened).
 	static readonly HashSet<string> LeftEmpty = new HashSet<string> { "GUIController._Computer", "EscMenu.QuitGameButton", "Achievements.TheAchievementistContainer" };

@@ -10,7 +10,8 @@ public class WorldMapTests
     // A new game (tutorial skipped) sends the Alien to Tartarus, where it lands on the teleporter "Oris' Arena"; the dev console
     // takes it to the second, "The Underbelly", inside its trigger, where E asks to return with an empty backpack, and the game
     // saves the world on the way up (and unloads it: no script logs an exception). The map shows the planet, both teleporters
-    // used (the one left from selected), the scanner locked until built (then ticking three items and refusing a fourth), and
+    // used (the one left from selected), the scanner locked until built (then ticking three items, the first seen by the Alien
+    // placing its icons with no exception, and refusing a fourth), and
     // its help; Teleport at the first, picked in the list, sends the Alien down there.
     [Fact]
     public void MapOfAVisitedPlanetListsItsTeleportersAndTeleportsToThePickedOne()
@@ -42,9 +43,11 @@ public class WorldMapTests
             game.DevConsole("build item 26,9");
             game.Run("key Escape", "click " + Teleporter + "TeleportButton", "wait 1");
             List<Transform> rows = Globals.GUIController._WorldMap.theItemScannerListBox.content.Cast<Transform>().Where(t => t.GetComponent<WorldMapIconsItem>()).ToList();
-            foreach (Transform row in rows.Where(r => r.gameObject.activeSelf).Take(4))
+            foreach (Transform row in rows.Where(r => r.gameObject.activeSelf).Reverse().Take(4))
                 game.Run("click GUI/_WorldMap/theItemScannerListBox/content/" + row.name + "[" + rows.IndexOf(row) + "]/TheChkBox", "wait 0.5");
             Assert.True(Globals.GUIController._WorldMap.ItemScannerNums.All(n => n.activeSelf));
+            Assert.Contains(Globals.GUI_Hud.MiniMap.ItemIcons, icon => icon.activeSelf);
+            Assert.Empty(game.Errors);
             Assert.Contains("The scanner can only handle a maximum of 3 items at a time.", game.Screen());
 
             game.Run(ClickOk, "wait 1", "click GUI/_WorldMap/theTeleportersListBox/content/Teleporter (0)", "wait 1");

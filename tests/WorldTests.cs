@@ -1,4 +1,6 @@
 // J5-J7: a world entered by the ship's teleporter loads from its world data.
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using static TestGame;
@@ -62,12 +64,21 @@ public class WorldTests
         }
     }
 
-    // J5, J9: on Metis, M closes the messages and puts the HUD's focus on the minimap's view: the cursor keys scroll the map, which
-    // stops following the Alien; a click on the zoom-in button beside the minimap doubles its scale; no script logs an exception.
+    // J5, J9: on Metis (the item scanner built at the ship by the dev console), M closes the messages and puts the HUD's focus on the
+    // minimap's view: the cursor keys scroll the map, which stops following the Alien; seven Tabs take the focus past the buttons beside
+    // the minimap (the icons panel closed) to the zoom slider, which the left key turns down; a click on the zoom-in button doubles the
+    // map's scale. The icons button shows the item list: three rows ticked light the scanner's three slots, and the icons of the two
+    // ticked items lying there stand on the map on the seven blocks right of the Alien's start (76-82,39); a fourth tick is refused,
+    // and the down key then moves the list's focus from its row to the next; no script logs an exception.
     [Fact]
-    public void MinimapScrollsByTheCursorKeysAndZoomsByItsButton()
+    public void MinimapScrollsZoomsAndScansForItemsByKeysAndClicks()
     {
-        using (TestGame game = new TestGame().EnterWorld(Consts.GAME_WORLDS.METIS, true))
+        TestGame game = new TestGame();
+        using (game.EnterWorld(Consts.GAME_WORLDS.METIS, true, () =>
+        {
+            game.DevConsole("build item 26,9");
+            game.Run("key Escape");
+        }))
         {
             MiniMapController map = Globals.GUI_Hud.MiniMap;
             RectTransform view = map.spr.GetComponent<RectTransform>();
@@ -78,8 +89,21 @@ public class WorldTests
             Assert.False(map.IsFollowFlag());
             Assert.Equal(at.x + 10, view.anchoredPosition.x, 3);
             Assert.Equal(at.y + 10, view.anchoredPosition.y, 3);
+            for (int i = 0; i < 7; i++) game.Run("key Tab");
+            game.Run("key LeftArrow");
+            Assert.Contains("TheZoomLevelText: -1", game.Screen());
             game.Run("click GUI/_TheHud/MiniMap/ZoomIn", "wait 1");
             Assert.Equal(2 * scale, view.localScale.x);
+
+            game.Run("click GUI/_TheHud/MiniMap/IconsButton");
+            List<Transform> rows = map.MiniMapItemsContainer.transform.Cast<Transform>().Where(t => t.GetComponent<MiniMapIconsItem>()).ToList();
+            foreach (Transform row in rows.Where(r => r.gameObject.activeSelf).Take(4))
+                game.Run("click GUI/_TheHud/MiniMap/MiniMapIcons/IconsItemsListBox/MiniMapItemsContainer/" + row.name + "[" + rows.IndexOf(row) + "]/TheChkBox");
+            Assert.True(map.IconItemIcon.All(slot => slot.gameObject.activeSelf));
+            Assert.Equal(Enumerable.Range(76, 7).Select(x => new Vector2(x - 74.5f, -1f)), map.ItemIcons.Where(icon => icon.activeSelf).Select(icon => icon.GetComponent<RectTransform>().anchoredPosition).OrderBy(p => p.x));
+            Assert.Contains("The scanner can only handle a maximum of 3 items at a time.", game.Screen());
+            game.Run(ClickOk, "wait 0.5", "key DownArrow");
+            Assert.Equal(rows.Where(r => r.gameObject.activeSelf).ElementAt(4).GetSiblingIndex(), Globals.GUI_Hud.selectedItemScannerItem);
             Assert.Empty(game.Errors);
         }
     }
