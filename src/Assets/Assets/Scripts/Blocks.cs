@@ -3320,6 +3320,13 @@ public class Blocks : MonoBehaviour
                 new Vector2(blockBottomLeftX + rangeWidth + 1, blockBottomLeftY + rangeHeight + 1),
                 _collidersHit, Consts.LAYERS.MASKS.REFRESH_COLLIDERS);
 
+            if (collidersHit == _collidersHit.Length)
+            {
+                _collidersHit = new Collider2D[_collidersHit.Length * 2];
+                collidersHit = _collidersHit.Length;
+                continue;
+            }
+
             for (int a = 0; a < collidersHit; a++)
             {
                 if(_collidersHit[a].gameObject.layer == Consts.LAYERS.INDEX.ENEMIES || _collidersHit[a].gameObject.layer == Consts.LAYERS.INDEX.ENEMIES_JAIL)
