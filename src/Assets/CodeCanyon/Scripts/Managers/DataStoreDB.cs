@@ -822,8 +822,8 @@ public class DataStoreDB : MonoBehaviour {
                             if (vals[35] == "") {
                                 vals[35] = 1.ToString();
                             }
-                            if (vals.Length < 132) {
-                                line += new string('|', 100);
+                            if (vals.Length < 182) {
+                                line += new string('|', 182 - vals.Length);
                                 vals = line.Split('|');
                             }
 
@@ -867,14 +867,14 @@ public class DataStoreDB : MonoBehaviour {
                                 InfoBoxDoorZapIssued = ConvertInt(vals[36]) == 1,
                                 InfoBoxItemPortalIssued = ConvertInt(vals[37]) == 1,
                                 GameName = vals[38],
-                                MsgFirstPuzzleCompleteTerrator = int.Parse(vals[39]) == 1,
+                                MsgFirstPuzzleCompleteTerrator = ConvertInt(vals[39]) == 1,
                                 MsgFirstGetWowium = ConvertInt(vals[40]) == 1,
                                 MsgFirstTerratorWarningAura = ConvertInt(vals[41]) == 1,
                                 MsgFirstTerratorWarningTartarus = ConvertInt(vals[42]) == 1,
                                 MsgFirstTerratorWarningMetis = ConvertInt(vals[43]) == 1,
                                 MsgFirstTerratorWarningLelantos = ConvertInt(vals[44]) == 1,
                                 MsgFirstSale = ConvertInt(vals[45]) == 1,
-                                Finished = int.Parse(vals[46]),
+                                Finished = ConvertInt(vals[46]),
                                 AuraTeleportedFrom = ConvertInt(vals[47]),
                                 DevInfoOpen = ConvertInt(vals[48]),
                                 PanelInventoryLocked = ConvertInt(vals[49]) == 1,
