@@ -30,7 +30,7 @@ public class ColliderGen : MonoBehaviour
 
     private Vector2[] _ColliderPoints = new Vector2[MAX_POINTS];
     private const int MAX_POINTS = MAX_POINTS_MID * 2;
-    private const int MAX_POINTS_MID = 14;
+    private const int MAX_POINTS_MID = MAX_EDGES + 1;
 
     private int _type;
     public void Reset(int type)
