@@ -425,6 +425,12 @@ public class ProjectileAI : MonoBehaviour
 
 				len = Physics2D.OverlapCircleNonAlloc(hitPoint,
 					Globals.DataStoreInventory.GetDeviceAoERadiusOuter(deviceType), _collidersHit, mask);
+				if (len == _collidersHit.Length)
+				{
+					System.Array.Resize(ref _collidersHit, _collidersHit.Length * 2);
+					len = _collidersHit.Length;
+					continue;
+				}
 
 				for (int c = 0; c < len; c++)
 				{
