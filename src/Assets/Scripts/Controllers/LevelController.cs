@@ -1040,7 +1040,7 @@ public class LevelController : MonoBehaviour
             {
                 Globals.DataStoreInventory.GetItem(record.ItemType, record.ItemID).Particle1StartColor = new ParticleSystem.MinMaxGradient(Utils.HexToColor(record.Particle1StartColor), Utils.HexToColor(record.Particle1EndColor));
             }
-            if (record.Particle2StartColor == "")
+            if (record.Particle2EndColor == "")
             {
                 Globals.DataStoreInventory.GetItem(record.ItemType, record.ItemID).Particle2StartColor = new ParticleSystem.MinMaxGradient(Utils.HexToColor(record.Particle2StartColor));
             }
