@@ -4326,19 +4326,19 @@ public class GUIController : MonoBehaviour
                 break;
             // Left analog or right analog.
             case NAV_BUTTON.AXIS_H_OR_V:
-                if ((dir == 0 && controllerPrevStickLeft.y != 1 && InputControllerGetAxis(CONTROLLER_AXISES.C_LEFT_V) == 1) || (controllerPrevStickRight.y != 1 && InputControllerGetAxis(CONTROLLER_AXISES.C_RIGHT_V) == 1))
+                if (dir == 0 && ((controllerPrevStickLeft.y != 1 && InputControllerGetAxis(CONTROLLER_AXISES.C_LEFT_V) == 1) || (controllerPrevStickRight.y != 1 && InputControllerGetAxis(CONTROLLER_AXISES.C_RIGHT_V) == 1)))
                 {
                     retBool = true;
                 }
-                if ((dir == 1 && controllerPrevStickLeft.y != -1 && InputControllerGetAxis(CONTROLLER_AXISES.C_LEFT_V) == -1) || (controllerPrevStickRight.y != -1 && InputControllerGetAxis(CONTROLLER_AXISES.C_RIGHT_V) == -1))
+                if (dir == 1 && ((controllerPrevStickLeft.y != -1 && InputControllerGetAxis(CONTROLLER_AXISES.C_LEFT_V) == -1) || (controllerPrevStickRight.y != -1 && InputControllerGetAxis(CONTROLLER_AXISES.C_RIGHT_V) == -1)))
                 {
                     retBool = true;
                 }
-                if ((dir == 2 && controllerPrevStickLeft.x != -1 && InputControllerGetAxis(CONTROLLER_AXISES.C_LEFT_H) == -1) || (controllerPrevStickRight.x != -1 && InputControllerGetAxis(CONTROLLER_AXISES.C_RIGHT_H) == -1))
+                if (dir == 2 && ((controllerPrevStickLeft.x != -1 && InputControllerGetAxis(CONTROLLER_AXISES.C_LEFT_H) == -1) || (controllerPrevStickRight.x != -1 && InputControllerGetAxis(CONTROLLER_AXISES.C_RIGHT_H) == -1)))
                 {
                     retBool = true;
                 }
-                if ((dir == 3 && controllerPrevStickLeft.x != 1 && InputControllerGetAxis(CONTROLLER_AXISES.C_LEFT_H) == 1) || (controllerPrevStickRight.x != 1 && InputControllerGetAxis(CONTROLLER_AXISES.C_RIGHT_H) == 1))
+                if (dir == 3 && ((controllerPrevStickLeft.x != 1 && InputControllerGetAxis(CONTROLLER_AXISES.C_LEFT_H) == 1) || (controllerPrevStickRight.x != 1 && InputControllerGetAxis(CONTROLLER_AXISES.C_RIGHT_H) == 1)))
                 {
                     retBool = true;
                 }
