@@ -41,8 +41,9 @@ public class Utils {
         Vector2 v = tp2 - tp1;
         Vector2 w = tp2 - tp0;
         Vector2 thePoint = tp0 + UnityEngine.Random.Range(0f, 1f) * u + UnityEngine.Random.Range(0f, 1f) * v;
-        float alpha = ((thePoint.x - tp2.x) + (tp2.x - tp1.x)) / ((tp0.x - tp2.x) + (tp2.x - tp1.x));
-        float beta = ((thePoint.x - tp2.x) + (tp0.x - tp2.x)) / ((tp0.x - tp2.x) + (tp2.x - tp1.x));
+        float denom = (tp1.y - tp2.y) * (tp0.x - tp2.x) + (tp2.x - tp1.x) * (tp0.y - tp2.y);
+        float alpha = ((tp1.y - tp2.y) * (thePoint.x - tp2.x) + (tp2.x - tp1.x) * (thePoint.y - tp2.y)) / denom;
+        float beta = ((tp2.y - tp0.y) * (thePoint.x - tp2.x) + (tp0.x - tp2.x) * (thePoint.y - tp2.y)) / denom;
         float gamma = 1f - alpha - beta;
 
         if (alpha < 0 || beta < 0 || gamma < 0) {
