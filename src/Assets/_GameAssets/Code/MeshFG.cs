@@ -584,7 +584,7 @@ public class MeshFG
                 blockIDX = _tLocIdx;
                 triIDX = _trLocIdx;
             }
-            else if (_triFreeList.Count != 0) //reuse quads that overflowed the buffer
+            else if (_triFreeList.Count != 0 && rot == 0) //reuse quads that overflowed the buffer
             {
                 _trLocIdx = _triFreeList[_triFreeList.Count - 1];
                 _tLocIdx = _t[_trLocIdx];
