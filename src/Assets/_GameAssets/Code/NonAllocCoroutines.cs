@@ -33,12 +33,19 @@ public partial class NonAllocCoroutines : MonoBehaviour
 
     public void NonAllocCoroutineRunFalshIt(MeshRenderer meshR)
     {
+        int tries = 0;
         while (flashItList[FlashItData.lastIdx].running)
         {
             ++FlashItData.lastIdx;
             if (FlashItData.lastIdx >= flashItList.Count)
             {
                 FlashItData.lastIdx = 0;
+            }
+            if (++tries >= flashItList.Count)
+            {
+                flashItList.Add(new FlashItData());
+                FlashItData.lastIdx = flashItList.Count - 1;
+                break;
             }
         }
 
