@@ -1839,6 +1839,11 @@ public partial class DataStoreInventory : MonoBehaviour
         LoadInPlanetCounts();
 
 
+        for (int i = 0; i < GetItemsCount(20); i++)
+        {
+            Inventory[20].Items[i].Weight = 0f;
+        }
+
         for (int i = 0; i < GetItemsCount(3); i++)
         {
             int TypeOfAnimal = Inventory[3].Items[i].FossilAnimal;
