@@ -309,6 +309,7 @@ public class PhysObject : MonoBehaviour {
                 }
                 InteractObject.TheFrames = spritesToUse.ToArray();
 
+                if (TheParticles != null) { Destroy(TheParticles); }
                 TheParticles = Instantiate(Resources.Load("Prefabs/Particles/Particle_Grave") as GameObject, TheBody.transform);
                 TheParticles.transform.localPosition = new Vector3(0f, -0.059f, 0f);
                 foreach (ParticleSystem pSys in TheParticles.GetComponent<GraveParticles>().ParticlesThatNeedSortOrders)
