@@ -1561,7 +1561,7 @@ public class TerratorController : MonoBehaviour
 
     private bool ImuneToEat()
     {
-        return Globals.PlayerController.PlayerInfo.InIceBlock || Globals.PlayerController.PlayerInfo.IsInvincible() || Globals.DataStoreGeneral.TutorialStage != 99 || (terratorDeFreezeStart != 0f && Time.time - terratorDeFreezeStart > 2f) || terratorFrozen;
+        return Globals.PlayerController.PlayerInfo.InIceBlock || Globals.PlayerController.PlayerInfo.IsInvincible() || Globals.DataStoreGeneral.TutorialStage != 99 || (terratorDeFreezeStart != 0f && Time.time - terratorDeFreezeStart < 2f) || terratorFrozen;
     }
 
     public void TerratorEatPlayerOnTriggerStay2D(Collider2D collider)
