@@ -711,6 +711,7 @@ public class MiniMapController : MonoBehaviour
         if (numIdx != -1)
         {
             itemIconsXrefIdx++;
+            int tries = 0;
             while (true)
             { 
                 if (itemIconsXrefIdx >= itemIconRect.Length)
@@ -720,6 +721,9 @@ public class MiniMapController : MonoBehaviour
 
                 if (!itemIconRect[itemIconsXrefIdx].gameObject.activeInHierarchy)
                     break;
+
+                if (++tries >= itemIconRect.Length)
+                    return idx;
 
                 itemIconsXrefIdx++;
             }
