@@ -90,7 +90,7 @@ public class PhysObjectController : MonoBehaviour
 
             List<Packet.PacketData> PacketItems = new List<Packet.PacketData>();
 
-            for (int i = 0; i < DBPackItems[KVP].Count; i++)
+            for (int i = 0; DBPackItems.ContainsKey(KVP) && i < DBPackItems[KVP].Count; i++)
             {
                 PacketItems.Add(new Packet.PacketData { ItemType = DBPackItems[KVP][i].PacketItemType, ItemID = DBPackItems[KVP][i].PacketItemID, Qty = DBPackItems[KVP][i].PacketItemQty });
             }
