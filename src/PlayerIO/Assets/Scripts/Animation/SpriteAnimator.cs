@@ -436,6 +436,7 @@ public class SpriteAnimator : MonoBehaviour
 		{
 			AminLights.SetActive(_Lights);
 		}
+		lastUVSpriteID = -2f;
 		UpdateUVs();
 		_TheMeshR.enabled = (autoStart == 0 || autoStart == 2);
 		if (!_PauseOnNotVisible || _TheMeshR.isVisible)
