@@ -123,7 +123,7 @@ public class MainMenuGSItemButton : MonoBehaviour, IPointerEnterHandler, IPointe
         {
             caldate = new System.DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
             caldate = caldate.AddSeconds((double)gameInfo.GameTime);
-            ThePanel.GamePlayTime.text = caldate.Hour.ToString() + "h " + string.Format("{0:D2}", caldate.Minute).ToString() + "m " + string.Format("{0:D2}", caldate.Second).ToString() + "s";
+            ThePanel.GamePlayTime.text = (gameInfo.GameTime / 3600).ToString() + "h " + string.Format("{0:D2}", caldate.Minute).ToString() + "m " + string.Format("{0:D2}", caldate.Second).ToString() + "s";
         }
         
         ThePanel.GameDifficulty.text = Consts.GAME_DIFFICULTY.TEXT[gameInfo.GameDifficulty];
