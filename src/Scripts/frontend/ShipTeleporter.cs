@@ -573,7 +573,7 @@ public class ShipTeleporter : MonoBehaviour
         {
             PlanetTokens.GetComponent<ShipPlanetToken>().KeyBoardCheck();
         }
-        else
+        else if (CurrentTabGroup >= 3)
         {
             TabScrollViews[CurrentTabGroup].KeyBoardCheck();
         }
