@@ -67,8 +67,8 @@ public class ShipNetTabScrollView : MonoBehaviour {
 					int itemsDown = 1;
 					if (Input.GetKey(KeyCode.PageDown)) {
 						if (TabType == 0) {
-							int goHere = SelectedItem;
-							for (int x = SelectedItem; x < ScrollViewContent.transform.childCount; x++) {
+							int goHere = Mathf.Max(SelectedItem, 0);
+							for (int x = Mathf.Max(SelectedItem, 0); x < ScrollViewContent.transform.childCount; x++) {
 								if (ScrollViewContent.transform.GetChild(x).gameObject.activeInHierarchy) {
 									float scrollViewContentBottom = ScrollViewContent.GetComponent<RectTransform>().anchoredPosition.y + ScrollViewContent.transform.parent.GetComponent<RectTransform>().rect.height;
 									if (Mathf.Abs(ScrollViewContent.transform.GetChild(x).localPosition.y) + ScrollViewContent.transform.GetChild(x).GetComponent<RectTransform>().rect.height > scrollViewContentBottom) {
@@ -85,6 +85,9 @@ public class ShipNetTabScrollView : MonoBehaviour {
 						itemsDown = NumRowsVisible;
 					}
 					for (int y = 0; y < itemsDown; y++) {
+						if (SelectedItem < 0) {
+							break;
+						}
 						float column = Globals.DataStorePirateList.GroupScrollPadding.X + ((virtualSelectedColumn - 1) * (Globals.DataStorePirateList.GroupItemSize.x + Globals.DataStorePirateList.GroupSpacing.x)) + Globals.DataStorePirateList.GroupItemSize.x / 2;
 						float itemY = ScrollViewContent.transform.GetChild(SelectedItem).GetComponent<RectTransform>().localPosition.y;
 						bool onNextLine = false;
@@ -139,6 +142,9 @@ public class ShipNetTabScrollView : MonoBehaviour {
 						itemsDown = NumRowsVisible;
 					}
 					for (int y = 0; y < itemsDown; y++) {
+						if (SelectedItem < 0) {
+							break;
+						}
 						float column = Globals.DataStorePirateList.GroupScrollPadding.X + ((virtualSelectedColumn - 1) * (Globals.DataStorePirateList.GroupItemSize.x + Globals.DataStorePirateList.GroupSpacing.x)) + Globals.DataStorePirateList.GroupItemSize.x / 2;
 						float itemY = ScrollViewContent.transform.GetChild(SelectedItem).GetComponent<RectTransform>().localPosition.y;
 
