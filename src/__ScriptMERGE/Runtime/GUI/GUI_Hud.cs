@@ -248,7 +248,7 @@ public class GameDifficulty : MonoBehaviour
 			{
 				EventSystem.current.SetSelectedGameObject(null);
 				Globals.GUIController.FocusRect.SetActive(value: false);
-				TabOrderIdx = selectedButton;
+				TabOrderIdx = difficultLevel;
 				TabOrder[TabOrderIdx].GetComponent<GameDifficultyButton>().SelectButton();
 			}
 		}
