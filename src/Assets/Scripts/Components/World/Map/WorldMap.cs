@@ -1106,6 +1106,7 @@ public class WorldMap : MonoBehaviour
         if (iType != -1)
         {
             itemIconsXrefIdx++;
+            int tries = 0;
             while (true)
             {
                 if (itemIconsXrefIdx >= Globals.GUI_Hud.MiniMap.ItemsNumbersGroup.transform.childCount)
@@ -1116,6 +1117,10 @@ public class WorldMap : MonoBehaviour
                 if (!Globals.GUI_Hud.MiniMap.ItemsNumbersGroup.transform.GetChild( itemIconsXrefIdx ).gameObject.activeInHierarchy)
                 {
                     break;
+                }
+                if (++tries >= Globals.GUI_Hud.MiniMap.ItemsNumbersGroup.transform.childCount)
+                {
+                    return itemIconNum;
                 }
                 itemIconsXrefIdx++;
             }
