@@ -31,12 +31,19 @@ public class MenuTests
     public void GameSelectListsLoadsAndRemovesSavedGames()
     {
         string home = new TestGame().NewGame(difficulty: "Insane").Home;
+        // As an older version saved it: the game's line ends at its 150th field, after 25 hours of play.
+        string saved = Globals.DataStoreDB.GameFullPath + Globals.DataStoreDB.GameSaveRelPath + "GameSave_00001/GameData.dat";
+        string[] fields = File.ReadAllText(saved).TrimEnd().Split('|').Take(150).ToArray();
+        fields[5] = "90000";
+        fields[14] = "0";
+        File.WriteAllText(saved, string.Join("|", fields) + "\n");
         using (TestGame game = new TestGame(home))
         {
             game.Run("click " + Menu + "Load Game", "wait 1");
             string screen = game.Screen();
             Assert.Contains("Game 1", screen);
             Assert.Contains("GameDifficulty: " + Consts.GAME_DIFFICULTY.TEXT[GameDifficulty.BUTTONS.INSANE], screen);
+            Assert.Contains("GamePlayTime: 25h 00m 00s", screen);
 
             // A name typed over the selected one and ended by Return is saved; a blank one is refused with the game's message.
             game.Run("click " + Select + "RenameButton", "wait 0.5", "type Mars", "key Return", "wait 0.5");
