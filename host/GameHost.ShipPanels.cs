@@ -1,4 +1,4 @@
-// The ship computer's inventory, network and dialogue pieces (J8, J9, J12): the objects their prefabs hold, as the engine's asset database has them.
+// The ship computer's inventory, network and dialogue pieces: the objects their prefabs hold, as the engine's asset database has them.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

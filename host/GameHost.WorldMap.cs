@@ -1,4 +1,4 @@
-// The world map's scene pieces (J13): its buttons, tab stops, teleporter list and hot spots, as the engine's scene holds them.
+// The world map's scene pieces: its buttons, tab stops, teleporter list and hot spots, as the engine's scene holds them.
 using System.Linq;
 using UnityEditor.Events;
 using UnityEngine;

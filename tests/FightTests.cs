@@ -1,4 +1,4 @@
-// J14-J16: enemies, the player's weapons and the Terrator, in a world entered by the ship's teleporter; what meets what is
+// Enemies, the player's weapons and the Terrator, in a world entered by the ship's teleporter; what meets what is
 // reported by the engine's triggers and particles.
 using System.Linq;
 using UnityEngine;
@@ -33,7 +33,7 @@ public class FightTests
         return Globals.EnemyController.GetComponentsInChildren<EnemyAI>(true).FirstOrDefault(e => e.EnemyIsActive);
     }
 
-    // J14, J15: the level's spawn template (template 0, a Strank) puts one enemy in the world (off screen). The gun key takes out
+    // The level's spawn template (template 0, a Strank) puts one enemy in the world (off screen). The gun key takes out
     // the primary gun, whose shots fired into the floor, more than its pool holds (ten), come back to the pool once their impacts
     // have played out (the impact's particles end and call back). The player walking towards the enemy comes into its
     // attraction zone, which turns it towards him, and its touch hurts him; the fire button aimed at the enemy shoots one of the
@@ -86,7 +86,7 @@ public class FightTests
         }
     }
 
-    // J14: each enemy of Metis that shoots a flying projectile, spawned beside the player (health filled) and made to fire by the dev
+    // Each enemy of Metis that shoots a flying projectile, spawned beside the player (health filled) and made to fire by the dev
     // console, fires its own projectile type (4, 2 and 1 here); the projectile's trigger meeting the player hurts him and ends its flight
     // (the 1 falls, so its enemy is spawned over him), the 4's particles (playing on awake) reaching him hurt him, the 3 hits him by its ray.
     [Fact]
@@ -125,7 +125,7 @@ public class FightTests
         }
     }
 
-    // J16: the dev console's "spawn something fore" summons a Terrator (kept from eating the player, "something eat off"): its
+    // The dev console's "spawn something fore" summons a Terrator (kept from eating the player, "something eat off"): its
     // head and segments come alive, shots aimed at a segment reach its touch trigger and damage that segment.
     [Fact]
     public void TerratorComesWithItsSegmentsAndTakesShots()
@@ -157,7 +157,7 @@ public class FightTests
         }
     }
 
-    // J16: the Terrator comes for the player; his coming into its mouth zone makes it open its mouth (breathing flames, world 2);
+    // The Terrator comes for the player; his coming into its mouth zone makes it open its mouth (breathing flames, world 2);
     // its eat zone catching him swallows him: frozen and pulled into the mouth, he is counted eaten, lost as soon as its tail has
     // left the camera's view (while it is still out), and the death message says so.
     [Fact]
@@ -184,7 +184,7 @@ public class FightTests
         }
     }
 
-    // J15: the flame thrower built at the ship (dev console) and set as the second gun by the customize panel's weapons;
+    // The flame thrower built at the ship (dev console) and set as the second gun by the customize panel's weapons;
     // its key takes it out, a pull of the fire button aimed at an enemy spawned beside the player (dev console) lets out a
     // burst of flame whose particles meeting the enemy's body burn it, and whose light fades out.
     [Fact]
@@ -214,7 +214,7 @@ public class FightTests
         }
     }
 
-    // J14: Aura's spawn template puts one of Aura's own enemies in the world, and each of its enemies but the Jaxer (which only its
+    // Aura's spawn template puts one of Aura's own enemies in the world, and each of its enemies but the Jaxer (which only its
     // spawner brings), spawned by the dev console on the block beside the player (where those living on blocks can stand), comes
     // from its own sprite rows: it is out, of its type, and drawn, the planet's rows for it holding its state; no script logs an
     // exception.
@@ -239,7 +239,7 @@ public class FightTests
         }
     }
 
-    // J14: an Oyse hit (the dev console's "kill enemies") curls up for its rolling spikes (projectile type 8, which Metis
+    // An Oyse hit (the dev console's "kill enemies") curls up for its rolling spikes (projectile type 8, which Metis
     // loads, the Oyse living there) and dies of the hit without an exception.
     [Fact]
     public void OyseDiesMidAttack()
@@ -254,7 +254,7 @@ public class FightTests
         }
     }
 
-    // J14: Aura's Jaxer spawner calls its Jaxer out once its ends come into the camera's view (the player nearing it), and the
+    // Aura's Jaxer spawner calls its Jaxer out once its ends come into the camera's view (the player nearing it), and the
     // Jaxer swings up its column to the end point when the player walks into the column.
     [Fact]
     public void JaxerComesOutOfItsSpawner()
@@ -272,7 +272,7 @@ public class FightTests
         }
     }
 
-    // J16, J17: the final level's boss fight (the console's "jump to final", "spawn boss"): the two Terrators fly in through the
+    // The final level's boss fight (the console's "jump to final", "spawn boss"): the two Terrators fly in through the
     // level's grid; as each comes into the Alien's view the console's "kill something one" leaves it its head alone, which his
     // shots bring down, with no exception (a hit segment may drop a pickup where it flies). The chest's ice breaks; he walks
     // to it on the ground and E opens it.

@@ -1,4 +1,4 @@
-// J17, J18: the fixtures of world 0 (a door and its button, an oxygen station, an unknown grave, a magnetic block, a
+// The fixtures of world 0 (a door and its button, an oxygen station, an unknown grave, a magnetic block, a
 // falling block, a puzzle and its chest, lights, a portal), reached by the player (the dev console's "player position") and
 // reported by the engine's triggers; the packet panel that gives out a grave's or a chest's loot.
 using System.Linq;
@@ -29,7 +29,7 @@ public class FixtureTests
         game.Run("key Escape", "wait 0.5");
     }
 
-    // J17: Aura's locked door stands in a passage, with rock over it: the Alien walking into it is knocked back, not over it;
+    // Aura's locked door stands in a passage, with rock over it: the Alien walking into it is knocked back, not over it;
     // E at its button lays the path to the door, which unlocks, and the button (its trigger switched off) is no longer his use
     // target; walking up to the door he opens it and passes through.
     [Fact]
@@ -57,7 +57,7 @@ public class FixtureTests
         }
     }
 
-    // J17: the player's oxygen runs down; the oxygen station tops it up from its own supply.
+    // The player's oxygen runs down; the oxygen station tops it up from its own supply.
     [Fact]
     public void OxygenStationRefillsThePlayer()
     {
@@ -70,7 +70,7 @@ public class FixtureTests
         }
     }
 
-    // J17, J18: the unknown grave opens the packet panel with its loot (Energy 40 and a relic). Ctrl-click leaves Energy out,
+    // The unknown grave opens the packet panel with its loot (Energy 40 and a relic). Ctrl-click leaves Energy out,
     // Take Selected takes the relic, whose message's OK lets the game run on; the grave opens again with Energy 40, which
     // Take All puts in the backpack, emptying the grave. The block under the Alien is mined first, as a player digs to a grave.
     [Fact]
@@ -99,7 +99,7 @@ public class FixtureTests
         }
     }
 
-    // J17: the player near a magnetic block hears it pull.
+    // The player near a magnetic block hears it pull.
     [Fact]
     public void MagneticBlockPlaysItsPull()
     {
@@ -110,7 +110,7 @@ public class FixtureTests
         }
     }
 
-    // J17: the player digs down into the Deranium under him, then mines the block beside him, steps into it and mines the next,
+    // The player digs down into the Deranium under him, then mines the block beside him, steps into it and mines the next,
     // which holds up a falling block (74,41): it drops onto its stop collider and settles into the grid there.
     [Fact]
     public void FallingBlockSettlesWhereItLands()
@@ -125,7 +125,7 @@ public class FixtureTests
             Assert.Equal(0, Globals.PhysBlockController.PhysBlocksActive);
         }
     }
-    // J17, J18: the player mines the block beside him (77,41), which lets the puzzle's falling block down onto its end marker
+    // The player mines the block beside him (77,41), which lets the puzzle's falling block down onto its end marker
     // of its colour and solves puzzle 0; its chest appears and the player at it is shown its loot, which Take All puts in the
     // backpack (its token with the token effect).
     [Fact]
@@ -147,7 +147,7 @@ public class FixtureTests
         }
     }
 
-    // J17: a light the player has seen fades on to its intensity (FixtureData); one never seen stays dark.
+    // A light the player has seen fades on to its intensity (FixtureData); one never seen stays dark.
     [Fact]
     public void LightsComeOnOnceSeen()
     {
@@ -163,7 +163,7 @@ public class FixtureTests
         }
     }
 
-    // J17: the player steps into portal 0 and comes out at its end point once its particles have played (each time
+    // The player steps into portal 0 and comes out at its end point once its particles have played (each time
     // switching themselves off), and walks on from there.
     [Fact]
     public void PortalTakesThePlayerToItsEndPoint()
@@ -180,7 +180,7 @@ public class FixtureTests
         }
     }
 
-    // J17: Aura's secret teleporter (the console's "jump to final") takes the player to the Terrator level, whose freezers
+    // Aura's secret teleporter (the console's "jump to final") takes the player to the Terrator level, whose freezers
     // stand iced over; the boss fight ("spawn boss") pans the camera along the track, breaking their ice, and summons the
     // two Terrators. The player at a freezer presses E: its beam starts and the main freezer counts down from 10 (no countdown
     // shows before); the Terrators and their falling rocks raise no exception.

@@ -6,7 +6,7 @@ using static TestGame;
 
 public class GraveTests
 {
-    // J8, J17, J18: the Alien dies on Tartarus (the dev console's "kill player") with its teleporter tokens, and again at the same
+    // The Alien dies on Tartarus (the dev console's "kill player") with its teleporter tokens, and again at the same
     // spot with a Deranium: each death leaves a grave, the second merging into the first. Back down, a step towards the grave and
     // E open it, and Take All takes both deaths' loot into the backpack.
     [Fact]

@@ -1,4 +1,4 @@
-// J2-J4: the main menu's new game, game select, settings and key bindings, driven as the player clicks them.
+// The main menu's new game, game select, settings and key bindings, driven as the player clicks them.
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -138,7 +138,7 @@ public class MenuTests
         return Globals.DataStoreDB.ReadDataFile(Consts.DB_INFO.Tables.SettingsKeyBindData, null, -1, -1).Cast<DataStoreDB.DataFields.SettingsKeyBindData>().Single(k => k.KeyID == keyID);
     }
 
-    // J4: a key's (or controller button's) image clicked opens the bind window over the waiting panel; Escape closes the bind
+    // A key's (or controller button's) image clicked opens the bind window over the waiting panel; Escape closes the bind
     // window alone, the pending rebind kept. A key or a mouse button on two actions is refused and nothing saved; OK saves the
     // keys, mouse and controller buttons bound, Reset brings back the shipped keys; Controller enabled ticked off is kept.
     [Fact]
@@ -194,7 +194,7 @@ public class MenuTests
         }
     }
 
-    // J2: the Skip Tutorial box ticked at New Game is kept in the settings; after a restart the next New Game has it ticked and skips the tutorial.
+    // The Skip Tutorial box ticked at New Game is kept in the settings; after a restart the next New Game has it ticked and skips the tutorial.
     [Fact]
     public void SkipTutorialTickedAtNewGameIsKeptAfterARestart()
     {

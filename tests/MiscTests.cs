@@ -1,4 +1,4 @@
-// J23-J27: dev console, demo and GDPR screens, end credits, stats upload in beta mode, sound volumes.
+// Dev console, demo and GDPR screens, end credits, stats upload in beta mode, sound volumes.
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -9,7 +9,7 @@ using Xunit;
 
 public class MiscTests
 {
-    // J23: the console (Ctrl+D at the ship computer, on a build started with -console) takes typed commands; a bad one stays
+    // The console (Ctrl+D at the ship computer, on a build started with -console) takes typed commands; a bad one stays
     // in red, and the next typed has its normal colour back; Escape closes it.
     [Fact]
     public void DevConsoleAddsEnergy()
@@ -34,7 +34,7 @@ public class MiscTests
         }
     }
 
-    // J24 / J26: in beta mode (-beta sets Consts.ENV_ALPHA) a new game first asks for the stats consent; OK makes and saves
+    // In beta mode (-beta sets Consts.ENV_ALPHA) a new game first asks for the stats consent; OK makes and saves
     // the player's key. Stats go to the stats server: a failed send is tried 5 times a second apart, then again after 30 s.
     [Fact]
     public void BetaAsksConsentAndUploadsStats()
@@ -77,7 +77,7 @@ public class MiscTests
         }
     }
 
-    // J24: the demo build (`dotnet run -p:Demo=true --project host`, here with -beta) starts at the DEMO screen; the e-mail and
+    // The demo build (`dotnet run -p:Demo=true --project host`, here with -beta) starts at the DEMO screen; the e-mail and
     // OK make the key and lead to the main menu, whose New Game asks the demo's GDPR question; the demo's links and social
     // media buttons open their pages.
     [Fact]
@@ -114,7 +114,7 @@ public class MiscTests
         Assert.Contains("[OpenURL] " + Consts.SOCIAL_MEDIA.URLS[3], output);
     }
 
-    // J25: the credits (from the settings' Credits button or the game's end) scroll up from below the screen until their end
+    // The credits (from the settings' Credits button or the game's end) scroll up from below the screen until their end
     // marker is past it; Escape ends them, and a second showing starts again from below the screen.
     [Fact]
     public void EndCreditsScrollToTheEnd()
@@ -136,7 +136,7 @@ public class MiscTests
         }
     }
 
-    // J27: music (the menu's and each planet's), voices and effects play at the volumes set by the settings' sliders (master times the kind's own).
+    // Music (the menu's and each planet's), voices and effects play at the volumes set by the settings' sliders (master times the kind's own).
     [Fact]
     public void SoundsPlayAtTheSetVolumes()
     {

@@ -31,7 +31,7 @@ public class RuleTests
         return home;
     }
 
-    // J21: a new game, nothing done yet, earns no achievement: each planet's data counts the fossils, consumables and door buttons
+    // A new game, nothing done yet, earns no achievement: each planet's data counts the fossils, consumables and door buttons
     // that the totals' achievements compare against.
     [Fact]
     public void NewGameUnlocksNoAchievement()
@@ -43,7 +43,7 @@ public class RuleTests
         }
     }
 
-    // J1: settings of 0.82 (before auto-aim, HUD at 0.3): the world data is copied again, auto-aim turned on and 1.001 stored,
+    // Settings of 0.82 (before auto-aim, HUD at 0.3): the world data is copied again, auto-aim turned on and 1.001 stored,
     // the player's settings and games kept; a later start copies nothing. Data of 0.814 or older is removed and started anew.
     [Fact]
     public void OldDataIsUpgradedAtTheStart()
@@ -74,7 +74,7 @@ public class RuleTests
         }
     }
 
-    // J1, J4: an older key bindings file (20 actions, no controller fields) is read with no controller button (0), no modifier
+    // An older key bindings file (20 actions, no controller fields) is read with no controller button (0), no modifier
     // (-1) and the later actions unbound; in beta mode a settings file whose first field is empty is reported as corrupt.
     [Fact]
     public void OlderKeyBindingsAndCorruptSettingsAreReadAtTheStart()
@@ -98,7 +98,7 @@ public class RuleTests
         }
     }
 
-    // J5: the blocks the Alien mines with the pointer beside Metis's teleporter stay mined after a trip up (the AI's word on the
+    // The blocks the Alien mines with the pointer beside Metis's teleporter stay mined after a trip up (the AI's word on the
     // loot pressed through) and back down: the world's grid, saved on the way up by the game's writer (a record per block ended
     // by 254, a run of n empty fields written as 255 n), is read back by the level's reader as he left it, the blocks still
     // standing and the air between them.

@@ -1,4 +1,4 @@
-// J8-J12: a new game lands at the ship computer; the intro, the dialogue, the wheel's panels and the messages; the
+// A new game lands at the ship computer; the intro, the dialogue, the wheel's panels and the messages; the
 // teleporter and the tutorial trip's return with its loot; the customize panel.
 using Xunit;
 using static TestGame;
@@ -169,7 +169,7 @@ public class ShipTests
         }
     }
 
-    // J8: the Alien killed on Aura (dev console) is mourned; the next one is convinced and the ship takes in what the first carried
+    // The Alien killed on Aura (dev console) is mourned; the next one is convinced and the ship takes in what the first carried
     // with no exception, and then answers Escape.
     [Fact]
     public void DeathReturnsToTheShip()
@@ -186,7 +186,7 @@ public class ShipTests
         }
     }
 
-    // J10: every token of Metis (dev console) taken up by its teleporter (E) flies to the teleporter's tokens row and unlocks Tartarus.
+    // Every token of Metis (dev console) taken up by its teleporter (E) flies to the teleporter's tokens row and unlocks Tartarus.
     [Fact]
     public void TokensTakenUpUnlockTheNextPlanet()
     {

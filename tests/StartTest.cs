@@ -1,4 +1,4 @@
-// J1: the host starts the game's scene; StartUp makes the data folders, copies the game data, loads the settings and shows the main menu.
+// The host starts the game's scene; StartUp makes the data folders, copies the game data, loads the settings and shows the main menu.
 using System.IO;
 using Xunit;
 

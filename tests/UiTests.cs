@@ -1,4 +1,4 @@
-// J19-J22: info boxes and modal messages, the pause menu, achievements and the statistics screen, driven from the main menu and the ship computer.
+// Info boxes and modal messages, the pause menu, achievements and the statistics screen, driven from the main menu and the ship computer.
 using System;
 using System.IO;
 using System.Linq;
@@ -8,7 +8,7 @@ using Xunit;
 
 public class UiTests
 {
-    // J19: "Exit Game" asks in the info box; Cancel keeps the game, Return takes the default "Exit" and the game quits cleanly.
+    // "Exit Game" asks in the info box; Cancel keeps the game, Return takes the default "Exit" and the game quits cleanly.
     [Fact]
     public void ExitGameAsksInTheInfoBox()
     {
@@ -34,7 +34,7 @@ public class UiTests
         }
     }
 
-    // J19 error path: the game data cannot be copied (a file stands where its folder goes), so the start stops before the
+    // Error path: the game data cannot be copied (a file stands where its folder goes), so the start stops before the
     // main menu and the click-to-close cover stays up; clicking it quits with the game-error status.
     [Fact]
     public void StartErrorLeavesTheCoverThatQuits()
@@ -79,7 +79,7 @@ public class UiTests
         };
     }
 
-    // J20: Escape at the ship computer pauses ("Save & Exit", no world); the keys reach "Save & Exit", which saves the game
+    // Escape at the ship computer pauses ("Save & Exit", no world); the keys reach "Save & Exit", which saves the game
     // and goes back to the main menu. The game loaded again, one Escape opens the menu and the next closes it.
     [Fact]
     public void EscMenuSavesAndExits()
@@ -109,7 +109,7 @@ public class UiTests
         }
     }
 
-    // J21: the 501 kills of a saved game earn "The Terminator" (500) as it is loaded, not the 1000's; Save & Exit keeps it in
+    // The 501 kills of a saved game earn "The Terminator" (500) as it is loaded, not the 1000's; Save & Exit keeps it in
     // the local data, and the window lists it as got; not signed in to Steam.
     [Fact]
     public void AchievementIsKeptListedAndSavedLocally()
@@ -135,7 +135,7 @@ public class UiTests
         }
     }
 
-    // J21 with Steam: once signed in the game fetches Steam's data (the warning goes); the achievements a loaded game's kills
+    // With Steam: once signed in the game fetches Steam's data (the warning goes); the achievements a loaded game's kills
     // earn are reported and marked sent.
     [Fact]
     public void AchievementIsReportedToSteamWhenSignedIn()
@@ -164,7 +164,7 @@ public class UiTests
         }
     }
 
-    // J22: the statistics a saved game holds are loaded with it and shown summed over the planets when the player presses
+    // The statistics a saved game holds are loaded with it and shown summed over the planets when the player presses
     // the stats key at the ship computer; Return closes the screen.
     [Fact]
     public void StatisticsShowTheLoadedStats()
@@ -186,7 +186,7 @@ public class UiTests
         }
     }
 
-    // J20, J7: the Esc menu's fade takes the pointer from the computer behind it: a click on the teleport button is refused (no
+    // The Esc menu's fade takes the pointer from the computer behind it: a click on the teleport button is refused (no
     // world loads) and the menu still answers (Cancel closes it); the button then takes the Alien to Metis, where the laser held
     // with the pointer left on the HUD's backpack button does not mine the block behind it, and does once the pointer is moved
     // onto the block.

@@ -1,4 +1,4 @@
-// J13: the world map, opened by the ship teleporter's button once the game has stored a planet's minimap on the Alien's return.
+// The world map, opened by the ship teleporter's button once the game has stored a planet's minimap on the Alien's return.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -82,7 +82,7 @@ public class WorldMapTests
         }
     }
 
-    // J13, J16, J17: after a death on the final level (the console's "jump to final", "kill player"; back on the ship the AI's
+    // After a death on the final level (the console's "jump to final", "kill player"; back on the ship the AI's
     // line about the Aura cave pressed through), Aura's map shows the lair: it lists its landing teleporter, "Frozen Lair", and
     // Teleport lands the Alien at it (46,30; he lands in its right column) on the lair, with no exception.
     [Fact]

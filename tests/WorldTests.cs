@@ -1,4 +1,4 @@
-// J5-J7: a world entered by the ship's teleporter loads from its world data.
+// A world entered by the ship's teleporter loads from its world data.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -7,7 +7,7 @@ using static TestGame;
 
 public class WorldTests
 {
-    // J5: the teleporter takes a new game's Alien down to Aura; the level builds its grid from the world's data (the cave's
+    // The teleporter takes a new game's Alien down to Aura; the level builds its grid from the world's data (the cave's
     // floor at row 39, columns 30 to 120, the ground under it), the player's camera and the HUD's minimap list of the planet's items; no script logs an exception.
     [Fact]
     public void TeleporterLoadsTheWorldFromItsData()
@@ -29,7 +29,7 @@ public class WorldTests
         }
     }
 
-    // J5, J9: once loaded, the first visit's two hints are closed with OK; the HUD shows the player's block and the log its message
+    // Once loaded, the first visit's two hints are closed with OK; the HUD shows the player's block and the log its message
     // (H hides the HUD's panel and shows it again); the jetpack (W) lifts the Alien from his start (in the landing teleporter) and
     // he falls back; holding the right key bound in the key bindings (D) walks him right up to the blocks beside him
     // (77,41-42); with the jetpack he rises onto them; the camera follows and the HUD's position follows.
@@ -64,7 +64,7 @@ public class WorldTests
         }
     }
 
-    // J5, J9: on Metis (the item scanner built at the ship by the dev console), M closes the messages and puts the HUD's focus on the
+    // On Metis (the item scanner built at the ship by the dev console), M closes the messages and puts the HUD's focus on the
     // minimap's view: the cursor keys scroll the map, which stops following the Alien; seven Tabs take the focus past the buttons beside
     // the minimap (the icons panel closed) to the zoom slider, which the left key turns down; a click on the zoom-in button doubles the
     // map's scale. The icons button shows the item list: three rows ticked light the scanner's three slots, and the icons of the two
@@ -108,7 +108,7 @@ public class WorldTests
         }
     }
 
-    // J6: the left mouse button (the bound fire/mine key) held on the Deranium block under the Alien (76,40 in world 0's
+    // The left mouse button (the bound fire/mine key) held on the Deranium block under the Alien (76,40 in world 0's
     // data) cracks it for a while, then mines it: the block is gone, the Alien falls into its place and the mineral is in
     // the backpack. A Robinium drop (spawned by the dev console over the Alien) falls onto him and is picked up. The laser
     // held on the crystal beside him is refused (the game's hint says so) and leaves it standing; the ground reaches down:
@@ -150,7 +150,7 @@ public class WorldTests
         }
     }
 
-    // J6: an oxygen drop spawned by the dev console over the Alien is there at once (world 0's sprite rows hold the pickups);
+    // An oxygen drop spawned by the dev console over the Alien is there at once (world 0's sprite rows hold the pickups);
     // it falls onto him and, picked up, tops up his oxygen.
     [Fact]
     public void OxygenDropLiesWhereSpawnedAndRefillsOxygen()
@@ -173,7 +173,7 @@ public class WorldTests
         }
     }
 
-    // J7: after mining the Deranium block and adding two Robinium by the dev console, a click on each in the backpack opens
+    // After mining the Deranium block and adding two Robinium by the dev console, a click on each in the backpack opens
     // its info (name, count, the wish list's ransom still held for Deranium), a second click on the selected one or the info's X closes it; the HUD's backpack button
     // closes and opens the backpack; a click on the HUD's device panel opens or closes the device info, and a second turns it back.
     [Fact]
