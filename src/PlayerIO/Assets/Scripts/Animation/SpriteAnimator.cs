@@ -137,16 +137,16 @@ public class SpriteAnimator : MonoBehaviour
 		{
 			return;
 		}
-		float num = Time.time;
-		float num2 = Time.deltaTime;
+		float currentTime = Time.time;
+		float deltaTime = Time.deltaTime;
 		if (RunDuringFreeze)
 		{
-			num = Time.unscaledTime;
-			num2 = Time.unscaledDeltaTime;
+			currentTime = Time.unscaledTime;
+			deltaTime = Time.unscaledDeltaTime;
 		}
 		if (_Delay != 0f)
 		{
-			if (num - _DelayStartTime < _Delay)
+			if (currentTime - _DelayStartTime < _Delay)
 			{
 				return;
 			}
@@ -159,7 +159,7 @@ public class SpriteAnimator : MonoBehaviour
 				AminLights.GetComponent<Light>().intensity = Mathf.Lerp(_fadeIntensity, 0f, _fadeLightLerp);
 				if (_fadeLightLerp < 1f)
 				{
-					_fadeLightLerp += num2 / _fadeLightDuration;
+					_fadeLightLerp += deltaTime / _fadeLightDuration;
 				}
 				else
 				{
@@ -173,7 +173,7 @@ public class SpriteAnimator : MonoBehaviour
 				AminLights.GetComponent<Light>().intensity = Mathf.Lerp(0f, _fadeIntensity, _fadeLightLerp);
 				if (_fadeLightLerp < 1f)
 				{
-					_fadeLightLerp += num2 / _fadeLightDuration;
+					_fadeLightLerp += deltaTime / _fadeLightDuration;
 				}
 				else
 				{
@@ -183,7 +183,7 @@ public class SpriteAnimator : MonoBehaviour
 		}
 		if (_AminStartTime == -1f)
 		{
-			_AminStartTime = num;
+			_AminStartTime = currentTime;
 			UpdateUVs();
 		}
 		if (_InitSpriteType == -1 && (_FreezeOnLastFrame || _MaxFrames == 1) && _CurrFrame == _MaxFrames - 1)
@@ -191,46 +191,46 @@ public class SpriteAnimator : MonoBehaviour
 			base.enabled = false;
 			if (_FreezeOnLastFrame && freezeOnLastFrameCallBack != null)
 			{
-				System.Action action = freezeOnLastFrameCallBack;
+				System.Action lastFrameCallBack = freezeOnLastFrameCallBack;
 				freezeOnLastFrameCallBack = null;
-				action();
+				lastFrameCallBack();
 			}
 			return;
 		}
-		int num3 = (int)((num - _AminStartTime) / _AminSpeed);
-		if (num3 != _CurrFrame)
+		int elapsedFrame = (int)((currentTime - _AminStartTime) / _AminSpeed);
+		if (elapsedFrame != _CurrFrame)
 		{
 			if (pulseColor)
 			{
-				float num4 = 0f;
-				switch (num3)
+				float flashAmount = 0f;
+				switch (elapsedFrame)
 				{
 				case 0:
-					num4 = 0f;
+					flashAmount = 0f;
 					break;
 				case 1:
-					num4 = 0.1f;
+					flashAmount = 0.1f;
 					break;
 				case 2:
-					num4 = 0.2f;
+					flashAmount = 0.2f;
 					break;
 				case 3:
-					num4 = 0.3f;
+					flashAmount = 0.3f;
 					break;
 				case 4:
-					num4 = 0.4f;
+					flashAmount = 0.4f;
 					break;
 				case 5:
-					num4 = 0.3f;
+					flashAmount = 0.3f;
 					break;
 				case 6:
-					num4 = 0.2f;
+					flashAmount = 0.2f;
 					break;
 				case 7:
-					num4 = 0.1f;
+					flashAmount = 0.1f;
 					break;
 				}
-				_TheMeshR.material.SetFloat("_FlashAmount", num4);
+				_TheMeshR.material.SetFloat("_FlashAmount", flashAmount);
 			}
 			if (_CurrFrame >= _MaxFrames - 1)
 			{
@@ -250,7 +250,7 @@ public class SpriteAnimator : MonoBehaviour
 						_nextCycleSpriteType = -1;
 					}
 					_CurrFrame = -1;
-					_AminStartTime = num;
+					_AminStartTime = currentTime;
 				}
 				else
 				{
@@ -270,8 +270,8 @@ public class SpriteAnimator : MonoBehaviour
 
 	public void SetAnimSpeed(float speed)
 	{
-		float num = Time.time - _AminStartTime - _CurrFrame * _AminSpeed;
-		_AminStartTime = Time.time - speed * _CurrFrame - num;
+		float timeIntoFrame = Time.time - _AminStartTime - _CurrFrame * _AminSpeed;
+		_AminStartTime = Time.time - speed * _CurrFrame - timeIntoFrame;
 		_AminSpeed = speed;
 	}
 
@@ -366,31 +366,31 @@ public class SpriteAnimator : MonoBehaviour
 
 	public void AnimationSet(int spriteType, int spriteID, int spriteSubType, float aminSpeed, float sizeInc = 0f, bool loop = true, bool flipX = false, bool lights = false, int autoStart = 0, bool unLitShader = false, int sizeX = 1, int sizeY = 1, float delayStart = 0f)
 	{
-		int num = spriteType;
-		int num2 = spriteID;
-		int num3 = spriteSubType;
-		float num4 = aminSpeed;
+		int setSpriteType = spriteType;
+		int setSpriteID = spriteID;
+		int setSpriteSubType = spriteSubType;
+		float setSpeed = aminSpeed;
 		if (_InitSpriteType != -1)
 		{
 			_SwapSpriteType = spriteType;
 			_SwapSpriteID = spriteID;
 			_SwapSpriteSubType = spriteSubType;
 			_SwapSpeed = aminSpeed;
-			num = _InitSpriteType;
-			num2 = _InitSpriteID;
-			num3 = _InitSpriteSubType;
-			num4 = _InitSpeed;
+			setSpriteType = _InitSpriteType;
+			setSpriteID = _InitSpriteID;
+			setSpriteSubType = _InitSpriteSubType;
+			setSpeed = _InitSpeed;
 		}
-		SpriteInfo.AtlasData atlasData = SpriteInfo.AtlasInfo[num][num2][num3];
+		SpriteInfo.AtlasData atlasData = SpriteInfo.AtlasInfo[setSpriteType][setSpriteID][setSpriteSubType];
 		if (!_FixturesAtlas)
 		{
-			int num5 = sizeX * (Consts.SPRITES.BLOCK_SPRITE_SIZE[atlasData.AtlasNum] / 128);
-			int num6 = sizeY * (Consts.SPRITES.BLOCK_SPRITE_SIZE[atlasData.AtlasNum] / 128);
-			if (_lastMeshSizeX != num5 || _lastMeshSizeY != num6)
+			int meshSizeX = sizeX * (Consts.SPRITES.BLOCK_SPRITE_SIZE[atlasData.AtlasNum] / 128);
+			int meshSizeY = sizeY * (Consts.SPRITES.BLOCK_SPRITE_SIZE[atlasData.AtlasNum] / 128);
+			if (_lastMeshSizeX != meshSizeX || _lastMeshSizeY != meshSizeY)
 			{
-				_TheMeshF.mesh = _TheMeshMatrix[num5, num6];
-				_lastMeshSizeX = num5;
-				_lastMeshSizeY = num6;
+				_TheMeshF.mesh = _TheMeshMatrix[meshSizeX, meshSizeY];
+				_lastMeshSizeX = meshSizeX;
+				_lastMeshSizeY = meshSizeY;
 			}
 		}
 		if (_AtlasID != atlasData.AtlasNum || _lastUnlitShader != unLitShader)
@@ -407,7 +407,7 @@ public class SpriteAnimator : MonoBehaviour
 		}
 		_SpriteID = atlasData.AtlasIndexStart;
 		_MaxFrames = atlasData.AtlasIndexNum;
-		_AminSpeed = num4;
+		_AminSpeed = setSpeed;
 		_AtlasID = atlasData.AtlasNum;
 		spriteStartY = CalcSpriteY(_SpriteID);
 		_CurrFrame = 0;
@@ -452,10 +452,10 @@ public class SpriteAnimator : MonoBehaviour
 		{
 			base.enabled = true;
 		}
-		_lastSpriteID = num2;
-		_lastSpriteSubType = num3;
+		_lastSpriteID = setSpriteID;
+		_lastSpriteSubType = setSpriteSubType;
 		_lastDir = 1;
-		_lastSpeed = num4;
+		_lastSpeed = setSpeed;
 		_lastInitSpriteType = _InitSpriteType;
 	}
 
@@ -611,10 +611,10 @@ public class SpriteAnimator : MonoBehaviour
 
 	public void SwapSprite(int spriteType, int spriteID, int spriteSubType, float speed, bool letFinish = false)
 	{
-		int num = spriteType;
-		int num2 = spriteID;
-		int num3 = spriteSubType;
-		float num4 = speed;
+		int setSpriteType = spriteType;
+		int setSpriteID = spriteID;
+		int setSpriteSubType = spriteSubType;
+		float setSpeed = speed;
 		if (spriteID == _lastSpriteID && spriteSubType == _lastSpriteSubType && _dir == _lastDir && speed == _lastSpeed && _InitSpriteType == _lastInitSpriteType)
 		{
 			return;
@@ -630,10 +630,10 @@ public class SpriteAnimator : MonoBehaviour
 			_SwapSpriteID = spriteID;
 			_SwapSpriteSubType = spriteSubType;
 			_SwapSpeed = speed;
-			num = _InitSpriteType;
-			num2 = _InitSpriteID;
-			num3 = _InitSpriteSubType;
-			num4 = _InitSpeed;
+			setSpriteType = _InitSpriteType;
+			setSpriteID = _InitSpriteID;
+			setSpriteSubType = _InitSpriteSubType;
+			setSpeed = _InitSpeed;
 		}
 		else if (letFinish)
 		{
@@ -644,11 +644,11 @@ public class SpriteAnimator : MonoBehaviour
 			return;
 		}
 		_nextCycleSpriteType = -1;
-		SpriteInfo.AtlasData atlasData = SpriteInfo.AtlasInfo[num][num2][num3];
+		SpriteInfo.AtlasData atlasData = SpriteInfo.AtlasInfo[setSpriteType][setSpriteID][setSpriteSubType];
 		_SpriteID = atlasData.AtlasIndexStart;
 		_MaxFrames = atlasData.AtlasIndexNum;
 		spriteStartY = CalcSpriteY(_SpriteID);
-		_AminSpeed = num4;
+		_AminSpeed = setSpeed;
 		_CurrFrame = 0;
 		_AminStartTime = -1f;
 		UpdateUVs();
@@ -680,58 +680,58 @@ public class SpriteAnimator : MonoBehaviour
 
 	public void UpdateUVs()
 	{
-		float num = 0f;
-		float num2 = 0f;
-		int num3;
+		float spriteX = 0f;
+		float spriteY = 0f;
+		int spriteIndex;
 		if (_dir == 1)
 		{
-			num3 = _SpriteID + _CurrFrame * _SizeX;
+			spriteIndex = _SpriteID + _CurrFrame * _SizeX;
 		}
 		else
 		{
-			num3 = _SpriteID + (_MaxFrames - _CurrFrame * _SizeX - 1);
+			spriteIndex = _SpriteID + (_MaxFrames - _CurrFrame * _SizeX - 1);
 		}
-		if (num3 == (int)lastUVSpriteID)
+		if (spriteIndex == (int)lastUVSpriteID)
 		{
-			int num4 = _FlipX ? 1 : 0;
-			int num5 = lastUVFlip;
-			if (num4 == num5)
+			int currFlip = _FlipX ? 1 : 0;
+			int lastFlip = lastUVFlip;
+			if (currFlip == lastFlip)
 			{
 				return;
 			}
 		}
-		lastUVSpriteID = num3;
+		lastUVSpriteID = spriteIndex;
 		lastUVFlip = (_FlipX ? 1 : 0);
-		num = CalcSpriteX(num3);
-		num2 = CalcSpriteY(num3);
+		spriteX = CalcSpriteX(spriteIndex);
+		spriteY = CalcSpriteY(spriteIndex);
 		if (_SizeX > 1 && Utils.IsEven((int)((float)_SpriteID % Consts.SPRITES.ATLAS_SIZE_IN_SPRITES[_AtlasID] * Consts.SPRITES.ATLAS_SIZE_IN_SPRITES[_AtlasID])))
 		{
-			if (num + Consts.SPRITES.ATLAS_ONE_UV_UNIT[_AtlasID] * (float)_SizeX > 1f)
+			if (spriteX + Consts.SPRITES.ATLAS_ONE_UV_UNIT[_AtlasID] * (float)_SizeX > 1f)
 			{
-				num3++;
-				num = CalcSpriteX(num3);
-				num2 = CalcSpriteY(num3);
+				spriteIndex++;
+				spriteX = CalcSpriteX(spriteIndex);
+				spriteY = CalcSpriteY(spriteIndex);
 			}
-			else if (num2 != spriteStartY)
+			else if (spriteY != spriteStartY)
 			{
-				num3 += Mathf.RoundToInt((num2 - spriteStartY) / Consts.SPRITES.ATLAS_ONE_UV_UNIT[_AtlasID]);
-				num = CalcSpriteX(num3);
-				num2 = CalcSpriteY(num3);
+				spriteIndex += Mathf.RoundToInt((spriteY - spriteStartY) / Consts.SPRITES.ATLAS_ONE_UV_UNIT[_AtlasID]);
+				spriteX = CalcSpriteX(spriteIndex);
+				spriteY = CalcSpriteY(spriteIndex);
 			}
 		}
 		if (_FlipX)
 		{
-			_TheMeshUVs[0] = new Vector2(num + Consts.SPRITES.ATLAS_ONE_UV_UNIT[_AtlasID] * (float)_SizeX, num2);
-			_TheMeshUVs[1] = new Vector2(num + Consts.SPRITES.ATLAS_ONE_UV_UNIT[_AtlasID] * (float)_SizeX, num2 + Consts.SPRITES.ATLAS_ONE_UV_UNIT[_AtlasID] * (float)_SizeY);
-			_TheMeshUVs[2] = new Vector2(num, num2 + Consts.SPRITES.ATLAS_ONE_UV_UNIT[_AtlasID] * (float)_SizeY);
-			_TheMeshUVs[3] = new Vector2(num, num2);
+			_TheMeshUVs[0] = new Vector2(spriteX + Consts.SPRITES.ATLAS_ONE_UV_UNIT[_AtlasID] * (float)_SizeX, spriteY);
+			_TheMeshUVs[1] = new Vector2(spriteX + Consts.SPRITES.ATLAS_ONE_UV_UNIT[_AtlasID] * (float)_SizeX, spriteY + Consts.SPRITES.ATLAS_ONE_UV_UNIT[_AtlasID] * (float)_SizeY);
+			_TheMeshUVs[2] = new Vector2(spriteX, spriteY + Consts.SPRITES.ATLAS_ONE_UV_UNIT[_AtlasID] * (float)_SizeY);
+			_TheMeshUVs[3] = new Vector2(spriteX, spriteY);
 		}
 		else
 		{
-			_TheMeshUVs[0] = new Vector2(num, num2);
-			_TheMeshUVs[1] = new Vector2(num, num2 + Consts.SPRITES.ATLAS_ONE_UV_UNIT[_AtlasID] * (float)_SizeY);
-			_TheMeshUVs[2] = new Vector2(num + Consts.SPRITES.ATLAS_ONE_UV_UNIT[_AtlasID] * (float)_SizeX, num2 + Consts.SPRITES.ATLAS_ONE_UV_UNIT[_AtlasID] * (float)_SizeY);
-			_TheMeshUVs[3] = new Vector2(num + Consts.SPRITES.ATLAS_ONE_UV_UNIT[_AtlasID] * (float)_SizeX, num2);
+			_TheMeshUVs[0] = new Vector2(spriteX, spriteY);
+			_TheMeshUVs[1] = new Vector2(spriteX, spriteY + Consts.SPRITES.ATLAS_ONE_UV_UNIT[_AtlasID] * (float)_SizeY);
+			_TheMeshUVs[2] = new Vector2(spriteX + Consts.SPRITES.ATLAS_ONE_UV_UNIT[_AtlasID] * (float)_SizeX, spriteY + Consts.SPRITES.ATLAS_ONE_UV_UNIT[_AtlasID] * (float)_SizeY);
+			_TheMeshUVs[3] = new Vector2(spriteX + Consts.SPRITES.ATLAS_ONE_UV_UNIT[_AtlasID] * (float)_SizeX, spriteY);
 		}
 		_TheMeshF.mesh.SetUVs(0, _TheMeshUVs);
 	}

@@ -25,10 +25,10 @@ public class SpriteAnimatorSimple : MonoBehaviour
 	{
 		if (!(Time.timeScale == 0f))
 		{
-			int num = (int)((Time.time - AnimStartTime) / AnimationSpeed);
-			if (num != CurrFrame)
+			int elapsedFrame = (int)((Time.time - AnimStartTime) / AnimationSpeed);
+			if (elapsedFrame != CurrFrame)
 			{
-				if (num >= TheFrames.Length)
+				if (elapsedFrame >= TheFrames.Length)
 				{
 					if (loop)
 					{

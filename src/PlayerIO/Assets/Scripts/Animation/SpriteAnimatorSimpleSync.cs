@@ -34,10 +34,10 @@ public class SpriteAnimatorSimpleSync : MonoBehaviour
 	{
 		if (!(Time.timeScale == 0f))
 		{
-			int num = (int)((Time.time - AnimStartTime) / AnimationSpeed);
-			if (num != CurrFrame)
+			int elapsedFrame = (int)((Time.time - AnimStartTime) / AnimationSpeed);
+			if (elapsedFrame != CurrFrame)
 			{
-				if (num >= TheFrames.Length)
+				if (elapsedFrame >= TheFrames.Length)
 				{
 					CurrFrame = -1;
 					AnimStartTime = Time.time;
