@@ -213,13 +213,13 @@ public class TerratorController : MonoBehaviour
             bodyLength += Consts.TERRATOR.SEG_SPACING[Globals.DataStoreGeneral.CurrWorldID][i];
         }
         segments = new TerratorController.SEGMENT_DATA[body.transform.childCount];
-        float num = 0f;
-        float x = theSegmentsScript[1].TheLightning.transform.localScale.x;
+        float maxSegCollider = 0f;
+        float baseLightningScale = theSegmentsScript[1].TheLightning.transform.localScale.x;
         for (int j = 0; j < segments.Length - 1; j++)
         {
-            if (Consts.TERRATOR.SEG_COLLIDER[Globals.DataStoreGeneral.CurrWorldID][j] > num)
+            if (Consts.TERRATOR.SEG_COLLIDER[Globals.DataStoreGeneral.CurrWorldID][j] > maxSegCollider)
             {
-                num = Consts.TERRATOR.SEG_COLLIDER[Globals.DataStoreGeneral.CurrWorldID][j];
+                maxSegCollider = Consts.TERRATOR.SEG_COLLIDER[Globals.DataStoreGeneral.CurrWorldID][j];
             }
         }
         for (int i = 0; i < segments.Length; i++)
@@ -234,8 +234,8 @@ public class TerratorController : MonoBehaviour
             }
             else if (Globals.DataStoreGeneral.CurrWorldID == 0 && Globals.DataStoreGeneral.IsTerratorLevel)
             {
-                float num3 = x * (Consts.TERRATOR.SEG_COLLIDER[Globals.DataStoreGeneral.CurrWorldID][i - 1] / num);
-                theSegmentsScript[i].TheLightning.transform.localScale = new Vector3(num3, num3, num3);
+                float lightningScale = baseLightningScale * (Consts.TERRATOR.SEG_COLLIDER[Globals.DataStoreGeneral.CurrWorldID][i - 1] / maxSegCollider);
+                theSegmentsScript[i].TheLightning.transform.localScale = new Vector3(lightningScale, lightningScale, lightningScale);
             }
             theSegmentsTransform[i].gameObject.SetActive(true);
             segments[i] = new TerratorController.SEGMENT_DATA();
@@ -378,10 +378,10 @@ public class TerratorController : MonoBehaviour
         {
             if (Time.timeScale != 0f)
             {
-                float num = Time.unscaledDeltaTime / 2f;
-                if (Time.timeScale - num > 0.2f)
+                float timeStep = Time.unscaledDeltaTime / 2f;
+                if (Time.timeScale - timeStep > 0.2f)
                 {
-                    Time.timeScale -= num;
+                    Time.timeScale -= timeStep;
                 }
                 else
                 {
@@ -428,10 +428,10 @@ public class TerratorController : MonoBehaviour
         {
             if (Time.timeScale != 0f)
             {
-                float num2 = Time.unscaledDeltaTime / 2f;
-                if (Time.timeScale + num2 < 1f)
+                float timeStep = Time.unscaledDeltaTime / 2f;
+                if (Time.timeScale + timeStep < 1f)
                 {
-                    Time.timeScale += num2;
+                    Time.timeScale += timeStep;
                 }
                 else
                 {
@@ -545,13 +545,13 @@ public class TerratorController : MonoBehaviour
         {
             wpDir = Random.Range(0, 2);
         }
-        float num = 0f;
-        float num2 = 0f;
-        float num3 = 5f;
+        float startOffsetX = 0f;
+        float startOffsetY = 0f;
+        float offscreenMargin = 5f;
         if (wpDir == 0)
         {
-            num = Globals.LevelController.CurrInfo.screenVisX + num3 + bodyLengthScaled;
-            num2 = Random.Range(-(Globals.LevelController.CurrInfo.screenVisY + 9), Globals.LevelController.CurrInfo.screenVisY + 9);
+            startOffsetX = Globals.LevelController.CurrInfo.screenVisX + offscreenMargin + bodyLengthScaled;
+            startOffsetY = Random.Range(-(Globals.LevelController.CurrInfo.screenVisY + 9), Globals.LevelController.CurrInfo.screenVisY + 9);
             travelDirX = ((Random.Range(0, 2) != 0) ? 1 : -1);
             travelDirY = 1f;
             if (Globals.DataStoreGeneral.CurrWorldID == 0 && TerratorSpawner.SpawnType == TerratorSpawner.TERRATORSPAWNTYPE.BOSS)
@@ -568,30 +568,30 @@ public class TerratorController : MonoBehaviour
         }
         else
         {
-            num = Random.Range((float)(Globals.LevelController.CurrInfo.screenVisX) + bodyLengthScaled + 1f, -((float)Globals.LevelController.CurrInfo.screenVisX - bodyLengthScaled));
-            num2 = (float)Globals.LevelController.CurrInfo.screenVisY + num3;
+            startOffsetX = Random.Range((float)(Globals.LevelController.CurrInfo.screenVisX) + bodyLengthScaled + 1f, -((float)Globals.LevelController.CurrInfo.screenVisX - bodyLengthScaled));
+            startOffsetY = (float)Globals.LevelController.CurrInfo.screenVisY + offscreenMargin;
             travelDirY = ((Random.Range(0, 2) == 0) ? -1 : 1);
             travelDirX = 1f;
         }
-        Vector2 vector = Globals.PlayerController.PlayerInfo.CachePlayerTransform.position;
+        Vector2 centerPoint = Globals.PlayerController.PlayerInfo.CachePlayerTransform.position;
         if (Globals.DataStoreGeneral.CurrWorldID == 0 && TerratorSpawner.SpawnType == TerratorSpawner.TERRATORSPAWNTYPE.BOSS)
         {
-            vector = new Vector2((float)(Globals.LevelController.CurrInfo.levelSizeWidth / 2), (float)(Globals.LevelController.CurrInfo.levelSizeHeight / 2 - 2));
-            num += 30f;
-            num2 += 10f;
+            centerPoint = new Vector2((float)(Globals.LevelController.CurrInfo.levelSizeWidth / 2), (float)(Globals.LevelController.CurrInfo.levelSizeHeight / 2 - 2));
+            startOffsetX += 30f;
+            startOffsetY += 10f;
         }
-        vector.x = Mathf.Clamp(vector.x, (float)Globals.LevelController.CurrInfo.screenVisX, (float)(Globals.LevelController.CurrInfo.levelSizeWidth - Globals.LevelController.CurrInfo.screenVisX));
-        vector.y = Mathf.Clamp(vector.y, (float)Globals.LevelController.CurrInfo.screenVisY, (float)(Globals.LevelController.CurrInfo.levelSizeHeight - Globals.LevelController.CurrInfo.screenVisY));
+        centerPoint.x = Mathf.Clamp(centerPoint.x, (float)Globals.LevelController.CurrInfo.screenVisX, (float)(Globals.LevelController.CurrInfo.levelSizeWidth - Globals.LevelController.CurrInfo.screenVisX));
+        centerPoint.y = Mathf.Clamp(centerPoint.y, (float)Globals.LevelController.CurrInfo.screenVisY, (float)(Globals.LevelController.CurrInfo.levelSizeHeight - Globals.LevelController.CurrInfo.screenVisY));
         if (Globals.DataStoreGeneral.TutorialStage == 1)
         {
-            vector = Consts.INVENT.TUTORIAL.POSITIONS.STAGE_01.TERRATOR_SPAWN;
-            num += 15f;
+            centerPoint = Consts.INVENT.TUTORIAL.POSITIONS.STAGE_01.TERRATOR_SPAWN;
+            startOffsetX += 15f;
             travelDirX = -1f;
             travelDirY = 1f;
         }
-        Vector2 startPoint = vector - new Vector2(num * travelDirX, num2 * travelDirY);
+        Vector2 startPoint = centerPoint - new Vector2(startOffsetX * travelDirX, startOffsetY * travelDirY);
         Reset(startPoint);
-        BuildWaypoints(startPoint, vector);
+        BuildWaypoints(startPoint, centerPoint);
         HeadAnim.AnimationStart();
         if ((terratorNo == 0) && (TerratorSpawner.SpawnType == TerratorSpawner.TERRATORSPAWNTYPE.BOSS))
         {
@@ -612,10 +612,10 @@ public class TerratorController : MonoBehaviour
 
     private void SetShieldSprite(int sprite)
     {
-        bool enabled = theSegmentsShieldMR[0].enabled;
+        bool shieldEnabled = theSegmentsShieldMR[0].enabled;
         theSegmentsShieldAnim[0].FreezeOnLastFrame(true);
         theSegmentsShieldAnim[0].SwapSprite(19, 0, sprite, 0.05f, false);
-        theSegmentsShieldMR[0].enabled = enabled;
+        theSegmentsShieldMR[0].enabled = shieldEnabled;
     }
 
     private void OpenMouth(int reason, bool noRoar)
@@ -727,16 +727,16 @@ public class TerratorController : MonoBehaviour
 
     private void Reset(Vector2 startPoint)
     {
-        Vector2 vector = startPoint + new Vector2(bodyLengthScaled * travelDirX, 0f);
-        Vector2 vector2 = Vector2.zero;
-        float num = vector.x;
-        float num2 = vector.y;
+        Vector2 headStartPos = startPoint + new Vector2(bodyLengthScaled * travelDirX, 0f);
+        Vector2 segPos = Vector2.zero;
+        float segX = headStartPos.x;
+        float segY = headStartPos.y;
         segmentsAlive = 0;
         AminateDeath = false;
         previousSpeedMul = -1f;
         speedLerp = 1f;
         headSprite = 0;
-        int num3 = 10;
+        int segSprite = 10;
         int layer;
         string sortingLayerName;
         bool playCentered = false;
@@ -746,7 +746,7 @@ public class TerratorController : MonoBehaviour
             layer = Consts.LAYERS.INDEX.BACKGROUND_CAMERA_NO_LIGHT;
             sortingLayerName = "BackgroundFar";
             headSprite = 4;
-            num3 += Consts.TERRATOR.SEG_SIZE[Globals.DataStoreGeneral.CurrWorldID];
+            segSprite += Consts.TERRATOR.SEG_SIZE[Globals.DataStoreGeneral.CurrWorldID];
             swallowPoint.gameObject.SetActive(false);
             eatZone.gameObject.SetActive(false);
             mouthOpenZone.SetActive(false);
@@ -797,36 +797,36 @@ public class TerratorController : MonoBehaviour
         {
             if (i != 0)
             {
-                theSegmentsTransform[i].GetComponent<SpriteAnimator>().AnimationSet(19, 0, num3, 0f, 0f, false, false, false, 2, playCentered, 1, 1, 0f);
+                theSegmentsTransform[i].GetComponent<SpriteAnimator>().AnimationSet(19, 0, segSprite, 0f, 0f, false, false, false, 2, playCentered, 1, 1, 0f);
                 if (TerratorSpawner.SpawnType == TerratorSpawner.TERRATORSPAWNTYPE.BOSS)
                 {
                     theSegmentsTransform[i].GetComponent<SpriteAnimator>().AnimationSetFlashMat();
                 }
-                num3++;
-                num -= Consts.TERRATOR.SEG_SPACING[Globals.DataStoreGeneral.CurrWorldID][i - 1] * travelDirX * enemyScale;
+                segSprite++;
+                segX -= Consts.TERRATOR.SEG_SPACING[Globals.DataStoreGeneral.CurrWorldID][i - 1] * travelDirX * enemyScale;
             }
-            vector2 = new Vector2(num, num2);
-            bool flag2 = true;
+            segPos = new Vector2(segX, segY);
+            bool collidersEnabled = true;
             if (TerratorSpawner.SpawnType == TerratorSpawner.TERRATORSPAWNTYPE.NORMAL)
             {
-                flag2 = false;
+                collidersEnabled = false;
             }
             if (i == 0)
             {
-                theSegmentsTransform[i].GetComponent<BoxCollider2D>().enabled = flag2;
+                theSegmentsTransform[i].GetComponent<BoxCollider2D>().enabled = collidersEnabled;
             }
             else
             {
-                theSegmentsTransform[i].GetComponent<CircleCollider2D>().enabled = flag2;
+                theSegmentsTransform[i].GetComponent<CircleCollider2D>().enabled = collidersEnabled;
             }
-            theSegmentsScript[i].TheTouchTrigger.enabled = flag2;
-            theSegmentsTransform[i].position = vector2;
+            theSegmentsScript[i].TheTouchTrigger.enabled = collidersEnabled;
+            theSegmentsTransform[i].position = segPos;
             theSegmentsTransform[i].localScale = new Vector3(enemyScale * travelDirX, enemyScale * travelDirY, 1f);
             theSegmentsTransform[i].rotation = Quaternion.identity;
             theSegmentsTransform[i].gameObject.layer = layer;
             theSegmentsTransform[i].GetComponent<MeshRenderer>().sortingLayerName = sortingLayerName;
             theSegmentsScript[i].InitSeg(travelDirX);
-            segments[i].LerpNum = 1f - Vector2.Distance(vector2, vector) / bodyLengthScaled;
+            segments[i].LerpNum = 1f - Vector2.Distance(segPos, headStartPos) / bodyLengthScaled;
             segments[i].NextWP = 1;
         }
         if (Globals.DataStoreGeneral.CurrWorldID == 3)
@@ -901,10 +901,10 @@ public class TerratorController : MonoBehaviour
                     Globals.LevelController._playerCameraFollow.StartShake(1.5f, 0.07f);
                     roarSound2Done = true;
                 }
-                float num = Time.unscaledDeltaTime / 2f;
-                if (Time.timeScale - num > 0.2f)
+                float timeStep = Time.unscaledDeltaTime / 2f;
+                if (Time.timeScale - timeStep > 0.2f)
                 {
-                    Time.timeScale -= num;
+                    Time.timeScale -= timeStep;
                 }
                 else
                 {
@@ -918,10 +918,10 @@ public class TerratorController : MonoBehaviour
             }
             if (freezingForHead == 1)
             {
-                float num2 = Time.unscaledDeltaTime / 2f;
-                if (Time.timeScale + num2 < 1f)
+                float timeStep = Time.unscaledDeltaTime / 2f;
+                if (Time.timeScale + timeStep < 1f)
                 {
-                    Time.timeScale += num2;
+                    Time.timeScale += timeStep;
                 }
                 else
                 {
@@ -942,12 +942,12 @@ public class TerratorController : MonoBehaviour
         {
             if (nextTimeForFlames == 0f || TESTING_CONSTANT_FLAMES)
             {
-                float num3 = Random.Range(Consts.TERRATOR.FLAME_DAMAGE.FREQ_MIN[Globals.DataStoreGeneral.CurrWorldID], Consts.TERRATOR.FLAME_DAMAGE.FREQ_MAX[Globals.DataStoreGeneral.CurrWorldID]);
+                float flameDelay = Random.Range(Consts.TERRATOR.FLAME_DAMAGE.FREQ_MIN[Globals.DataStoreGeneral.CurrWorldID], Consts.TERRATOR.FLAME_DAMAGE.FREQ_MAX[Globals.DataStoreGeneral.CurrWorldID]);
                 if (TESTING_CONSTANT_FLAMES)
                 {
-                    num3 = -0.1f;
+                    flameDelay = -0.1f;
                 }
-                nextTimeForFlames = Time.time + num3;
+                nextTimeForFlames = Time.time + flameDelay;
             }
             if (Time.time > nextTimeForFlames && !Globals.SoundController.IsPlaying(roarSound))
             {
@@ -999,19 +999,19 @@ public class TerratorController : MonoBehaviour
         }
         for (int i = 0; i <= Consts.TERRATOR.SEG_SIZE[Globals.DataStoreGeneral.CurrWorldID]; i++)
         {
-            float num4 = Time.deltaTime;
-            while (num4 > 0f)
+            float remainingTime = Time.deltaTime;
+            while (remainingTime > 0f)
             {
                 float lerpNum = segments[i].LerpNum;
-                segments[i].LerpNum += num4 * speed / smoothedWayPoints[segments[i].NextWP - 1].NextWPDist;
+                segments[i].LerpNum += remainingTime * speed / smoothedWayPoints[segments[i].NextWP - 1].NextWPDist;
                 if (segments[i].LerpNum <= 1f)
                 {
-                    num4 = 0f;
+                    remainingTime = 0f;
                 }
                 else
                 {
-                    float num5 = (1f - lerpNum) / speed * smoothedWayPoints[segments[i].NextWP - 1].NextWPDist;
-                    num4 -= num5;
+                    float timeToNextWP = (1f - lerpNum) / speed * smoothedWayPoints[segments[i].NextWP - 1].NextWPDist;
+                    remainingTime -= timeToNextWP;
                     segments[i].NextWP++;
                     segments[i].LerpNum = 0f;
                     if (segments[i].NextWP >= lastUsedWP)
@@ -1078,12 +1078,12 @@ public class TerratorController : MonoBehaviour
         }
         if (DEVCONSOLE_logMovement && speed != 0f)
         {
-            GameObject gameObject = new GameObject("track");
-            SpriteRenderer spriteRenderer = gameObject.AddComponent<SpriteRenderer>();
+            GameObject trackDot = new GameObject("track");
+            SpriteRenderer spriteRenderer = trackDot.AddComponent<SpriteRenderer>();
             spriteRenderer.sprite = Globals.GUIController.TerratorTrackDot;
             spriteRenderer.color = Color.blue;
-            gameObject.transform.parent = trackGO;
-            gameObject.transform.position = theSegmentsTransform[0].position;
+            trackDot.transform.parent = trackGO;
+            trackDot.transform.position = theSegmentsTransform[0].position;
             spriteRenderer.sortingLayerName = "Terrator";
             spriteRenderer.sortingOrder = 22;
         }
@@ -1133,8 +1133,8 @@ public class TerratorController : MonoBehaviour
                     Globals.PlayerController.PlayerInfo.CachePlayerTransform.rotation = Quaternion.Lerp(eatPlayerStartRotation, eatPlayerEndRotation, eatPlayerRotationLerp);
                     eatPlayerPosLerp += Time.deltaTime * 3f;
                     Globals.PlayerController.PlayerInfo.CachePlayerTransform.position = Vector2.Lerp(eatPlayerStartPos, swallowPoint.position, eatPlayerPosLerp);
-                    float num7 = Vector2.Distance(Globals.PlayerController.PlayerInfo.CachePlayerTransform.position, swallowPoint.position);
-                    if (mouthOpen && num7 <= 1f * enemyScale)
+                    float distToSwallowPoint = Vector2.Distance(Globals.PlayerController.PlayerInfo.CachePlayerTransform.position, swallowPoint.position);
+                    if (mouthOpen && distToSwallowPoint <= 1f * enemyScale)
                     {
                         CloseMouth();
                         float pitch = 1f;
@@ -1144,7 +1144,7 @@ public class TerratorController : MonoBehaviour
                         }
                         Globals.SoundController.PlaySound(51, pitch);
                     }
-                    if (num7 <= 0.4f * enemyScale && !expandSeg)
+                    if (distToSwallowPoint <= 0.4f * enemyScale && !expandSeg)
                     {
                         Flames.StopFlame();
                         expandSeg = true;
@@ -1157,7 +1157,7 @@ public class TerratorController : MonoBehaviour
                         theSegmentsTransform[1].localScale = Vector3.Lerp(expandStartScale, expandEndScale, expandSegLerp);
                         expandSegLerp += Time.deltaTime * 40f;
                     }
-                    if (num7 < 0.01 * enemyScale)
+                    if (distToSwallowPoint < 0.01 * enemyScale)
                     {
                         speed = 6f;
                         inEatZone = false;
@@ -1201,10 +1201,10 @@ public class TerratorController : MonoBehaviour
                     NextWPDist = 0f
                 };
                 smoothedWayPoints[segments[0].NextWP] = wp;
-                Vector2 vector = (smoothedWayPoints[segments[0].NextWP].Position - (Vector2)theSegmentsTransform[0].position).normalized;
+                Vector2 eatDir = (smoothedWayPoints[segments[0].NextWP].Position - (Vector2)theSegmentsTransform[0].position).normalized;
                 wp = new TerratorController.WAYPOINT_DATA
                 {
-                    Position = smoothedWayPoints[segments[0].NextWP].Position + vector * (float)(Globals.LevelController.CurrInfo.levelSizeWidth + 20),
+                    Position = smoothedWayPoints[segments[0].NextWP].Position + eatDir * (float)(Globals.LevelController.CurrInfo.levelSizeWidth + 20),
                     NextWPAngle = 0f,
                     NextWPDist = 0f
                 };
@@ -1215,12 +1215,12 @@ public class TerratorController : MonoBehaviour
                     smoothedWayPoints[k].NextWPAngle = GetAngle(this.smoothedWayPoints[k].Position, this.smoothedWayPoints[k + 1].Position);
                     if (DEVCONSOLE_logPath)
                     {
-                        GameObject gameObject = new GameObject("eatWP_" + k);
-                        SpriteRenderer spriteRenderer = gameObject.AddComponent<SpriteRenderer>();
+                        GameObject trackDot = new GameObject("eatWP_" + k);
+                        SpriteRenderer spriteRenderer = trackDot.AddComponent<SpriteRenderer>();
                         spriteRenderer.sprite = Globals.GUIController.TerratorTrackDot;
                         spriteRenderer.color = Color.green;
-                        gameObject.transform.parent = trackGO;
-                        gameObject.transform.position = smoothedWayPoints[k].Position;
+                        trackDot.transform.parent = trackGO;
+                        trackDot.transform.position = smoothedWayPoints[k].Position;
                         spriteRenderer.sortingLayerName = "Terrator";
                         spriteRenderer.sortingOrder = 26;
                     }
@@ -1232,8 +1232,8 @@ public class TerratorController : MonoBehaviour
             }
             if (mouthOpen)
             {
-                float time = (float)((mouthOpenReason != 0) ? Consts.TERRATOR.ROAR_TIME[Globals.DataStoreGeneral.CurrWorldID] : 1);
-                if (Time.time - mouthOpenStartTime > time)
+                float mouthOpenDuration = (float)((mouthOpenReason != 0) ? Consts.TERRATOR.ROAR_TIME[Globals.DataStoreGeneral.CurrWorldID] : 1);
+                if (Time.time - mouthOpenStartTime > mouthOpenDuration)
                 {
                     CloseMouth();
                 }
@@ -1277,58 +1277,58 @@ public class TerratorController : MonoBehaviour
 
     private void BuildWaypoints(Vector2 startPoint, Vector2 centerPoint)
     {
-        int num;
+        int wpType;
         if (TerratorSpawner.SpawnType == TerratorSpawner.TERRATORSPAWNTYPE.BOSS)
         {
-            num = 1;
+            wpType = 1;
         }
         else
         {
-            num = 0;
+            wpType = 0;
         }
-        int index = Random.Range(0, TerratorSpawner.WayPoints[num][wpDir].Count);
+        int pathIndex = Random.Range(0, TerratorSpawner.WayPoints[wpType][wpDir].Count);
         if (Globals.DataStoreGeneral.TutorialStage == 1)
         {
-            index = 0;
+            pathIndex = 0;
         }
         smoothedWayPoints[0].Position = startPoint;
         smoothedWayPoints[1].Position = startPoint + new Vector2(bodyLengthScaled * travelDirX, 0f);
         smoothedWayPoints[2].Position = startPoint + new Vector2((bodyLengthScaled + 2f) * travelDirX, 0f);
-        for (int i = 3; i < TerratorSpawner.WayPoints[num][wpDir][index].Count; i++)
+        for (int i = 3; i < TerratorSpawner.WayPoints[wpType][wpDir][pathIndex].Count; i++)
         {
-            smoothedWayPoints[i].Position = centerPoint + new Vector2(TerratorSpawner.WayPoints[num][wpDir][index][i].position.x * travelDirX + Random.Range(-1f, 1f), TerratorSpawner.WayPoints[num][wpDir][index][i].position.y * travelDirY + Random.Range(-1f, 1f));
-            smoothedWayPoints[i].SpeedChangeMul = TerratorSpawner.WayPoints[num][wpDir][index][i].speedChangeMul;
+            smoothedWayPoints[i].Position = centerPoint + new Vector2(TerratorSpawner.WayPoints[wpType][wpDir][pathIndex][i].position.x * travelDirX + Random.Range(-1f, 1f), TerratorSpawner.WayPoints[wpType][wpDir][pathIndex][i].position.y * travelDirY + Random.Range(-1f, 1f));
+            smoothedWayPoints[i].SpeedChangeMul = TerratorSpawner.WayPoints[wpType][wpDir][pathIndex][i].speedChangeMul;
         }
-        if (num == 0)
+        if (wpType == 0)
         {
             if (wpDir == 0)
             {
                 if (travelDirX == 1f)
                 {
-                    smoothedWayPoints[TerratorSpawner.WayPoints[num][wpDir][index].Count].Position = centerPoint + new Vector2((float)(Globals.LevelController.CurrInfo.levelSizeWidth) - Globals.PlayerController.PlayerInfo.CurrBlockX + bodyLengthScaled + 10f, 0f);
+                    smoothedWayPoints[TerratorSpawner.WayPoints[wpType][wpDir][pathIndex].Count].Position = centerPoint + new Vector2((float)(Globals.LevelController.CurrInfo.levelSizeWidth) - Globals.PlayerController.PlayerInfo.CurrBlockX + bodyLengthScaled + 10f, 0f);
                 }
                 else
                 {
-                    smoothedWayPoints[TerratorSpawner.WayPoints[num][wpDir][index].Count].Position = centerPoint - new Vector2(Globals.PlayerController.PlayerInfo.CurrBlockX + bodyLengthScaled + 10f, 0f);
+                    smoothedWayPoints[TerratorSpawner.WayPoints[wpType][wpDir][pathIndex].Count].Position = centerPoint - new Vector2(Globals.PlayerController.PlayerInfo.CurrBlockX + bodyLengthScaled + 10f, 0f);
                 }
             }
             else if (travelDirY == 1f)
             {
-                smoothedWayPoints[TerratorSpawner.WayPoints[num][wpDir][index].Count].Position = centerPoint + new Vector2(0f, (float)(Globals.LevelController.CurrInfo.levelSizeHeight - Globals.PlayerController.PlayerInfo.CurrBlockY + 10));
+                smoothedWayPoints[TerratorSpawner.WayPoints[wpType][wpDir][pathIndex].Count].Position = centerPoint + new Vector2(0f, (float)(Globals.LevelController.CurrInfo.levelSizeHeight - Globals.PlayerController.PlayerInfo.CurrBlockY + 10));
             }
             else
             {
-                smoothedWayPoints[TerratorSpawner.WayPoints[num][wpDir][index].Count].Position = centerPoint - new Vector2(0f, (float)(Globals.PlayerController.PlayerInfo.CurrBlockY + 10));
+                smoothedWayPoints[TerratorSpawner.WayPoints[wpType][wpDir][pathIndex].Count].Position = centerPoint - new Vector2(0f, (float)(Globals.PlayerController.PlayerInfo.CurrBlockY + 10));
             }
-            numMainPoints = TerratorSpawner.WayPoints[num][wpDir][index].Count;
+            numMainPoints = TerratorSpawner.WayPoints[wpType][wpDir][pathIndex].Count;
         }
         else
         {
-            smoothedWayPoints[TerratorSpawner.WayPoints[num][wpDir][index].Count].Position = smoothedWayPoints[loopBackWP].Position;
-            smoothedWayPoints[TerratorSpawner.WayPoints[num][wpDir][index].Count + 1].Position = smoothedWayPoints[loopBackWP + 1].Position;
-            smoothedWayPoints[TerratorSpawner.WayPoints[num][wpDir][index].Count + 2].Position = smoothedWayPoints[loopBackWP + 2].Position;
-            smoothedWayPoints[TerratorSpawner.WayPoints[num][wpDir][index].Count + 3].Position = smoothedWayPoints[loopBackWP + 3].Position;
-            numMainPoints = TerratorSpawner.WayPoints[num][wpDir][index].Count + 3;
+            smoothedWayPoints[TerratorSpawner.WayPoints[wpType][wpDir][pathIndex].Count].Position = smoothedWayPoints[loopBackWP].Position;
+            smoothedWayPoints[TerratorSpawner.WayPoints[wpType][wpDir][pathIndex].Count + 1].Position = smoothedWayPoints[loopBackWP + 1].Position;
+            smoothedWayPoints[TerratorSpawner.WayPoints[wpType][wpDir][pathIndex].Count + 2].Position = smoothedWayPoints[loopBackWP + 2].Position;
+            smoothedWayPoints[TerratorSpawner.WayPoints[wpType][wpDir][pathIndex].Count + 3].Position = smoothedWayPoints[loopBackWP + 3].Position;
+            numMainPoints = TerratorSpawner.WayPoints[wpType][wpDir][pathIndex].Count + 3;
         }
         if (DEVCONSOLE_logPath)
         {
@@ -1342,11 +1342,11 @@ public class TerratorController : MonoBehaviour
             }
             for (int i = 0; i < numMainPoints + 1; i++)
             {
-                GameObject gameObject = new GameObject("wpmain_" + i);
-                SpriteRenderer spriteRenderer = gameObject.AddComponent<SpriteRenderer>();
+                GameObject trackDot = new GameObject("wpmain_" + i);
+                SpriteRenderer spriteRenderer = trackDot.AddComponent<SpriteRenderer>();
                 spriteRenderer.sprite = Globals.GUIController.TerratorTrackDot;
-                gameObject.transform.parent = trackGO;
-                gameObject.transform.position = smoothedWayPoints[i].Position;
+                trackDot.transform.parent = trackGO;
+                trackDot.transform.position = smoothedWayPoints[i].Position;
                 spriteRenderer.color = Color.red;
                 spriteRenderer.sortingLayerName = "Terrator";
                 spriteRenderer.sortingOrder = 22;
@@ -1382,11 +1382,11 @@ public class TerratorController : MonoBehaviour
 
             if (DEVCONSOLE_logPath)
             {
-                GameObject gameObject = new GameObject("wpsmooth_" + i);
-                SpriteRenderer spriteRenderer = gameObject.AddComponent<SpriteRenderer>();
+                GameObject trackDot = new GameObject("wpsmooth_" + i);
+                SpriteRenderer spriteRenderer = trackDot.AddComponent<SpriteRenderer>();
                 spriteRenderer.sprite = Globals.GUIController.TerratorTrackDot;
-                gameObject.transform.parent = trackGO;
-                gameObject.transform.position = smoothedWayPoints[i].Position;
+                trackDot.transform.parent = trackGO;
+                trackDot.transform.position = smoothedWayPoints[i].Position;
                 spriteRenderer.sortingLayerName = "Terrator";
                 spriteRenderer.sortingOrder = 21;
             }
@@ -1395,46 +1395,46 @@ public class TerratorController : MonoBehaviour
 
     private int CalcSmoothPoints(int NumMainPoints, int smooth)
     {
-        Vector2 position = this.smoothedWayPoints[NumMainPoints - 1].Position;
-        int num = NumMainPoints - 2;
-        int num2 = 2;
-        int num3 = 0;
+        Vector2 lastPoint = this.smoothedWayPoints[NumMainPoints - 1].Position;
+        int srcIndex = NumMainPoints - 2;
+        int pointMul = 2;
+        int endIndex = 0;
         for (int i = 1; i <= smooth; i++)
         {
-            num3 = (NumMainPoints - 3) * num2 + 1;
-            Vector2 vector = (this.smoothedWayPoints[num + 1].Position - this.smoothedWayPoints[num].Position) * 0.25f;
-            for (int j = num3; j > 2; j -= 2)
+            endIndex = (NumMainPoints - 3) * pointMul + 1;
+            Vector2 nextQuarter = (this.smoothedWayPoints[srcIndex + 1].Position - this.smoothedWayPoints[srcIndex].Position) * 0.25f;
+            for (int j = endIndex; j > 2; j -= 2)
             {
-                Vector2 vector2 = (this.smoothedWayPoints[num].Position - this.smoothedWayPoints[num - 1].Position) * 0.25f;
+                Vector2 prevQuarter = (this.smoothedWayPoints[srcIndex].Position - this.smoothedWayPoints[srcIndex - 1].Position) * 0.25f;
                 this.smoothedWayPoints[j].SpeedChangeMul = 0f;
-                this.smoothedWayPoints[j - 1].SpeedChangeMul = this.smoothedWayPoints[num].SpeedChangeMul;
-                this.smoothedWayPoints[j].Position = this.smoothedWayPoints[num].Position + vector;
-                this.smoothedWayPoints[j - 1].Position = this.smoothedWayPoints[num].Position - vector2;
-                vector = vector2;
-                num--;
+                this.smoothedWayPoints[j - 1].SpeedChangeMul = this.smoothedWayPoints[srcIndex].SpeedChangeMul;
+                this.smoothedWayPoints[j].Position = this.smoothedWayPoints[srcIndex].Position + nextQuarter;
+                this.smoothedWayPoints[j - 1].Position = this.smoothedWayPoints[srcIndex].Position - prevQuarter;
+                nextQuarter = prevQuarter;
+                srcIndex--;
             }
-            num = num3;
-            this.smoothedWayPoints[num + 1].Position = position;
-            num2 *= 2;
+            srcIndex = endIndex;
+            this.smoothedWayPoints[srcIndex + 1].Position = lastPoint;
+            pointMul *= 2;
         }
-        return num3 + 1;
+        return endIndex + 1;
     }
 
     private float GetAngle(Vector2 p1, Vector2 p2)
     {
-        Vector2 vector = p2 - p1;
-        return Mathf.Atan2(vector.y, vector.x) * 57.29578f + (float)(travelDirX == -1f ? 180 : 0);
+        Vector2 delta = p2 - p1;
+        return Mathf.Atan2(delta.y, delta.x) * 57.29578f + (float)(travelDirX == -1f ? 180 : 0);
     }
 
     private float CalcSpeed()
     {
-        float num = 1f;
+        float speedMul = 1f;
         if (smoothedWayPoints[segments[0].NextWP - 1].SpeedChangeMul != 0f)
         {
-            num = smoothedWayPoints[segments[0].NextWP - 1].SpeedChangeMul;
+            speedMul = smoothedWayPoints[segments[0].NextWP - 1].SpeedChangeMul;
         }
-        float result = defaultSpeed * num;
-        if (num == 1f && segmentsAlive == 1)
+        float result = defaultSpeed * speedMul;
+        if (speedMul == 1f && segmentsAlive == 1)
         {
             result = defaultSpeed / Consts.TERRATOR.BOSS_BODY_SPPED_MUL[Globals.DataStoreGeneral.CurrWorldID] * Consts.TERRATOR.HEAD_SPEED_UP[Globals.DataStoreGeneral.CurrWorldID];
         }
@@ -1545,12 +1545,12 @@ public class TerratorController : MonoBehaviour
                 OpenMouth(0, false);
                 if (!Flames.IsFlaming())
                 {
-                    bool flag = true;
+                    bool startFlames = true;
                     if (Globals.DataStoreGeneral.CurrWorldID == 0 && Random.Range(0, 2) == 0)
                     {
-                        flag = false;
+                        startFlames = false;
                     }
-                    if (flag)
+                    if (startFlames)
                     {
                         Flames.StartFlame();
                     }
@@ -1590,12 +1590,12 @@ public class TerratorController : MonoBehaviour
     public bool CanWeDropPickupAgain()
     {
         bool result = false;
-        float num = 1f;
+        float delayMul = 1f;
         if (TerratorSpawner.SpawnType != TerratorSpawner.TERRATORSPAWNTYPE.BOSS)
         {
-            num = 0.5f;
+            delayMul = 0.5f;
         }
-        if (Time.time - timeOfLastPickupDrop > 1f * num)
+        if (Time.time - timeOfLastPickupDrop > 1f * delayMul)
         {
             result = true;
             timeOfLastPickupDrop = Time.time;
