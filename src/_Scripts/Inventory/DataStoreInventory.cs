@@ -30,8 +30,8 @@ public partial class DataStoreInventory : MonoBehaviour
 			}
 		}
 		Inventory[item.ItemType].Items.Add(item);
-		int num = Inventory[item.ItemType].Items.Count - 1;
-		Inventory[item.ItemType].Items[num].ItemID = num;
+		int newItemIdx = Inventory[item.ItemType].Items.Count - 1;
+		Inventory[item.ItemType].Items[newItemIdx].ItemID = newItemIdx;
 	}
 
 	/// <summary> 
@@ -63,7 +63,7 @@ public partial class DataStoreInventory : MonoBehaviour
 	/// </summary>
 	public int NumberOfTokensGot(int planet, bool onlyOnShip)
 	{
-		int num = 0;
+		int tokensGot = 0;
 		for (int i = Consts.INVENT.ITEM_NAMES.TELEPORTER_TOKENS.FIRST_TOKEN[planet]; i < Inventory[29].Items.Count; i++)
 		{
 			if (!Utils.IsBitSet(Inventory[29].Items[i].ItemDistribution, planet))
@@ -73,10 +73,10 @@ public partial class DataStoreInventory : MonoBehaviour
 
 			if ((onlyOnShip == false && Inventory[29].Items[i].ItemBackPackCount > 0) || Inventory[29].Items[i].ItemInvCount > 0)
 			{
-				num++;
+				tokensGot++;
 			}
 		}
-		return num;
+		return tokensGot;
 	}
 	/// <summary> 
 	/// <param name="t">The type to check for display for.</param>
@@ -93,42 +93,42 @@ public partial class DataStoreInventory : MonoBehaviour
 
 	public bool IsUnknown(int t, int i)
 	{
-		bool flag = !Inventory[t].Items[i].ItemKnown && !Inventory[t].Items[i].PlayerSeen;
+		bool unknown = !Inventory[t].Items[i].ItemKnown && !Inventory[t].Items[i].PlayerSeen;
 		if (t == 29 && Inventory[t].Items[i].ItemInvCount == 0)
 		{
-			flag = true;
+			unknown = true;
 		}
-		return flag;
+		return unknown;
 	}
 
 	public bool IsRansomed(int t, int i)
 	{
-		bool flag = false;
-		bool flag2 = true;
-		int num = t;
-		int num2 = i;
-		if (num == 3)
+		bool ransomed = false;
+		bool stillNeeded = true;
+		int ransomItemType = t;
+		int ransomItemID = i;
+		if (ransomItemType == 3)
 		{
 			// fossil parts are ransomed through their fossil animal, so check that instead.
-			num = 20;
-			num2 = Inventory[t].Items[i].FossilAnimal;
-			if (Inventory[num].Items[num2].PirateListGroup != -1)
+			ransomItemType = 20;
+			ransomItemID = Inventory[t].Items[i].FossilAnimal;
+			if (Inventory[ransomItemType].Items[ransomItemID].PirateListGroup != -1)
 			{
-				int num3 = Globals.DataStorePirateList.GetGroup(Inventory[num].Items[num2].PirateListGroup).NeededQty
-					- Globals.DataStorePirateList.GetGroup(Inventory[num].Items[num2].PirateListGroup).GivenQty;
-				if (Inventory[t].Items[i].ItemInvCount >= num3)
+				int remainingQty = Globals.DataStorePirateList.GetGroup(Inventory[ransomItemType].Items[ransomItemID].PirateListGroup).NeededQty
+					- Globals.DataStorePirateList.GetGroup(Inventory[ransomItemType].Items[ransomItemID].PirateListGroup).GivenQty;
+				if (Inventory[t].Items[i].ItemInvCount >= remainingQty)
 				{
-					flag2 = false;
+					stillNeeded = false;
 				}
 			}
 		}
-		if (flag2 && Inventory[num].Items[num2].PirateListGroup != -1
-			&& Globals.DataStorePirateList.GetGroup(Inventory[num].Items[num2].PirateListGroup).NeededQty
-			!= Globals.DataStorePirateList.GetGroup(Inventory[num].Items[num2].PirateListGroup).GivenQty)
+		if (stillNeeded && Inventory[ransomItemType].Items[ransomItemID].PirateListGroup != -1
+			&& Globals.DataStorePirateList.GetGroup(Inventory[ransomItemType].Items[ransomItemID].PirateListGroup).NeededQty
+			!= Globals.DataStorePirateList.GetGroup(Inventory[ransomItemType].Items[ransomItemID].PirateListGroup).GivenQty)
 		{
-			flag = true;
+			ransomed = true;
 		}
-		return flag;
+		return ransomed;
 	}
 
 	public void SetItemIconDetails(int type, int t, int i, RawImage theIcon, TextMeshProUGUI theText = null, GameObject ransomMarker = null, Image backGradient = null)
@@ -212,10 +212,10 @@ public partial class DataStoreInventory : MonoBehaviour
 
 	public void EmptyBackPack()
 	{
-		int[] array = new int[Inventory[20].Items.Count];
-		for (int i = 0; i < array.Length; i++)
+		int[] minFossilPartCounts = new int[Inventory[20].Items.Count];
+		for (int i = 0; i < minFossilPartCounts.Length; i++)
 		{
-			array[i] = int.MaxValue;
+			minFossilPartCounts[i] = int.MaxValue;
 		}
 		Globals.ShipInventory.TabButtons[0].SelectTab();
 		Globals.ShipInventory.ChangeTabGroup(1);
@@ -263,10 +263,10 @@ public partial class DataStoreInventory : MonoBehaviour
 					Inventory[k].Items[l].ItemInvCount += Inventory[k].Items[l].ItemBackPackCount;
 					if (k != 3 && Inventory[k].Items[l].PirateListGroup != -1)
 					{
-						int num = Globals.DataStorePirateList.GetGroup(Inventory[k].Items[l].PirateListGroup).NeededQty - Globals.DataStorePirateList.GetGroup(Inventory[k].Items[l].PirateListGroup).GivenQty;
-						if (num > 0)
+						int remainingQty = Globals.DataStorePirateList.GetGroup(Inventory[k].Items[l].PirateListGroup).NeededQty - Globals.DataStorePirateList.GetGroup(Inventory[k].Items[l].PirateListGroup).GivenQty;
+						if (remainingQty > 0)
 						{
-							if (num > Inventory[k].Items[l].ItemBackPackCount)
+							if (remainingQty > Inventory[k].Items[l].ItemBackPackCount)
 							{
 								Globals.DataStorePirateList.GetGroup(Inventory[k].Items[l].PirateListGroup).GivenQty += Inventory[k].Items[l].ItemBackPackCount;
 							}
@@ -284,32 +284,32 @@ public partial class DataStoreInventory : MonoBehaviour
 						GetItem(k, l).PlayerSeen = true;
 					}
 				}
-				if (k == 3 && Inventory[k].Items[l].ItemInvCount < array[Inventory[k].Items[l].FossilAnimal])
+				if (k == 3 && Inventory[k].Items[l].ItemInvCount < minFossilPartCounts[Inventory[k].Items[l].FossilAnimal])
 				{
-					array[Inventory[k].Items[l].FossilAnimal] = Inventory[k].Items[l].ItemInvCount;
+					minFossilPartCounts[Inventory[k].Items[l].FossilAnimal] = Inventory[k].Items[l].ItemInvCount;
 				}
 			}
 		}
 		for (int m = 0; m < Inventory[20].Items.Count; m++)
 		{
-			if (array[m] != int.MaxValue && array[m] != 0)
+			if (minFossilPartCounts[m] != int.MaxValue && minFossilPartCounts[m] != 0)
 			{
-				if (Inventory[20].Items[m].ItemInvCount != array[m])
+				if (Inventory[20].Items[m].ItemInvCount != minFossilPartCounts[m])
 				{
 					Inventory[20].Items[m].NewItems = 1;
-					Inventory[20].Items[m].ItemInvCount = array[m];
+					Inventory[20].Items[m].ItemInvCount = minFossilPartCounts[m];
 				}
 				int pirateListGroup = Inventory[20].Items[m].PirateListGroup;
 				if (pirateListGroup != -1 && Globals.DataStorePirateList.GetGroup(pirateListGroup).GivenQty != Globals.DataStorePirateList.GetGroup(pirateListGroup).NeededQty)
 				{
-					int num2 = Globals.DataStorePirateList.GetGroup(pirateListGroup).NeededQty - Globals.DataStorePirateList.GetGroup(pirateListGroup).GivenQty;
-					int num3 = Mathf.Min(array[m], num2);
-					Globals.DataStorePirateList.GetGroup(pirateListGroup).GivenQty += num3;
-					ReduceFossileParts(m, num3, resetNew: false);
+					int remainingQty = Globals.DataStorePirateList.GetGroup(pirateListGroup).NeededQty - Globals.DataStorePirateList.GetGroup(pirateListGroup).GivenQty;
+					int qtyToGive = Mathf.Min(minFossilPartCounts[m], remainingQty);
+					Globals.DataStorePirateList.GetGroup(pirateListGroup).GivenQty += qtyToGive;
+					ReduceFossileParts(m, qtyToGive, resetNew: false);
 					Inventory[20].Items[m].ItemInvCount = Globals.DataStorePirateList.GetGroup(pirateListGroup).GivenQty - Globals.DataStorePirateList.GetGroup(pirateListGroup).NeededQty;
 					if (Globals.DataStorePirateList.GetGroup(pirateListGroup).GivenQty == Globals.DataStorePirateList.GetGroup(pirateListGroup).NeededQty)
 					{
-						Inventory[20].Items[m].ItemInvCount = array[m] - num2;
+						Inventory[20].Items[m].ItemInvCount = minFossilPartCounts[m] - remainingQty;
 					}
 				}
 				Globals.ShipInventory.RefreshItem(20, m);
@@ -390,9 +390,9 @@ public partial class DataStoreInventory : MonoBehaviour
 			}
 			for (int n = 0; n < Consts.UNKNOWN_GRAVE_CONTENTS[m].Count; n++)
 			{
-				for (int num = 0; num < Consts.UNKNOWN_GRAVE_CONTENTS[m][n].Count; num++)
+				for (int contentIdx = 0; contentIdx < Consts.UNKNOWN_GRAVE_CONTENTS[m][n].Count; contentIdx++)
 				{
-					Inventory[Consts.UNKNOWN_GRAVE_CONTENTS[m][n][num].Type].Items[Consts.UNKNOWN_GRAVE_CONTENTS[m][n][num].ID].AddWorldCount(m, Consts.UNKNOWN_GRAVE_CONTENTS[m][n][num].Qty);
+					Inventory[Consts.UNKNOWN_GRAVE_CONTENTS[m][n][contentIdx].Type].Items[Consts.UNKNOWN_GRAVE_CONTENTS[m][n][contentIdx].ID].AddWorldCount(m, Consts.UNKNOWN_GRAVE_CONTENTS[m][n][contentIdx].Qty);
 				}
 			}
 		}
@@ -453,9 +453,9 @@ public partial class DataStoreInventory : MonoBehaviour
 		}
 		for (int i = 0; i < 4; i++)
 		{
-			foreach (DataStoreDB.DataFields.GameItemStatsData datum2 in Globals.DataStoreDB.ReadDataFile(Consts.DB_INFO.Tables.GameItemStatsData, null, Globals.DataStoreGeneral.CurrGameID, i))
+			foreach (DataStoreDB.DataFields.GameItemStatsData statsDatum in Globals.DataStoreDB.ReadDataFile(Consts.DB_INFO.Tables.GameItemStatsData, null, Globals.DataStoreGeneral.CurrGameID, i))
 			{
-				Inventory[datum2.ItemType].Items[datum2.ItemID].SetWorldFound(i, datum2.Found);
+				Inventory[statsDatum.ItemType].Items[statsDatum.ItemID].SetWorldFound(i, statsDatum.Found);
 			}
 		}
 		for (int j = 0; j < Inventory[14].Items.Count; j++)
@@ -486,10 +486,10 @@ public partial class DataStoreInventory : MonoBehaviour
 
 	public void SaveData()
 	{
-		List<DataStoreDB.DataFields.GameItemStatsData>[] array = new List<DataStoreDB.DataFields.GameItemStatsData>[4];
+		List<DataStoreDB.DataFields.GameItemStatsData>[] worldItemStats = new List<DataStoreDB.DataFields.GameItemStatsData>[4];
 		for (int i = 0; i < 4; i++)
 		{
-			array[i] = new List<DataStoreDB.DataFields.GameItemStatsData>();
+			worldItemStats[i] = new List<DataStoreDB.DataFields.GameItemStatsData>();
 		}
 		Globals.DataStoreDB.TableWriteInit(Consts.DB_INFO.Tables.GameInventoryData, Globals.DataStoreGeneral.CurrGameID, -1);
 		for (int j = 0; j < Inventory.Count; j++)
@@ -516,7 +516,7 @@ public partial class DataStoreInventory : MonoBehaviour
 				{
 					if (Inventory[j].Items[k].GetWorldFound(l) != 0)
 					{
-						array[l].Add(new DataStoreDB.DataFields.GameItemStatsData
+						worldItemStats[l].Add(new DataStoreDB.DataFields.GameItemStatsData
 						{
 							ItemType = j,
 							ItemID = k,
@@ -530,13 +530,13 @@ public partial class DataStoreInventory : MonoBehaviour
 		for (int m = 0; m < 4; m++)
 		{
 			Globals.DataStoreDB.TableWriteInit(Consts.DB_INFO.Tables.GameItemStatsData, Globals.DataStoreGeneral.CurrGameID, m);
-			for (int n = 0; n < array[m].Count; n++)
+			for (int n = 0; n < worldItemStats[m].Count; n++)
 			{
 				Globals.DataStoreDB.TableWriteData(Consts.DB_INFO.Tables.GameItemStatsData, new DataStoreDB.DataFields.GameItemStatsData
 				{
-					ItemType = array[m][n].ItemType,
-					ItemID = array[m][n].ItemID,
-					Found = array[m][n].Found
+					ItemType = worldItemStats[m][n].ItemType,
+					ItemID = worldItemStats[m][n].ItemID,
+					Found = worldItemStats[m][n].Found
 				});
 			}
 			Globals.DataStoreDB.TableWriteClose(Consts.DB_INFO.Tables.GameItemStatsData);

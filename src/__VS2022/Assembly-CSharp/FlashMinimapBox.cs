@@ -20,7 +20,7 @@ public class FlashMinimapBox : MonoBehaviour
 		{
 			pingPongStart = Time.time;
 		}
-		float num = Mathf.Lerp(1f, 1.2f, Mathf.PingPong((Time.time - pingPongStart) * 2f, 1f));
-		theRT.sizeDelta = new Vector2(normalSize.x * num, normalSize.y * num);
+		float scale = Mathf.Lerp(1f, 1.2f, Mathf.PingPong((Time.time - pingPongStart) * 2f, 1f));
+		theRT.sizeDelta = new Vector2(normalSize.x * scale, normalSize.y * scale);
 	}
 }

@@ -218,7 +218,7 @@ public class GameDifficulty : MonoBehaviour
 		{
 			if (TabOrderIdx <= 3)
 			{
-				int tabOrderIdx = TabOrderIdx;
+				int prevTabOrderIdx = TabOrderIdx;
 				TabOrderIdx += dir;
 				if (TabOrderIdx < 0)
 				{
@@ -228,9 +228,9 @@ public class GameDifficulty : MonoBehaviour
 				{
 					TabOrderIdx = 3;
 				}
-				if (TabOrderIdx != tabOrderIdx)
+				if (TabOrderIdx != prevTabOrderIdx)
 				{
-					TabOrder[tabOrderIdx].GetComponent<GameDifficultyButton>().UnSelectButton();
+					TabOrder[prevTabOrderIdx].GetComponent<GameDifficultyButton>().UnSelectButton();
 					TabOrder[TabOrderIdx].GetComponent<GameDifficultyButton>().SelectButton();
 					TabOrder[TabOrderIdx].GetComponent<GameDifficultyButton>().SetButton();
 				}
@@ -365,7 +365,7 @@ public class GameDifficulty : MonoBehaviour
 
 	public void SetTabIdx(GameObject go, bool selectButton)
 	{
-		int num = TabOrderIdx;
+		int prevTabOrderIdx = TabOrderIdx;
 		for (int i = 0; i < TabOrder.Length; i++)
 		{
 			if (TabOrder[i] == go)
@@ -374,11 +374,11 @@ public class GameDifficulty : MonoBehaviour
 				break;
 			}
 		}
-		if (num != -1)
+		if (prevTabOrderIdx != -1)
 		{
-			if ((bool)TabOrder[num].GetComponent<GameDifficultyButton>())
+			if ((bool)TabOrder[prevTabOrderIdx].GetComponent<GameDifficultyButton>())
 			{
-				TabOrder[num].GetComponent<GameDifficultyButton>().UnSelectButton();
+				TabOrder[prevTabOrderIdx].GetComponent<GameDifficultyButton>().UnSelectButton();
 			}
 			Globals.GUIController.FocusRect.SetActive(value: false);
 		}

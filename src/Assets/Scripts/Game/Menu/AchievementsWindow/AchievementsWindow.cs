@@ -271,7 +271,7 @@ public class AchievementsWindow : MonoBehaviour
     /* Loads in the data from the cache of achievement data gotten at startup when logged in */
     private void RefreshAchievements()
     {
-        int num = 0;
+        int got = 0;
         int tot = 0;
         for (int i = 0; i < Consts.ACHIEVEMENTS.ACHIEVE_API_NAME.Length; i++)
         {
@@ -283,7 +283,7 @@ public class AchievementsWindow : MonoBehaviour
                 tot++;
                 if (Globals.Achievements.IsAchievementGot(Consts.ACHIEVEMENTS.ACHIEVE_API_NAME[i]))
                 {
-                    num++;
+                    got++;
                     AchievementItemButtons[i].TheAchievementIcon.sprite = Globals.GUIController.AchievementIcons[i];
                     AchievementItemButtons[i].TheAchievementName.color = Globals.GUIController.OrangeMediumColor;
                     AchievementItemButtons[i].TheAchievementDesc.color = Globals.GUIController.OrangeMediumColor;
@@ -301,7 +301,7 @@ public class AchievementsWindow : MonoBehaviour
             }
         }
 
-        TheAchievementTots.text = num + "/" + tot;
+        TheAchievementTots.text = got + "/" + tot;
     }
 
     public static class TAB_GROUPS

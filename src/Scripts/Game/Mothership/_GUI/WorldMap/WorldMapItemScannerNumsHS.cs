@@ -18,18 +18,18 @@ public class WorldMapItemScannerNumsHS : MonoBehaviour, IPointerEnterHandler, IE
 
 	private void Update()
 	{
-		float num = base.transform.GetChild(0).localScale.x;
-		if (this.growing && num < 1.3f)
+		float scale = base.transform.GetChild(0).localScale.x;
+		if (this.growing && scale < 1.3f)
 		{
-			num += Time.deltaTime * 4f;
-			num = Mathf.Min(1.3f, num);
-			base.transform.GetChild(0).localScale = new Vector3(num, num, num);
+			scale += Time.deltaTime * 4f;
+			scale = Mathf.Min(1.3f, scale);
+			base.transform.GetChild(0).localScale = new Vector3(scale, scale, scale);
 		}
-		if (!this.growing && num != 1f)
+		if (!this.growing && scale != 1f)
 		{
-			num -= Time.deltaTime * 4f;
-			num = Mathf.Max(1f, num);
-			base.transform.GetChild(0).localScale = new Vector3(num, num, num);
+			scale -= Time.deltaTime * 4f;
+			scale = Mathf.Max(1f, scale);
+			base.transform.GetChild(0).localScale = new Vector3(scale, scale, scale);
 		}
 	}
 
@@ -55,13 +55,13 @@ public class WorldMapItemScannerNumsHS : MonoBehaviour, IPointerEnterHandler, IE
 
 	public bool IsRaycastLocationValid(Vector2 screenPos, Camera eventCamera)
 	{
-		Vector3 vector = Vector3.zero;
-		bool flag = RectTransformUtility.ScreenPointToWorldPointInRectangle(this.TheRectTransform, screenPos, eventCamera, out vector);
-		if (flag)
+		Vector3 worldPoint = Vector3.zero;
+		bool isValid = RectTransformUtility.ScreenPointToWorldPointInRectangle(this.TheRectTransform, screenPos, eventCamera, out worldPoint);
+		if (isValid)
 		{
-			flag = this.TheCollider.OverlapPoint(vector);
+			isValid = this.TheCollider.OverlapPoint(worldPoint);
 		}
-		return flag;
+		return isValid;
 	}
 
 	public WorldMap TheWorldMap;

@@ -20,23 +20,23 @@ public class WorldMapTeleporterHS : MonoBehaviour, IPointerEnterHandler, IEventS
 
 	private void Update()
 	{
-		float num = base.transform.GetChild(0).localScale.x;
-		if (this.growing && num < 2f)
+		float scale = base.transform.GetChild(0).localScale.x;
+		if (this.growing && scale < 2f)
 		{
-			num += Time.deltaTime * 4f;
-			num = Mathf.Min(2f, num);
-			base.transform.GetChild(0).localScale = new Vector3(num, num, num);
+			scale += Time.deltaTime * 4f;
+			scale = Mathf.Min(2f, scale);
+			base.transform.GetChild(0).localScale = new Vector3(scale, scale, scale);
 		}
 		if (!this.growing)
 		{
-			if (num == 1f)
+			if (scale == 1f)
 			{
 				base.transform.GetChild(0).gameObject.SetActive(false);
 				return;
 			}
-			num -= Time.deltaTime * 4f;
-			num = Mathf.Max(1f, num);
-			base.transform.GetChild(0).localScale = new Vector3(num, num, num);
+			scale -= Time.deltaTime * 4f;
+			scale = Mathf.Max(1f, scale);
+			base.transform.GetChild(0).localScale = new Vector3(scale, scale, scale);
 		}
 	}
 
@@ -72,13 +72,13 @@ public class WorldMapTeleporterHS : MonoBehaviour, IPointerEnterHandler, IEventS
 
 	public bool IsRaycastLocationValid(Vector2 screenPos, Camera eventCamera)
 	{
-		Vector3 vector = Vector3.zero;
-		bool flag = RectTransformUtility.ScreenPointToWorldPointInRectangle(this.TheRectTransform, screenPos, eventCamera, out vector);
-		if (flag)
+		Vector3 worldPoint = Vector3.zero;
+		bool isValid = RectTransformUtility.ScreenPointToWorldPointInRectangle(this.TheRectTransform, screenPos, eventCamera, out worldPoint);
+		if (isValid)
 		{
-			flag = this.TheCollider.OverlapPoint(vector);
+			isValid = this.TheCollider.OverlapPoint(worldPoint);
 		}
-		return flag;
+		return isValid;
 	}
 
 	public WorldMap TheWorldMap;
