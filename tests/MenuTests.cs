@@ -1,4 +1,4 @@
-// J2-J4: the main menu's new game, game select, settings and key bindings, driven as the player clicks them.
+// The main menu's new game, game select, settings and key bindings, driven as the player clicks them.
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -31,12 +31,19 @@ public class MenuTests
     public void GameSelectListsLoadsAndRemovesSavedGames()
     {
         string home = new TestGame().NewGame(difficulty: "Insane").Home;
+        // As an older version saved it: the game's line ends at its 150th field, after 25 hours of play.
+        string saved = Globals.DataStoreDB.GameFullPath + Globals.DataStoreDB.GameSaveRelPath + "GameSave_00001/GameData.dat";
+        string[] fields = File.ReadAllText(saved).TrimEnd().Split('|').Take(150).ToArray();
+        fields[5] = "90000";
+        fields[14] = "0";
+        File.WriteAllText(saved, string.Join("|", fields) + "\n");
         using (TestGame game = new TestGame(home))
         {
             game.Run("click " + Menu + "Load Game", "wait 1");
             string screen = game.Screen();
             Assert.Contains("Game 1", screen);
             Assert.Contains("GameDifficulty: " + Consts.GAME_DIFFICULTY.TEXT[GameDifficulty.BUTTONS.INSANE], screen);
+            Assert.Contains("GamePlayTime: 25h 00m 00s", screen);
 
             // A name typed over the selected one and ended by Return is saved; a blank one is refused with the game's message.
             game.Run("click " + Select + "RenameButton", "wait 0.5", "type Mars", "key Return", "wait 0.5");
@@ -131,7 +138,7 @@ public class MenuTests
         return Globals.DataStoreDB.ReadDataFile(Consts.DB_INFO.Tables.SettingsKeyBindData, null, -1, -1).Cast<DataStoreDB.DataFields.SettingsKeyBindData>().Single(k => k.KeyID == keyID);
     }
 
-    // J4: a key's (or controller button's) image clicked opens the bind window over the waiting panel; Escape closes the bind
+    // A key's (or controller button's) image clicked opens the bind window over the waiting panel; Escape closes the bind
     // window alone, the pending rebind kept. A key or a mouse button on two actions is refused and nothing saved; OK saves the
     // keys, mouse and controller buttons bound, Reset brings back the shipped keys; Controller enabled ticked off is kept.
     [Fact]
@@ -187,7 +194,7 @@ public class MenuTests
         }
     }
 
-    // J2: the Skip Tutorial box ticked at New Game is kept in the settings; after a restart the next New Game has it ticked and skips the tutorial.
+    // The Skip Tutorial box ticked at New Game is kept in the settings; after a restart the next New Game has it ticked and skips the tutorial.
     [Fact]
     public void SkipTutorialTickedAtNewGameIsKeptAfterARestart()
     {
