@@ -150,10 +150,12 @@ public static partial class GameHost
 		if (item.GetComponent<BackPackItem>() == null) Fill(item.AddComponent<BackPackItem>(), item, 1);
 	}
 
-	// The Aura Terrator level's dolly track the camera's cart runs along past the freezers (the ends are laid at the player).
-	static void DollyTrack(CameraFollow follow)
+	// The Aura Terrator level's dolly track the camera's cart runs along past the freezers (54.5-58.5, 30.5), among the
+	// level's dolly tracks (the ends are laid at the player).
+	static void DollyTrack(LevelController level, CameraFollow follow)
 	{
-		follow.TheDollyTrackAuraFinal.m_Waypoints = Enumerable.Range(0, 7).Select(i => new Cinemachine.CinemachineSmoothPath.Waypoint { position = new Vector3(4 * i, 0, 0) }).ToArray();
+		follow.TheDollyTrackAuraFinal.transform.SetParent(level.DollyTracks.transform, false);
+		follow.TheDollyTrackAuraFinal.m_Waypoints = Enumerable.Range(0, 7).Select(i => new Cinemachine.CinemachineSmoothPath.Waypoint { position = new Vector3(44.5f + 4 * i, 34.5f, 0) }).ToArray();
 		follow.TheDollyCart.m_Path = follow.TheDollyTrackAuraFinal;
 	}
 

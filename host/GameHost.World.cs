@@ -231,7 +231,7 @@ public static partial class GameHost
 		built.AddRange(scripts);
 		foreach (Component c in scripts) Fill(c, c.gameObject, 0);
 		foreach (GameObject r in world) Triggers(r);
-		DollyTrack(level._playerCameraFollow);
+		DollyTrack(level, level._playerCameraFollow);
 		// The main freezer's countdown over the player stands hidden until a freezer's beam starts it.
 		world[1].GetComponent<PlayerController>().FreezerCountdownText.gameObject.SetActive(false);
 		foreach (GameObject r in world) r.SetActive(true);

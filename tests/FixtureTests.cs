@@ -199,6 +199,10 @@ public class FixtureTests
             Assert.False(freezer.Trigger.activeSelf);
             Assert.False(Globals.PlayerController.FreezerCountdownText.gameObject.activeSelf);
             game.DevConsole("spawn boss");
+            // The track's ends are laid at the player, height and all.
+            CameraFollow follow = Globals.LevelController._playerCameraFollow;
+            Vector3 start = follow.TheDollyTrackAuraFinal.transform.TransformPoint(follow.TheDollyTrackAuraFinal.m_Waypoints[0].position);
+            Assert.Equal((Vector2)Globals.PlayerController.PlayerInfo.TheBody.transform.position, (Vector2)start);
             game.Run("wait 10");
             Assert.False(freezer.IsFrozen());
             Assert.Equal(2, Globals.LevelController.TerratorSpawner.TerratorsActive);

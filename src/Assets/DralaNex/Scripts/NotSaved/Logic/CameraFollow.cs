@@ -37,7 +37,7 @@ public class CameraFollow : MonoBehaviour
         TheDollyCart.m_Speed = 7;
 
         Vector3 diff = Globals.PlayerController.PlayerInfo.TheBody.transform.position - TheDollyTrackAuraFinal.transform.position;
-        Vector3 finalPos = new Vector3(diff.x, 0.0f, diff.y);
+        Vector3 finalPos = new Vector3(diff.x, diff.y, 0.0f);
         TheDollyTrackAuraFinal.m_Waypoints[0].position = finalPos;
         TheDollyTrackAuraFinal.m_Waypoints[TheDollyTrackAuraFinal.m_Waypoints.Length - 1].position = finalPos;
         TheDollyTrackAuraFinal.InvalidateDistanceCache();
